@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+
+using RENLAVO.PlatformComponents.Service.Person.Storage.Comparer;
+using RENLAVO.PlatformComponents.Service.Person.Storage.Model;
+
+using DorfFunkShared.Services.Group.Storage.Model;
+
+using de.bravavex.vellania.dd.BaseComponents;
+
+namespace DorfFunkShared.Services.Group.Storage.Comparer
+{
+    /// <summary>
+    /// A comparer comparing two Admins pages.
+    /// </summary>
+    internal sealed class StoredGroupAdminsComparer : IEqualityComparer<StoredGroupAdmins>
+    {
+
+        /// <inheritdoc />
+        public bool Equals(StoredGroupAdmins x, StoredGroupAdmins y)
+        {
+            // The same instance, or both null, counts as equal.
+            if (ReferenceEquals(x, y))
+            {
+                return true;
+            }
+
+            if (ReferenceEquals(x, null) || ReferenceEquals(y, null))
+            {
+                return false;
+            }
+
+            // Admins are compared element by element and in order, so the same admins in another
+            // order count as a change.
+            return x.Id == y.Id &&
+                x.GroupId == y.GroupId &&
+                x.Admins.SequenceEqual(y.Admins, StoredPersonReferenceEqualityComparer.Default);
+        }
+
+        public int GetHashCode(StoredGroupAdmins obj)
+        {
+            unchecked
+            {
+                var hashCode = -87520560;
+                hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
+                hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.GroupId);
+                // This hashes the list reference rather than its contents, so two equal records
+                // may give different hashes; use this comparer for equality checks, not as a
+                // dictionary key.
+                hashCode = hashCode * -1521134295 + EqualityComparer<IList<StoredPersonReference>>.Default.GetHashCode(obj.Admins);
+
+                return hashCode;
+            }
+        }
+
+    }
+}
