@@ -20,7 +20,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
                 if (!sourceItems.Contains(item, comparer))
                 {
                     targetItems.CollectItemsWhile(
-                        (_, currentItem) => !sourceItems.Contains(currentItem, comparer), out var removedRange, start: index);
+                        (_, currentItem) => !sourceItems.Contains(currentItem, comparer), out var removedRange, startIndex: index);
                     targetItems.RemoveAt(index, removedRange.Count);
                 }
             }
@@ -63,7 +63,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
                             (i, currentItem) => i < targetItems.Count
                                                 && comparer.Equals(currentItem, targetItems[i])
                                                 && targetItems[i].HasItemChanged(currentItem, hasChanged), out var itemsNeedingRefresh,
-                            start: index);
+                            startIndex: index);
                         targetItems.ReplaceRange(index, itemsNeedingRefresh);
                         // Skips past the replaced run; the minus one offsets the loop increment.
                         index += itemsNeedingRefresh.Count - 1;
@@ -90,7 +90,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
                         sourceItems.CollectItemsWhile(
                             (_, currentItem) => !targetItems.Contains(currentItem, comparer),
                             out var missingRange,
-                            start: index);
+                            startIndex: index);
                         targetItems.InsertRange(index, missingRange);
                         index += missingRange.Count - 1;
                     }

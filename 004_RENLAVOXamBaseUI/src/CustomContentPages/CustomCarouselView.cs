@@ -1,4 +1,3 @@
-using RENLAVO.Xam.BaseUI.ImageLoader;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -8,6 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace RENLAVO.Xam.BaseUI.CustomContentPages
 {
+    using CarouselView = Xamarin.Forms.CarouselView;
+
     public class CustomCarouselView : AbsoluteLayout
     {
         public static readonly BindableProperty ShowIndicatorProperty =

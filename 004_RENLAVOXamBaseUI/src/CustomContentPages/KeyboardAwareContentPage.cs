@@ -40,7 +40,7 @@ namespace RENLAVO.Xam.BaseUI.CustomContentPages
         }
     }
 
-    public class KeyboardAwareContentPage : RENLAVO.Xam.BaseUI.BaseContentPage
+    public class KeyboardAwareContentPage : RENLAVO.Xam.BaseUI.CustomContentPages.BaseContentPage
     {
         public bool CancelsTouchesInView { get; } = true;
     }

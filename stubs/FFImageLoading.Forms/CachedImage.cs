@@ -1,0 +1,69 @@
+// Stand-in for FFImageLoading.Forms: a CachedImage is an Image; caching, downsampling and
+// transformations are the renderer's part and are only kept as set.
+using System.Collections.Generic;
+using FFImageLoading.Work;
+using Xamarin.Forms;
+
+namespace FFImageLoading.Work
+{
+    public enum ImageSource { Url, CompiledResource, ApplicationBundle, Filepath, Stream, EmbeddedResource }
+
+    public interface ITransformation
+    {
+        string Key { get; }
+    }
+}
+
+namespace FFImageLoading.Forms
+{
+    public class CachedImage : Image
+    {
+        public static readonly BindableProperty LoadingPlaceholderProperty =
+            BindableProperty.Create(nameof(LoadingPlaceholder), typeof(Xamarin.Forms.ImageSource), typeof(CachedImage));
+
+        public static readonly BindableProperty ErrorPlaceholderProperty =
+            BindableProperty.Create(nameof(ErrorPlaceholder), typeof(Xamarin.Forms.ImageSource), typeof(CachedImage));
+
+        public static readonly BindableProperty DownsampleToViewSizeProperty =
+            BindableProperty.Create(nameof(DownsampleToViewSize), typeof(bool), typeof(CachedImage), false);
+
+        public static readonly BindableProperty DownsampleHeightProperty =
+            BindableProperty.Create(nameof(DownsampleHeight), typeof(double), typeof(CachedImage), 0d);
+
+        public static readonly BindableProperty TransformationsProperty =
+            BindableProperty.Create(nameof(Transformations), typeof(List<ITransformation>), typeof(CachedImage),
+                defaultValueCreator: _ => new List<ITransformation>());
+
+        [TypeConverter(typeof(ImageSourceConverter))]
+        public Xamarin.Forms.ImageSource LoadingPlaceholder
+        {
+            get => (Xamarin.Forms.ImageSource)GetValue(LoadingPlaceholderProperty);
+            set => SetValue(LoadingPlaceholderProperty, value);
+        }
+
+        [TypeConverter(typeof(ImageSourceConverter))]
+        public Xamarin.Forms.ImageSource ErrorPlaceholder
+        {
+            get => (Xamarin.Forms.ImageSource)GetValue(ErrorPlaceholderProperty);
+            set => SetValue(ErrorPlaceholderProperty, value);
+        }
+
+        public bool DownsampleToViewSize
+        {
+            get => (bool)GetValue(DownsampleToViewSizeProperty);
+            set => SetValue(DownsampleToViewSizeProperty, value);
+        }
+
+        public double DownsampleHeight
+        {
+            get => (double)GetValue(DownsampleHeightProperty);
+            set => SetValue(DownsampleHeightProperty, value);
+        }
+
+        public List<ITransformation> Transformations
+        {
+            get => (List<ITransformation>)GetValue(TransformationsProperty);
+            set => SetValue(TransformationsProperty, value);
+        }
+    }
+}
