@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using RENLAVO.AppComponents.Service;
 using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Tests
@@ -31,8 +33,12 @@ namespace Tests
             Permissions.PromptAnswer = PermissionStatus.Denied;
             Geolocation.DeviceLocation = new Location(51.05, 13.74);
             var before = LocationService.LastKnownLocation;
+            await Phone.ShowAsync(new ContentPage { Title = "Karte" });
 
-            Assert.False(await LocationService.CheckAndRequestLocationPermissionAsync());
+            var asked = MainLoop.InvokeAsync(LocationService.CheckAndRequestLocationPermissionAsync);
+            await Screen.Current.WaitFor("Standortzugriff erlauben");
+            await Screen.Current.Type("Später");
+            Assert.False(await asked);
             Assert.Null(await LocationService.TryLoadCurrentPositionAsync());
             Assert.Same(before, LocationService.LastKnownLocation);
             Permissions.PromptAnswer = PermissionStatus.Granted;

@@ -66,6 +66,12 @@ namespace Rg.Plugins.Popup.Services
     {
         private readonly List<PopupPage> _stack = new List<PopupPage>();
 
+        private PopupNavigation()
+        {
+            // Popups are drawn above the app's pages.
+            Xamarin.Forms.Platform.Android.Screen.ExtraPages = () => PopupStack;
+        }
+
         public static IPopupNavigation Instance { get; } = new PopupNavigation();
 
         public IReadOnlyList<PopupPage> PopupStack

@@ -1,0 +1,42 @@
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace Tests
+{
+    /// <summary>
+    /// The host's platform started once for all page tests: Forms on the main loop, with an
+    /// application holding the resources the pages look up.
+    /// </summary>
+    public static class Phone
+    {
+        private static readonly Lazy<Task> Started = new Lazy<Task>(() =>
+        {
+            Screen.Current.Output = null;
+            Forms.Init(new Android.App.Activity(), null);
+            MainLoop.Start();
+            return MainLoop.InvokeAsync(() =>
+            {
+                var app = new Application();
+                app.Resources["ddNavigationBarColor"] = Color.Blue;
+                app.Resources["ddNavigationBarButtonTextColor"] = Color.White;
+                app.Resources["ddWhite"] = Color.White;
+                app.Resources["PlatformFont"] = "sans";
+                Application.Current = app;
+            });
+        });
+
+        /// <summary>Shows the page as the app's main page, on the main loop.</summary>
+        public static async Task ShowAsync(Page page)
+        {
+            await Started.Value;
+            await MainLoop.InvokeAsync(() => Application.Current.MainPage = new NavigationPage(page));
+        }
+
+        public static async Task TapAsync(string text)
+        {
+            await Screen.Current.Type("tap " + await Screen.Current.WaitFor(text));
+        }
+    }
+}
