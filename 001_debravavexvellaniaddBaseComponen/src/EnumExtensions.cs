@@ -37,7 +37,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
         /// Same as the overload above, but a failed parse is logged as an error before defaultValue
         /// is returned.
         /// </summary>
-        public static T? ToNullableEnum<T>(this string value, T? defaultValue) where T : struct
+        public static T? ToNullableEnum<T>(this string value, T? defaultValue = null) where T : struct
         {
             if (string.IsNullOrEmpty(value))
             {
