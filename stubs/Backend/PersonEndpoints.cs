@@ -1,0 +1,236 @@
+// Stand-in for the platform's REST API: person, address list, blocking, sign-out and data privacy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Text;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+
+namespace Backend
+{
+    public static class PersonEndpoints
+    {
+        public static void Map(WebApplication app, State s)
+        {
+            // ---- person ----
+            app.MapGet("/person", (HttpContext ctx) =>
+            {
+                lock (s.Lock) { var p = s.Find(ctx); return p == null ? Program.NoPerson(ctx) : Results.Json(p.Person); }
+            });
+            app.MapDelete("/person/picture", (HttpContext ctx) =>
+            {
+                lock (s.Lock) { var p = s.Find(ctx); if (p == null) return Program.NoPerson(ctx); p.Person.ProfilePicture = null; return Results.Json(new { }); }
+            });
+            app.MapPost("/person/event/personCreateRequest", (HttpContext ctx, PersonRequest r) =>
+            {
+                var token = State.Token(ctx);
+                if (token == null) return Program.Unauthorized(ctx);
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null)
+                    {
+                        p = new PersonData { Person = new ClientPerson { Id = Guid.NewGuid().ToString(), AccountType = "OAUTH", VerificationStatuses = new List<string>() } };
+                        s.Persons[p.Person.Id] = p;
+                        s.TokenToPerson[token] = p.Person.Id;
+                    }
+                    Apply(p.Person, r);
+                    p.Person.Address = r?.Address ?? p.Person.Address;
+                    if (r?.HomeAreaId != null) p.Person.HomeAreaId = r.HomeAreaId;
+                    return Results.Json(new { createdPerson = p.Person });
+                }
+            });
+            app.MapPost("/person/event/personUpdateRequest", (HttpContext ctx, PersonRequest r) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    Apply(p.Person, r);
+                    if (r?.Address != null) p.Person.Address = r.Address;
+                    return Results.Json(new { updatedPerson = p.Person });
+                }
+            });
+            app.MapPost("/person/event/personChangeHomeAreaRequest", (HttpContext ctx, PersonRequest r) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    if (r?.NewHomeAreaId == null || !s.Areas.ContainsKey(r.NewHomeAreaId))
+                        return Program.NotFound(ctx, "GeoAreaNotFoundException", "Unknown geo area " + r?.NewHomeAreaId);
+                    p.Person.HomeAreaId = r.NewHomeAreaId;
+                    return Results.Json(new { homeAreaId = r.NewHomeAreaId, personId = p.Person.Id, status = "APPROVED" });
+                }
+            });
+
+            // ---- address list ----
+            app.MapGet("/person/addresslist", (HttpContext ctx) =>
+            {
+                lock (s.Lock) { var p = s.Find(ctx); return p == null ? Program.NoPerson(ctx) : Results.Json(p.Addresses.ToList()); }
+            });
+            app.MapPost("/person/addresslist", (HttpContext ctx, ClientAddressListEntry e) => AddEntry(s, ctx, e, false));
+            app.MapGet("/person/addresslist/default", (HttpContext ctx) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    var e = p.Addresses.FirstOrDefault(a => a.Id == p.DefaultAddressId);
+                    return e == null ? Program.NotFound(ctx, "AddressListEntryNotFoundException", "No default address") : Results.Json(e);
+                }
+            });
+            app.MapPost("/person/addresslist/default", (HttpContext ctx, ClientAddressListEntry e) => AddEntry(s, ctx, e, true));
+            app.MapDelete("/person/addresslist/default", (HttpContext ctx) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    p.Addresses.RemoveAll(a => a.Id == p.DefaultAddressId);
+                    p.DefaultAddressId = null;
+                    return Results.Json(new { });
+                }
+            });
+            app.MapGet("/person/addresslist/{id}", (HttpContext ctx, string id) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    var e = p.Addresses.FirstOrDefault(a => a.Id == id);
+                    return e == null ? Program.NotFound(ctx, "AddressListEntryNotFoundException", "No address " + id) : Results.Json(e);
+                }
+            });
+            app.MapPost("/person/addresslist/{id}", (HttpContext ctx, string id, ClientAddressListEntry body) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    var e = p.Addresses.FirstOrDefault(a => a.Id == id);
+                    if (e == null) return Program.NotFound(ctx, "AddressListEntryNotFoundException", "No address " + id);
+                    e.Address = body?.Address ?? e.Address;
+                    return Results.Json(e);
+                }
+            });
+            app.MapDelete("/person/addresslist/{id}", (HttpContext ctx, string id) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    if (p.Addresses.RemoveAll(a => a.Id == id) == 0)
+                        return Program.NotFound(ctx, "AddressListEntryNotFoundException", "No address " + id);
+                    if (p.DefaultAddressId == id) p.DefaultAddressId = null;
+                    return Results.Json(new { });
+                }
+            });
+
+            // ---- sign-out and blocking ----
+            app.MapPost("/oauth/revokeAllRefreshTokens", (HttpContext ctx) => Results.Json(new { }));
+            app.MapPost("/filter/event/personBlockRequest", (HttpContext ctx, PersonRequest r) => Block(s, ctx, r, true));
+            app.MapPost("/filter/event/personUnBlockRequest", (HttpContext ctx, PersonRequest r) => Block(s, ctx, r, false));
+
+            // ---- data privacy ----
+            app.MapPost("/dataprivacy/report/mail", (HttpContext ctx) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    return p == null ? Program.NoPerson(ctx)
+                        : Results.Text("The data report was sent to " + (p.Person.Email ?? "the person's address") + ".", "text/plain");
+                }
+            });
+            app.MapGet("/dataprivacy/report", (HttpContext ctx, string format) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    return p == null ? Program.NoPerson(ctx) : Results.Text(Report(s, p), "text/html", Encoding.UTF8);
+                }
+            });
+            app.MapDelete("/dataprivacy/person", (HttpContext ctx) =>
+            {
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    s.RemovePerson(p.Person.Id);
+                    return Results.Text("The person " + p.Person.Id + " and all of their data were deleted.", "text/plain");
+                }
+            });
+        }
+
+        private static void Apply(ClientPerson person, PersonRequest r)
+        {
+            if (r == null) return;
+            person.FirstName = r.FirstName ?? person.FirstName;
+            person.LastName = r.LastName ?? person.LastName;
+            person.Email = r.Email ?? person.Email;
+            person.NickName = r.NickName ?? person.NickName;
+            person.PhoneNumber = r.PhoneNumber ?? person.PhoneNumber;
+        }
+
+        private static IResult AddEntry(State s, HttpContext ctx, ClientAddressListEntry e, bool asDefault)
+        {
+            lock (s.Lock)
+            {
+                var p = s.Find(ctx);
+                if (p == null) return Program.NoPerson(ctx);
+                if (asDefault && p.DefaultAddressId != null) p.Addresses.RemoveAll(a => a.Id == p.DefaultAddressId);
+                var entry = new ClientAddressListEntry { Id = Guid.NewGuid().ToString(), Address = e?.Address ?? new Address() };
+                p.Addresses.Add(entry);
+                if (asDefault) p.DefaultAddressId = entry.Id;
+                return Results.Json(entry);
+            }
+        }
+
+        private static IResult Block(State s, HttpContext ctx, PersonRequest r, bool block)
+        {
+            lock (s.Lock)
+            {
+                var p = s.Find(ctx);
+                if (p == null) return Program.NoPerson(ctx);
+                if (string.IsNullOrEmpty(r?.PersonId))
+                    return Results.Json(State.Error(ctx, 400, "InvalidEventAttributeException", "personId is required"), statusCode: 400);
+                if (block) p.Blocked.Add(r.PersonId); else p.Blocked.Remove(r.PersonId);
+                return Results.Json(new { });
+            }
+        }
+
+        private static string Report(State s, PersonData p)
+        {
+            string E(object o) => WebUtility.HtmlEncode(o?.ToString() ?? "");
+            var sb = new StringBuilder();
+            void Row(string k, object v) => sb.Append("<tr><th>").Append(E(k)).Append("</th><td>").Append(E(v)).Append("</td></tr>");
+            var x = p.Person;
+            sb.Append("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>Data report</title></head><body>");
+            sb.Append("<h1>Data report for ").Append(E(x.FirstName + " " + x.LastName)).Append("</h1><h2>Person</h2><table>");
+            Row("Id", x.Id); Row("First name", x.FirstName); Row("Last name", x.LastName); Row("Nick name", x.NickName);
+            Row("Email", x.Email); Row("Phone", x.PhoneNumber);
+            Row("Home area", x.HomeAreaId != null && s.Areas.TryGetValue(x.HomeAreaId, out var h) ? h.Name + " (" + h.Id + ")" : x.HomeAreaId);
+            if (x.Address != null) Row("Address", $"{x.Address.Street}, {x.Address.Zip} {x.Address.City}");
+            sb.Append("</table><h2>Addresses</h2><ul>");
+            foreach (var a in p.Addresses)
+                sb.Append("<li>").Append(E($"{a.Address?.Name} {a.Address?.Street}, {a.Address?.Zip} {a.Address?.City}"))
+                  .Append(a.Id == p.DefaultAddressId ? " (default)" : "").Append("</li>");
+            sb.Append("</ul><h2>Accepted legal texts</h2><ul>");
+            foreach (var t in s.Seed.LegalTexts.Where(t => p.Accepted.ContainsKey(t.LegalTextIdentifier)))
+                sb.Append("<li>").Append(E(t.Name)).Append(" – ")
+                  .Append(E(DateTimeOffset.FromUnixTimeMilliseconds(p.Accepted[t.LegalTextIdentifier]).ToString("u"))).Append("</li>");
+            sb.Append("</ul><h2>User data</h2>");
+            foreach (var c in p.UserData)
+            {
+                sb.Append("<h3>").Append(E(c.Key)).Append("</h3><table>");
+                foreach (var kv in c.Value) Row(kv.Key, kv.Value.Value);
+                sb.Append("</table>");
+            }
+            sb.Append("<h2>Blocked persons</h2><ul>");
+            foreach (var b in p.Blocked) sb.Append("<li>").Append(E(b)).Append("</li>");
+            sb.Append("</ul></body></html>");
+            return sb.ToString();
+        }
+    }
+}

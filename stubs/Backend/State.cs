@@ -1,0 +1,207 @@
+// Stand-in for the platform's REST API: the in-memory state (one lock guards it all) and the seed.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using Microsoft.AspNetCore.Http;
+
+namespace Backend
+{
+    public class PersonData
+    {
+        public ClientPerson Person;
+        public List<ClientAddressListEntry> Addresses = new List<ClientAddressListEntry>();
+        public string DefaultAddressId;
+        public HashSet<string> Blocked = new HashSet<string>();
+        public Dictionary<string, long> Accepted = new Dictionary<string, long>(); // legalTextIdentifier -> ms
+        public Dictionary<string, long> Categories = new Dictionary<string, long>(); // category -> modified ms
+        public Dictionary<string, Dictionary<string, (string Value, long Modified)>> UserData =
+            new Dictionary<string, Dictionary<string, (string, long)>>();
+        public Dictionary<string, bool> PushLoud = new Dictionary<string, bool>();
+        public HashSet<string> PushEndpoints = new HashSet<string>();
+    }
+
+    public class State
+    {
+        public readonly object Lock = new object();
+        public readonly Seed Seed;
+        public readonly Dictionary<string, GeoAreaNode> Areas = new Dictionary<string, GeoAreaNode>();
+        public readonly Dictionary<string, string> TokenToPerson = new Dictionary<string, string>();
+        public readonly Dictionary<string, PersonData> Persons = new Dictionary<string, PersonData>();
+        // Selected geo areas per caller (person id, or token/anonymous before the person exists).
+        public readonly Dictionary<string, List<string>> Selected = new Dictionary<string, List<string>>();
+
+        public static readonly JsonSerializerOptions SeedOptions = new JsonSerializerOptions(JsonSerializerDefaults.Web)
+        {
+            ReadCommentHandling = JsonCommentHandling.Skip,
+            AllowTrailingCommas = true
+        };
+
+        public State(string seedPath)
+        {
+            Seed = JsonSerializer.Deserialize<Seed>(File.ReadAllText(seedPath), SeedOptions) ?? new Seed();
+            foreach (var root in Seed.GeoAreas) Index(root, null, 0);
+        }
+
+        private void Index(GeoAreaNode node, string parentId, int depth)
+        {
+            node.ParentId = parentId;
+            node.Depth = depth;
+            node.ChildGeoAreas ??= new List<GeoAreaNode>();
+            Areas[node.Id] = node;
+            foreach (var c in node.ChildGeoAreas) Index(c, node.Id, depth + 1);
+        }
+
+        public static long Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        public static string Token(HttpContext ctx)
+        {
+            string h = ctx.Request.Headers["Authorization"];
+            if (string.IsNullOrWhiteSpace(h)) return null;
+            h = h.Trim();
+            return h.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? h.Substring(7).Trim() : h;
+        }
+
+        /// <summary>The caller's person record, or null (call under Lock).</summary>
+        public PersonData Find(HttpContext ctx)
+        {
+            var token = Token(ctx);
+            if (token == null || !TokenToPerson.TryGetValue(token, out var id)) return null;
+            return Persons.TryGetValue(id, out var p) ? p : null;
+        }
+
+        /// <summary>Key for per-caller data that exists before sign-up (call under Lock).</summary>
+        public string CallerKey(HttpContext ctx) => Find(ctx)?.Person.Id ?? Token(ctx) ?? "anonymous";
+
+        public List<string> SelectedFor(HttpContext ctx)
+        {
+            var key = CallerKey(ctx);
+            if (Selected.TryGetValue(key, out var list)) return list;
+            var home = Find(ctx)?.Person.HomeAreaId;
+            return home != null ? new List<string> { home } : new List<string>();
+        }
+
+        public void RemovePerson(string personId)
+        {
+            Persons.Remove(personId);
+            Selected.Remove(personId);
+            foreach (var t in TokenToPerson.Where(kv => kv.Value == personId).Select(kv => kv.Key).ToList())
+                TokenToPerson.Remove(t);
+        }
+
+        // ---- legal texts ----
+        public ClientLegalTextAcceptance AcceptanceOf(PersonData p, ClientLegalText t) =>
+            p != null && p.Accepted.TryGetValue(t.LegalTextIdentifier, out var ts)
+                ? new ClientLegalTextAcceptance { Id = p.Person.Id + "-" + t.LegalTextIdentifier, Timestamp = ts }
+                : null;
+
+        public ClientLegalTextStatus LegalStatus(PersonData p)
+        {
+            var texts = Seed.LegalTexts.OrderBy(t => t.OrderValue ?? 0).ToList();
+            var accepted = texts.Where(t => AcceptanceOf(p, t) != null).Select(t => t.With(AcceptanceOf(p, t))).ToList();
+            var open = texts.Where(t => t.Required == true && AcceptanceOf(p, t) == null).Select(t => t.With(null)).ToList();
+            return new ClientLegalTextStatus
+            {
+                Id = "legalTextStatus-" + (p?.Person.Id ?? "anonymous"),
+                AcceptedLegalTexts = accepted,
+                OpenLegalTexts = open,
+                AllRequiredAccepted = open.Count == 0
+            };
+        }
+
+        // ---- push ----
+        public List<ClientPushCategoryUserSetting> PushSettings(PersonData p) =>
+            Seed.PushCategories.OrderBy(c => c.OrderValue ?? 0).Select(c =>
+            {
+                var s = c.Copy();
+                if (p != null && p.PushLoud.TryGetValue(c.Id, out var loud)) s.LoudPushEnabled = loud;
+                return s;
+            }).ToList();
+
+        // ---- features ----
+        public List<ClientFeature> Features(bool? onlyEnabled) =>
+            Seed.Features.Where(f => onlyEnabled != true || f.Enabled == true).ToList();
+
+        // ---- version ----
+        public ClientAppVariantVersionCheckResult CheckVersion(string version)
+        {
+            var ok = ParseVersion(version) >= ParseVersion(Seed.MinimumVersion ?? "0");
+            return new ClientAppVariantVersionCheckResult
+            {
+                Supported = ok,
+                Text = ok ? null : (Seed.VersionText ?? "Please update the app."),
+                Url = ok ? null : Seed.VersionUrl
+            };
+        }
+
+        public static Version ParseVersion(string v)
+        {
+            var parts = (v ?? "0").Split('.', '-', '+', ' ').Take(4)
+                .Select(s => new string(s.TakeWhile(char.IsDigit).ToArray()))
+                .TakeWhile(s => s.Length > 0).Select(int.Parse).ToList();
+            while (parts.Count < 4) parts.Add(0);
+            return new Version(parts[0], parts[1], parts[2], parts[3]);
+        }
+
+        // ---- geo areas ----
+        public static double DistanceKm(GpsLocation a, double lat, double lon)
+        {
+            if (a == null) return double.MaxValue;
+            double r = Math.PI / 180, dLat = (a.Latitude - lat) * r, dLon = (a.Longitude - lon) * r;
+            double h = Math.Sin(dLat / 2) * Math.Sin(dLat / 2) +
+                       Math.Cos(lat * r) * Math.Cos(a.Latitude * r) * Math.Sin(dLon / 2) * Math.Sin(dLon / 2);
+            return 6371 * 2 * Math.Atan2(Math.Sqrt(h), Math.Sqrt(1 - h));
+        }
+
+        public static ClientGeoArea ToClient(GeoAreaNode n, bool boundary, bool children = true) => new ClientGeoArea
+        {
+            Id = n.Id,
+            Name = n.Name,
+            Center = n.Center,
+            GeoAreaType = n.GeoAreaType,
+            BoundaryPoints = boundary ? n.BoundaryPoints : null,
+            ChildGeoAreas = children && !n.Leaf ? n.ChildGeoAreas.Select(c => ToClient(c, boundary)).ToList() : null
+        };
+
+        /// <summary>Exchange model; childDepth limits how many child levels are included (-1 all).
+        /// include, when given, decides which children are kept.</summary>
+        public static ClientGeoAreaExchangeModel ToExchange(GeoAreaNode n, string homeId, int childDepth,
+            Func<GeoAreaNode, bool> include = null) => new ClientGeoAreaExchangeModel
+        {
+            Id = n.Id,
+            Name = n.Name,
+            Center = n.Center,
+            GeoAreaType = n.GeoAreaType,
+            CustomAttributes = n.CustomAttributes,
+            Depth = n.Depth,
+            Leaf = n.Leaf,
+            HomeArea = homeId != null && homeId == n.Id,
+            ParentGeoAreaId = n.ParentId,
+            ChildGeoAreas = childDepth == 0 || n.Leaf ? null
+                : n.ChildGeoAreas.Where(c => include == null || include(c))
+                    .Select(c => ToExchange(c, homeId, childDepth < 0 ? -1 : childDepth - 1, include)).ToList()
+        };
+
+        public IEnumerable<GeoAreaNode> Leaves => Areas.Values.Where(a => a.Leaf);
+
+        public bool IsAncestorOrSelf(GeoAreaNode ancestor, GeoAreaNode n)
+        {
+            for (var c = n; c != null; c = c.ParentId != null ? Areas[c.ParentId] : null)
+                if (c == ancestor) return true;
+            return false;
+        }
+
+        public static ErrorResponse Error(HttpContext ctx, int status, string error, string message) => new ErrorResponse
+        {
+            Status = status.ToString(),
+            Error = error,
+            Type = error,
+            Message = message,
+            Detail = message,
+            Exception = "de.fhg.iese.dd.platform." + error,
+            Path = ctx.Request.Path,
+            Timestamp = Now()
+        };
+    }
+}
