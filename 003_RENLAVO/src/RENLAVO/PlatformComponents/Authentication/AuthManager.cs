@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using Plugin.Connectivity;
 
 using RestSharp;
-using RENLAVO.PlatformComponents.Authentication.Secrets;
 
 using IdentityModel.OidcClient;
 using IdentityModel.OidcClient.Results;

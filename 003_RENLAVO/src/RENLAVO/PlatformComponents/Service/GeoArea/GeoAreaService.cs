@@ -1,7 +1,6 @@
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
-using RENLAVO.PlatformComponents.Util;
 using de.bravavex.vellania.dd.BaseComponents;
 using Realms;
 using IO.Swagger.Api;

@@ -265,7 +265,7 @@ namespace RENLAVO.PlatformComponents.Service.Legal
             ISharedLegalApi api = new SharedLegalApi();
             try
             {
-                var response = await api.AcceptLegalTextsUsingPOSTAsyncWithHttpInfo(request: request);
+                var response = await api.AcceptLegalTextsUsingPOSTAsyncWithHttpInfo(legalTextAcceptRequest: request);
                 Logger.Debug("[LegalService.AcceptLegalTexts] responseData: " + response.Data?.ToString());
 
                 // Get current status. Will persist status and open new dialog if necessary.

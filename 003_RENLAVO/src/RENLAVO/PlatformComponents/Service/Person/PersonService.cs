@@ -6,8 +6,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.Extensionmethods;
-using RENLAVO.PlatformComponents.Models.Backend;
 using RENLAVO.PlatformComponents.Service.Base.Mapper;
 using RENLAVO.PlatformComponents.Service.Base.Storage;
 using RENLAVO.PlatformComponents.Service.Common;

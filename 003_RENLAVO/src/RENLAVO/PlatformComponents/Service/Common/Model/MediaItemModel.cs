@@ -1,5 +1,4 @@
 using System;
-using RENLAVO.PlatformComponents.Service.Base.Exceptions;
 using RENLAVO.PlatformComponents.Service.Base.Model;
 using RENLAVO.PlatformComponents.Service.Base.Util;
 
