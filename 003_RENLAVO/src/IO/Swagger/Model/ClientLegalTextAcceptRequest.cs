@@ -16,6 +16,7 @@ using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
+using RENLAVO.PlatformComponents.RestEventQueueing.Model;
 
 namespace IO.Swagger.Model
 {

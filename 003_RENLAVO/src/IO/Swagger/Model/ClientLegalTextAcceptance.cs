@@ -11,9 +11,11 @@ using System.Runtime.CompilerServices;
 using Realms;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents;
+using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
+using RENLAVO.PlatformComponents.RestEventQueueing.Model;
 
 namespace IO.Swagger.Model
 {

@@ -14,6 +14,7 @@ using RENLAVO.PlatformComponents;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
+using RENLAVO.PlatformComponents.RestEventQueueing.Model;
 
 namespace IO.Swagger.Model
 {

@@ -5,13 +5,10 @@ using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.API;
 using de.bravavex.vellania.dd.BaseComponents;
-using de.bravavex.vellania.dd.BaseComponents.Connectivity;
 using RENLAVO.PlatformComponents.Service.Features;
 using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;
-using RENLAVO.PlatformComponents.Service.Organization;
 using RENLAVO.PlatformComponents.Service.Person;
-using RENLAVO.PlatformComponents.Service.Profile;
 using RENLAVO.PlatformComponents.Service.Push;
 using IO.Swagger.Client;
 

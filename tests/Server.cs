@@ -1,0 +1,82 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+using RENLAVO.PlatformComponents;
+
+namespace Tests
+{
+    /// <summary>
+    /// stubs/Backend started once on a free loopback port, with the platform components pointed
+    /// at it as the app's start does.
+    /// </summary>
+    public static class Server
+    {
+        private static readonly Lazy<string> Started = new Lazy<string>(Start);
+
+        public static string BaseUrl => Started.Value;
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static string Start()
+        {
+            var configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
+            var dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Backend/bin", configuration, "net10.0/Backend.dll"));
+            var port = FreePort();
+            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port}")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            var output = new System.Text.StringBuilder();
+            process.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => process.Kill(true);
+
+            var baseUrl = $"http://127.0.0.1:{port}";
+            using (var http = new HttpClient())
+            {
+                for (var i = 0; ; i++)
+                {
+                    try
+                    {
+                        http.GetAsync(baseUrl + "/legal").Result.Dispose();
+                        break;
+                    }
+                    catch (AggregateException) when (i < 200 && !process.HasExited)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    catch (AggregateException e)
+                    {
+                        throw new InvalidOperationException("stubs/Backend did not start: " + output, e);
+                    }
+                }
+            }
+
+            new PlatformComponentsInitializer(new PlatformComponentsInitializer.Configuration
+            {
+                BaseUrl = baseUrl,
+                AppVariantId = "de.welverel.vellania.dd.dorffunk",
+                Auth0BaseUrl = "127.0.0.1:" + port,
+                Auth0ClientId = "dorffunk",
+                Auth0DbConnectionName = "Username-Password-Authentication",
+                Auth0Audience = baseUrl
+            }).Init();
+            return baseUrl;
+        }
+    }
+}
