@@ -28,12 +28,13 @@ namespace Backend
                 if (token == null) return Program.Unauthorized(ctx);
                 lock (s.Lock)
                 {
+                    if (s.Expired(ctx)) return Program.Unauthorized(ctx);
                     var p = s.Find(ctx);
                     if (p == null)
                     {
                         p = new PersonData { Person = new ClientPerson { Id = Guid.NewGuid().ToString(), AccountType = "OAUTH", VerificationStatuses = new List<string>() } };
                         s.Persons[p.Person.Id] = p;
-                        s.TokenToPerson[token] = p.Person.Id;
+                        s.Link(ctx, p.Person.Id);
                     }
                     Apply(p.Person, r);
                     p.Person.Address = r?.Address ?? p.Person.Address;

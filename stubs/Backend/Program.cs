@@ -1,8 +1,12 @@
 // Stand-in for the platform's REST API: entry point. Start with
 //   dotnet run --project stubs/Backend -- --port 5080      (or --urls http://127.0.0.1:5080)
 // Optional: --seed <path to seed.json> (default: seed.json beside the binary).
+// With --https-port N --cert <pfx> [--cert-password P] it also listens on https://127.0.0.1:N
+// (same app: REST API and the sign-in stand-in of AuthEndpoints); make the pfx with make-cert.sh.
+// --token-lifetime <seconds> (default 86400) sets how long the sign-in stand-in's access tokens last.
 using System;
 using System.IO;
+using System.Net;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Builder;
@@ -24,7 +28,20 @@ namespace Backend
                 ContentRootPath = AppContext.BaseDirectory
             });
             var port = builder.Configuration["port"];
-            if (string.IsNullOrEmpty(builder.Configuration["urls"]))
+            var httpsPort = builder.Configuration["https-port"];
+            if (!string.IsNullOrEmpty(httpsPort))
+            {
+                var cert = builder.Configuration["cert"];
+                if (string.IsNullOrEmpty(cert) || !File.Exists(cert))
+                    throw new ArgumentException("--https-port needs --cert <pfx file> (see make-cert.sh)");
+                var certPassword = builder.Configuration["cert-password"] ?? "";
+                builder.WebHost.ConfigureKestrel(k =>
+                {
+                    k.Listen(IPAddress.Loopback, int.Parse(string.IsNullOrEmpty(port) ? "5080" : port));
+                    k.Listen(IPAddress.Loopback, int.Parse(httpsPort), l => l.UseHttps(cert, certPassword));
+                });
+            }
+            else if (string.IsNullOrEmpty(builder.Configuration["urls"]))
                 builder.WebHost.UseUrls("http://127.0.0.1:" + (string.IsNullOrEmpty(port) ? "5080" : port));
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.Logging.AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
@@ -45,6 +62,7 @@ namespace Backend
             LegalEndpoints.Map(app, state);
             GeoAreaEndpoints.Map(app, state);
             AppEndpoints.Map(app, state);
+            AuthEndpoints.Map(app, state, int.TryParse(builder.Configuration["token-lifetime"], out var life) ? life : 86400);
             app.MapFallback((HttpContext ctx) =>
                 Results.Json(State.Error(ctx, 404, "NotFound", "No such path: " + ctx.Request.Method + " " + ctx.Request.Path),
                     statusCode: 404));
@@ -55,9 +73,10 @@ namespace Backend
             Results.Json(State.Error(ctx, 404, error, message), statusCode: 404);
 
         public static IResult Unauthorized(HttpContext ctx) =>
-            Results.Json(State.Error(ctx, 401, "NotAuthenticated", "A bearer token is required"), statusCode: 401);
+            Results.Json(State.Error(ctx, 401, "NotAuthenticated", "A valid bearer token is required"), statusCode: 401);
 
         public static IResult NoPerson(HttpContext ctx) => State.Token(ctx) == null
+                || (ctx.RequestServices.GetService<State>() is State s && s.Expired(ctx))
             ? Unauthorized(ctx)
             : NotFound(ctx, "PersonNotFoundException", "No person is registered for this token");
     }

@@ -28,6 +28,11 @@ namespace Backend
         public readonly Seed Seed;
         public readonly Dictionary<string, GeoAreaNode> Areas = new Dictionary<string, GeoAreaNode>();
         public readonly Dictionary<string, string> TokenToPerson = new Dictionary<string, string>();
+        // Access tokens issued by the sign-in stand-in (AuthEndpoints): token -> account and expiry
+        // (ms); such a token names the person its account is linked to, across sign-ins and refreshes.
+        public readonly Dictionary<string, (string Account, long Expires)> IssuedTokens =
+            new Dictionary<string, (string, long)>();
+        public readonly Dictionary<string, string> AccountToPerson = new Dictionary<string, string>();
         public readonly Dictionary<string, PersonData> Persons = new Dictionary<string, PersonData>();
         // Selected geo areas per caller (person id, or token/anonymous before the person exists).
         public readonly Dictionary<string, List<string>> Selected = new Dictionary<string, List<string>>();
@@ -67,8 +72,26 @@ namespace Backend
         public PersonData Find(HttpContext ctx)
         {
             var token = Token(ctx);
-            if (token == null || !TokenToPerson.TryGetValue(token, out var id)) return null;
+            string id;
+            if (token == null) return null;
+            if (IssuedTokens.TryGetValue(token, out var t))
+            {
+                if (t.Expires <= Now() || !AccountToPerson.TryGetValue(t.Account, out id)) return null;
+            }
+            else if (!TokenToPerson.TryGetValue(token, out id)) return null;
             return Persons.TryGetValue(id, out var p) ? p : null;
+        }
+
+        /// <summary>True when the caller's token was issued by the sign-in stand-in and has expired (call under Lock).</summary>
+        public bool Expired(HttpContext ctx) =>
+            Token(ctx) is string token && IssuedTokens.TryGetValue(token, out var t) && t.Expires <= Now();
+
+        /// <summary>Lets the caller's token name the person: through its account for issued tokens (call under Lock).</summary>
+        public void Link(HttpContext ctx, string personId)
+        {
+            var token = Token(ctx);
+            if (IssuedTokens.TryGetValue(token, out var t)) AccountToPerson[t.Account] = personId;
+            else TokenToPerson[token] = personId;
         }
 
         /// <summary>Key for per-caller data that exists before sign-up (call under Lock).</summary>
@@ -88,6 +111,8 @@ namespace Backend
             Selected.Remove(personId);
             foreach (var t in TokenToPerson.Where(kv => kv.Value == personId).Select(kv => kv.Key).ToList())
                 TokenToPerson.Remove(t);
+            foreach (var a in AccountToPerson.Where(kv => kv.Value == personId).Select(kv => kv.Key).ToList())
+                AccountToPerson.Remove(a);
         }
 
         // ---- legal texts ----
