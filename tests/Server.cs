@@ -31,9 +31,17 @@ namespace Tests
         private static string Start()
         {
             var configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
-            var dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Backend/bin", configuration, "net10.0/Backend.dll"));
+            var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+            var dll = Path.Combine(root, "stubs/Backend/bin", configuration, "net10.0/Backend.dll");
+            var cert = Path.Combine(root, ".cert/backend.pfx");
+            if (!File.Exists(cert))
+            {
+                throw new InvalidOperationException("No certificate for the sign-in's https: run `bash stubs/Backend/make-cert.sh .cert` and set SSL_CERT_FILE=.cert/trust.pem (README)");
+            }
+
             var port = FreePort();
-            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port}")
+            var httpsPort = FreePort();
+            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} --https-port {httpsPort} --cert \"{cert}\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -71,7 +79,7 @@ namespace Tests
             {
                 BaseUrl = baseUrl,
                 AppVariantId = "de.welverel.vellania.dd.dorffunk",
-                Auth0BaseUrl = "127.0.0.1:" + port,
+                Auth0BaseUrl = "127.0.0.1:" + httpsPort,
                 Auth0ClientId = "dorffunk",
                 Auth0DbConnectionName = "Username-Password-Authentication",
                 Auth0Audience = baseUrl
