@@ -75,6 +75,11 @@ namespace Backend
                     return Results.Json(new { });
                 }
             });
+            // The stand-in's own: the caller's registered push endpoints ("platform:token").
+            app.MapGet("/push/endpoint", (HttpContext ctx) =>
+            {
+                lock (s.Lock) { var p = s.Find(ctx); return p == null ? Program.NoPerson(ctx) : Results.Json(p.PushEndpoints.ToList()); }
+            });
             app.MapDelete("/push/endpoint", (HttpContext ctx, string personId, string platform, string token) =>
             {
                 lock (s.Lock)

@@ -25,6 +25,15 @@ namespace Backend
             {
                 lock (s.Lock) { var p = s.Find(ctx); return p == null ? Program.NoPerson(ctx) : Results.Json(s.LegalStatus(p)); }
             });
+            // The pages the legal texts' urlText names (the app downloads them as the texts' content).
+            app.MapGet("/legal/{file}", (HttpContext ctx, string file) =>
+            {
+                var t = s.Seed.LegalTexts.FirstOrDefault(x => x.UrlText?.EndsWith("/legal/" + file) == true);
+                if (t == null) return Program.NotFound(ctx, "LegalTextNotFoundException", "No legal text page " + file);
+                var name = System.Net.WebUtility.HtmlEncode(t.Name);
+                return Results.Content($"<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>{name}</title></head><body><h1>{name}</h1>" +
+                    $"<p>Version {System.Net.WebUtility.HtmlEncode(t.Version)}, {System.Net.WebUtility.HtmlEncode(t.Date)}</p></body></html>", "text/html; charset=utf-8");
+            });
             app.MapPost("/legal/accept", (HttpContext ctx, LegalAcceptRequest r) =>
             {
                 lock (s.Lock)

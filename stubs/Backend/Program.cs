@@ -55,6 +55,10 @@ namespace Backend
             var seedPath = builder.Configuration["seed"];
             if (string.IsNullOrEmpty(seedPath)) seedPath = Path.Combine(AppContext.BaseDirectory, "seed.json");
             var state = new State(seedPath);
+            // seed.json's legal texts name their pages on this server (http://127.0.0.1/legal/<file>): give them its address.
+            var own = string.IsNullOrEmpty(builder.Configuration["urls"]) ? "http://127.0.0.1:" + (string.IsNullOrEmpty(port) ? "5080" : port)
+                : builder.Configuration["urls"].Split(';')[0].TrimEnd('/');
+            foreach (var t in state.Seed.LegalTexts) t.UrlText = t.UrlText?.Replace("http://127.0.0.1/", own + "/");
             builder.Services.AddSingleton(state);
 
             var app = builder.Build();
