@@ -199,7 +199,7 @@ namespace de.bravavex.vellania.dd.BaseComponents {
             }
         }
 
-        public static void Log(string message, LogLevel level, Exception e = null)
+        public static void Log(string message, LogLevel level = LogLevel.INFO, Exception e = null)
         {
             Instance.log(message, level, e);
         }

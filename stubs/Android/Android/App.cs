@@ -4,7 +4,7 @@ using System;
 
 namespace Android.Content
 {
-    public class Context : Java.Lang.Object
+    public partial class Context : Java.Lang.Object
     {
         public const string ActivityService = "activity";
         public const string WindowService = "window";
@@ -51,7 +51,7 @@ namespace Android.Content.PM
 
 namespace Android.App
 {
-    public class Application : Android.Content.ContextWrapper
+    public partial class Application : Android.Content.ContextWrapper
     {
         private static Android.Content.Context _context;
 

@@ -188,7 +188,7 @@ namespace IO.Swagger.Model
                 // Each assignment opens its own write transaction on this shared Realm, even for
                 // an unmanaged entry. It cannot be assigned while a Write on that Realm is already
                 // running.
-                var Realm = Service.BaseDBInstance.RealmInstance;
+                var Realm = RENLAVO.PlatformComponents.Service.BaseDBInstance.RealmInstance;
                 Realm.Write(() =>
                 {
                     AccountEntryTypeEnumString = accountEntryTypeEnumToString(_newAccountEntryTypeEnum);

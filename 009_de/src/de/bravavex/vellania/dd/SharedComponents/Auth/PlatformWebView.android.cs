@@ -10,7 +10,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.Auth
 {
     public class PlatformWebView : IBrowser
     {
-        public Task<BrowserResult> InvokeAsync(BrowserOptions options)
+        public Task<BrowserResult> InvokeAsync(BrowserOptions options, System.Threading.CancellationToken cancellationToken = default)
         {
             if (string.IsNullOrWhiteSpace(options.StartUrl))
             {

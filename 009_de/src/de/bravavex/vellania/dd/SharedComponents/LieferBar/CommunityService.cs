@@ -362,12 +362,12 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                 }
                 else
                 {
-                    Logger.Log("[FetchCommunityContacts] Network issue code: " + result.StatusCode, LogLevel.Error);
+                    Logger.Log("[FetchCommunityContacts] Network issue code: " + result.StatusCode, LogLevel.ERROR);
                 }
             }
             catch (Exception e)
             {
-                Logger.Log("[FetchCommunityContacts] Exception: " + e.Message, LogLevel.Error, e);
+                Logger.Log("[FetchCommunityContacts] Exception: " + e.Message, LogLevel.ERROR, e);
             }
         }
 

@@ -3,7 +3,6 @@ using System.Linq;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
-using RENLAVO.PlatformComponents.Util;
 using IO.Swagger.Model;
 using Xamarin.Essentials;
 

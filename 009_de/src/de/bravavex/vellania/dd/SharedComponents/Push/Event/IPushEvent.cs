@@ -1,6 +1,3 @@
-using de.bravavex.vellania.dd.SharedComponents.DataBaseObject;
-using de.bravavex.vellania.dd.SharedComponents.Push.Event.EventArgs;
-
 namespace de.bravavex.vellania.dd.SharedComponents.Push.Event
 {
     /// <summary>
