@@ -27,6 +27,9 @@ namespace Tests
             });
         });
 
+        /// <summary>Starts the platform (Forms and its main loop) without showing a page.</summary>
+        public static Task StartAsync() => Started.Value;
+
         /// <summary>Shows the page as the app's main page, on the main loop.</summary>
         public static async Task ShowAsync(Page page)
         {

@@ -45,6 +45,7 @@ namespace Backend
                     if (unknown.Count > 0)
                         return Program.NotFound(ctx, "LegalTextNotFoundException", "Unknown legal texts: " + string.Join(", ", unknown));
                     var now = State.Now();
+                    s.Credit(p, "LEGAL_TEXT_ACCEPTED", ids.Distinct().Count(id => !p.Accepted.ContainsKey(id)));
                     foreach (var id in ids) p.Accepted[id] = now;
                     var accepted = s.Seed.LegalTexts.Where(t => ids.Contains(t.LegalTextIdentifier))
                         .Select(t => t.With(s.AcceptanceOf(p, t))).ToList();

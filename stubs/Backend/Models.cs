@@ -169,5 +169,54 @@ namespace Backend
         public List<ClientLegalText> LegalTexts { get; set; } = new List<ClientLegalText>();
         public List<ClientFeature> Features { get; set; } = new List<ClientFeature>();
         public List<ClientPushCategoryUserSetting> PushCategories { get; set; } = new List<ClientPushCategoryUserSetting>();
+        public Dictionary<string, ScoreRule> ScoreRules { get; set; } = new Dictionary<string, ScoreRule>();
+        public List<AchievementSeed> Achievements { get; set; } = new List<AchievementSeed>();
+        public List<ContactPersonSeed> SupportContacts { get; set; } = new List<ContactPersonSeed>();
+        public List<CommunitySeed> Communities { get; set; } = new List<CommunitySeed>();
+    }
+
+    public class ScoreRule { public int Amount { get; set; } public string Text { get; set; } }
+
+    public class AchievementSeed
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Category { get; set; }
+        public string DescriptionText { get; set; }
+        public List<AchievementLevelSeed> Levels { get; set; } = new List<AchievementLevelSeed>();
+    }
+
+    /// <summary>A level is reached at MinScore points and, when Action is given, after Count such ledger entries.</summary>
+    public class AchievementLevelSeed
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string DescriptionText { get; set; }
+        public string ChallengeDescriptionText { get; set; }
+        public int OrderValue { get; set; }
+        public int MinScore { get; set; }
+        public string Action { get; set; }
+        public int Count { get; set; }
+    }
+
+    public class ContactPersonSeed
+    {
+        public string Id { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string PhoneNumber { get; set; }
+        public bool Default { get; set; }
+    }
+
+    public class CommunitySeed
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public long Created { get; set; }
+        public GpsLocation Center { get; set; }
+        public string ShopUrl { get; set; }
+        public string WebappUrl { get; set; }
+        public List<ClientPerson> Contacts { get; set; } = new List<ClientPerson>();
     }
 }

@@ -35,6 +35,7 @@ namespace Backend
                         p = new PersonData { Person = new ClientPerson { Id = Guid.NewGuid().ToString(), AccountType = "OAUTH", VerificationStatuses = new List<string>() } };
                         s.Persons[p.Person.Id] = p;
                         s.Link(ctx, p.Person.Id);
+                        s.Credit(p, "PERSON_CREATED");
                     }
                     Apply(p.Person, r);
                     p.Person.Address = r?.Address ?? p.Person.Address;

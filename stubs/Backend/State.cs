@@ -20,7 +20,12 @@ namespace Backend
             new Dictionary<string, Dictionary<string, (string, long)>>();
         public Dictionary<string, bool> PushLoud = new Dictionary<string, bool>();
         public HashSet<string> PushEndpoints = new HashSet<string>();
+        public List<ScoreEntry> Score = new List<ScoreEntry>(); // the score ledger, oldest first
     }
+
+    public class ScoreEntry { public string Id, Kind, Text; public int Amount; public long Timestamp; }
+
+    public class TempMedia { public string Id, MediaId, Owner, ContentType; public byte[] Bytes; public long Expires; }
 
     public class State
     {
@@ -36,6 +41,9 @@ namespace Backend
         public readonly Dictionary<string, PersonData> Persons = new Dictionary<string, PersonData>();
         // Selected geo areas per caller (person id, or token/anonymous before the person exists).
         public readonly Dictionary<string, List<string>> Selected = new Dictionary<string, List<string>>();
+        // Selected communities per caller (as Selected); temporary media items by id.
+        public readonly Dictionary<string, List<string>> SelectedCommunities = new Dictionary<string, List<string>>();
+        public readonly Dictionary<string, TempMedia> Media = new Dictionary<string, TempMedia>();
 
         public static readonly JsonSerializerOptions SeedOptions = new JsonSerializerOptions(JsonSerializerDefaults.Web)
         {
@@ -133,6 +141,30 @@ namespace Backend
                 OpenLegalTexts = open,
                 AllRequiredAccepted = open.Count == 0
             };
+        }
+
+        // ---- score ----
+        /// <summary>Books the points seed.json's scoreRules give for what the person did (call under Lock).</summary>
+        public void Credit(PersonData p, string kind, int times = 1)
+        {
+            if (p == null || !Seed.ScoreRules.TryGetValue(kind, out var rule)) return;
+            for (var i = 0; i < times; i++)
+                p.Score.Add(new ScoreEntry { Id = Guid.NewGuid().ToString(), Kind = kind, Text = rule.Text, Amount = rule.Amount, Timestamp = Now() });
+        }
+
+        public static int Balance(PersonData p) => p.Score.Sum(e => e.Amount);
+
+        /// <summary>When the level was reached (ms), or null: by the score balance and/or by how often an action was done.</summary>
+        public static long? Reached(PersonData p, AchievementLevelSeed l)
+        {
+            int sum = 0, count = 0;
+            foreach (var e in p.Score)
+            {
+                sum += e.Amount;
+                if (e.Kind == l.Action) count++;
+                if (sum >= l.MinScore && (l.Action == null || count >= Math.Max(1, l.Count))) return e.Timestamp;
+            }
+            return null;
         }
 
         // ---- push ----

@@ -242,7 +242,13 @@ namespace Realms
 
         public bool Contains(T item) => IndexOf(item) >= 0;
 
-        public void CopyTo(T[] array, int arrayIndex) => this.ToList().CopyTo(array, arrayIndex);
+        public void CopyTo(T[] array, int arrayIndex)
+        {
+            foreach (var item in this)
+            {
+                array[arrayIndex++] = item;
+            }
+        }
 
         /// <summary>Enumerates a copy, so the list may change meanwhile.</summary>
         public IEnumerator<T> GetEnumerator()

@@ -284,7 +284,7 @@ namespace IO.Swagger.Model
         public void populateRealmCompatibleListsAndEnums() {
             populateAchievementLevelsList();
             foreach (ClientAchievementLevel level in this.AchievementLevelsList) {
-                level.Icon.populateRealmCompatibleListsAndEnums();
+                level.Icon?.populateRealmCompatibleListsAndEnums();
             }
         }
         /// <summary>

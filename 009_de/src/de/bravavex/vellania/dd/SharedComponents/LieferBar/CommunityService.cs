@@ -159,7 +159,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
             double _longitude = longitude;
             bool _appVariantOnly = false;
             Logger.AlwaysInfo("Fetching nearest community");
-            var result = await apiInstance.FindNearestCommunityUsingGETAsyncWithHttpInfo(_latitude, _longitude, _appVariantOnly);
+            var result = await apiInstance.FindNearestCommunityUsingGETAsyncWithHttpInfo(latitude: _latitude, longitude: _longitude, strict: _appVariantOnly);
             if (result.StatusCode == 200)
             {
                 items = result.Data;
