@@ -14,7 +14,6 @@ using DorfFunkShared.Services.Group.Storage.Model;
 using DorfFunkShared.Services.Organization.Storage;
 using DorfFunkShared.Services.HappeningParticipation.Storage;
 using DorfFunkShared.Services.Common.Storage.Model;
-using DorfFunkShared.Services.Common.Storage.Model.Post;
 using DorfFunkShared.Shared.Service.Model;
 using DorfFunkShared.Services.Documents.Model;
 

@@ -66,7 +66,7 @@ namespace Realms
     {
         private readonly T value;
 
-        private RealmInteger(T value)
+        public RealmInteger(T value)
         {
             this.value = value;
         }

@@ -8,7 +8,6 @@ using RENLAVO.PlatformComponents.Service;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
-using DorfFunkShared.Model;
 using DorfFunkShared.Services.Comment;
 using IO.Swagger.Api;
 using IO.Swagger.Client;

@@ -4,6 +4,7 @@ namespace DorfFunkShared.Services
     using RENLAVO.PlatformComponents.Service;
     using IO.Swagger.Api;
     using IO.Swagger.Model;
+    using de.bravavex.vellania.dd.BaseComponents;
 
     public class GossipService : BaseService
     {

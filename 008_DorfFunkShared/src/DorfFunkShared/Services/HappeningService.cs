@@ -96,7 +96,7 @@ namespace DorfFunkShared.Services
                         .UpdatePagingInformationAsync(response.Data,
                                                       PostPageType.FEED,
                                                       postType: ClientPost.PostTypeEnum.HAPPENING,
-                                                      postSortType: PostSortType.EVENTDATE);
+                                                      sortType: PostSortType.EVENTDATE);
 
                     // A missing Last flag is passed as false.
                     await PostService.Instance
@@ -166,7 +166,7 @@ namespace DorfFunkShared.Services
                         .UpdatePagingInformationAsync(response.Data,
                                                       PostPageType.FEED,
                                                       postType: ClientPost.PostTypeEnum.HAPPENING,
-                                                      postSortType: PostSortType.EVENTDATE);
+                                                      sortType: PostSortType.EVENTDATE);
 
                     await PostService.Instance
                         .PersistClientPostsAsync(posts,
@@ -221,7 +221,7 @@ namespace DorfFunkShared.Services
                         .UpdatePagingInformationAsync(response.Data,
                                                       PostPageType.FEED,
                                                       postType: ClientPost.PostTypeEnum.HAPPENING,
-                                                      postSortType: PostSortType.EVENTDATE);
+                                                      sortType: PostSortType.EVENTDATE);
 
                     await PostService.Instance
                         .PersistClientPostsAsync(posts, ClientPost.PostTypeEnum.HAPPENING, response.Data.Last.GetValueOrDefault());
@@ -345,7 +345,7 @@ namespace DorfFunkShared.Services
                 // fetched result is discarded, and callers get the confirmation.
                 if (responseData?.Post == null)
                 {
-                    _ = await PostService.Instance.FetchClientPostAsync(responseData.PostId);
+                    await PostService.Instance.FetchClientPostAsync(responseData.PostId);
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace DorfFunkShared.Services
 
                 if (responseData?.Post == null)
                 {
-                    _ = await PostService.Instance.FetchClientPostAsync(responseData.PostId);
+                    await PostService.Instance.FetchClientPostAsync(responseData.PostId);
                 }
                 else
                 {

@@ -6,7 +6,6 @@ using DorfFunkShared.Services.Convenience;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Organization;
 using DorfFunkShared.Services.Chat.Storage;
-using DorfFunkShared.Services.Comment.Storage;
 using DorfFunkShared.Services.Convenience.Storage;
 using DorfFunkShared.Services.Group.Storage;
 using DorfFunkShared.Services.Organization.Storage;

@@ -5,8 +5,6 @@ using IO.Swagger.Api;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
 using de.bravavex.vellania.dd.BaseComponents;
-using Logger = RENLAVO.PlatformComponents.Resource.Logger;
-using DorfFunkShared.Localization;
 using DorfFunkShared.Shared.Service.Model;
 
 namespace DorfFunkShared.Services

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
-using RENLAVO.PlatformComponents.Models;
 using RENLAVO.PlatformComponents.Service;
 using IO.Swagger.Api;
 using IO.Swagger.Model;

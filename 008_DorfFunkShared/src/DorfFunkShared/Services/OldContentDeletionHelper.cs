@@ -3,13 +3,11 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
-using de.bravavex.vellania.dd.BaseComponents.Tools;
 using RENLAVO.PlatformComponents.Service;
 using RENLAVO.PlatformComponents.Service.Base;
 using RENLAVO.PlatformComponents.Service.Base.Util;
 using DorfFunkShared.Services.Chat;
 using IO.Swagger.Model;
-using IO.Swagger.Model.Chat;
 using Realms;
 
 namespace DorfFunkShared.Services

@@ -36,6 +36,10 @@ namespace DorfFunkShared.Services {
 
         public static PostService Instance => _instance ?? (_instance = new PostService());
 
+        // Mend: this class reads the shared database as "Realm"; the other services name it
+        // BaseDBInstance.RealmInstance.
+        private static Realm Realm => BaseDBInstance.RealmInstance;
+
         private IGroupService _groupService;
 
         public Dictionary<ClientPost.PostTypeEnum, int> PostTypeToMaximumTextSizeDictionary { get; set; } = new Dictionary<ClientPost.PostTypeEnum, int>();

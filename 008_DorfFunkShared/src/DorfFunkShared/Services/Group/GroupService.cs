@@ -531,9 +531,9 @@ namespace DorfFunkShared.Services.Group
 
         /// <inheritdoc />
         public Task CreateGroupAsync(string description = null, List<string> excludedGeoAreaIds = null,
-            Accessibility accessibility = Accessibility.BYINVITATION,
-            ContentVisibility contentVisibility = ContentVisibility.GROUPMEMBERS,
-            Visibility visibility = Visibility.LOCAL, List<string> includedGeoAreaIds = null,
+            Accessibility accessibility = Accessibility.ApprovalRequired,
+            ContentVisibility contentVisibility = ContentVisibility.Members,
+            Visibility visibility = Visibility.SameHomeArea, List<string> includedGeoAreaIds = null,
             string logoTemporaryMediaItemId = null, string mainGeoAreaId = null, string name = null,
             string shortName = null)
         {
@@ -566,9 +566,9 @@ namespace DorfFunkShared.Services.Group
 
         /// <inheritdoc />
         public Task ChangeGroupAsync(string description = null, List<string> excludedGeoAreaIds = null,
-            Accessibility accessibility = Accessibility.BYINVITATION,
-            ContentVisibility contentVisibility = ContentVisibility.GROUPMEMBERS, string groupId = null,
-            Visibility visibility = Visibility.LOCAL, List<string> includedGeoAreaIds = null,
+            Accessibility accessibility = Accessibility.ApprovalRequired,
+            ContentVisibility contentVisibility = ContentVisibility.Members, string groupId = null,
+            Visibility visibility = Visibility.SameHomeArea, List<string> includedGeoAreaIds = null,
             ClientMediaItemPlaceHolder logo = null, string mainGeoAreaId = null, string name = null,
             string shortName = null)
         {

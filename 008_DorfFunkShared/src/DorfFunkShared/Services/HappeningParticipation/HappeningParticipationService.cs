@@ -9,6 +9,7 @@ using de.bravavex.vellania.dd.BaseComponents;
 using DorfFunkShared.Services.HappeningParticipation.Exchange;
 using DorfFunkShared.Services.HappeningParticipation.Model;
 using DorfFunkShared.Services.HappeningParticipation.Storage;
+using IO.Swagger.Model;
 
 namespace DorfFunkShared.Services.HappeningParticipation
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using RestSharp;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
+using FileParameter = IO.Swagger.Client.FileParameter;
 
 namespace IO.Swagger.Api
 {

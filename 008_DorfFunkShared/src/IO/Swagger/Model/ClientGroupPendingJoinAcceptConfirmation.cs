@@ -7,13 +7,15 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
+using de.bravavex.vellania.dd.SharedComponents.Push;
+using de.bravavex.vellania.dd.SharedComponents.Push.Event;
 
 namespace IO.Swagger.Model {
     /// <summary>
     /// ClientGroupPendingJoinAcceptConfirmation
     /// </summary>
     [DataContract]
-    public class ClientGroupPendingJoinAcceptConfirmation :  IEquatable<ClientGroupPendingJoinAcceptConfirmation>, IValidatableObject
+    public class ClientGroupPendingJoinAcceptConfirmation : EventArgs, IEquatable<ClientGroupPendingJoinAcceptConfirmation>, IValidatableObject, IPushEvent
     { 
         /// <summary>
         /// Defines GroupMembershipStatus
@@ -91,6 +93,19 @@ namespace IO.Swagger.Model {
         /// </summary>
         [DataMember(Name="groupMembershipStatusChanged", EmitDefaultValue=false)]
         public bool? GroupMembershipStatusChanged { get; set; }
+
+        // Merged from the other copy of this class (007 Shared/Push/Event/ClientGroupPendingJoinAcceptConfirmation.cs, left out
+        // of the build): this confirmation also arrives as a push event (CrossPlatformPushManager).
+
+        /// <summary>
+        /// Push event for a group join request that was accepted. Tapping the notification leads to
+        /// no page, because the navigation information is null.
+        /// </summary>
+        public NotificationClickedNavigationInformation NotificationClickedNavigationInformation => null;
+
+        public bool ShouldBeEnergySavingIfSilent { get; set; }
+
+        public bool ShouldSkipInAppNotification { get; set; }
 
         /// <summary>
         /// Returns the string presentation of the object

@@ -11,8 +11,6 @@ using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Net.Http;
-using RENLAVO.PlatformComponents.ServiceClient.ServiceUtils;
-using RENLAVO.PlatformComponents.ServiceClient.ServiceModel;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;

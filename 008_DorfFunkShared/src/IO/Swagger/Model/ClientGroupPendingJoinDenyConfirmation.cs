@@ -7,13 +7,15 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
+using de.bravavex.vellania.dd.SharedComponents.Push;
+using de.bravavex.vellania.dd.SharedComponents.Push.Event;
 
 namespace IO.Swagger.Model {
     /// <summary>
     /// ClientGroupPendingJoinDenyConfirmation
     /// </summary>
     [DataContract]
-    public class ClientGroupPendingJoinDenyConfirmation :  IEquatable<ClientGroupPendingJoinDenyConfirmation>, IValidatableObject
+    public class ClientGroupPendingJoinDenyConfirmation : EventArgs, IEquatable<ClientGroupPendingJoinDenyConfirmation>, IValidatableObject, IPushEvent
     { 
         /// <summary>
         /// Defines GroupMembershipStatus
@@ -89,6 +91,19 @@ namespace IO.Swagger.Model {
         /// </summary>
         [DataMember(Name="groupMembershipStatusChanged", EmitDefaultValue=false)]
         public bool? GroupMembershipStatusChanged { get; set; }
+
+        // Merged from the other copy of this class (007 Shared/Push/Event/ClientGroupPendingJoinDenyConfirmation.cs, left out
+        // of the build): this confirmation also arrives as a push event (CrossPlatformPushManager).
+
+        /// <summary>
+        /// Push event for a group join request that was denied. Tapping the notification leads to
+        /// no page, because the navigation information is null.
+        /// </summary>
+        public NotificationClickedNavigationInformation NotificationClickedNavigationInformation => null;
+
+        public bool ShouldBeEnergySavingIfSilent { get; set; }
+
+        public bool ShouldSkipInAppNotification { get; set; }
 
         /// <summary>
         /// Returns the string presentation of the object

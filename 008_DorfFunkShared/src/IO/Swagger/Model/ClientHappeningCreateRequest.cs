@@ -8,8 +8,6 @@ using Newtonsoft.Json;
 using System.Linq;
 using DorfFunkShared.Services;
 using System.Threading.Tasks;
-using RENLAVO.PlatformComponents.LocationProvider;
-using RENLAVO.PlatformComponents.SQLite;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
@@ -19,7 +17,6 @@ using Realms;
 using RENLAVO.PlatformComponents.Extensions;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Service;
-using RENLAVO.PlatformComponents.ServiceAccess;
 using RENLAVO.PlatformComponents.Settings;
 
 namespace IO.Swagger.Model

@@ -10,14 +10,11 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
-using RENLAVO.PlatformComponents.SQLite;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
 using DorfFunkShared.Services;
 using de.bravavex.vellania.dd.BaseComponents;
-using RENLAVO.PlatformComponents.ServiceAccess;
 using RENLAVO.PlatformComponents.Service;
-using RENLAVO.PlatformComponents.EventLogUpload;
 
 namespace IO.Swagger.Model
 {

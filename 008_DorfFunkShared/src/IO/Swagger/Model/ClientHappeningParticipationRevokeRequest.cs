@@ -10,7 +10,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
-using RENLAVO.PlatformComponents.SQLite;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
 using DorfFunkShared.Services;

@@ -7,9 +7,8 @@ using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
 using Realms;
-using static DorfFunkShared.Services.Clients.Apis.Client.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using de.bravavex.vellania.dd.BaseComponents;
-using DorfFunkShared.Services.Documents.Api;
 using DorfFunkShared.Services.Documents.Model;
 using DorfFunkShared.Shared.Service.Model;
 

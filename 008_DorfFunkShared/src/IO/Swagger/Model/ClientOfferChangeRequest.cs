@@ -16,7 +16,6 @@ using DorfFunkShared.Services;
 using DorfFunkShared.Shared.Service.Model;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.Extensions;
-using RENLAVO.PlatformComponents.Upload.Events;
 using System.Runtime.Serialization;
 using DorfFunkShared.Services.Documents.Model;
 
@@ -280,7 +279,7 @@ namespace IO.Swagger.Model
                             // mediaItem and mediaItemId are null here; the resolved id travels in
                             // TemporaryMediaItemId.
                             ClientMediaItemPlaceHolder realMediaItemPlaceHolder =
-                                new ClientMediaItemPlaceHolder(mediaItem: null, mediaItemId: null)
+                                new ClientMediaItemPlaceHolder(MediaItemId: null, TemporaryMediaItemId: null)
                                 {
                                     TemporaryMediaItemId = realMediaItemId
                                 };
@@ -331,7 +330,7 @@ namespace IO.Swagger.Model
 
                 // A missing category or status falls back to FOR_FREE and OPEN, so the local offer
                 // always has defined values after a partial change.
-                clientOfferPost.Offer.TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.FOR_FREE;
+                clientOfferPost.Offer.TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.GENERAL;
                 clientOfferPost.Offer.TradingStatusEnumValue = TradingStatus ?? DorfFunkShared.Shared.Service.Model.TradingStatusEnum.OPEN;
 
                 // The images are copied before Clear, because Clear empties the managed list that

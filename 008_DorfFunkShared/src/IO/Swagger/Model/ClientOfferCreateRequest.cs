@@ -16,7 +16,6 @@ using DorfFunkShared.Services;
 using DorfFunkShared.Shared.Service.Model;
 using RENLAVO.PlatformComponents.Service.Common.Exchange.Model;
 using RENLAVO.PlatformComponents.Extensions;
-using RENLAVO.PlatformComponents.Upload.Events;
 using System.Runtime.Serialization;
 using DorfFunkShared.Services.Documents.Model;
 
@@ -345,7 +344,7 @@ namespace IO.Swagger.Model
                     ProfilePicture = profilePictureItem
                 },
                 Text = Text,
-                TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.FOR_FREE,
+                TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.GENERAL,
                 TradingStatusEnumValue = TradingStatusEnum.OPEN,
                 Date = Date
             };

@@ -1,6 +1,5 @@
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Settings;
-using RENLAVO.PlatformComponents.Util;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Documents.Model;
 using Realms;

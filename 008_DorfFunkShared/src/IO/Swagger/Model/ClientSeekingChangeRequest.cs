@@ -313,7 +313,7 @@ namespace IO.Swagger.Model
                 post.Seeking.Text = Text;
                 post.Seeking.LastModified = DateTimeUtils.toUtcMillis(DateTime.Now);
                 // A missing category or status falls back to OPEN in the local copy.
-                post.Seeking.TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.OPEN;
+                post.Seeking.TradingCategoryEnumValue = TradingCategory ?? DorfFunkShared.Shared.Service.Model.TradingCategoryEnum.GENERAL;
                 post.Seeking.TradingStatusEnumValue = this.TradingStatus ?? DorfFunkShared.Shared.Service.Model.TradingStatusEnum.OPEN;
                 // The images are copied before Clear, because Clear empties the live Realm list
                 // and the loop below would otherwise see nothing. An old image survives only if

@@ -336,7 +336,7 @@ namespace IO.Swagger.Model
             seekingPost.Text = this.Text;
             // The category falls back to OPEN when none is given, and a new post always starts
             // with status OPEN.
-            seekingPost.TradingCategoryEnumValue = TradingCategory ??  TradingCategoryEnum.OPEN;
+            seekingPost.TradingCategoryEnumValue = TradingCategory ??  TradingCategoryEnum.GENERAL;
             seekingPost.TradingStatusEnumValue = DorfFunkShared.Shared.Service.Model.TradingStatusEnum.OPEN;
             seekingPost.Date = this.Date;
             var seeking = seekingPost;

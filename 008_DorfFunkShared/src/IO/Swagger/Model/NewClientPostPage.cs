@@ -244,6 +244,14 @@ namespace IO.Swagger.Model
         public List<ClientPost> Content { get; set; }
 
         /// <summary>
+        /// Mend: PostService and HappeningService read the page of an API response under the name
+        /// "Data" (newPostPage.Data); that is this page itself. Neither stored nor sent.
+        /// </summary>
+        [Ignored]
+        [JsonIgnore]
+        public NewClientPostPage Data => this;
+
+        /// <summary>
         /// Posts are persisted here, not in Content. Content is ignored by the database, so it is
         /// null on a page read back from storage. The list is created lazily and cached in the
         /// field.

@@ -9,7 +9,7 @@ namespace DorfFunkShared.Services.Chat.Mapper
         EnumMapper<FilterStatusEnum, FilterStatus>
     {
         [NotNull] public static readonly EnumMapper<FilterStatusEnum, FilterStatus> Default =
-            new ChatFilterStatusMapper {{FilterStatusEnum.BLOCKED, FilterStatus.BLOCKED}, {FilterStatusEnum.FLAGGED, FilterStatus.FLAGGED}};
+            new ChatFilterStatusMapper {{FilterStatusEnum.BLOCKED, FilterStatus.Blocked}, {FilterStatusEnum.FLAGGED, FilterStatus.Flagged}};
 
     }
 }

@@ -1,9 +1,7 @@
-using RENLAVO.PlatformComponents.Service.Base.Exchange.Model;
 using RENLAVO.PlatformComponents.Service.Base.Mapper;
-using RENLAVO.PlatformComponents.Service.Base.Storage.Model;
-using DorfFunkShared.Services.Common.Exchange.Model;
 using DorfFunkShared.Services.Common.Model;
 using DorfFunkShared.Services.Common.Storage.Model;
+using IO.Swagger.Model;
 
 namespace DorfFunkShared.Services.Common.Mapper
 {

@@ -252,7 +252,7 @@ namespace DorfFunkShared.Services.Group.Exchange
 
         public Task<List<ClientPersonReference>> GetGroupAdminsAsync(string groupId)
         {
-            return RunAuthorizedAsync(async () => await _api.GetAllGroupAdminsByGroupIdUsingGETAsync(groupId).ConfigureAwait(false));
+            return RunAuthorizedAsync<List<ClientPersonReference>>(async () => await _api.GetAllGroupAdminsByGroupIdUsingGETAsync(groupId).ConfigureAwait(false));
         }
 
         #endregion

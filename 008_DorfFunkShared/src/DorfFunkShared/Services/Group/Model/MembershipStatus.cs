@@ -36,5 +36,9 @@ namespace DorfFunkShared.Services.Group.Model
         /// applicant.
         /// </summary>
         NotMember = 4,
+
+        // The names GroupService uses for these states (same values, so they match up).
+        Member = Approved,
+        InvitationPending = Pending,
     }
 }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using RENLAVO.PlatformComponents.Service.Base.Mapper;
 using RENLAVO.PlatformComponents.Service.Base.Storage;
 using RENLAVO.PlatformComponents.Service.Base.Storage.Cache;
-using RENLAVO.PlatformComponents.Service.Base.Storage.Visitor;
 using RENLAVO.PlatformComponents.Service.Base.Util;
 using RENLAVO.PlatformComponents.Service.Common.Model;
 using DorfFunkShared.Services.Group.Model;

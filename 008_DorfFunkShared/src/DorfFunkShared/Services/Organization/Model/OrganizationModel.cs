@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DorfFunkShared.Services.Common.Model;
-using DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
+using static DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
 
 namespace DorfFunkShared.Services.Organization.Model
 {

@@ -6,7 +6,7 @@ namespace DorfFunkShared.Shared.Service.Model
     /// This service generates teh paging information required to pull data
     /// in pages from a grapevine server.
     /// </summary>
-    public class PostPagingInformation
+    public partial class PostPagingInformation
     {
         /// <summary>
         /// Cursor state for loading posts page by page. The nullable time fields hold the edge of

@@ -1,4 +1,4 @@
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using Realms;
 using de.bravavex.vellania.dd.BaseComponents;
 using DorfFunkShared.Services;
@@ -6,7 +6,7 @@ using DorfFunkShared.Services;
 namespace DorfFunkShared.Shared.Service.Model
 {
 	[PreserveAttribute(AllMembers = true)]
-    public class PostPagingInformation : RealmObject
+    public partial class PostPagingInformation : RealmObject
     {
 
 		[Realms.PrimaryKey]

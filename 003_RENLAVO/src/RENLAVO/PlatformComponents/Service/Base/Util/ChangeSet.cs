@@ -31,6 +31,10 @@ namespace RENLAVO.PlatformComponents.Service.Base.Util
 
         public bool IsEmpty => !HasCreated && !HasUpdated && !HasDeleted;
 
+        public ChangeSet(IReadOnlyCollection<T> created) : this(created, new Update<T>[0], new T[0])
+        {
+        }
+
         public ChangeSet(IReadOnlyCollection<T> created, IReadOnlyCollection<Update<T>> updated,
             IReadOnlyCollection<T> deleted, bool allDeleted = false)
         {

@@ -42,5 +42,16 @@ namespace DorfFunkShared.Services.Common.Storage.Model
         /// Longitude.
         /// </summary>
         public double? Longitude { get; set; }
+
+        // Merged from StoredAddress.2.cs (the other copy of this class, left out of the build):
+        // the members only that copy has.
+        public string HouseNumber { get; set; }
+        public string AdditionalInfo { get; set; }
+        public string ZipCode { get; set; }
+        public string Country { get; set; }
+        /// <summary>
+        /// Time the address was last used, as stored by the caller.
+        /// </summary>
+        public long LastUsedTime { get; set; }
     }
 }

@@ -60,5 +60,26 @@ namespace DorfFunkShared.Services.Convenience.Storage.Model
         [Preserve]
         [WovenProperty]
         public string UrlLabel { get; set; }
+
+        // Merged from StoredConvenience.2.cs (the other copy of this class, left out of the
+        // build): the members only that copy has (its URL is this copy's Url).
+        [Preserve]
+        [WovenProperty]
+        public string IconName { get; set; }
+        [Preserve]
+        [WovenProperty]
+        public string Category { get; set; }
+        [Preserve]
+        [WovenProperty]
+        public IList<IO.Swagger.Model.Address> Addresses { get; }
+        [Preserve]
+        [WovenProperty]
+        public string Phone { get; set; }
+        [Preserve]
+        [WovenProperty]
+        public string email { get; set; }
+        [Preserve]
+        [WovenProperty]
+        public IList<string> OpeningLines { get; }
     }
 }

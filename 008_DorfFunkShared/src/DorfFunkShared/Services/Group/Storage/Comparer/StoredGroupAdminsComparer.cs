@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 
 using RENLAVO.PlatformComponents.Service.Person.Storage.Comparer;

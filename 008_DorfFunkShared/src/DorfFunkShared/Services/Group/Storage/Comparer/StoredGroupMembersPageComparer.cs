@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 
 using DorfFunkShared.Services.Group.Storage.Model;
