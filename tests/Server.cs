@@ -17,6 +17,13 @@ namespace Tests
     {
         private static readonly Lazy<string> Started = new Lazy<string>(Start);
 
+        /// <summary>Each test run keeps the app's settings and preferences in a folder of its own.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void UseFreshDataFolder()
+        {
+            Environment.SetEnvironmentVariable("DORFFUNK_DATA", Path.Combine(Path.GetTempPath(), "dorffunk-tests-" + Guid.NewGuid().ToString("N")));
+        }
+
         public static string BaseUrl => Started.Value;
 
         private static int FreePort()

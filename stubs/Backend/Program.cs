@@ -67,6 +67,8 @@ namespace Backend
             GeoAreaEndpoints.Map(app, state);
             AppEndpoints.Map(app, state);
             SharedEndpoints.Map(app, state);
+            GrapevineEndpoints.Map(app, state);
+            CommunicationEndpoints.Map(app, state);
             AuthEndpoints.Map(app, state, int.TryParse(builder.Configuration["token-lifetime"], out var life) ? life : 86400);
             app.MapFallback((HttpContext ctx) =>
                 Results.Json(State.Error(ctx, 404, "NotFound", "No such path: " + ctx.Request.Method + " " + ctx.Request.Path),

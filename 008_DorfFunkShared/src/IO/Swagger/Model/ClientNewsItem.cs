@@ -132,7 +132,10 @@ namespace IO.Swagger.Model
         /// Gets ImagesList
         /// </summary>
         [Preserve]
-        public IList<MediaItem> ImagesList { get; }
+        [WovenProperty]
+        public IList<MediaItem> ImagesList => imagesList ??
+            (imagesList = IsManaged ? GetListValue<MediaItem>("ImagesList") : new List<MediaItem>());
+        private IList<MediaItem> imagesList;
 
         /// <summary>
         /// Gets or Sets Text
@@ -356,7 +359,10 @@ namespace IO.Swagger.Model
         /// Gets AttachmentsList
         /// </summary>
         [Preserve]
-        public IList<ClientDocumentItem> AttachmentsList { get; }
+        [WovenProperty]
+        public IList<ClientDocumentItem> AttachmentsList => attachmentsList ??
+            (attachmentsList = IsManaged ? GetListValue<ClientDocumentItem>("AttachmentsList") : new List<ClientDocumentItem>());
+        private IList<ClientDocumentItem> attachmentsList;
 
         public void PrepareAttachmentsForRealm()
         {
