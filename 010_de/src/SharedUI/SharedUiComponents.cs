@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.SharedUI.More;
-using de.bravavex.vellania.dd.SharedUI.More.Information.About;
+using static de.bravavex.vellania.dd.SharedUI.More.Information.About;
 using SharedUI.Util;
 
 namespace SharedUI {

@@ -1,4 +1,3 @@
-using de.bravavex.vellania.dd.SharedComponents.Navigation;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
 

@@ -18,7 +18,6 @@ using RENLAVO.PlatformComponents.Service.Onboarding;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Settings;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
-using RENLAVO.Xam.BaseUI.Popups;
 using Microsoft.AppCenter.Analytics;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;

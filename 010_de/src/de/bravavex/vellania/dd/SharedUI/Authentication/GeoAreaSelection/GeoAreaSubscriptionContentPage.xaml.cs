@@ -7,7 +7,6 @@ using RENLAVO.PlatformComponents.Service.Features.Storage;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
-using RENLAVO.Xam.BaseUI.Extensions;
 using Microsoft.AppCenter.Analytics;
 using Plugin.Connectivity;
 using System;

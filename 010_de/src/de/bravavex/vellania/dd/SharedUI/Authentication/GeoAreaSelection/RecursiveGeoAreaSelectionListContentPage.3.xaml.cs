@@ -1,7 +1,4 @@
 using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection.ViewCells;
-using RENLAVO.PlatformComponents.Debugging;
-using RENLAVO.PlatformComponents.Serialization.Model.Exception;
-using RENLAVO.PlatformComponents.Service.GeoArea.Endpoint;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using System;

@@ -1,4 +1,3 @@
-using RENLAVO.PlatformComponents.Service.Account;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection.ViewCells;

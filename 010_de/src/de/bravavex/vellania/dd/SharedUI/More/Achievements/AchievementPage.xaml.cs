@@ -1,10 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.SharedComponents.Service;
-using de.bravavex.vellania.dd.SharedUI.Account;
-using de.bravavex.vellania.dd.SharedUI.ClientAppShellShare;
-using de.bravavex.vellania.dd.SharedUI.CommonViews.CommonAlertDialog;
-using de.bravavex.vellania.dd.SharedUI.Text;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using RENLAVO.Xam.BaseUI.LoadingIndicator;
@@ -15,7 +11,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using de.bravavex.vellania.dd.BaseComponents;
 using System.Linq;
-using RENLAVO.Xam.BaseUI.Localisation;
 using System.Windows.Input;
 
 namespace de.bravavex.vellania.dd.SharedUI.More.Achievements

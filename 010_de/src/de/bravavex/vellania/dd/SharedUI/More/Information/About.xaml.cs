@@ -1,5 +1,4 @@
 using System;
-using de.bravavex.vellania.dd.SharedUI.Pages;
 using RENLAVO.Xam.BaseUI.WebViewPopup;
 using IO.Swagger.Api;
 using Xamarin.Forms;

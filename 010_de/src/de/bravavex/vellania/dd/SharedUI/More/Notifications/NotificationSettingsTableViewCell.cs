@@ -1,4 +1,3 @@
-using de.bravavex.vellania.dd.SharedComponents.Notifications;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

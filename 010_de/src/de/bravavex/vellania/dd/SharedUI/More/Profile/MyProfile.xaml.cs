@@ -1,6 +1,5 @@
 #nullable enable
 using de.bravavex.vellania.dd.BaseComponents;
-using de.bravavex.vellania.dd.Broadcasts;
 using de.bravavex.vellania.dd.SharedComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedComponents.LieferBar;
