@@ -35,19 +35,11 @@ namespace Tests
     [Collection("Server")]
     public class DorfFunkSharedCommunicationTests
     {
-        private const string Password = "Geheim-123";
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
 
         private static async Task<(string Id, string Email)> SignUpAsync(string firstName = "Anna")
         {
-            _ = Server.BaseUrl;
-            var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
-            Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
-            // Sent again if a handler of the previous person's sign-in still ran in between (the
-            // server answers the same person for the same account).
-            for (var i = 0; i < 3 && (i == 0 || !AuthManager.Instance.IsLoggedIn); i++)
-                await PersonService.Instance.SendCreatePersonRequestAsync(firstName, "Muster", email, Eppenbrunn);
-            Assert.True(AuthManager.Instance.IsLoggedIn);
+            var email = await Server.SignUpAsync(firstName: firstName);
             return (PlatformComponentsSettings.PersonId, email);
         }
 
@@ -81,7 +73,7 @@ namespace Tests
             Assert.Equal(0, (await chats.GetChatAsync(chat.Id)).UnreadMessageCount ?? 0);
 
             // The author finds the chat with both messages unread, until it is read.
-            Assert.True(AuthManager.Instance.LoginEmailPassword(author.Email, Password, null));
+            Assert.True(AuthManager.Instance.LoginEmailPassword(author.Email, Server.Password, null));
             var own = (await chats.GetChatsAsync()).Single(c => c.Id == chat.Id);
             Assert.Equal(2, own.UnreadMessageCount);
             Assert.Equal("Wann brauchst du sie?", own.LastMessage.Message);

@@ -32,15 +32,6 @@ namespace Tests
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
         private const string Otterberg = "c0a80001-0000-4000-8000-000000000021";
 
-        private static async Task SignUpAsync(string homeArea = Eppenbrunn)
-        {
-            _ = Server.BaseUrl;
-            var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
-            Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, "Geheim-123", null));
-            await PersonService.Instance.SendCreatePersonRequestAsync("Anna", "Muster", email, homeArea);
-            Assert.True(AuthManager.Instance.IsLoggedIn);
-        }
-
         private static async Task<string> GossipAsync(string text, List<string> documents = null) =>
             (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest(text)
                 { TemporaryDocumentItemIds = documents })).PostId;
@@ -50,9 +41,9 @@ namespace Tests
         [Fact]
         public async Task FeedIsPagedPerTypeAndGeoArea()
         {
-            await SignUpAsync(Otterberg);
+            await Server.SignUpAsync(Otterberg);
             var elsewhere = await GossipAsync("Nicht in Eppenbrunn");
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var ids = new List<string>();
             for (var i = 0; i < 3; i++) ids.Add(await GossipAsync("Plausch " + i));
             var offer = (await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: "Biete Äpfel"))).PostId;
@@ -77,7 +68,7 @@ namespace Tests
         [Fact]
         public async Task PostsOfEachTypeAreCreatedChangedAndDeleted()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             await SuggestionService.Instance.FetchSuggestionCategoriesAsync();
             var category = SuggestionService.Instance.GetSuggestionCategories().First().Id;
             var start = DateTimeOffset.UtcNow.AddDays(3).ToUnixTimeMilliseconds();
@@ -114,7 +105,7 @@ namespace Tests
         [Fact]
         public async Task CommentsLikesAndFlagsReachTheServerAndTheStore()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var post = await GossipAsync("Wer kommt mit?");
             var comment = (await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich!"))).CommentId;
             await CommentService.Instance.SendClientCommentChangeRequestAsync(new ClientCommentChangeRequest { CommentId = comment, Text = "Ich auch!" });
@@ -140,7 +131,7 @@ namespace Tests
         [Fact]
         public async Task HappeningParticipationIsConfirmedAndRevoked()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var happening = (await HappeningService.Instance.SendClientHappeningCreateRequestAsync(new ClientHappeningCreateRequest(
                 StartTime: DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds(), Text: "Dorffest"))).PostId;
 
@@ -158,7 +149,7 @@ namespace Tests
         [Fact]
         public async Task DocumentsAreUploadedAttachedAndDeleted()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var temp = await DocumentService.Instance.UploadTemporaryDocumentItemAsync(new MemoryStream(Encoding.UTF8.GetBytes("%PDF-1.4 Plan")), "plan.pdf");
             Assert.NotNull(DocumentService.Instance.GetTemporaryDocumentItem(temp));
             var post = await GossipAsync("Mit Plan", new List<string> { temp });
@@ -176,7 +167,7 @@ namespace Tests
         [Fact]
         public async Task OldContentDeletionRemovesOldPostsOfOthersAndKeepsRecentOnes()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var recent = await GossipAsync("Neu");
             await PostService.Instance.FetchClientPostAsync(recent);
             var old = DateTimeOffset.UtcNow.AddDays(-200).ToUnixTimeMilliseconds();

@@ -70,21 +70,9 @@ namespace Tests
     [Collection("Server")]
     public class PlatformServiceTests
     {
-        private const string Password = "Geheim-123";
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
         private const string Trulben = "c0a80001-0000-4000-8000-000000000012";
         private const string Hilst = "c0a80001-0000-4000-8000-000000000013";
-
-        /// <summary>Signs up a new account and creates its person, as the app's onboarding does.</summary>
-        private static async Task<string> SignUpAsync()
-        {
-            _ = Server.BaseUrl;
-            var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
-            Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
-            await PersonService.Instance.SendCreatePersonRequestAsync("Anna", "Muster", email, Eppenbrunn);
-            Assert.True(AuthManager.Instance.IsLoggedIn);
-            return email;
-        }
 
         private static async Task<string> GetAsync(string path)
         {
@@ -96,12 +84,12 @@ namespace Tests
         [Fact]
         public async Task SignUpSignInWithEmailAndPasswordAndLogOut()
         {
-            var email = await SignUpAsync();
+            var email = await Server.SignUpAsync();
             Assert.Equal(email, AuthManager.Email);
 
-            Assert.False(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
+            Assert.False(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Server.Password, null));
             Assert.False(AuthManager.Instance.LoginEmailPassword(email, "wrong", null));
-            Assert.True(AuthManager.Instance.LoginEmailPassword(email, Password, null));
+            Assert.True(AuthManager.Instance.LoginEmailPassword(email, Server.Password, null));
             Assert.Equal(email, AuthManager.Email);
 
             AuthManager.Instance.Logout();
@@ -112,7 +100,7 @@ namespace Tests
         [Fact]
         public async Task AnExpiredTokenIsRefreshedAgainstTheSignIn()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var old = AuthManager.AccessToken;
             AuthManager.ExpirationTimestamp = 1;
             AuthManager.OverrideUseCustomRefresh = true;
@@ -134,7 +122,7 @@ namespace Tests
         [Fact]
         public async Task HomeAndSelectedGeoAreasAreChosen()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             await GeoAreaService.Instance.FetchAvailableGeoAreasAsync();
 
             await GeoAreaService.Instance.SendChangeHomeAreaEventAsync(Trulben);
@@ -153,7 +141,7 @@ namespace Tests
         [Fact]
         public async Task LegalTextsAreAccepted()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             await LegalService.Instance.FetchLegalTextsAsync();
             var open = LegalService.Instance.GetToBeAcceptedLegalTexts().Select(t => t.LegalTextIdentifier).ToList();
             Assert.Equal(2, open.Count);
@@ -169,7 +157,7 @@ namespace Tests
         [Fact]
         public async Task OnboardingStatusAndVersionCheckAreRead()
         {
-            var email = await SignUpAsync();
+            var email = await Server.SignUpAsync();
 
             var status = Assert.IsType<ClientOnboardingStatus>(
                 await OnboardingService.Instance.FetchOnboardingStatus(CheckVersionPlatform.Android, "1.2.0"));
@@ -188,9 +176,9 @@ namespace Tests
         [Fact]
         public async Task PersonIsCreatedUpdatedAndBlocksAnother()
         {
-            var email = await SignUpAsync();
+            var email = await Server.SignUpAsync();
             var other = PersonService.Instance.GetOwnPersonFromDB().Id;
-            await SignUpAsync();
+            await Server.SignUpAsync();
             Assert.Equal(email, PersonService.Instance.GetPersonDataWithID(other).Email);
 
             await PersonService.Instance.SendUpdatePersonRequestAsync(new ClientPersonUpdateRequest(FirstName: "Berta", NickName: "Bertl"));
@@ -204,7 +192,7 @@ namespace Tests
         [Fact]
         public async Task UserDataKeyValuesAreStoredAndDeleted()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
 
             await UserDataService.Instance.StoreUserDataAsync("settings", "theme", "dark");
             await UserDataService.Instance.StoreUserDataMapAsync("seen", new Dictionary<string, string> { ["a"] = "1", ["b"] = "2" });
@@ -219,7 +207,7 @@ namespace Tests
         [Fact]
         public async Task PushEndpointIsRegisteredAndUnregistered()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
 
             await NotificationService.Instance.RegisterForNotificationsAsync("fcm-token-1", "FCM");
             Assert.Contains("FCM:fcm-token-1", await GetAsync("/push/endpoint"));
@@ -231,7 +219,7 @@ namespace Tests
         [Fact]
         public async Task AnEventQueuedOfflineIsSentWhenTheConnectionIsBack()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var ids = new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" };
             try
             {

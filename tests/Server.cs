@@ -5,7 +5,11 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using RENLAVO.PlatformComponents;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Person;
+using Xunit;
 
 namespace Tests
 {
@@ -15,6 +19,8 @@ namespace Tests
     /// </summary>
     public static class Server
     {
+        public const string Password = "Geheim-123";
+
         private static readonly Lazy<string> Started = new Lazy<string>(Start);
 
         /// <summary>Each test run keeps the app's settings and preferences in a folder of its own.</summary>
@@ -25,6 +31,23 @@ namespace Tests
         }
 
         public static string BaseUrl => Started.Value;
+
+        /// <summary>
+        /// Signs up a new account and creates its person, as the app's onboarding does; returns
+        /// the email.
+        /// </summary>
+        public static async Task<string> SignUpAsync(string homeArea = "c0a80001-0000-4000-8000-000000000011", string firstName = "Anna")
+        {
+            _ = BaseUrl;
+            var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
+            Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
+            // Sent again if a handler of the previous person's sign-in still ran in between (the
+            // server answers the same person for the same account).
+            for (var i = 0; i < 3 && (i == 0 || !AuthManager.Instance.IsLoggedIn); i++)
+                await PersonService.Instance.SendCreatePersonRequestAsync(firstName, "Muster", email, homeArea);
+            Assert.True(AuthManager.Instance.IsLoggedIn);
+            return email;
+        }
 
         private static int FreePort()
         {

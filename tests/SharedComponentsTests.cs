@@ -31,20 +31,9 @@ namespace Tests
     [Collection("Server")]
     public class SharedComponentsTests
     {
-        private const string Password = "Geheim-123";
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
         private const string Suedwestpfalz = "LieferBar Südwestpfalz";
         private const string Kaiserslautern = "LieferBar Kaiserslautern";
-
-        private static async Task<string> SignUpAsync()
-        {
-            _ = Server.BaseUrl;
-            var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
-            Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
-            await PersonService.Instance.SendCreatePersonRequestAsync("Anna", "Muster", email, Eppenbrunn);
-            Assert.True(AuthManager.Instance.IsLoggedIn);
-            return email;
-        }
 
         [Fact]
         public async Task HostedLoginInTheBrowserLogsIn()
@@ -61,7 +50,7 @@ namespace Tests
                 .ToDictionary(m => WebUtility.HtmlDecode(m.Groups[1].Value), m => WebUtility.HtmlDecode(m.Groups[2].Value));
             Assert.Equal("signUp", form["initialScreen"]);
             form["email"] = email;
-            form["password"] = Password;
+            form["password"] = Server.Password;
             form["action"] = "signup";
             using var answer = await browser.PostAsync(new Uri(new Uri(start), "/authorize"), new FormUrlEncodedContent(form));
             Assert.Equal(HttpStatusCode.Redirect, answer.StatusCode);
@@ -78,7 +67,7 @@ namespace Tests
         [Fact]
         public async Task FeatureFlagsComeFromTheServerAndAreOverriddenLocally()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             const string special = "de.welverel.vellania.dd.dorffunk.specialpost", gossip = "de.welverel.vellania.dd.dorffunk.gossip";
             await OnboardingService.Instance.FetchOnboardingStatus(CheckVersionPlatform.Android, "1.2.0");
 
@@ -106,7 +95,7 @@ namespace Tests
         public async Task ScoreAccountAndAchievementsFollowWhatThePersonDid()
         {
             await Phone.StartAsync(); // the services tell their listeners on the main thread
-            await SignUpAsync();
+            await Server.SignUpAsync();
             await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
                 new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
 
@@ -124,7 +113,7 @@ namespace Tests
         [Fact]
         public async Task AMediaItemIsUploadedFetchedAndDeleted()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var bytes = Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray();
 
             var id = await MediaService.Instance.UploadTemporaryMediaItemAsync(new MemoryStream(bytes), "post-1");
@@ -141,7 +130,7 @@ namespace Tests
         [Fact]
         public async Task TheSupportContactIsTheServersDefault()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
 
             await SupportService.Instance.FetchSupporterAsync();
             Assert.Equal("support@dorffunk.example", SupportService.Instance.GetCurrentSupportContact().Email);
@@ -187,7 +176,7 @@ namespace Tests
         [Fact]
         public async Task TheCommunityIsChosenNearestHomeAndSelected()
         {
-            await SignUpAsync();
+            await Server.SignUpAsync();
             var service = CommunityService.Instance;
             var changes = new List<string>();
             EventHandler onChanged = (s, e) => changes.Add(CommunityService.communityId);
