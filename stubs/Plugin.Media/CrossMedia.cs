@@ -65,22 +65,8 @@ namespace Plugin.Media
             }
         }
 
-        /// <summary>
-        /// The app's data folder: $DORFFUNK_DATA, else the user's local application data folder's
-        /// DorfFunk/ (as the Plugin.Settings and Xamarin.Essentials stand-ins keep theirs).
-        /// </summary>
-        internal static string DataFolder
-        {
-            get
-            {
-                var folder = Environment.GetEnvironmentVariable("DORFFUNK_DATA");
-                if (string.IsNullOrEmpty(folder))
-                {
-                    folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DorfFunk");
-                }
-                return folder;
-            }
-        }
+        /// <summary>The app's data folder, as the phone gives it.</summary>
+        internal static string DataFolder => Xamarin.Essentials.FileSystem.AppDataDirectory;
     }
 
     internal sealed class MediaImplementation : IMedia

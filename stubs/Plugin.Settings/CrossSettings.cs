@@ -29,9 +29,6 @@ namespace Plugin.Settings
     /// </summary>
     public class JsonFileSettings : ISettings
     {
-        /// <summary>The environment variable that overrides the data folder.</summary>
-        public const string DataFolderVariable = "DORFFUNK_DATA";
-
         private readonly object fileLock = new object();
         private readonly Dictionary<string, Dictionary<string, string>> stores = new Dictionary<string, Dictionary<string, string>>();
         private readonly string folderOverride;
@@ -52,12 +49,7 @@ namespace Plugin.Settings
                 {
                     return folderOverride;
                 }
-                var data = Environment.GetEnvironmentVariable(DataFolderVariable);
-                if (!string.IsNullOrEmpty(data))
-                {
-                    return data;
-                }
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DorfFunk");
+                return Xamarin.Essentials.FileSystem.AppDataDirectory;
             }
         }
 

@@ -1,5 +1,6 @@
-// Stand-in for Xamarin.Essentials' Preferences: the phone's key/values, kept in
-// preferences.json under $DORFFUNK_DATA (else <LocalApplicationData>/DorfFunk), so a restart keeps them.
+// Stand-in for Xamarin.Essentials' FileSystem and Preferences: the app's data folder is
+// $DORFFUNK_DATA (else <LocalApplicationData>/DorfFunk); the phone's key/values are kept in
+// preferences.json there, so a restart keeps them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,23 +8,26 @@ using System.Text.Json;
 
 namespace Xamarin.Essentials
 {
-    public static class Preferences
+    public static class FileSystem
     {
-        private static readonly object Gate = new object();
-
-        private static string FilePath
+        /// <summary>The app's own data folder.</summary>
+        public static string AppDataDirectory
         {
             get
             {
                 var folder = Environment.GetEnvironmentVariable("DORFFUNK_DATA");
-                if (string.IsNullOrEmpty(folder))
-                {
-                    folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DorfFunk");
-                }
-
-                return Path.Combine(folder, "preferences.json");
+                return string.IsNullOrEmpty(folder)
+                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DorfFunk")
+                    : folder;
             }
         }
+    }
+
+    public static class Preferences
+    {
+        private static readonly object Gate = new object();
+
+        private static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "preferences.json");
 
         private static Dictionary<string, string> Load()
         {
