@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
@@ -49,11 +48,6 @@ namespace Backend
 
     public static class CommunicationEndpoints
     {
-        private static readonly HttpClient Own = new HttpClient(new HttpClientHandler
-        {
-            ServerCertificateCustomValidationCallback = (m, c, ch, e) => m.RequestUri.IsLoopback
-        });
-
         public static readonly object[] Organizations =
         {
             new
@@ -142,16 +136,6 @@ namespace Backend
                 ch.Participants.First(p => p.PersonId == sender).ReadTime = now;
                 return m;
             }
-            // The author of a post or comment, asked from this server's own path with the caller's token.
-            async Task<string> AuthorOf(HttpContext ctx, string path)
-            {
-                using var req = new HttpRequestMessage(HttpMethod.Get, ctx.Request.Scheme + "://" + ctx.Request.Host + path);
-                req.Headers.TryAddWithoutValidation("Authorization", (string)ctx.Request.Headers["Authorization"]);
-                using var answer = await Own.SendAsync(req);
-                if (!answer.IsSuccessStatusCode) return null;
-                using var doc = JsonDocument.Parse(await answer.Content.ReadAsStringAsync());
-                return CreatorId(doc.RootElement);
-            }
             async Task<IResult> Start(HttpContext ctx, string kind, Func<Communication.Chat, object> answer)
             {
                 var body = await Body(ctx);
@@ -159,7 +143,7 @@ namespace Backend
                 if (me == null) return Program.NoPerson(ctx);
                 var subject = Str(body, kind + "Id");
                 if (string.IsNullOrEmpty(subject)) return Bad(ctx, "InvalidEventAttributeException", kind + "Id is missing");
-                var author = await AuthorOf(ctx, "/grapevine/" + kind + "/" + Uri.EscapeDataString(subject));
+                var author = GrapevineEndpoints.AuthorOf(kind, subject);
                 if (author == null) return Program.NotFound(ctx, kind == "post" ? "PostNotFoundException" : "CommentNotFoundException", "No " + kind + " " + subject);
                 if (author == me) return Bad(ctx, "ChatStartWithOwnContentException", "A chat cannot be started on one's own " + kind);
                 lock (c.Lock)
@@ -390,21 +374,5 @@ namespace Backend
 
         private static long? Long(JsonElement e, string name) =>
             e.ValueKind == JsonValueKind.Object && e.TryGetProperty(name, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetInt64() : null;
-
-        /// <summary>The id under the first "creator" found in a post or comment (at any depth).</summary>
-        private static string CreatorId(JsonElement e)
-        {
-            if (e.ValueKind == JsonValueKind.Object)
-            {
-                foreach (var p in e.EnumerateObject())
-                    if (p.NameEquals("creator") && p.Value.ValueKind == JsonValueKind.Object && Str(p.Value, "id") is string id) return id;
-                foreach (var p in e.EnumerateObject())
-                    if (CreatorId(p.Value) is string id) return id;
-            }
-            else if (e.ValueKind == JsonValueKind.Array)
-                foreach (var x in e.EnumerateArray())
-                    if (CreatorId(x) is string id) return id;
-            return null;
-        }
     }
 }

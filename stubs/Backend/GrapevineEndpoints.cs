@@ -76,6 +76,17 @@ namespace Backend
             "documentItemPlaceHolders", "postId", "gossipId", "suggestionCategoryId", "removeCustomAddress", "groupId"
         };
 
+        /// <summary>Who wrote the post ("post") or comment ("comment"); null when there is none.</summary>
+        internal static string AuthorOf(string kind, string id)
+        {
+            lock (Lock)
+            {
+                return kind == "post"
+                    ? Posts.TryGetValue(id, out var post) && !post.Deleted ? post.CreatorId : null
+                    : Comments.TryGetValue(id, out var comment) ? comment.CreatorId : null;
+            }
+        }
+
         public static void Map(WebApplication app, State s)
         {
             IResult Bad(HttpContext ctx, string error, string message) =>
