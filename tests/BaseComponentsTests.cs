@@ -139,6 +139,8 @@ namespace Tests
         }
     }
 
+    // BaseUITests reset the same static Debouncer, so these run in their collection.
+    [Collection("Device")]
     public class DebouncerTests
     {
         [Fact]
