@@ -1,5 +1,6 @@
 // Stand-in for FFImageLoading.Forms: a CachedImage is an Image; caching, downsampling and
-// transformations are the renderer's part and are only kept as set.
+// transformations are the renderer's part and are only kept as set. A URL it shows goes into
+// ImageService's disk cache.
 using System.Collections.Generic;
 using FFImageLoading.Work;
 using Xamarin.Forms;
@@ -64,6 +65,16 @@ namespace FFImageLoading.Forms
         {
             get => (List<ITransformation>)GetValue(TransformationsProperty);
             set => SetValue(TransformationsProperty, value);
+        }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == SourceProperty.PropertyName && Source is UriImageSource uri && uri.Uri != null)
+            {
+                var config = FFImageLoading.ImageService.Instance.Config;
+                ((FFImageLoading.Cache.DiskCache)config.DiskCache).Add(config.MD5Helper.MD5(uri.Uri.OriginalString));
+            }
         }
     }
 }

@@ -16,6 +16,7 @@ namespace Plugin.Permissions.Abstractions
     {
         Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission);
         Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions);
+        Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission);
         bool OpenAppSettings();
     }
 }
@@ -36,6 +37,12 @@ namespace Plugin.Permissions
                 case Permission.Location:
                 case Permission.LocationWhenInUse:
                     return typeof(Essentials.Permissions.LocationWhenInUse);
+                case Permission.Camera:
+                    return typeof(Essentials.Permissions.Camera);
+                case Permission.Storage:
+                    return typeof(Essentials.Permissions.StorageWrite);
+                case Permission.Photos:
+                    return typeof(Essentials.Permissions.Photos);
                 default:
                     throw new NotSupportedException("Permission " + permission + " is not known on this phone");
             }
@@ -66,6 +73,12 @@ namespace Plugin.Permissions
             }
 
             return Task.FromResult(result);
+        }
+
+        /// <summary>As on Android: true once the person has refused the permission.</summary>
+        public Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission)
+        {
+            return Task.FromResult(Essentials.Permissions.GetStatus(Key(permission)) == Essentials.PermissionStatus.Denied);
         }
 
         /// <summary>The settings app is not on this phone; nothing opens.</summary>

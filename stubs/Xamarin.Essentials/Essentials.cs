@@ -111,6 +111,18 @@ namespace Xamarin.Essentials
         {
         }
 
+        public class Camera : BasePermission
+        {
+        }
+
+        public class StorageWrite : BasePermission
+        {
+        }
+
+        public class Photos : BasePermission
+        {
+        }
+
         public static PermissionStatus GetStatus(Type permission)
         {
             lock (Statuses)

@@ -99,6 +99,14 @@ namespace Android.Views
     {
         /// <summary>The terminal screen stands upright.</summary>
         public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
+
+        /// <summary>The terminal screen counts as a phone's full-HD screen at 420 dpi.</summary>
+        public void GetRealMetrics(Android.Util.DisplayMetrics outMetrics)
+        {
+            outMetrics.WidthPixels = 1080;
+            outMetrics.HeightPixels = 1920;
+            outMetrics.DensityDpi = Android.Util.DisplayMetricsDensity.D420;
+        }
     }
 
     public interface IWindowManager : Android.Runtime.IJavaObject
@@ -109,6 +117,22 @@ namespace Android.Views
     internal class WindowManager : Java.Lang.Object, IWindowManager
     {
         public Display DefaultDisplay { get; } = new Display();
+    }
+}
+
+namespace Android.Util
+{
+    public enum DisplayMetricsDensity
+    {
+        Low = 120, Medium = 160, Tv = 213, High = 240, D260 = 260, D280 = 280, D300 = 300, Xhigh = 320,
+        D340 = 340, D360 = 360, D400 = 400, D420 = 420, Xxhigh = 480, D560 = 560, Xxxhigh = 640
+    }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public int WidthPixels { get; set; }
+        public int HeightPixels { get; set; }
+        public DisplayMetricsDensity DensityDpi { get; set; }
     }
 }
 

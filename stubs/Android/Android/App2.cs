@@ -30,6 +30,11 @@ namespace Android.Content
         NewTask = 0x10000000,
     }
 
+    /// <summary>No activity on this phone answers the intent.</summary>
+    public class ActivityNotFoundException : Exception
+    {
+    }
+
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";

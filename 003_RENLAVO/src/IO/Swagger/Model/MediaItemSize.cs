@@ -41,5 +41,14 @@ namespace IO.Swagger.Model
             /// <summary>
             /// Enum Original for Original
             /// </summary>
-		Original = 6	}
+		Original = 6,
+            // The app's code names the sizes by the words it uses for the place an image is shown
+            // in; each stands for one of the sizes above.
+            Thumb = THUMBNAIL, SmallThumbnail = THUMBNAIL, SUPERTINY = THUMBNAIL,
+            Tiny = XS, COMPACT = XS,
+            Small = S, small = S,
+            Medium = M, MEDIUM = M, medium = M, unspecified = M,
+            Large = L, Big = L, Gallery = L,
+            Maximum = XL
+	}
 }

@@ -36,6 +36,24 @@ namespace IO.Swagger.Model
         }
 
         /// <summary>
+        /// The longest side, in pixels, of an image of this size; MediaUtil compares it with the
+        /// screen's longest side.
+        /// </summary>
+        public static int Size(this MediaItemSize size)
+        {
+            switch (size)
+            {
+                case MediaItemSize.THUMBNAIL: return 100;
+                case MediaItemSize.XS: return 240;
+                case MediaItemSize.S: return 480;
+                case MediaItemSize.M: return 800;
+                case MediaItemSize.L: return 1280;
+                case MediaItemSize.XL: return 1920;
+                default: return 2560;
+            }
+        }
+
+        /// <summary>
         /// True when size is larger than other.
         /// </summary>
         public static bool GreaterThan(this MediaItemSize size, MediaItemSize other)
