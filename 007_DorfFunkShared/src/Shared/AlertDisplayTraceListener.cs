@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Plugin.Messaging;
 using Xamarin.Forms;
 
 namespace DorfFunkShared.Shared

@@ -1,4 +1,4 @@
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using RENLAVO.PlatformComponents.Service.Features;
 
 namespace DorfFunkShared.Shared.Features

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Service.Features.Storage;
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using Newtonsoft.Json;
 
 namespace DorfFunkShared.Shared.Features

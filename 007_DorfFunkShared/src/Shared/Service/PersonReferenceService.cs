@@ -1,6 +1,5 @@
 using RENLAVO.PlatformComponents.Service;
-using DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
-using DorfFunkShared.Services.StaticData;
+using static DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
 using IO.Swagger.Model;
 
 namespace DorfFunkShared.Shared.Service

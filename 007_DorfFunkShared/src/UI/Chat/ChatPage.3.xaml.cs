@@ -3,10 +3,7 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using DorfFunkShared.UI.Chat;
 using System.Timers;
-using static DorfFunkShared.Util.Commons;
-using DorfFunkShared.Service;
 using Plugin.CurrentActivity;
-using DorfFunkShared.Model.Chat;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Util;
 

@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Shared.UI.FlagContent;
-using DorfFunkShared.Shared.UI.PersonList;
 using DorfFunkShared.Util;
 using IO.Swagger.Model;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DorfFunkShared.Shared.UI.Publish;
-using Xamarin.CommunityToolkit.Extensions;
 using DorfFunkShared.Services;
 using RENLAVO.PlatformComponents.Service.Person;
-using IO.Swagger.Model.ClientPersonReferenceServices;
 using RENLAVO.Xam.BaseUI.Extension;
 using RENLAVO.PlatformComponents.Service.Base;
 

@@ -13,7 +13,6 @@ using DorfFunkShared.Services.Chat.Model;
 using DorfFunkShared.Shared;
 using DorfFunkShared.Shared.UI;
 using DorfFunkShared.Shared.UI.PostDetail;
-using DorfFunkShared.Shared.UI.Backend;
 using DorfFunkShared.Shared.UI.Common;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Service.Person;

@@ -20,7 +20,6 @@ using DorfFunkShared.Shared.Service;
 using DorfFunkShared.Shared.UI;
 using DorfFunkShared.Shared.UI.Post;
 using DorfFunkShared.Shared.UI.Post.Attachment;
-using DorfFunkShared.UI.FeedView.PostView;
 using DorfFunkShared.UI.PagedFeedView;
 using DorfFunkShared.UI.Post;
 using DorfFunkShared.UI.PostComment;

@@ -12,27 +12,17 @@ using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.Service;
-using DorfFunkShared.Shared.UI.Common.Main;
-using DorfFunkShared.Shared.UI.Group;
 using DorfFunkShared.Shared.UI.Post.Attachment;
 using DorfFunkShared.UI.PostComment;
-using DorfFunkShared.UI.Shared;
 using IO.Swagger.Model;
 using Xamarin.Forms.Xaml;
 using PostDetailNavigationMessagingCenterManager = DorfFunkShared.Shared.UI.PostDetail.PostDetailNavigationMessagingCenterManager;
 using RENLAVO.PlatformComponents.Settings;
-using DorfFunkShared.Shared.UI.Synchronization.FlagObject;
-using DorfFunkShared.Shared.UI.Synchronization.FlagObject.Comment;
-using DorfFunkShared.Shared.UI.Synchronization.Restrictions;
-using DorfFunkShared.Shared.UI.Synchronization.Restrictions.FlagReason;
-using DorfFunkShared.Shared.Util.CustomExceptions;
-using DorfFunkShared.UI.FeedVerificationRestricted;
 using Microsoft.AppCenter.Analytics;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Xamarin.CommunityToolkit.Extensions;
 using RENLAVO.AppComponents.Utils;
 
 namespace DorfFunkShared.UI.Gossip

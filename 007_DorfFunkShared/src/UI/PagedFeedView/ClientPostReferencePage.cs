@@ -1,7 +1,6 @@
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Organization.Exchange.Model;
 using DorfFunkShared.Shared.Service.Model;
-using DorfFunkShared.Shared.UI.PagedFeedView;
 using IO.Swagger.Model;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.Xam.BaseUI.FFImageTransformations;
-using DorfFunkShared.ComponentsPreLogin.Registration;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Services.Organization.Exchange.Model;
@@ -18,7 +17,6 @@ using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using de.bravavex.vellania.dd.BaseComponents;
-using de.bravavex.vellania.dd.SharedUI.StringUtil;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 
 namespace DorfFunkShared.UI.PagedFeedView

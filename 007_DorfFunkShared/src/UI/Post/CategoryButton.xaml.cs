@@ -1,7 +1,5 @@
 using System;
-using BaseComponents.UI.Components;
 using DorfFunkShared.Services;
-using DorfFunkShared.UI.Fragments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

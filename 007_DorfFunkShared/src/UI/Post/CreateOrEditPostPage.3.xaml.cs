@@ -29,7 +29,6 @@ using Newtonsoft.Json;
 using Plugin.Media.Abstractions;
 using Plugin.Settings;
 using Rg.Plugins.Popup.Pages;
-using Rg.Plugins.Popup.Validations;
 using SegmentedControl.FormsPlugin.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;

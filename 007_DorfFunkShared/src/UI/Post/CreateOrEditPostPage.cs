@@ -1,22 +1,13 @@
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.BaseComponents;
-using RENLAVO.AppComponents.Services.ConnectionService;
 using RENLAVO.Xam.BaseUI.BaseModal;
-using RENLAVO.Xam.BaseUI.Tags;
-using DorfFunkShared.Custom;
-using DorfFunkShared.Model;
-using DorfFunkShared.Model.Abstractions;
 using DorfFunkShared.Services;
-using DorfFunkShared.Services.ErrorService;
-using DorfFunkShared.Services.Idp;
-using DorfFunkShared.UI.Shared;
+using static DorfFunkShared.Services.ErrorService;
 using IO.Swagger.Model;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CameraResult = Plugin.Media.Abstractions.MediaFile;
-using DataUsageService = DorfFunkShared.Services.DataUsageService;
-using NavigationService = DorfFunkShared.Services.NavigationService;
 
 namespace DorfFunkShared.UI.Post
 {

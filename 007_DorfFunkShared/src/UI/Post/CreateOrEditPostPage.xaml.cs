@@ -8,10 +8,7 @@ using System.Threading.Tasks;
 using RENLAVO.Xam.BaseUI.BaseModal;
 using RENLAVO.Xam.BaseUI.Extension;
 using de.bravavex.vellania.dd.BaseComponents;
-using de.bravavex.vellania.dd.BaseComponents.Net;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
-using de.bravavex.vellania.dd.SharedComponents.UI.CustomFonts;
-using de.bravavex.vellania.dd.SharedUI.Util.Browser;
 using DorfFunkShared.Environment;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Group;
@@ -27,14 +24,9 @@ using Plugin.Media.Abstractions;
 using Plugin.Media;
 using System.IO;
 using Plugin.CurrentActivity;
-using DorfFunkShared.ConfigService;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using System.Resources;
-using Xamarin.CommunityToolkit.Extensions;
-using DorfFunkShared.Environment.Language;
-using DorfFunkShared.Services.Group.Imp;
 using DorfFunkShared.Services.Post;
-using DorfFunkShared.SharedComponents.Pickers.PlacePicker.UI;
 using Newtonsoft.Json;
 using System.Diagnostics.Contracts;
 using System.Linq.Expressions;
@@ -44,7 +36,6 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using DorfFunkShared.Services.Documents;
 using System.Text.RegularExpressions;
-using de.bravavex.vellania.dd.BaseComponents.Exceptions;
 
 namespace DorfFunkShared.UI.Post
 {

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
-using DorfFunkShared.UI.NewsShared;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.UI;
 using DorfFunkShared.Environment;
 using DorfFunkShared.Shared.Util;
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using System.Net.Http;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Settings;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
-using DorfFunkShared.business;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using RENLAVO.PlatformComponents.Service.Common.Exchange.Event;
 using System;
 
 using de.bravavex.vellania.dd.SharedComponents.Push;

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using RENLAVO.Xam.BaseUI;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using de.bravavex.vellania.dd.BaseComponents;
-using de.bravavex.vellania.dd.SharedUI.Util.Concurrency;
 using DorfFunkShared.Services.Convenience.Model;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Essentials;

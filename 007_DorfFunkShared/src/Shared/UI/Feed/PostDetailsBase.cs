@@ -5,8 +5,6 @@ using System.Windows.Input;
 using DorfFunkShared.Services.Organization;
 using DorfFunkShared.Services.Organization.Exchange.Model;
 using DorfFunkShared.Services.Organization.Model;
-using DorfFunkShared.Shared.UI.MyReport.Details;
-using DorfFunkShared.Shared.UI.MyReport.List;
 using DorfFunkShared.Shared.Util;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;

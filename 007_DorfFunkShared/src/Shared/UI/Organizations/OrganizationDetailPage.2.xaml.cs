@@ -1,11 +1,7 @@
 using System;
-using RENLAVO.PlatformComponents.Service.Common.Connect;
 using DorfFunkShared.Services.Organization.Model;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using RENLAVO.Xam.BaseUI.Extension;
-using DorfFunkShared.Services.Email.Model;
-using DorfFunkShared.Services.Phone.Model;
-using DorfFunkShared.Shared.UI.StartPage;
 using FFImageLoading.Forms;
 using SharedUI.Util.Media;
 using Xamarin.Forms;

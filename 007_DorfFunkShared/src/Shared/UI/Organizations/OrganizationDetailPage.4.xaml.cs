@@ -1,16 +1,6 @@
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Services.Organization.Model;
-using DorfFunkShared.Services.UserSetting;
-using DorfFunkShared.Shared.Events.EventArgs;
-using DorfFunkShared.Shared.Extensions;
 using DorfFunkShared.Shared.UI.Chat;
-using DorfFunkShared.Shared.UI.ChatMessages.Sheets.LongLatInfo;
-using DorfFunkShared.Shared.UI.Events;
-using DorfFunkShared.Shared.UI.FriendlyPlaces;
-using DorfFunkShared.Shared.UI.Messenger;
-using DorfFunkShared.Shared.UI.Organizations.Chats;
-using DorfFunkShared.Shared.UI.Organizations.Events;
-using DorfFunkShared.Shared.UI.Organizations.Facts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -6,8 +6,6 @@ using RENLAVO.PlatformComponents.Service.Common.Model;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using DorfFunkShared.Services.Organization.Model;
-using DorfFunkShared.Shared.Resources;
-using DorfFunkShared.Shared.UI.Main.MainTabsPopup;
 using IO.Swagger.Model;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -9,7 +9,6 @@ using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using RENLAVO.Xam.BaseUI;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 
-using DorfFunkShared.Shared.Resx;
 using DorfFunkShared.Shared.UI.Groups;
 using DorfFunkShared.Services.Organization.Model;
 

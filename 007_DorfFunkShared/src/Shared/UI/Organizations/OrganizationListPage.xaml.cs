@@ -13,7 +13,7 @@ using de.bravavex.vellania.dd.SharedComponents.Util;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using DorfFunkShared.Shared.UI.PostDetail;
 using DorfFunkShared.Services.Organization;
-using DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
+using static DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
 using DorfFunkShared.Services.Organization.Model;
 using Plugin.Connectivity;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using RENLAVO.PlatformComponents.Service.Person.Model;
 
 namespace DorfFunkShared.Shared.UI.PagedPersonList

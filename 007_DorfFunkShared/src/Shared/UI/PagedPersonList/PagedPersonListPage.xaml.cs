@@ -8,7 +8,6 @@ using Xamarin.Forms;
 using Plugin.Connectivity;
 using Xamarin.Forms.Xaml;
 using System.Diagnostics.CodeAnalysis;
-using RENLAVO.Xam.BaseUI.NavigationBars;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using RENLAVO.PlatformComponents.Service.Person.Model;

@@ -1,5 +1,4 @@
 using System;
-using DorfFunkShared.Shared.UI.Post.List;
 using DorfFunkShared.Util;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using Xamarin.Forms;

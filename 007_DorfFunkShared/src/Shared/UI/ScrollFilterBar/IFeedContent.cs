@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DorfFunkShared.Services.Organization.Exchange.Model;
-using IO.Swagger.Model.ClientPost;
+using static IO.Swagger.Model.ClientPost;
 using DorfFunkShared.Services;
 
 namespace DorfFunkShared.Shared.UI.ScrollFilterBar

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.SharedComponents;
 using DorfFunkShared.Services;
-using DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
+using static DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
 using DorfFunkShared.Shared.Service.Model;
 using DorfFunkShared.Shared.UI.Common;
 using IO.Swagger.Model;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using RENLAVO.PlatformComponents.Extension.Service.XamForms;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.Xam.BaseUI.BaseModal;
 using RENLAVO.Xam.BaseUI.Extension;

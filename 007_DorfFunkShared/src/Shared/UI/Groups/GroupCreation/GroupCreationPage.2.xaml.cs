@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using DorfFunkShared.Classes;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas;

@@ -7,26 +7,20 @@ using BaseComponents;
 using RENLAVO.Xam.BaseUI.LoadingIndicator;
 using de.bravavex.vellania.dd.BaseComponents;
 using DorfFunkShared.Services;
-using DorfFunkShared.Services.Feed;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Exchange;
 using DorfFunkShared.Services.Group.Model;
-using DorfFunkShared.Services.Posting;
 using DorfFunkShared.Shared.Service;
 using DorfFunkShared.Shared.UI.Groups.GroupDetail;
 using DorfFunkShared.Shared.UI.Groups.GroupMember;
 using DorfFunkShared.Shared.UI.PagedPersonList;
-using DorfFunkShared.Shared.UI.Posting.Feed.PostDetail;
-using DorfFunkShared.UI.ScrollFilterBar;
 using DorfFunkShared.Util;
 using IO.Swagger.Model;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using DorfFunkShared.Shared.UI.FlagContent;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
-using de.bravavex.vellania.dd.SharedComponents.Rating;
 
 namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
 {

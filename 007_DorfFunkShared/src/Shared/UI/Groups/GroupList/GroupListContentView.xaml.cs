@@ -9,7 +9,6 @@ using de.bravavex.vellania.dd.SharedComponents.Util;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.Service;
-using DorfFunkShared.Shared.UI.Architecture;
 using DorfFunkShared.Shared.UI.Common;
 using DorfFunkShared.Shared.UI.Groups.GroupFeed;
 using DorfFunkShared.Shared.UI.Groups.GroupList.GroupListCell;

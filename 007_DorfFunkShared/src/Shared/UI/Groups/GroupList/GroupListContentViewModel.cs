@@ -2,7 +2,6 @@ using DorfFunkShared.Shared.UI.Common;
 using de.bravavex.vellania.dd.BaseComponents;
 using DorfFunkShared.Shared.UI.Groups.GroupList.GroupListCell;
 using DorfFunkShared.Services.Group.Model;
-using DorfFunkShared.Shared.Resources;
 
 namespace DorfFunkShared.Shared.UI.Groups.GroupList
 {

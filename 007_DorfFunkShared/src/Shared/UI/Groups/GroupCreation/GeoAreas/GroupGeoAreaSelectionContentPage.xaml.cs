@@ -12,8 +12,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
-using RENLAVO.PlatformComponents.Service.User;
-using RENLAVO.PlatformComponents.Service.User.Exchange.Model;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using RENLAVO.Xam.BaseUI.LoadingIndicator;
 using DorfFunkShared.Shared;
