@@ -20,7 +20,7 @@ namespace DorfFunkShared.Shared.UI
         public Pin pin { get; set; }
         public Xamarin.Forms.GoogleMaps.Position position { get; set; }
 
-        public LocationPopUp(String name,Location pos)
+        public LocationPopUp(String name,Xamarin.Essentials.Location pos)
         {
             InitializeComponent();
             position = new Xamarin.Forms.GoogleMaps.Position(pos.Latitude, pos.Longitude);

@@ -18,7 +18,6 @@ namespace DorfFunkShared.UI.Chat
     /// <summary>
     /// Page for group and direct chats
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public sealed partial class ChatPage : KeyboardAwareContentPage
     {
         public async void Flag(object sender, EventArgs e)

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorfFunkShared.UI.Chat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public sealed partial class ChatPage : KeyboardAwareContentPage
     {
         /// <summary>

@@ -29,7 +29,6 @@ namespace DorfFunkShared.UI.Chat
 {
     // Learn more about making custom code visible in the Xamarin.Forms previewer
     // by visiting https://aka.ms/xamarinforms-previewer
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public sealed partial class ChatPage : KeyboardAwareContentPage
     {
         private readonly ChatPageViewModel _viewModel = new ChatPageViewModel();

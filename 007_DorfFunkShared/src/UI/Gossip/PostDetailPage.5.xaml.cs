@@ -27,7 +27,6 @@ using RENLAVO.AppComponents.Utils;
 
 namespace DorfFunkShared.UI.Gossip
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public sealed partial class PostDetailPage : KeyboardAwareContentPage
     {
         public enum PhotoOption

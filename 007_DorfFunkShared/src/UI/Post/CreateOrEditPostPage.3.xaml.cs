@@ -16,7 +16,6 @@ using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
-using DF.DF.UI.Post;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Documents.Model;
 using DorfFunkShared.Shared.Service.EventQueue.Event;
@@ -39,7 +38,6 @@ using PostTypeEnum = IO.Swagger.Model.ClientPost.PostTypeEnum;
 
 namespace DorfFunkShared.UI.Post
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CreateOrEditPostPage : BaseModalPage
     {
         private void SendClientOfferChangeRequest()

@@ -21,7 +21,6 @@ using Newtonsoft.Json;
 
 namespace DorfFunkShared.UI.Post
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CreateOrEditPostPage : BaseModalPage
     {
         private async Task SendRequestAsync(Func<Task> action)

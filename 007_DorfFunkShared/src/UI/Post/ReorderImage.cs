@@ -4,6 +4,7 @@ using Plugin.Media.Abstractions;
 using SharedUI.Util.Media;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using ImageSource = Xamarin.Forms.ImageSource;
 
 namespace DorfFunkShared.UI.Post
 {

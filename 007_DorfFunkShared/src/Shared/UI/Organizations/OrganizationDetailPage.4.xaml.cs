@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DorfFunkShared.Shared.UI.Organizations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class OrganizationDetailPage : BaseContentPage
     {
         /// <summary>

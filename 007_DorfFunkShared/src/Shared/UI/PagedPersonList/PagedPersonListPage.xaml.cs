@@ -12,7 +12,6 @@ using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using RENLAVO.PlatformComponents.Service.Person.Model;
 using de.bravavex.vellania.dd.SharedComponents.Util;
-using DorfFunk.Main.UI.Contacts.PersonReferenceList;
 
 namespace DorfFunkShared.Shared.UI.PagedPersonList
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
-using DD;
 using RENLAVO.PlatformComponents.Service.Common.Model;
 using IO.Swagger.Model;
 using Xamarin.Forms;

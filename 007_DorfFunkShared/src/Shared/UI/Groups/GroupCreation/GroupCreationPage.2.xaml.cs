@@ -13,7 +13,6 @@ using RENLAVO.Xam.BaseUI.CustomContentPages;
 
 namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GroupCreationPage : BaseContentPage
 	{
 		

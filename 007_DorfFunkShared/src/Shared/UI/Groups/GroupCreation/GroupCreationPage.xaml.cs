@@ -19,7 +19,6 @@ using Xamarin.Forms.Xaml;
 using Font = Xamarin.Forms.Font;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using BaseComponents;
-using SharedComponents;
 using System.Runtime.CompilerServices;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
