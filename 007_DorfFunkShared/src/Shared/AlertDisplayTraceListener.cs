@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using Plugin.Messaging;
 using Xamarin.Forms;
 
 namespace DorfFunkShared.Shared

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.Xam.BaseUI.Extension;
 using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

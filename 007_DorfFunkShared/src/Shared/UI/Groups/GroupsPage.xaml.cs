@@ -12,6 +12,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.UI.Views;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents;
 using de.bravavex.vellania.dd.SharedComponents.Util;
