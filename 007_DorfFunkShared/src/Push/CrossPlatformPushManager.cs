@@ -7,6 +7,7 @@ using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared;
 using DorfFunkShared.Shared.Push.Event;
 using Newtonsoft.Json;
+using IO.Swagger.Model;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.BaseComponents;
 using DorfFunkShared.Services.Group.Mapper;
