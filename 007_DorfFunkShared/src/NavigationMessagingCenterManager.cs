@@ -1,4 +1,4 @@
-namespace DorfFunkShared.Shared.Util
+namespace DorfFunkShared
 {
     /// <summary>
     /// The sender of NavigationHelper's messages (change of tab, open a detail page, show an item
