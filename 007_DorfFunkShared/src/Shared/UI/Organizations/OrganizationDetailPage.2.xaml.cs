@@ -16,7 +16,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
         /// The handler is async void, so any exception escaping it would be unobserved; everything
         /// is caught and logged instead.
         /// </summary>
-        private async void CarouselViewTapped(object sender, EventArgs e)
+        private async void LocationTapped(object sender, EventArgs e)
         {
             try
             {
