@@ -28,6 +28,9 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty DownsampleToViewSizeProperty =
             BindableProperty.Create(nameof(DownsampleToViewSize), typeof(bool), typeof(CachedImage), false);
 
+        public static readonly BindableProperty DownsampleUseDipUnitsProperty =
+            BindableProperty.Create(nameof(DownsampleUseDipUnits), typeof(bool), typeof(CachedImage), false);
+
         public static readonly BindableProperty DownsampleHeightProperty =
             BindableProperty.Create(nameof(DownsampleHeight), typeof(double), typeof(CachedImage), 0d);
 
@@ -53,6 +56,12 @@ namespace FFImageLoading.Forms
         {
             get => (bool)GetValue(DownsampleToViewSizeProperty);
             set => SetValue(DownsampleToViewSizeProperty, value);
+        }
+
+        public bool DownsampleUseDipUnits
+        {
+            get => (bool)GetValue(DownsampleUseDipUnitsProperty);
+            set => SetValue(DownsampleUseDipUnitsProperty, value);
         }
 
         public double DownsampleHeight

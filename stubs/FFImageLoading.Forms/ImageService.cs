@@ -1,5 +1,5 @@
 // Stand-in for FFImageLoading's ImageService: its disk cache holds the keys (the MD5 of the URL) of
-// the images a CachedImage has shown in this process.
+// the images a CachedImage has shown in this process; IMiniLogger is what its log is written to.
 using System;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;
@@ -45,6 +45,16 @@ namespace FFImageLoading.Cache
 
 namespace FFImageLoading.Helpers
 {
+    /// <summary>Where the image loader writes its log.</summary>
+    public interface IMiniLogger
+    {
+        void Debug(string message);
+
+        void Error(string errorMessage);
+
+        void Error(string errorMessage, Exception ex);
+    }
+
     public interface IMD5Helper
     {
         string MD5(string input);

@@ -1,5 +1,7 @@
 // Stand-in for Rg.Plugins.Popup: a PopupPage is a real page, and PopupNavigation keeps the stack
-// of shown popups, which the host's screen draws above the app's pages.
+// of shown popups, which the host's screen draws above the app's pages; the back key goes to the
+// top popup first.
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
@@ -40,6 +42,12 @@ namespace Rg.Plugins.Popup.Pages
         public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty =
             BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
 
+        public static readonly BindableProperty BackgroundInputTransparentProperty =
+            BindableProperty.Create(nameof(BackgroundInputTransparent), typeof(bool), typeof(PopupPage), false);
+
+        public static readonly BindableProperty CloseAndroidKeyboardProperty =
+            BindableProperty.Create(nameof(CloseAndroidKeyboard), typeof(bool), typeof(PopupPage), true);
+
         public IPopupAnimation Animation
         {
             get => (IPopupAnimation)GetValue(AnimationProperty);
@@ -56,6 +64,20 @@ namespace Rg.Plugins.Popup.Pages
         {
             get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
             set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
+        }
+
+        /// <summary>Touches on the background go through to the page below (the renderer's part).</summary>
+        public bool BackgroundInputTransparent
+        {
+            get => (bool)GetValue(BackgroundInputTransparentProperty);
+            set => SetValue(BackgroundInputTransparentProperty, value);
+        }
+
+        /// <summary>Android's keyboard closes when the popup shows (the renderer's part).</summary>
+        public bool CloseAndroidKeyboard
+        {
+            get => (bool)GetValue(CloseAndroidKeyboardProperty);
+            set => SetValue(CloseAndroidKeyboardProperty, value);
         }
     }
 }
@@ -152,6 +174,35 @@ namespace Rg.Plugins.Popup.Services
 
             page.SendDisappearing();
             page.Parent = null;
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup
+{
+    public static class Popup
+    {
+        /// <summary>
+        /// The back key: the top popup gets it first and closes unless its OnBackButtonPressed
+        /// handles it; without a popup the activity's own back handling runs. True when a popup
+        /// took it.
+        /// </summary>
+        public static bool SendBackPressed(Action backPressedHandler = null)
+        {
+            IReadOnlyList<PopupPage> stack = PopupNavigation.Instance.PopupStack;
+            if (stack.Count == 0)
+            {
+                backPressedHandler?.Invoke();
+                return false;
+            }
+
+            PopupPage top = stack[stack.Count - 1];
+            if (!top.SendBackButtonPressed())
+            {
+                PopupNavigation.Instance.RemovePageAsync(top);
+            }
+
+            return true;
         }
     }
 }
