@@ -66,6 +66,15 @@ namespace Rg.Plugins.Popup.Pages
             set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
         }
 
+        /// <summary>
+        /// A popup leaves the back key to Popup.SendBackPressed, which closes it; a page's own
+        /// override returns true when it dealt with the key itself.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            return false;
+        }
+
         /// <summary>Touches on the background go through to the page below (the renderer's part).</summary>
         public bool BackgroundInputTransparent
         {
