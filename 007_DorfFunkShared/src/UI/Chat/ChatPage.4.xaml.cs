@@ -8,7 +8,6 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using DorfFunkShared.Services;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.Xam.BaseUI.Extension;

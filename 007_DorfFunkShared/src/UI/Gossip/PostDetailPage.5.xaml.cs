@@ -23,7 +23,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Xamarin.CommunityToolkit.Extensions;
 using RENLAVO.AppComponents.Utils;
 
 namespace DorfFunkShared.UI.Gossip

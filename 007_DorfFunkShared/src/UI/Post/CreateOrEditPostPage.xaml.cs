@@ -26,7 +26,6 @@ using System.IO;
 using Plugin.CurrentActivity;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using System.Resources;
-using Xamarin.CommunityToolkit.Extensions;
 using DorfFunkShared.Services.Post;
 using Newtonsoft.Json;
 using System.Diagnostics.Contracts;

@@ -5,7 +5,6 @@ using RENLAVO.Xam.BaseUI;
 using Rg.Plugins.Popup.Extensions;
 using DorfFunkShared.Shared.UI;
 using SharedUI.Util.Media;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

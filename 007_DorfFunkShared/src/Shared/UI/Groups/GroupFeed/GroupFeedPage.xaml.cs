@@ -19,7 +19,6 @@ using IO.Swagger.Model;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 using DorfFunkShared.Shared.UI.FlagContent;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 
