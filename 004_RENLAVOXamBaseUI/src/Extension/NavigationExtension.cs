@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -28,6 +29,11 @@ namespace RENLAVO.Xam.BaseUI.Extension
         public static Task RemovePopupPageAsync(this INavigation sender, PopupPage page, bool animate = true)
         {
             return PopupNavigation.Instance.RemovePageAsync(page, animate);
+        }
+
+        public static IReadOnlyList<PopupPage> PopupStack(this INavigation sender)
+        {
+            return PopupNavigation.Instance.PopupStack;
         }
     }
 }
