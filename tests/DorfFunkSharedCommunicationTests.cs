@@ -2,55 +2,41 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using DorfFunkShared.Services;
-using DorfFunkShared.Services.Chat.Exchange;
-using DorfFunkShared.Services.Convenience.Exchange.API;
+using DorfFunkShared.Services.Chat;
+using DorfFunkShared.Services.Convenience;
 using DorfFunkShared.Services.Group;
-using DorfFunkShared.Services.Group.Exchange;
-using DorfFunkShared.Services.Group.Mapper;
 using DorfFunkShared.Services.Group.Model;
-using DorfFunkShared.Services.Group.Storage;
 using DorfFunkShared.Services.Organization;
-using DorfFunkShared.Services.Organization.Exchange;
-using DorfFunkShared.Services.Organization.Exchange.API;
-using DorfFunkShared.Services.Organization.Mapper;
-using DorfFunkShared.Services.Organization.Storage;
+using DorfFunkShared.Shared;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.RestEventQueueing;
-using RENLAVO.PlatformComponents.Service.Base;
-using RENLAVO.PlatformComponents.Service.Base.Exchange;
-using RENLAVO.PlatformComponents.Service.Common;
 using RENLAVO.PlatformComponents.Service.Person;
-using RENLAVO.PlatformComponents.Service.Person.Mapper;
 using RENLAVO.PlatformComponents.Settings;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// Part 008's chat, group, organisation, convenience and verification paths through its
-    /// exchanges and services, wired as the app's IoC wires them, against stubs/Backend.
+    /// Part 008's chat, group, organisation, convenience and verification services, as the app's
+    /// IoC sets them up and hands them out, against stubs/Backend.
     /// </summary>
     [Collection("Server")]
     public class DorfFunkSharedCommunicationTests
     {
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
 
+        static DorfFunkSharedCommunicationTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
         private static async Task<(string Id, string Email)> SignUpAsync(string firstName = "Anna")
         {
             var email = await Server.SignUpAsync(firstName: firstName);
             return (PlatformComponentsSettings.PersonId, email);
         }
-
-        private sealed class Context : IRestExchangeContext, IServiceContext, IUserContext
-        {
-            public bool IsAuthorized => AuthManager.Instance.IsLoggedIn;
-            public IExceptionDetailsExtractor ExceptionDetailsExtractor { get; } = new SpringExceptionDetailsExtractor();
-            public string CurrentUserId => PlatformComponentsSettings.PersonId;
-        }
-
-        private static readonly Context Ctx = new Context();
 
         private static async Task Eventually(Func<Task<bool>> condition)
         {
@@ -59,38 +45,34 @@ namespace Tests
         }
 
         [Fact]
-        public async Task ChatOnAPostIsListedOpenedAndCountsUnreadForTheOtherPerson()
+        public async Task ServicesComeUpThroughIoCAndCarryAChatOnAPostUntilItIsRead()
         {
-            var chats = new ChatExchange(Ctx, EventQueue.Instance, new GrapevinechatApi(), new GrapevinechateventsApi(), new CommunicationchatApi());
+            Assert.Contains(IoC.AllServices, service => service is ChatService);
+            Assert.Contains(IoC.AllServices, service => service is ConvenienceService);
+            var chats = IoC.Resolve<IChatService>();
             var author = await SignUpAsync("Autorin");
             var post = await new GrapevineposteventsApi().OnGossipCreateRequestUsingPOSTAsync(new ClientGossipCreateRequest { Text = "Wer leiht mir eine Leiter?" });
             var asker = await SignUpAsync("Fragende");
 
-            var chat = await chats.SendChatStartOnPostAsync(post.PostId, "Ich habe eine.");
-            Assert.Equal(new[] { asker.Id, author.Id }, chat.ChatParticipants.Select(p => p.Person.Id));
-            await chats.SendMessageAsync(Guid.NewGuid().ToString(), chat.Id, "Wann brauchst du sie?");
-            await Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count() == 2);
-            Assert.Equal(0, (await chats.GetChatAsync(chat.Id)).UnreadMessageCount ?? 0);
+            await chats.AddMessageRegardingPostAsync(post.PostId, "Ich habe eine.");
+            var chat = await chats.GetChatForPostAsync(post.PostId);
+            Assert.Equal(new[] { asker.Id, author.Id }, chat.Participants.Select(p => p.PersonReference.PersonId));
+            await chats.AddMessageAsync(chat.Id, "Wann brauchst du sie?");
+            await Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 2);
 
-            // The author finds the chat with both messages unread, until it is read.
+            // The author's chats come in at sign-in, with both messages unread until the chat is read.
             Assert.True(AuthManager.Instance.LoginEmailPassword(author.Email, Server.Password, null));
-            var own = (await chats.GetChatsAsync()).Single(c => c.Id == chat.Id);
-            Assert.Equal(2, own.UnreadMessageCount);
-            Assert.Equal("Wann brauchst du sie?", own.LastMessage.Message);
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            await Eventually(async () => { await chats.RefreshChatsAsync(); return chats.GetUnreadMessageCount() == 2; });
+            Assert.Equal("Wann brauchst du sie?", (await chats.GetChatsAsync()).Single(c => c.Id == chat.Id).LastMessage.Text);
+            await chats.RefreshMessagesAsync(chat.Id);
             Assert.Equal(post.PostId, (await chats.GetMessagesAsync(chat.Id)).First().ReferencedEntityId);
-            await chats.SendChatReadAsync(chat.Id, DateTime.UtcNow.AddSeconds(1));
-            await Eventually(async () => ((await chats.GetChatAsync(chat.Id)).UnreadMessageCount ?? 0) == 0);
+            await chats.SetChatReadAsync(chat.Id);
+            Assert.Equal(0, chats.GetUnreadMessageCount());
+            await Eventually(async () => { await chats.RefreshChatAsync(chat.Id); return (await chats.GetChatAsync(chat.Id)).UnreadMessageCount == 0; });
         }
 
-        private static GroupService NewGroupService()
-        {
-            var people = new PersonReferenceModelMapper(Ctx);
-            var pages = new GroupMembersPageModelMapper(people);
-            return new GroupService(new GroupStorage(new GroupModelMapper(), pages, new GroupAdminModelMapper(people)),
-                new GroupExchange(Ctx, EventQueue.Instance, new GrapevineGroupApi()), pages, people);
-        }
-
-        private static async Task<string> CreateGroupAsync(GroupService groups, string name, Accessibility accessibility)
+        private static async Task<string> CreateGroupAsync(IGroupService groups, string name, Accessibility accessibility)
         {
             await groups.CreateGroupAsync("Eine Gruppe", accessibility: accessibility, contentVisibility: ContentVisibility.Anyone,
                 visibility: Visibility.Anyone, includedGeoAreaIds: new() { Eppenbrunn }, mainGeoAreaId: Eppenbrunn, name: name, shortName: name);
@@ -103,7 +85,7 @@ namespace Tests
         [Fact]
         public async Task GroupsAreCreatedJoinedOpenlyOrByRequestLeftAndListTheirMembersAndAdmins()
         {
-            var groups = NewGroupService();
+            var groups = IoC.Resolve<IGroupService>();
             var admin = await SignUpAsync("Admina");
             string open = await CreateGroupAsync(groups, "Wanderfreunde " + Guid.NewGuid(), Accessibility.Public),
                 closed = await CreateGroupAsync(groups, "Chor " + Guid.NewGuid(), Accessibility.ApprovalRequired);
@@ -128,8 +110,7 @@ namespace Tests
         public async Task OrganizationsAndConveniencesAreListedAndDetailed()
         {
             await SignUpAsync();
-            var organizations = new OrganizationService(new OrganizationStorage(new OrganizationModelMapper()),
-                new OrganizationExchange(Ctx, new GrapevineOrganizationApi()), new OrganizationModelMapper(), Ctx);
+            var organizations = IoC.Resolve<IOrganizationService>();
             await organizations.RefreshOrganizationsAsync();
             var all = await organizations.GetOrganizationsAsync();
             Assert.Equal(2, all.Count);
@@ -140,10 +121,11 @@ namespace Tests
             Assert.Equal("Jonas Weber", detail.OrganizationPersons.Single().Name);
             Assert.Contains(DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization.OrganizationTagsEnum.VOLUNTEERING, detail.Tags);
 
-            // No ConvenienceExchange is in parts 007/008: the app's would call this API.
-            var conveniences = new GrapevineConvenienceApi();
-            var bus = (await conveniences.GetAllAvailableConveniencesUsingGETAsync()).Single(c => c.Name == "Bürgerbus");
-            Assert.Equal("Fahrplan", (await conveniences.GetConvenienceByIdUsingGETAsync(bus.Id)).UrlLabel);
+            var conveniences = IoC.Resolve<IConvenienceService>();
+            await conveniences.RefreshConveniencesAsync();
+            var bus = (await conveniences.GetConveniencesAsync()).Single(c => c.Name == "Bürgerbus");
+            await conveniences.RefreshConvenienceAsync(bus.Id);
+            Assert.Equal("Fahrplan", (await conveniences.GetConvenienceAsync(bus.Id)).UrlLabel);
         }
 
         [Fact]

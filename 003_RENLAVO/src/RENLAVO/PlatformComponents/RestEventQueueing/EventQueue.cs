@@ -45,6 +45,20 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
         public static EventQueue Instance => _instance ?? (_instance = new EventQueue());
 
         /// <summary>
+        /// Switches the temporary ids of an event to the real ones before it is sent.
+        /// </summary>
+        private static IRealIdResolver _realIdResolver = TemporaryIdManager.Instance;
+
+        /// <summary>
+        /// Sets the resolver the queue hands to every event before sending it (the app's IoC
+        /// gives its IRealIdResolver); without a call, TemporaryIdManager.Instance.
+        /// </summary>
+        public static void Initialize(IRealIdResolver realIdResolver)
+        {
+            _realIdResolver = realIdResolver ?? throw new ArgumentNullException(nameof(realIdResolver));
+        }
+
+        /// <summary>
         /// The wait before the first retry; it doubles with every further retry, up to
         /// <see cref="MaxRetryDelay"/>.
         /// </summary>
@@ -93,7 +107,7 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
                 // Only when nothing is waiting may the event overtake the queue and go out at once.
                 if (CrossConnectivity.Current.IsConnected && Count == 0)
                 {
-                    var result = await new QueuedEventRunnable(queueableEvent, TemporaryIdManager.Instance, MaxRetries)
+                    var result = await new QueuedEventRunnable(queueableEvent, _realIdResolver, MaxRetries)
                         .RunAsync().ConfigureAwait(false);
                     switch (result.Status)
                     {
@@ -340,7 +354,7 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
                 }
 
                 var queueableEvent = queued.Event;
-                var result = await new QueuedEventRunnable(queueableEvent, TemporaryIdManager.Instance, MaxRetries)
+                var result = await new QueuedEventRunnable(queueableEvent, _realIdResolver, MaxRetries)
                     .RunAsync().ConfigureAwait(false);
 
                 switch (result.Status)

@@ -53,7 +53,7 @@ namespace DorfFunkShared.Services.Convenience.Storage.Model
         /// </summary>
         [Preserve]
         [WovenProperty]
-        public IList<StoredMediaItem> DetailImages { get; }
+        public IList<StoredMediaItem> DetailImages { get; } = new List<StoredMediaItem>();
         [Preserve]
         [WovenProperty]
         public string Url { get; set; }
@@ -71,7 +71,7 @@ namespace DorfFunkShared.Services.Convenience.Storage.Model
         public string Category { get; set; }
         [Preserve]
         [WovenProperty]
-        public IList<IO.Swagger.Model.Address> Addresses { get; }
+        public IList<IO.Swagger.Model.Address> Addresses { get; } = new List<IO.Swagger.Model.Address>();
         [Preserve]
         [WovenProperty]
         public string Phone { get; set; }
@@ -80,6 +80,6 @@ namespace DorfFunkShared.Services.Convenience.Storage.Model
         public string email { get; set; }
         [Preserve]
         [WovenProperty]
-        public IList<string> OpeningLines { get; }
+        public IList<string> OpeningLines { get; } = new List<string>();
     }
 }
