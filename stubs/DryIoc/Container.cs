@@ -99,7 +99,7 @@ namespace DryIoc
         /// Registers the implementation under its own type, its base classes and its interfaces,
         /// those only that the condition lets through; all of them share one factory.
         /// </summary>
-        public void RegisterMany<TImplementation>(Func<Type, bool> serviceTypeCondition = null, IReuse reuse = null)
+        public void RegisterMany<TImplementation>(Func<Type, bool> serviceTypeCondition = null)
         {
             var implementationType = typeof(TImplementation);
             var serviceTypes = new List<Type>();
@@ -109,7 +109,7 @@ namespace DryIoc
             }
 
             serviceTypes.AddRange(implementationType.GetInterfaces());
-            var factory = new Factory(implementationType, reuse, null, false);
+            var factory = new Factory(implementationType, null, null, false);
             lock (_lock)
             {
                 foreach (var serviceType in serviceTypes.Where(type => serviceTypeCondition == null || serviceTypeCondition(type)))
@@ -150,7 +150,7 @@ namespace DryIoc
             return (TService)Resolve(typeof(TService), ifUnresolved);
         }
 
-        public object Resolve(Type serviceType, IfUnresolved ifUnresolved = IfUnresolved.Throw)
+        private object Resolve(Type serviceType, IfUnresolved ifUnresolved)
         {
             lock (_lock)
             {
@@ -194,10 +194,13 @@ namespace DryIoc
 
             foreach (var factory in factories)
             {
+                TService service;
                 lock (_lock)
                 {
-                    yield return (TService)Create(factory);
+                    service = (TService)Create(factory);
                 }
+
+                yield return service;
             }
         }
 
