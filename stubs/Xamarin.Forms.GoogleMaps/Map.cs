@@ -23,44 +23,76 @@ namespace Xamarin.Forms.GoogleMaps
 
     public sealed class BitmapDescriptor
     {
-        internal BitmapDescriptor(string id)
+        internal BitmapDescriptor(string id, View view = null)
         {
             Id = id;
+            View = view;
         }
 
         public string Id { get; }
+
+        /// <summary>The view drawn as the icon, for a descriptor made from a view.</summary>
+        public View View { get; }
     }
 
     public static class BitmapDescriptorFactory
     {
         public static BitmapDescriptor FromBundle(string bundleName) => new BitmapDescriptor(bundleName);
+
+        public static BitmapDescriptor FromView(View view) => new BitmapDescriptor(null, view);
     }
 
     public sealed class CameraUpdate
     {
-        internal CameraUpdate(Position position, double zoom)
+        internal CameraUpdate(Position position, double zoom, bool keepsZoom = false)
         {
             Position = position;
             Zoom = zoom;
+            KeepsZoom = keepsZoom;
         }
 
         public Position Position { get; }
         public double Zoom { get; }
+
+        /// <summary>The update moves the camera only, leaving the zoom as it is.</summary>
+        internal bool KeepsZoom { get; }
     }
 
     public static class CameraUpdateFactory
     {
         public static CameraUpdate NewPositionZoom(Position position, double zoomlv) => new CameraUpdate(position, zoomlv);
+
+        public static CameraUpdate NewPosition(Position position) => new CameraUpdate(position, 0, true);
+    }
+
+    /// <summary>Where the camera stands: its target and zoom.</summary>
+    public sealed class CameraPosition
+    {
+        public CameraPosition(Position target, double zoom)
+        {
+            Target = target;
+            Zoom = zoom;
+        }
+
+        public Position Target { get; }
+        public double Zoom { get; }
     }
 
     public enum AnimationStatus { Canceled, Finished }
 
+    public enum PinType { Place }
+
     public class Pin : BindableObject
     {
+        public PinType Type { get; set; }
         public Position Position { get; set; }
         public string Label { get; set; }
         public BitmapDescriptor Icon { get; set; }
         public Point Anchor { get; set; } = new Point(0.5, 1);
+        public bool IsVisible { get; set; } = true;
+
+        /// <summary>The app's own object carried by the pin.</summary>
+        public object Tag { get; set; }
     }
 
     public sealed class Poi
@@ -97,6 +129,29 @@ namespace Xamarin.Forms.GoogleMaps
         public Poi Poi { get; }
     }
 
+    public sealed class PinClickedEventArgs : EventArgs
+    {
+        internal PinClickedEventArgs(Pin pin)
+        {
+            Pin = pin;
+        }
+
+        public Pin Pin { get; }
+
+        /// <summary>Set by a handler that dealt with the tap, so the map does not show the pin's info window.</summary>
+        public bool Handled { get; set; }
+    }
+
+    public sealed class CameraIdledEventArgs : EventArgs
+    {
+        internal CameraIdledEventArgs(CameraPosition position)
+        {
+            Position = position;
+        }
+
+        public CameraPosition Position { get; }
+    }
+
     public sealed class UiSettings
     {
         public bool ZoomControlsEnabled { get; set; } = true;
@@ -110,27 +165,59 @@ namespace Xamarin.Forms.GoogleMaps
         }
 
         public IList<Pin> Pins { get; }
+        public IList<Circle> Circles { get; } = new ObservableCollection<Circle>();
         public UiSettings UiSettings { get; } = new UiSettings();
         public CameraUpdate InitialCameraUpdate { get; set; }
+        public MapType MapType { get; set; }
+        public MapStyle MapStyle { get; set; }
 
-        /// <summary>Where the camera stands: the initial update until the camera is moved.</summary>
-        public CameraUpdate CameraPosition => _camera ?? InitialCameraUpdate;
+        /// <summary>
+        /// Where the camera stands: the initial update until the camera is moved; before either,
+        /// the whole world (zoom 0 over 0,0).
+        /// </summary>
+        public CameraPosition CameraPosition
+        {
+            get
+            {
+                var camera = _camera ?? InitialCameraUpdate;
+                return camera == null ? new CameraPosition(new Position(0, 0), 0) : new CameraPosition(camera.Position, camera.Zoom);
+            }
+        }
 
         private CameraUpdate _camera;
 
         public event EventHandler<MapClickedEventArgs> MapClicked;
         public event EventHandler<PoiClickedEventArgs> PoiClicked;
+        public event EventHandler<PinClickedEventArgs> PinClicked;
+
+        /// <summary>Raised once the camera has come to rest after a move.</summary>
+        public event EventHandler<CameraIdledEventArgs> CameraIdled;
 
         public Task MoveCamera(CameraUpdate cameraUpdate)
         {
-            _camera = cameraUpdate;
+            Move(cameraUpdate);
             return Task.CompletedTask;
         }
 
         public Task<AnimationStatus> AnimateCamera(CameraUpdate cameraUpdate)
         {
-            _camera = cameraUpdate;
+            Move(cameraUpdate);
             return Task.FromResult(AnimationStatus.Finished);
+        }
+
+        private void Move(CameraUpdate cameraUpdate)
+        {
+            _camera = cameraUpdate.KeepsZoom ? new CameraUpdate(cameraUpdate.Position, CameraPosition.Zoom) : cameraUpdate;
+            // The camera comes to rest after the move has been handed back, as on the phone.
+            Device.BeginInvokeOnMainThread(() => CameraIdled?.Invoke(this, new CameraIdledEventArgs(CameraPosition)));
+        }
+
+        /// <summary>A tap on a pin, as the renderer delivers it; true when a handler dealt with it.</summary>
+        public bool SendPinClicked(Pin pin)
+        {
+            var args = new PinClickedEventArgs(pin);
+            PinClicked?.Invoke(this, args);
+            return args.Handled;
         }
 
         /// <summary>A tap on the map at that point, as the renderer delivers it.</summary>
