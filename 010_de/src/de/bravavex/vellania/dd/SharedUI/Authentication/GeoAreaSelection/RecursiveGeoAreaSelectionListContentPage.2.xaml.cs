@@ -1,3 +1,4 @@
+using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection.ViewCells;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using FFImageLoading.Forms;
 using Xamarin.Essentials;
@@ -11,6 +12,22 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
     {
 
         #region (construction area)
+
+		// The named views that InitializeComponent builds and the handlers reach.
+		private GeoAreaCellSelector CellSelector;
+		private Grid rootGrid;
+		private StackLayout LeftBtnContainer;
+		private Label LeftButton;
+		private StackLayout RightBtnContainer;
+		private Label RightButton;
+		private SearchBar SearchBar;
+		private Label ListTitle;
+		private ListView GeoAreaListView;
+		private StackLayout EmptyListPlaceholder;
+
+		private static object LoadGeoAreaCellTemplate () => new GeoAreaCell();
+
+		private static object LoadSearchGeoAreaCellTemplate () => new SearchGeoAreaCell();
 
 
 		/// <summary>

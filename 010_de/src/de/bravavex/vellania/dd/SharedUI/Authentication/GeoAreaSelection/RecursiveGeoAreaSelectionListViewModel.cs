@@ -54,10 +54,10 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
                 var type = this.geoAreaSource.FirstOrDefault()?.GeoAreaType;
                 switch (type)
                 {
-                    case ClientGeoArea.GeoAreaTypeEnum.COUNTRY:
+                    case ClientGeoArea.GeoAreaTypeEnum.NATION:
                         _listModeHeader = "LÄNDER:";
                         break;
-                    case ClientGeoArea.GeoAreaTypeEnum.STATE:
+                    case ClientGeoArea.GeoAreaTypeEnum.FEDERAL_STATE:
                         _listModeHeader = "BUNDESLÄNDER:";
                         break;
                     default:
@@ -196,6 +196,11 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
         }
 
         public string SelectedHomeGeoAreaId { get; set; }
+
+        /// <summary>
+        /// The button a person taps to tell that their area is missing, as the alerts name it.
+        /// </summary>
+        public string IndicateGeoAreaName => "\"Deine Gemeinde fehlt?\"";
 
         public ICommand SearchCommand =>
             _searchCommand ??= new Command<string>((text) =>
