@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
@@ -7,6 +8,7 @@ using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection;
 using de.bravavex.vellania.dd.SharedUI.Authentication.Registration;
 using de.bravavex.vellania.dd.SharedUI.GeoAreaSlider;
 using de.bravavex.vellania.dd.SharedUI.More.Information;
+using Plugin.Media.Abstractions;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.Person;
@@ -139,25 +141,37 @@ namespace Tests
             Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword("p" + Guid.NewGuid().ToString("N") + "@example.org", Server.Password, null));
             await StartAsync();
             DependencyService.Register<IBaseUrl, AppAssets>();
+            // The app's base address ends with a slash, which the profile picture upload appends its path to.
+            IO.Swagger.Client.ApiClient.BaseUrl = Server.BaseUrl + "/";
             var finished = new TaskCompletionSource<bool>();
-            var regInfo = new RegistrationInformation { FirstName = "Berta", LastName = "Muster" };
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true))));
+            var photo = Path.GetTempFileName();
+            File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            var regInfo = new RegistrationInformation { FirstName = "Berta", LastName = "Muster", Picture = new MediaFile(photo, () => File.OpenRead(photo)) };
+            try
+            {
+                await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true))));
 
-            await TapHomeAreaButtonAsync();
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
-            await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
-            await Phone.TapAsync("[tap] Auswählen");
-            await Screen.Current.WaitFor("[tap] Hilst");
-            await Phone.TapAsync("[tap] Weiter");
-            await Screen.Current.WaitFor("Empfangsstärke");
-            await MapPinsPlacedAsync();
-            await Phone.TapAsync("[tap] Weiter");
-            await Phone.TapAsync("[button] Zustimmen und registrieren");
+                await TapHomeAreaButtonAsync();
+                await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
+                await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
+                await Phone.TapAsync("[tap] Auswählen");
+                await Screen.Current.WaitFor("[tap] Hilst");
+                await Phone.TapAsync("[tap] Weiter");
+                await Screen.Current.WaitFor("Empfangsstärke");
+                await MapPinsPlacedAsync();
+                await Phone.TapAsync("[tap] Weiter");
+                await Phone.TapAsync("[button] Zustimmen und registrieren");
+                Assert.True(await finished.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+            }
+            finally
+            {
+                IO.Swagger.Client.ApiClient.BaseUrl = Server.BaseUrl;
+            }
 
-            Assert.True(await finished.Task.WaitAsync(TimeSpan.FromSeconds(10)));
             await PersonService.Instance.FetchOwnPersonDataAsync();
             var person = PersonService.Instance.GetOwnPersonFromDB();
             Assert.Equal(("Berta", Hilst), (person.FirstName, person.HomeAreaId));
+            Assert.NotNull(person.ProfilePicture?.Id);
             Assert.Equal(new[] { Eppenbrunn, Trulben, Hilst }, await SelectedOnServerAsync());
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the platform's REST API: person, address list, blocking, sign-out and data privacy.
+// Stand-in for the platform's REST API: person (and its profile picture), address list, blocking, sign-out and data privacy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +17,32 @@ namespace Backend
             app.MapGet("/person", (HttpContext ctx) =>
             {
                 lock (s.Lock) { var p = s.Find(ctx); return p == null ? Program.NoPerson(ctx) : Results.Json(p.Person); }
+            });
+            app.MapPost("/person/picture", async (HttpContext ctx) =>
+            {
+                var file = ctx.Request.HasFormContentType ? (await ctx.Request.ReadFormAsync()).Files.GetFile("file") : null;
+                if (file == null || file.Length == 0) return Results.Json(State.Error(ctx, 400, "FileUploadException", "part 'file' is missing or empty"), statusCode: 400);
+                using var bytes = new System.IO.MemoryStream();
+                await file.CopyToAsync(bytes);
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    // Kept beside the uploads so /media/file serves it; owned by no one, so it is no temporary upload.
+                    var m = new TempMedia
+                    {
+                        Id = Guid.NewGuid().ToString(), MediaId = Guid.NewGuid().ToString(),
+                        ContentType = string.IsNullOrEmpty(file.ContentType) ? "image/jpeg" : file.ContentType, Bytes = bytes.ToArray()
+                    };
+                    s.Media[m.Id] = m;
+                    var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
+                    p.Person.ProfilePicture = new
+                    {
+                        id = m.MediaId,
+                        urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url }
+                    };
+                    return Results.Json(p.Person.ProfilePicture);
+                }
             });
             app.MapDelete("/person/picture", (HttpContext ctx) =>
             {
