@@ -11,6 +11,7 @@ namespace de.bravavex.vellania.dd.SharedUI.GeoAreaSlider
     {
         private readonly Label geoAreasLabel;
         private int geoAreas;
+        private bool geoAreasCounted;
 
         public GeoSlider()
         {
@@ -64,15 +65,19 @@ namespace de.bravavex.vellania.dd.SharedUI.GeoAreaSlider
             set
             {
                 geoAreas = value;
+                geoAreasCounted = true;
                 UpdateGeoAreasLabel();
             }
         }
 
         private void UpdateGeoAreasLabel()
         {
-            // The value is a diameter in metres, the label names the radius in kilometres.
-            geoAreasLabel.Text = geoAreas + (geoAreas == 1 ? " Gemeinde" : " Gemeinden") + " im Umkreis von "
-                                 + (Value / 2000).ToString("0.#") + " km";
+            // The value is a diameter in metres, the label names the radius in kilometres; the
+            // number of areas shows once the page has counted them.
+            string radius = "Umkreis von " + (Value / 2000).ToString("0.#") + " km";
+            geoAreasLabel.Text = geoAreasCounted
+                ? geoAreas + (geoAreas == 1 ? " Gemeinde" : " Gemeinden") + " im " + radius
+                : radius;
         }
     }
 }
