@@ -1,5 +1,6 @@
-// Stand-in for Xamarin.Forms.GoogleMaps: the map keeps its pins and camera, and a tap on the map
-// reaches it through SendMapClicked, as the renderer delivers it; Google's tiles and geocoding
+// Stand-in for Xamarin.Forms.GoogleMaps: the map keeps its pins, circles and camera, tells when the
+// camera has come to rest after a move, and a tap on the map or a pin reaches it through
+// SendMapClicked / SendPinClicked, as the renderer delivers it; Google's tiles and geocoding
 // service are not here, so the geocoder finds an address only where the host hands one in.
 using System;
 using System.Collections.Generic;
