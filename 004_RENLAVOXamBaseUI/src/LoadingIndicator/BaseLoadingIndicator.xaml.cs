@@ -15,6 +15,7 @@ namespace RENLAVO.Xam.BaseUI.LoadingIndicator
     {
         private readonly Page currentPage;
         private readonly int timeoutSeconds;
+        private readonly int delayShowMillis;
 
         public static readonly BindableProperty ActivityIndicatorColorProperty = BindableProperty.Create(
             "ActivityIndicatorColor", typeof(Color), typeof(TimeoutActivityIndicator), Color.White, BindingMode.TwoWay);
@@ -28,7 +29,16 @@ namespace RENLAVO.Xam.BaseUI.LoadingIndicator
         ///     like button presses. So you can show this pop up without the need to set the IsEnabled property 
         ///     to false.
         /// </param>
-        public BaseLoadingIndicator(Page currentPage, int timeoutSeconds, bool inputTransparent = true)
+        /// <param name="delayShowMillis">
+        ///     ShowAsync shows the indicator only after this many milliseconds, and not at all when the
+        ///     page is no longer busy by then, so short work does not flash it.
+        /// </param>
+        /// <param name="blockInputWhenVisible">
+        ///     true keeps elements behind the indicator from being touched while it shows (the opposite
+        ///     of inputTransparent).
+        /// </param>
+        public BaseLoadingIndicator(Page currentPage, int timeoutSeconds = 0, bool inputTransparent = true,
+            int delayShowMillis = 0, bool blockInputWhenVisible = false)
         {
             this.InitializeComponent();
             this.timeoutSeconds = timeoutSeconds;
@@ -38,7 +48,8 @@ namespace RENLAVO.Xam.BaseUI.LoadingIndicator
             currentPage.PropertyChanged += async (sender, e) => await this.HandlePropertyChangedAsync(e).ConfigureAwait(true);
             currentPage.Disappearing += async (sender, e) => await this.RemovePageFromStackAsync().ConfigureAwait(true);
             // Overrides the InputTransparent value set in the XAML.
-            this.InputTransparent = inputTransparent;
+            this.InputTransparent = inputTransparent && !blockInputWhenVisible;
+            this.delayShowMillis = delayShowMillis;
             this.Indicator.BindingContext = this;
             this.LoadingIndicatorView.BindingContext = this;
         }
@@ -60,6 +71,14 @@ namespace RENLAVO.Xam.BaseUI.LoadingIndicator
         /// </summary>
         public async Task ShowAsync()
         {
+            if (this.delayShowMillis > 0)
+            {
+                await Task.Delay(this.delayShowMillis).ConfigureAwait(true);
+                if (!this.currentPage.IsBusy)
+                {
+                    return;
+                }
+            }
             await this.Navigation.PushPopupAsync(this).ConfigureAwait(true);
         }
         

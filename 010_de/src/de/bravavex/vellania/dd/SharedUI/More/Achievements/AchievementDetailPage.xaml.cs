@@ -51,7 +51,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
                 Text = level.DescriptionText,
                 Achieved = level.Achieved,
                 AchievedDate = DateTimeUtils.toDDDateLocalFormattedDayAndMonthFullAndYearString(
-                    (DateTime)level.AchievedTimestamp),
+                    (long)level.AchievedTimestamp),
                 IconSource = MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(this.level.Icon,
                     MediaItemSize.Maximum),
                 ChallengeDescription = level.ChallengeDescriptionText,

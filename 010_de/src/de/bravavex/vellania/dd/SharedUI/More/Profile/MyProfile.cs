@@ -39,17 +39,5 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
             ToolbarButtonR = this.FindByName<ToolbarItem>("ToolbarButtonR");
             ToolbarButtonL = this.FindByName<ToolbarItem>("ToolbarButtonL");
         }
-
-        /// <summary>
-        /// Tracks which picture state the profile is in: none, a freshly selected one, or one
-        /// already saved.
-        /// </summary>
-        enum ProfileImage
-        {
-            NO_IMAGE, 
-            SELECTED_IMAGE,
-            PROFILE_SAVED_IMAGE
-
-        }
     }
 }

@@ -240,6 +240,10 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
             }
         }
 
+        /// <summary>
+        /// Tracks which picture state the profile is in: none, a freshly selected one, or one
+        /// already saved.
+        /// </summary>
         public enum ProfileImage { NO_IMAGE, SELECTED_IMAGE, PROFILE_SAVED_IMAGE };
 
         private void GetData()

@@ -531,7 +531,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Util.Media
         /// positions of the request, taking the last match in GetOrderedMediaItemSizes order.
         /// Otherwise the requested index is shifted by GetModifier and clamped.
         /// </summary>
-        public static string GetBestUrlForCurrentContextAndDesiredSize(MediaItem mediaItem, MediaItemSize size, bool avoidThumbnail = false)
+        public static string GetBestUrlForCurrentContextAndDesiredSize(MediaItem mediaItem, MediaItemSize size = default(MediaItemSize), bool avoidThumbnail = false)
         {
             if (mediaItem == null)
             {
