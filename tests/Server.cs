@@ -107,7 +107,8 @@ namespace Tests
 
             new PlatformComponentsInitializer(new PlatformComponentsInitializer.Configuration
             {
-                BaseUrl = baseUrl,
+                // Ending in '/', as the app's MainActivity writes it (PersonService appends "person/picture").
+                BaseUrl = baseUrl + "/",
                 AppVariantId = "de.welverel.vellania.dd.dorffunk",
                 Auth0BaseUrl = "127.0.0.1:" + httpsPort,
                 Auth0ClientId = "dorffunk",

@@ -1,6 +1,8 @@
-// Stand-in for the platform's REST API: person, address list, blocking, sign-out and data privacy.
+// Stand-in for the platform's REST API: person, profile picture, address list, blocking, sign-out
+// and data privacy. The person's address is their default address-list entry.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -20,7 +22,36 @@ namespace Backend
             });
             app.MapDelete("/person/picture", (HttpContext ctx) =>
             {
-                lock (s.Lock) { var p = s.Find(ctx); if (p == null) return Program.NoPerson(ctx); p.Person.ProfilePicture = null; return Results.Json(new { }); }
+                lock (s.Lock) { var p = s.Find(ctx); if (p == null) return Program.NoPerson(ctx); SetPicture(s, p, null); return Results.Json(new { }); }
+            });
+            // The picture's bytes are kept as a media item (served at /media/file/{id}) that is not
+            // one of the person's temporary items.
+            app.MapPost("/person/picture", async (HttpContext ctx) =>
+            {
+                if (!ctx.Request.HasFormContentType) return Results.Json(State.Error(ctx, 400, "FileUploadException", "multipart form with part 'file' expected"), statusCode: 400);
+                var file = (await ctx.Request.ReadFormAsync()).Files.GetFile("file");
+                if (file == null || file.Length == 0) return Results.Json(State.Error(ctx, 400, "FileUploadException", "part 'file' is missing or empty"), statusCode: 400);
+                using var bytes = new MemoryStream();
+                await file.CopyToAsync(bytes);
+                lock (s.Lock)
+                {
+                    var p = s.Find(ctx);
+                    if (p == null) return Program.NoPerson(ctx);
+                    var m = new TempMedia
+                    {
+                        Id = Guid.NewGuid().ToString(), MediaId = Guid.NewGuid().ToString(),
+                        ContentType = string.IsNullOrEmpty(file.ContentType) ? "application/octet-stream" : file.ContentType,
+                        Bytes = bytes.ToArray(), Expires = long.MaxValue
+                    };
+                    s.Media[m.Id] = m;
+                    var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
+                    SetPicture(s, p, new ProfilePicture
+                    {
+                        Id = m.MediaId, StoreId = m.Id,
+                        Urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url }
+                    });
+                    return Results.Json(p.Person.ProfilePicture);
+                }
             });
             app.MapPost("/person/event/personCreateRequest", (HttpContext ctx, PersonRequest r) =>
             {
@@ -92,6 +123,7 @@ namespace Backend
                     if (p == null) return Program.NoPerson(ctx);
                     p.Addresses.RemoveAll(a => a.Id == p.DefaultAddressId);
                     p.DefaultAddressId = null;
+                    p.Person.Address = null;
                     return Results.Json(new { });
                 }
             });
@@ -114,6 +146,7 @@ namespace Backend
                     var e = p.Addresses.FirstOrDefault(a => a.Id == id);
                     if (e == null) return Program.NotFound(ctx, "AddressListEntryNotFoundException", "No address " + id);
                     e.Address = body?.Address ?? e.Address;
+                    if (e.Id == p.DefaultAddressId) p.Person.Address = e.Address;
                     return Results.Json(e);
                 }
             });
@@ -125,7 +158,11 @@ namespace Backend
                     if (p == null) return Program.NoPerson(ctx);
                     if (p.Addresses.RemoveAll(a => a.Id == id) == 0)
                         return Program.NotFound(ctx, "AddressListEntryNotFoundException", "No address " + id);
-                    if (p.DefaultAddressId == id) p.DefaultAddressId = null;
+                    if (p.DefaultAddressId == id)
+                    {
+                        p.DefaultAddressId = null;
+                        p.Person.Address = null;
+                    }
                     return Results.Json(new { });
                 }
             });
@@ -175,6 +212,20 @@ namespace Backend
             person.PhoneNumber = r.PhoneNumber ?? person.PhoneNumber;
         }
 
+        private sealed class ProfilePicture
+        {
+            public string Id { get; set; }
+            public object Urls { get; set; }
+            [System.Text.Json.Serialization.JsonIgnore] public string StoreId { get; set; }
+        }
+
+        /// <summary>A new picture (or none) takes the place of the person's old one, whose bytes go.</summary>
+        private static void SetPicture(State s, PersonData p, ProfilePicture picture)
+        {
+            if (p.Person.ProfilePicture is ProfilePicture old) s.Media.Remove(old.StoreId);
+            p.Person.ProfilePicture = picture;
+        }
+
         private static IResult AddEntry(State s, HttpContext ctx, ClientAddressListEntry e, bool asDefault)
         {
             lock (s.Lock)
@@ -184,7 +235,11 @@ namespace Backend
                 if (asDefault && p.DefaultAddressId != null) p.Addresses.RemoveAll(a => a.Id == p.DefaultAddressId);
                 var entry = new ClientAddressListEntry { Id = Guid.NewGuid().ToString(), Address = e?.Address ?? new Address() };
                 p.Addresses.Add(entry);
-                if (asDefault) p.DefaultAddressId = entry.Id;
+                if (asDefault)
+                {
+                    p.DefaultAddressId = entry.Id;
+                    p.Person.Address = entry.Address;
+                }
                 return Results.Json(entry);
             }
         }

@@ -9,6 +9,7 @@ using System.IO;
 using System.Net;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -62,6 +63,15 @@ namespace Backend
             builder.Services.AddSingleton(state);
 
             var app = builder.Build();
+            // The app writes some paths after its base address, which ends in '/' (DocumentService:
+            // BaseUrl + "/document/temp"); '/' repeated in a path is read as one.
+            app.Use((ctx, next) =>
+            {
+                if (ctx.Request.Path.Value?.Contains("//") == true)
+                    ctx.Request.Path = new PathString(Regex.Replace(ctx.Request.Path.Value, "/{2,}", "/"));
+                return next(ctx);
+            });
+            app.UseRouting();
             PersonEndpoints.Map(app, state);
             LegalEndpoints.Map(app, state);
             GeoAreaEndpoints.Map(app, state);

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text.Json;
+using System.Threading.Tasks;
+using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
+using de.bravavex.vellania.dd.SharedUI;
+using de.bravavex.vellania.dd.SharedUI.More.Account;
+using de.bravavex.vellania.dd.SharedUI.More.Achievements;
+using de.bravavex.vellania.dd.SharedUI.More.Profile;
+using IO.Swagger.Model;
+using Plugin.Media;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Legal;
+using RENLAVO.PlatformComponents.Service.Person;
+using SkiaSharp;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The "More" pages of part 010 for a signed-up person: profile, account balance, achievements.
+    /// </summary>
+    [Collection("Server")]
+    public class SharedUIProfileTests
+    {
+        /// <summary>The phone with the app's shared resources (colours the pages look up).</summary>
+        private static async Task StartAsync()
+        {
+            await Phone.StartAsync();
+            await MainLoop.InvokeAsync(() =>
+            {
+                if (Application.Current.Resources.MergedDictionaries.Count == 0)
+                    Application.Current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+            });
+        }
+
+        private static async Task TypeAsync(string line, string text) =>
+            await Screen.Current.Type($"type {await Screen.Current.WaitFor(line)} {text}");
+
+        /// <summary>
+        /// Opens MyProfile with the address section on; it shows the stored person at once and the
+        /// server's copy when its fetch is back, which a person waits for before editing.
+        /// </summary>
+        private static async Task<MyProfile> OpenMyProfileAsync()
+        {
+            LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile);
+            var fetched = new TaskCompletionSource<bool>();
+            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) => fetched.TrySetResult(true);
+            PersonService.Instance.PersonFetched += onFetched;
+            var page = await MainLoop.InvokeAsync(() => new MyProfile());
+            await Phone.ShowAsync(page);
+            await fetched.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            PersonService.Instance.PersonFetched -= onFetched;
+            await Screen.Current.WaitFor("[entry Vorname] Anna (disabled)");
+            return page;
+        }
+
+        /// <summary>A person who signed up and accepted the legal texts: 20 points on the account.</summary>
+        private static async Task SignUpWithTwentyPointsAsync()
+        {
+            await Server.SignUpAsync();
+            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
+                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+        }
+
+        [Fact]
+        public async Task TheProfileIsChangedWithANewPhotoAndReachesTheServer()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bitmap = new SKBitmap(64, 48))
+            {
+                bitmap.Erase(SKColors.Orange);
+                using var image = SKImage.FromBitmap(bitmap);
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            }
+            try
+            {
+                var page = await OpenMyProfileAsync();
+                await Phone.TapAsync("[toolbar] Bearbeiten");
+                await TypeAsync("[entry Vorname]", "Berta");
+                await TypeAsync("[entry Straße]", "Hauptstraße 1");
+                await TypeAsync("[entry PLZ]", "66957");
+                await TypeAsync("[entry Ort]", "Eppenbrunn");
+                CrossMedia.NextPhotoPath = photo;
+                await Phone.TapAsync("[tap] ProfilePicture");
+                await Screen.Current.Type((await Screen.Current.WaitFor("Foto aufnehmen")).ToString());
+                for (var i = 0; i < 100 && page.File == null; i++) await Task.Delay(50);
+                var taken = File.ReadAllBytes(page.File.Path);
+                await Phone.TapAsync("[toolbar] Fertig");
+
+                await Screen.Current.WaitFor("[entry Vorname] Berta (disabled)");
+                await Screen.Current.WaitFor("[toolbar] Bearbeiten");
+                await Screen.Current.WaitFor("[entry Straße] Hauptstraße 1 (disabled)");
+                using var http = new HttpClient();
+                http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", AuthManager.AccessToken);
+                var person = JsonDocument.Parse(await http.GetStringAsync(Server.BaseUrl + "/person")).RootElement;
+                Assert.Equal("Berta", person.GetProperty("firstName").GetString());
+                Assert.Equal("66957", person.GetProperty("address").GetProperty("zip").GetString());
+                var pictureUrl = person.GetProperty("profilePicture").GetProperty("urls").GetProperty("medium").GetString();
+                Assert.Equal(taken, await http.GetByteArrayAsync(pictureUrl));
+            }
+            finally
+            {
+                LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile, false);
+                File.Delete(photo);
+            }
+        }
+
+        [Fact]
+        public async Task APartialAddressIsRefusedAndTheProfileStaysInEditing()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            try
+            {
+                await OpenMyProfileAsync();
+                await Phone.TapAsync("[toolbar] Bearbeiten");
+                await TypeAsync("[entry Straße]", "Hauptstraße 1");
+                await Phone.TapAsync("[toolbar] Fertig");
+
+                await Screen.Current.WaitFor("=== alert: Wohnort überprüfen ===");
+                await Screen.Current.Type("1");
+                await Screen.Current.WaitFor("[toolbar] Fertig");
+                Assert.Null(PersonService.Instance.GetOwnPersonFromDB().Address);
+            }
+            finally
+            {
+                LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile, false);
+            }
+        }
+
+        [Fact]
+        public async Task TheAccountBalanceShowsThePersonsScore()
+        {
+            await StartAsync();
+            await SignUpWithTwentyPointsAsync();
+
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new AccountBalance()));
+
+            await Screen.Current.WaitFor("Willkommen bei DorfFunk | +10 DT");
+            Assert.Contains(Screen.Current.Lines, line => line.EndsWith(". 20"));
+        }
+
+        [Fact]
+        public async Task AchievementsAreListedAndAnAchievedOneIsDetailed()
+        {
+            await StartAsync();
+            await SignUpWithTwentyPointsAsync();
+
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new AchievementPage()));
+
+            await Screen.Current.WaitFor("[row] Dorfkenner | Sammle 100 Punkte");
+            await Phone.TapAsync("[row] Angekommen | 20 Punkte");
+            await Screen.Current.WaitFor("=== Angekommen ===");
+            await Screen.Current.WaitFor("Sammle 20 Punkte");
+        }
+    }
+}
