@@ -44,15 +44,21 @@ namespace Tests
 
         /// <summary>
         /// Opens MyProfile with the address section on; it shows the stored person at once and the
-        /// server's copy when its fetch is back, which a person waits for before editing.
+        /// server's copy when the fetch it starts on appearing is back, which a person waits for
+        /// before editing.
         /// </summary>
         private static async Task<MyProfile> OpenMyProfileAsync()
         {
             LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile);
+            var appeared = false;
             var fetched = new TaskCompletionSource<bool>();
-            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) => fetched.TrySetResult(true);
+            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) =>
+            {
+                if (appeared) fetched.TrySetResult(true);
+            };
             PersonService.Instance.PersonFetched += onFetched;
             var page = await MainLoop.InvokeAsync(() => new MyProfile());
+            page.Appearing += (sender, e) => appeared = true;
             await Phone.ShowAsync(page);
             await fetched.Task.WaitAsync(TimeSpan.FromSeconds(10));
             PersonService.Instance.PersonFetched -= onFetched;
