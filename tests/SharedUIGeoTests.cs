@@ -141,32 +141,23 @@ namespace Tests
             Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword("p" + Guid.NewGuid().ToString("N") + "@example.org", Server.Password, null));
             await StartAsync();
             DependencyService.Register<IBaseUrl, AppAssets>();
-            // The app's base address ends with a slash, which the profile picture upload appends its path to.
-            IO.Swagger.Client.ApiClient.BaseUrl = Server.BaseUrl + "/";
             var finished = new TaskCompletionSource<bool>();
             var photo = Path.GetTempFileName();
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             var regInfo = new RegistrationInformation { FirstName = "Berta", LastName = "Muster", Picture = new MediaFile(photo, () => File.OpenRead(photo)) };
-            try
-            {
-                await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true))));
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true))));
 
-                await TapHomeAreaButtonAsync();
-                await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
-                await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
-                await Phone.TapAsync("[tap] Auswählen");
-                await Screen.Current.WaitFor("[tap] Hilst");
-                await Phone.TapAsync("[tap] Weiter");
-                await Screen.Current.WaitFor("Empfangsstärke");
-                await MapPinsPlacedAsync();
-                await Phone.TapAsync("[tap] Weiter");
-                await Phone.TapAsync("[button] Zustimmen und registrieren");
-                Assert.True(await finished.Task.WaitAsync(TimeSpan.FromSeconds(10)));
-            }
-            finally
-            {
-                IO.Swagger.Client.ApiClient.BaseUrl = Server.BaseUrl;
-            }
+            await TapHomeAreaButtonAsync();
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
+            await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
+            await Phone.TapAsync("[tap] Auswählen");
+            await Screen.Current.WaitFor("[tap] Hilst");
+            await Phone.TapAsync("[tap] Weiter");
+            await Screen.Current.WaitFor("Empfangsstärke");
+            await MapPinsPlacedAsync();
+            await Phone.TapAsync("[tap] Weiter");
+            await Phone.TapAsync("[button] Zustimmen und registrieren");
+            Assert.True(await finished.Task.WaitAsync(TimeSpan.FromSeconds(10)));
 
             await PersonService.Instance.FetchOwnPersonDataAsync();
             var person = PersonService.Instance.GetOwnPersonFromDB();
