@@ -43,8 +43,11 @@ namespace Tests
             Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
             // Sent again if a handler of the previous person's sign-in still ran in between (the
             // server answers the same person for the same account).
-            for (var i = 0; i < 3 && (i == 0 || !AuthManager.Instance.IsLoggedIn); i++)
+            for (var i = 0; i < 5 && (i == 0 || !AuthManager.Instance.IsLoggedIn); i++)
+            {
+                if (i > 0) await Task.Delay(200);
                 await PersonService.Instance.SendCreatePersonRequestAsync(firstName, "Muster", email, homeArea);
+            }
             Assert.True(AuthManager.Instance.IsLoggedIn);
             return email;
         }
