@@ -10,8 +10,6 @@ namespace DorfFunkShared.UI.Gossip
 {
     public sealed partial class PostDetailPage : KeyboardAwareContentPage
     {
-        private ObservableCollection<AttachmentItem> CommentAttachments;
-
         private static readonly TimeSpan ScrollToDelay = TimeSpan.FromMilliseconds(1000d);
         private static readonly TimeSpan DebounceMiddle = TimeSpan.FromSeconds(2d);
         private static readonly TimeSpan DebounceLong = TimeSpan.FromSeconds(3d);
