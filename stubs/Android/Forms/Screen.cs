@@ -1,6 +1,8 @@
 // Stand-in for Xamarin.Forms' Android platform: the renderer's text screen. It shows the page on
 // top (title, then each visible label, button, entry, switch, picker and list row, numbered),
-// sends Appearing/Disappearing as pages come and go, and passes on what a person types:
+// sends Appearing/Disappearing as pages come and go, shows a web view's document as its text lines
+// (the app's files under file:///android_asset/ are read from the assets folder beside the
+// program, as Android reads them from the APK's assets), and passes on what a person types:
 // `tap N`, `type N text`, `back`, or the answer to a shown alert. No logic of the app lives here.
 using System;
 using System.Collections.Generic;
@@ -28,6 +30,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly MethodInfo CellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
         private readonly List<object> _dialogs = new List<object>();
         private readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _rows = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        private readonly ConditionalWeakTable<WebView, Tuple<WebViewSource, List<string>>> _documents = new ConditionalWeakTable<WebView, Tuple<WebViewSource, List<string>>>();
         private List<Target> _targets = new List<Target>();
         private List<Page> _shown = new List<Page>();
         private List<string> _collect;
@@ -298,6 +301,11 @@ namespace Xamarin.Forms.Platform.Android
                 case ItemsView itemsView:
                     ItemRows(itemsView);
                     return;
+                case WebView web:
+                    foreach (var line in Document(web))
+                        if (_collect != null) _collect.Add(line);
+                        else Add(line);
+                    return;
             }
             if (!groupRoot && e is View view && Taps(view).Any()) Group("[tap]", view, () => Tap(view));
             else foreach (var child in ((IElementController)e).LogicalChildren.ToList()) Walk(child);
@@ -346,6 +354,45 @@ namespace Xamarin.Forms.Platform.Android
             if (cell is TextCell text) Add(prefix + " " + Flat(text.Text) + (string.IsNullOrEmpty(text.Detail) ? "" : " | " + Flat(text.Detail)), tap);
             else if (cell is ViewCell view && view.View != null) Group(prefix, view.View, tap);
             else Add(prefix, tap);
+        }
+
+        /// <summary>The text lines of the web view's document, loaded once per source as the
+        /// platform's web view does: Navigating first (a cancel stops the load), then Navigated.</summary>
+        private List<string> Document(WebView web)
+        {
+            if (_documents.TryGetValue(web, out var loaded) && loaded.Item1 == web.Source) return loaded.Item2;
+            string html = (web.Source as HtmlWebViewSource)?.Html;
+            var url = (web.Source as UrlWebViewSource)?.Url;
+            var lines = new List<string>();
+            if (url != null)
+            {
+                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
+                ((IWebViewController)web).SendNavigating(navigating);
+                if (!navigating.Cancel)
+                {
+                    html = ReadPage(url);
+                    ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url,
+                        html != null ? WebNavigationResult.Success : WebNavigationResult.Failure));
+                    if (html == null) lines.Add("(web page not loaded: " + url + ")");
+                }
+            }
+            if (html != null)
+            {
+                var text = Regex.Replace(html, @"<(head|script|style)\b.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                text = Regex.Replace(text, @"<br\s*/?>|</(p|div|h\d|li|tr)>", "\n", RegexOptions.IgnoreCase);
+                text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
+                lines.AddRange(text.Split('\n').Select(Flat).Where(l => l.Length > 0));
+            }
+            _documents.AddOrUpdate(web, Tuple.Create(web.Source, lines));
+            return lines;
+        }
+
+        private static string ReadPage(string url)
+        {
+            const string assets = "file:///android_asset/";
+            if (!url.StartsWith(assets, StringComparison.Ordinal)) return null;
+            var file = Path.Combine(AppContext.BaseDirectory, "assets", Uri.UnescapeDataString(url.Substring(assets.Length)));
+            return File.Exists(file) ? File.ReadAllText(file) : null;
         }
 
         /// <summary>CollectionView/CarouselView: each item's template content, made once per item.</summary>
