@@ -136,15 +136,19 @@ namespace Backend
             app.MapPost("/filter/event/personUnBlockRequest", (HttpContext ctx, PersonRequest r) => Block(s, ctx, r, false));
 
             // ---- data privacy ----
+            var reportMails = new List<Dictionary<string, object>>();
             app.MapPost("/dataprivacy/report/mail", (HttpContext ctx) =>
             {
                 lock (s.Lock)
                 {
                     var p = s.Find(ctx);
-                    return p == null ? Program.NoPerson(ctx)
-                        : Results.Text("The data report was sent to " + (p.Person.Email ?? "the person's address") + ".", "text/plain");
+                    if (p == null) return Program.NoPerson(ctx);
+                    reportMails.Add(new Dictionary<string, object> { ["personId"] = p.Person.Id, ["email"] = p.Person.Email, ["timestamp"] = State.Now() });
+                    return Results.Text("The data report was sent to " + (p.Person.Email ?? "the person's address") + ".", "text/plain");
                 }
             });
+            // The stand-in's own: the data report mails requested so far (no mail is sent).
+            app.MapGet("/dataprivacy/report/mail", () => { lock (s.Lock) return Results.Json(reportMails.ToList()); });
             app.MapGet("/dataprivacy/report", (HttpContext ctx, string format) =>
             {
                 lock (s.Lock)

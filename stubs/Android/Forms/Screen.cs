@@ -80,12 +80,28 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (_attached) return;
             _attached = true;
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Show(a));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Show(a));
-            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Show(a));
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Show(p, a));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Show(p, a));
+            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Show(p, a));
         }
 
-        private void Show(object dialog) => MainLoop.Post(() => _dialogs.Add(dialog));
+        /// <summary>As the platform, shows only the dialogs of pages that are on it: in the main
+        /// page's tree, the modal stack or the popup stack; a page gone from the screen asks in vain.</summary>
+        private void Show(Page sender, object dialog) => MainLoop.Post(() =>
+        {
+            if (OnPlatform(sender)) _dialogs.Add(dialog);
+            else Note($"dialog of {sender?.GetType().Name}, which is not on the screen: not shown");
+        });
+
+        private static bool OnPlatform(Page page)
+        {
+            Element root = page;
+            while (root?.Parent != null) root = root.Parent;
+            if (root is Application) return true;
+            if (Application.Current?.NavigationProxy.ModalStack.Contains(root) == true) return true;
+            try { return ExtraPages?.Invoke()?.Contains(root) == true; }
+            catch (Exception) { return false; }
+        }
 
         internal void Note(string text) => Output?.WriteLine("! " + text);
 
