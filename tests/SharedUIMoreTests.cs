@@ -74,7 +74,7 @@ namespace Tests
             await ShowAsync(() => new About(SettingsMenuIdentifier.PRIVACYPOLICY));
 
             await Screen.Current.WaitFor("=== Datenschutzrichtlinie ===");
-            Assert.Contains("1. Datenschutzrichtlinie", Screen.Current.Lines);
+            Assert.Contains("1. [web] Datenschutzrichtlinie", Screen.Current.Lines);
         }
     
         [Fact]

@@ -160,6 +160,11 @@ namespace Rg.Plugins.Popup.Extensions
 {
     public static class NavigationExtension
     {
+        public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
+        {
+            return PopupNavigation.Instance.PushAsync(page, animate);
+        }
+
         public static Task RemovePopupPageAsync(this INavigation sender, PopupPage page, bool animate = true)
         {
             return PopupNavigation.Instance.RemovePageAsync(page, animate);

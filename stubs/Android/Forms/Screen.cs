@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms' Android platform: the renderer's text screen. It shows the page on
-// top (title, then each visible label, button, entry, switch, picker and list row, numbered),
-// sends Appearing/Disappearing as pages come and go, shows a web view's document as its text lines
+// top (title, then each visible label, button, entry, switch, picker, web view and list row, numbered),
+// sends Appearing/Disappearing as pages come and go, shows a web view's document as its text
 // (the app's files under file:///android_asset/ are read from the assets folder beside the
 // program, as Android reads them from the APK's assets), and passes on what a person types:
 // `tap N`, `type N text`, `back`, or the answer to a shown alert. No logic of the app lives here.
@@ -30,7 +30,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly MethodInfo CellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
         private readonly List<object> _dialogs = new List<object>();
         private readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _rows = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
-        private readonly ConditionalWeakTable<WebView, Tuple<WebViewSource, List<string>>> _documents = new ConditionalWeakTable<WebView, Tuple<WebViewSource, List<string>>>();
+        private readonly ConditionalWeakTable<WebView, Tuple<WebViewSource, string>> _documents = new ConditionalWeakTable<WebView, Tuple<WebViewSource, string>>();
         private List<Target> _targets = new List<Target>();
         private List<Page> _shown = new List<Page>();
         private List<string> _collect;
@@ -318,9 +318,7 @@ namespace Xamarin.Forms.Platform.Android
                     ItemRows(itemsView);
                     return;
                 case WebView web:
-                    foreach (var line in Document(web))
-                        if (_collect != null) _collect.Add(line);
-                        else Add(line);
+                    Add("[web] " + Document(web));
                     return;
             }
             if (!groupRoot && e is View view && Taps(view).Any()) Group("[tap]", view, () => Tap(view));
@@ -372,14 +370,14 @@ namespace Xamarin.Forms.Platform.Android
             else Add(prefix, tap);
         }
 
-        /// <summary>The text lines of the web view's document, loaded once per source as the
-        /// platform's web view does: Navigating first (a cancel stops the load), then Navigated.</summary>
-        private List<string> Document(WebView web)
+        /// <summary>The browser's part: the text of the document shown, without its markup, loaded
+        /// once per source as the platform's web view does: Navigating first (a cancel stops the
+        /// load), then Navigated; the address when nothing could be loaded.</summary>
+        private string Document(WebView web)
         {
             if (_documents.TryGetValue(web, out var loaded) && loaded.Item1 == web.Source) return loaded.Item2;
             string html = (web.Source as HtmlWebViewSource)?.Html;
             var url = (web.Source as UrlWebViewSource)?.Url;
-            var lines = new List<string>();
             if (url != null)
             {
                 var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
@@ -389,18 +387,12 @@ namespace Xamarin.Forms.Platform.Android
                     html = ReadPage(url);
                     ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url,
                         html != null ? WebNavigationResult.Success : WebNavigationResult.Failure));
-                    if (html == null) lines.Add("(web page not loaded: " + url + ")");
                 }
             }
-            if (html != null)
-            {
-                var text = Regex.Replace(html, @"<(head|script|style)\b.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-                text = Regex.Replace(text, @"<br\s*/?>|</(p|div|h\d|li|tr)>", "\n", RegexOptions.IgnoreCase);
-                text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
-                lines.AddRange(text.Split('\n').Select(Flat).Where(l => l.Length > 0));
-            }
-            _documents.AddOrUpdate(web, Tuple.Create(web.Source, lines));
-            return lines;
+            var text = html == null ? url
+                : System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, "<head.*?</head>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " "));
+            _documents.AddOrUpdate(web, Tuple.Create(web.Source, Flat(text)));
+            return Flat(text);
         }
 
         private static string ReadPage(string url)

@@ -26,31 +26,31 @@ namespace de.bravavex.vellania.dd.SharedUI.More
         public bool ArrowVisible { get; }
 
         /// <summary>
-        /// Page-opening entry; Action stays null. The arrow is shown unless arrowVisible is false.
+        /// Page-opening entry; Action stays null. The arrow is shown unless newWindow is false.
         /// </summary>
         public MorePageItem(string identifier, string sectionIdentifier, string title,
-            Func<ContentPage> contentPageProvider, string iconSource = null, bool arrowVisible = true)
+            Func<ContentPage> contentPageProvider, string icon = null, bool newWindow = true)
         {
             this.Identifier = identifier;
             this.SectionIdentifier = sectionIdentifier;
             this.Title = title;
-            this.IconSource = iconSource;
+            this.IconSource = icon;
             this.ContentPageProvider = contentPageProvider;
-            this.ArrowVisible = arrowVisible;
+            this.ArrowVisible = newWindow;
         }
         
         /// <summary>
         /// Action entry; ContentPageProvider stays null.
         /// </summary>
         public MorePageItem(string identifier, string sectionIdentifier, string title,
-            Action action, string iconSource = null, bool arrowVisible = true)
+            Action action, string icon = null, bool newWindow = true)
         {
             this.Identifier = identifier;
             this.SectionIdentifier = sectionIdentifier;
             this.Title = title;
-            this.IconSource = iconSource;
+            this.IconSource = icon;
             this.Action = action;
-            this.ArrowVisible = arrowVisible;
+            this.ArrowVisible = newWindow;
         }
 
         public string CellLabel

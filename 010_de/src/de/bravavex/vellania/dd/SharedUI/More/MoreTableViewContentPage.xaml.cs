@@ -4,6 +4,7 @@ using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using de.bravavex.vellania.dd.SharedComponents;
 using de.bravavex.vellania.dd.SharedComponents.Push;
 using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection;
+using de.bravavex.vellania.dd.SharedUI.Notification;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Person;

@@ -10,6 +10,7 @@ using de.bravavex.vellania.dd.SharedComponents.Push;
 using de.bravavex.vellania.dd.SharedComponents.Push.Event;
 using de.bravavex.vellania.dd.SharedUI.More.Achievements;
 using de.bravavex.vellania.dd.SharedUI.More.Information;
+using de.bravavex.vellania.dd.SharedUI.Notification;
 using de.bravavex.vellania.dd.SharedUI.Util;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using Microsoft.AppCenter.Analytics;
