@@ -4,18 +4,18 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
-using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
-using de.bravavex.vellania.dd.SharedUI.More.DeveloperView.Features;
-using de.bravavex.vellania.dd.SharedUI.More.Notifications;
-using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.Service.Person;
-using RENLAVO.PlatformComponents.Service.Push;
-using SharedUI.More.Legal;
 using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedUI;
 using de.bravavex.vellania.dd.SharedUI.More;
+using de.bravavex.vellania.dd.SharedUI.More.DeveloperView.Features;
 using de.bravavex.vellania.dd.SharedUI.More.Information;
+using de.bravavex.vellania.dd.SharedUI.More.Notifications;
 using DorfFunkShared.Droid;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Legal;
+using RENLAVO.PlatformComponents.Service.Person;
+using RENLAVO.PlatformComponents.Service.Push;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -23,13 +23,15 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 010's "More" pages on the text screen: the information pages, notification settings,
-    /// features, data report, deleting the account and logging out.
+    /// Part 010's "More" table and the pages it opens on the text screen, as a signed-up person
+    /// against stubs/Backend: information pages, notification settings, data report, deleting the
+    /// account, logging out; the developer view's features and the help contact page.
     /// </summary>
     [Collection("Server")]
     public class SharedUIMoreTests
     {
-        /// <summary>What the app's start gives the pages: SharedUI's resources and Android's IBaseUrl.</summary>
+        /// <summary>What the app's start gives the pages: SharedUI's resources, Android's IBaseUrl,
+        /// the document names MainActivity configures and the notification icons.</summary>
         private static async Task StartAsync()
         {
             await Phone.StartAsync();
@@ -40,11 +42,35 @@ namespace Tests
                     Application.Current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
             });
             DependencyService.Register<IBaseUrl, BaseUrlAndroid>();
-            About.AboutPageResourcePaths.PrivacyPolicy = "df_daten.html";
+            About.AboutPageResourcePaths.OpenSourceLicences = "df_lizenzen.html";
             NotificationSetting.Icons = new Dictionary<string, string>();
         }
 
+        /// <summary>Signs up and shows the "More" table; returns the person's id.</summary>
+        private static async Task<string> MoreAsync()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            // As the app's start does; the table fetches them again on appearing, then with the same rows.
+            await LegalService.Instance.FetchLegalTextsAsync();
+            await ShowAsync(() => new MoreTableViewContentPage());
+            await Screen.Current.WaitFor("[row] Abmelden");
+            return PersonService.Instance.GetOwnPersonFromDB().Id;
+        }
+
         private static async Task ShowAsync(Func<Page> page) => await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
+
+        private static async Task OpenAsync(string row, string title)
+        {
+            await Phone.TapAsync("[row] " + row);
+            await Screen.Current.WaitFor("=== " + title + " ===");
+        }
+
+        private static async Task BackToMoreAsync()
+        {
+            await Screen.Current.Type("back");
+            await Screen.Current.WaitFor("[row] Abmelden");
+        }
 
         /// <summary>Taps the switch that follows the row holding <paramref name="row"/>.</summary>
         private static async Task ToggleAsync(string row) =>
@@ -68,23 +94,23 @@ namespace Tests
         }
 
         [Fact]
-        public async Task ThePrivacyPolicyShowsItsDocument()
+        public async Task TheMoreTableOpensTheInformationPagesWithTheirDocuments()
         {
-            await StartAsync();
-            await ShowAsync(() => new About(SettingsMenuIdentifier.PRIVACYPOLICY));
+            await MoreAsync();
 
-            await Screen.Current.WaitFor("=== Datenschutzrichtlinie ===");
-            Assert.Contains("1. [web] Datenschutzrichtlinie", Screen.Current.Lines);
+            await OpenAsync("Open-Source-Lizenzen", "Open-Source-Lizenzen");
+            await Screen.Current.WaitFor("[web] Open-Source-Lizenzen");
+            await BackToMoreAsync();
+            await OpenAsync("Nutzungsbedingungen", "Nutzungsbedingungen");
+            await Screen.Current.WaitFor("[web] Nutzungsbedingungen Version 3");
+            await BackToMoreAsync();
         }
-    
+
         [Fact]
         public async Task TurningOffANotificationReachesTheServer()
         {
-            await StartAsync();
-            await Server.SignUpAsync();
-            var more = await MainLoop.InvokeAsync(() => new ContentPage { Title = "Mehr" });
-            await Phone.ShowAsync(more);
-            await MainLoop.InvokeAsync(() => more.Navigation.PushAsync(new NotificationSetting()));
+            await MoreAsync();
+            await OpenAsync("Benachrichtigungen", "Benachrichtigungen");
 
             await Screen.Current.WaitFor("[row] Veranstaltungen");
             await ToggleAsync("Kommentare");
@@ -93,8 +119,51 @@ namespace Tests
                 async () => (await NotificationService.Instance.LoadPushSettingsAsync()).Single(c => c.Name == "Kommentare"),
                 c => c.LoudPushEnabled == false);
             Assert.False(comments.LoudPushEnabled);
-            await Screen.Current.Type("back");
-            await Screen.Current.WaitFor("=== Mehr ===");
+            await BackToMoreAsync();
+        }
+
+        [Fact]
+        public async Task TheDataReportIsRequested()
+        {
+            var personId = await MoreAsync();
+            await OpenAsync("Daten anfordern", "Daten anfordern");
+
+            await Phone.TapAsync("[button] Daten anfordern");
+            await AnswerAsync("Daten angefordert", "Alles klar");
+
+            await Screen.Current.WaitFor("[row] Abmelden");
+            using var http = new HttpClient();
+            Assert.Contains(personId, await http.GetStringAsync(Server.BaseUrl + "/dataprivacy/report/mail"));
+        }
+
+        [Fact]
+        public async Task DeletingTheAccountDeletesThePersonAndLogsOut()
+        {
+            await MoreAsync();
+            var token = AuthManager.AccessToken;
+            await OpenAsync("Konto löschen", "Konto löschen");
+
+            await Phone.TapAsync("[button] Konto löschen");
+            await AnswerAsync("Konto unwiderruflich löschen?", "Konto löschen");
+            await AnswerAsync("Konto erfolgreich gelöscht", "Alles klar");
+
+            await Screen.Current.WaitFor("[row] Anmelden");
+            Assert.False(AuthManager.Instance.IsLoggedIn);
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Add("Authorization", "Bearer " + token);
+            Assert.NotEqual(HttpStatusCode.OK, (await http.GetAsync(Server.BaseUrl + "/person")).StatusCode);
+        }
+
+        [Fact]
+        public async Task LoggingOutShowsTheSignInEntry()
+        {
+            await MoreAsync();
+
+            await Phone.TapAsync("[row] Abmelden");
+
+            await Screen.Current.WaitFor("[row] Anmelden");
+            Assert.False(AuthManager.Instance.IsLoggedIn);
+            Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains("[row] Abmelden"));
         }
 
         [Fact]
@@ -113,39 +182,6 @@ namespace Tests
             {
                 LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.LieferBar, false);
             }
-        }
-
-        [Fact]
-        public async Task TheDataReportIsRequested()
-        {
-            await StartAsync();
-            await Server.SignUpAsync();
-            var personId = PersonService.Instance.GetOwnPersonFromDB().Id;
-            await ShowAsync(() => new DataReportPage());
-
-            await Phone.TapAsync("[button] Daten anfordern");
-            await AnswerAsync("Daten angefordert", "Alles klar");
-
-            using var http = new HttpClient();
-            Assert.Contains(personId, await http.GetStringAsync(Server.BaseUrl + "/dataprivacy/report/mail"));
-        }
-
-        [Fact]
-        public async Task DeletingTheAccountDeletesThePersonAndLogsOut()
-        {
-            await StartAsync();
-            await Server.SignUpAsync();
-            var token = AuthManager.AccessToken;
-            await ShowAsync(() => new DeleteAccountPage());
-
-            await Phone.TapAsync("[button] Konto löschen");
-            await AnswerAsync("Konto unwiderruflich löschen?", "Konto löschen");
-            await AnswerAsync("Konto erfolgreich gelöscht", "Alles klar");
-
-            Assert.False(AuthManager.Instance.IsLoggedIn);
-            using var http = new HttpClient();
-            http.DefaultRequestHeaders.Add("Authorization", "Bearer " + token);
-            Assert.NotEqual(HttpStatusCode.OK, (await http.GetAsync(Server.BaseUrl + "/person")).StatusCode);
         }
 
         [Fact]
