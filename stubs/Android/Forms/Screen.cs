@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms' Android platform: the renderer's text screen. It shows the page on
-// top (title, then each visible label, button, entry, switch, picker and list row, numbered),
+// top (title, then each visible label, button, entry, switch, picker, web view and list row, numbered),
 // sends Appearing/Disappearing as pages come and go, and passes on what a person types:
 // `tap N`, `type N text`, `back`, or the answer to a shown alert. No logic of the app lives here.
 using System;
@@ -281,6 +281,13 @@ namespace Xamarin.Forms.Platform.Android
                     return;
                 case TimePicker time:
                     Add("[time] " + time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture), null, t => time.Time = TimeSpan.Parse(t, CultureInfo.InvariantCulture));
+                    return;
+                case WebView web:
+                    // The browser's part: the text of the HTML shown without its markup, or the address loaded.
+                    var webText = web.Source is HtmlWebViewSource html
+                        ? System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<head.*?</head>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " "))
+                        : (web.Source as UrlWebViewSource)?.Url;
+                    Add("[web] " + Flat(webText));
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Add("[busy]");

@@ -29,7 +29,7 @@ namespace SharedUI.More.Legal
 
             // The left button declines and the right button agrees; the title stays empty because
             // the page draws its own heading.
-            SetTitleBarContents(ModalType.REQUIRED, "", "Zustimmen", "Ablehnen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, "", "Zustimmen", "Ablehnen");
 
             // Load to be accepted legal texts
             List<LegalTextViewModel> legalTextsList =

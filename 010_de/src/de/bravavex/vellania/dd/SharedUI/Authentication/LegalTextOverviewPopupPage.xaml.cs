@@ -26,7 +26,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             texts = LegalService.Instance.GetToBeAcceptedLegalTexts().Select(t => new LegalTextViewModel(t)).ToList();
             LegalTextListView.ItemsSource = texts;
 
-            SetTitleBarContents(ModalType.NoBackButton, "", "Schließen", "");
+            SetTitleBarContents(ModalType.TitleWithRightTextButton, "", "Schließen", "");
         }
 
         protected override async void OnAppearing()
