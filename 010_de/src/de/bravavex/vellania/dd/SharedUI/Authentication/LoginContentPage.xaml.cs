@@ -362,7 +362,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             {
                 // Uses the legal texts that are already loaded. If there is no impressum entry, an
                 // error is shown instead of a popup.
-                ClientLegalText impressumText = LegalService.Instance.GetAllLegalTexts().FirstOrDefault(t => t.LegalTextTypeEnumValue == ClientLegalText.LegalTextTypeEnum.IMPRESSUM);
+                ClientLegalText impressumText = LegalService.Instance.GetAllLegalTexts().FirstOrDefault(t => t.LegalTextTypeEnumValue == ClientLegalText.LegalTextTypeEnum.IMPRINT);
                 if (impressumText == null) {
                     await DisplayAlert("Fehler", "Auf das Impressum konnte nicht zugegriffen werden. Versuche es bitte später noch einmal.", "OK");
                     return;

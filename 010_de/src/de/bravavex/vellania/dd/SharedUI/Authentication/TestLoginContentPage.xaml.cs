@@ -22,6 +22,7 @@ using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
 using System.Collections.Generic;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace de.bravavex.vellania.dd.SharedUI.Authentication
 {
@@ -189,7 +190,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
                     // onboarding flagged, home area selection not NOTREQUIRED, or no home area
                     // stored locally. Only when all four clear does the flow finish directly.
                     if (onboardingStatus == null || onboardingStatus.OnboardingRequired == true ||
-                        onboardingStatus.HomeGeoAreaSelectionStatus != ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.NOTREQUIRED ||
+                        onboardingStatus.HomeGeoAreaSelectionStatus != ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.VALID ||
                         PlatformComponentsSettings.HomeGeoAreaId == null)
                     {
                         Logger.Info(
