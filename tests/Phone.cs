@@ -3,6 +3,10 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+// One text screen shows the pages of every page test, those of the Device collection and the
+// server's page tests alike, so the tests run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>

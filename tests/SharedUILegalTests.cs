@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.Auth;
 using de.bravavex.vellania.dd.SharedUI;
+using de.bravavex.vellania.dd.SharedUI.More.Information;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
@@ -30,6 +31,12 @@ namespace Tests
     [Collection("Server")]
     public class SharedUILegalTests
     {
+        /// <summary>The app's assets, as the host's IBaseUrl names them.</summary>
+        private sealed class AppAssets : IBaseUrl
+        {
+            public string Get() => "file:///android_asset/";
+        }
+
         /// <summary>The app's colours and fonts, which the pages look up.</summary>
         private static Task AddResourcesAsync() => MainLoop.InvokeAsync(() =>
         {
@@ -121,21 +128,123 @@ namespace Tests
         }
 
         [Fact]
-        public async Task TheLegalTextsAreReadBeforeSigningIn()
+        public async Task TheLegalTextsAndTheImprintAreReadBeforeSigningIn()
         {
-            Debouncer.Reset();
+            ForgetEarlierLoginPages();
             _ = Server.BaseUrl;
             AuthManager.Instance.Logout();
             await LegalService.Instance.FetchLegalTextsAsync();
-            await ShowPopupAsync(() => new LegalTextOverviewPopupPage());
+            await ShowLoginPageAsync(() => new LoginContentPage(() => { }));
 
+            await Phone.TapAsync("[button] Bedingungen & Datenschutz");
             await Phone.TapAsync("[row] Datenschutzerklärung");
             await Screen.Current.WaitFor("[web] Datenschutzerklärung Version 5");
             await Phone.TapAsync("[tap] X");
             await Phone.TapAsync("[tap] Schließen");
+            await Screen.Current.WaitFor("Jetzt anmelden!");
+            await Phone.TapAsync("[button] Impressum");
+            await Screen.Current.WaitFor("[web] Impressum Version 1");
+            await Phone.TapAsync("[tap] X");
 
-            await Screen.Current.WaitFor("=== Start ===");
+            await Screen.Current.WaitFor("Jetzt anmelden!");
             Assert.Empty(PopupNavigation.Instance.PopupStack);
+        }
+
+        [Fact]
+        public async Task SigningInWithTheHostedLoginFinishesTheLogin()
+        {
+            ForgetEarlierLoginPages();
+            var email = await SignedUpAndLoggedOutAsync();
+            var finished = new TaskCompletionSource<bool>();
+            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
+            var opened = Android.App.Application.StartedActivities.Count;
+            await ShowLoginPageAsync(() => new LoginContentPage(() => finished.TrySetResult(true)));
+
+            await Phone.TapAsync("[button] Anmelden / Registrieren");
+
+            // The person's part in the browser the app opened: the form, then email and password posted back.
+            for (var i = 0; i < 100 && Android.App.Application.StartedActivities.Count == opened; i++) await Task.Delay(100);
+            var start = Android.App.Application.StartedActivities.Last().Data.ToString();
+            using var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+            var form = Regex.Matches(await browser.GetStringAsync(start), "<input type=\"hidden\" name=\"([^\"]*)\" value=\"([^\"]*)\">")
+                .ToDictionary(m => WebUtility.HtmlDecode(m.Groups[1].Value), m => WebUtility.HtmlDecode(m.Groups[2].Value));
+            form["email"] = email;
+            form["password"] = Server.Password;
+            form["action"] = "login";
+            using var answer = await browser.PostAsync(new System.Uri(new System.Uri(start), "/authorize"), new FormUrlEncodedContent(form));
+            PlatformAuthManager.Instance.ProcessLoginCallback(answer.Headers.Location.ToString());
+
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
+            Assert.Equal(email, AuthManager.Email);
+        }
+
+        [Fact]
+        public async Task SigningInWithEmailAndPasswordFinishesTheLogin()
+        {
+            ForgetEarlierLoginPages();
+            var email = await SignedUpAndLoggedOutAsync();
+            var finished = new TaskCompletionSource<bool>();
+            TestLoginContentPage.Auth0ClientSecret = "test-secret";
+            await ShowLoginPageAsync(() => new TestLoginContentPage(() => finished.TrySetResult(true)));
+
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " " + Server.Password);
+            await Phone.TapAsync("[button] Test-Login");
+
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
+            Assert.True(AuthManager.Instance.IsLoggedIn);
+            Assert.Equal(email, AuthManager.Email);
+        }
+
+        [Fact]
+        public async Task AWrongPasswordIsRefused()
+        {
+            ForgetEarlierLoginPages();
+            var email = await SignedUpAndLoggedOutAsync();
+            TestLoginContentPage.Auth0ClientSecret = "test-secret";
+            await ShowLoginPageAsync(() => new TestLoginContentPage(() => { }));
+
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " falsch-123");
+            await Phone.TapAsync("[button] Test-Login");
+
+            Assert.False(AuthManager.Instance.IsLoggedIn);
+            await Screen.Current.WaitFor("[button] Test-Login");
+        }
+    
+        [Fact]
+        public async Task ANewAccountIsRegistered()
+        {
+            ForgetEarlierLoginPages();
+            _ = Server.BaseUrl;
+            AuthManager.Instance.Logout();
+            DependencyService.Register<IBaseUrl, AppAssets>();
+            var email = "p" + System.Guid.NewGuid().ToString("N") + "@example.org";
+            var finished = new TaskCompletionSource<bool>();
+            TestLoginContentPage.Auth0ClientSecret = "test-secret";
+            await ShowLoginPageAsync(() => new TestLoginContentPage(() => finished.TrySetResult(true)));
+
+            // An email without an account: the page signs it up with the password given.
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " " + Server.Password);
+            await Phone.TapAsync("[button] Test-Login");
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Vorname*]") + " Greta");
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Nachname*]") + " Gans");
+            await Phone.TapAsync("[tap] Weiter");
+            await Phone.TapAsync("[tap] Bitte wählen");
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
+            await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
+            await Phone.TapAsync("[tap] Auswählen");
+            await Screen.Current.WaitFor("[tap] Hilst");
+            await Phone.TapAsync("[tap] Weiter");
+            await Screen.Current.WaitFor("Empfangsstärke");
+            await Phone.TapAsync("[tap] Weiter");
+            await Phone.TapAsync("[button] Zustimmen und registrieren");
+
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            var person = PersonService.Instance.GetOwnPersonFromDB();
+            Assert.Equal(("Greta", "Gans", email), (person.FirstName, person.LastName, person.Email));
         }
     }
 }

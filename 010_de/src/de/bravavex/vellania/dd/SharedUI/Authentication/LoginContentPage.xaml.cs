@@ -316,7 +316,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             Device.BeginInvokeOnMainThread(async () =>
             {
                 var homeGeoAreaSelectionPage =
-                    new HomeGeoAreaSelectionContentPage(null, null);
+                    new HomeGeoAreaSelectionContentPage((Action)null, null);
                 // The subscription page is built only when the user continues. It then receives
                 // the home page's chosen area, its change flag and the nearby areas.
                 homeGeoAreaSelectionPage.ContinueAction = async () =>

@@ -301,7 +301,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             Device.BeginInvokeOnMainThread(async () =>
             {
                 HomeGeoAreaSelectionContentPage homeGeoAreaSelectionPage =
-                    new HomeGeoAreaSelectionContentPage(null, null);
+                    new HomeGeoAreaSelectionContentPage((Action)null, null);
                 // Subscription selection is built only on continue, so it receives the home area
                 // values chosen on the previous page.
                 homeGeoAreaSelectionPage.ContinueAction = async () =>
