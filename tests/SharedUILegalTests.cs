@@ -29,7 +29,7 @@ namespace Tests
     /// Part 010's legal and sign-in pages on the text screen, against stubs/Backend.
     /// </summary>
     [Collection("Server")]
-    public class SharedUILegalTests
+    public class SharedUILegalTests : System.IDisposable
     {
         /// <summary>The app's assets, as the host's IBaseUrl names them.</summary>
         private sealed class AppAssets : IBaseUrl
@@ -73,6 +73,9 @@ namespace Tests
             await AddResourcesAsync();
             await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
         }
+
+        /// <summary>No login page of these tests listens on after it.</summary>
+        public void Dispose() => ForgetEarlierLoginPages();
 
         /// <summary>Shows a start page with the resources the pages look up, and the popup over it.</summary>
         private static async Task ShowPopupAsync(System.Func<PopupPage> popup)
