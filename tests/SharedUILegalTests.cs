@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.Auth;
 using de.bravavex.vellania.dd.SharedUI;
-using de.bravavex.vellania.dd.SharedUI.More.Information;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
+using de.bravavex.vellania.dd.SharedUI.More.Information;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.Legal;
@@ -36,6 +36,9 @@ namespace Tests
         {
             public string Get() => "file:///android_asset/";
         }
+
+        /// <summary>No login page of these tests listens on after it.</summary>
+        public void Dispose() => ForgetEarlierLoginPages();
 
         /// <summary>The app's colours and fonts, which the pages look up.</summary>
         private static Task AddResourcesAsync() => MainLoop.InvokeAsync(() =>
@@ -73,9 +76,6 @@ namespace Tests
             await AddResourcesAsync();
             await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
         }
-
-        /// <summary>No login page of these tests listens on after it.</summary>
-        public void Dispose() => ForgetEarlierLoginPages();
 
         /// <summary>Shows a start page with the resources the pages look up, and the popup over it.</summary>
         private static async Task ShowPopupAsync(System.Func<PopupPage> popup)
@@ -214,7 +214,7 @@ namespace Tests
             Assert.False(AuthManager.Instance.IsLoggedIn);
             await Screen.Current.WaitFor("[button] Test-Login");
         }
-    
+
         [Fact]
         public async Task ANewAccountIsRegistered()
         {
