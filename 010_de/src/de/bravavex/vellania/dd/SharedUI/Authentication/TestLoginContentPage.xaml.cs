@@ -187,7 +187,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
                                                                                    CheckVersionHelper.GetSystemVersion())
                                                .ConfigureAwait(true);
                     // Onboarding is shown when any one of these holds: no status returned,
-                    // onboarding flagged, home area selection not NOTREQUIRED, or no home area
+                    // onboarding flagged, home area selection not VALID, or no home area
                     // stored locally. Only when all four clear does the flow finish directly.
                     if (onboardingStatus == null || onboardingStatus.OnboardingRequired == true ||
                         onboardingStatus.HomeGeoAreaSelectionStatus != ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.VALID ||
