@@ -3,8 +3,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-// One screen for all page tests, in the Device and the Server collection alike: the collections
-// take turns.
+// One text screen shows the pages of every page test, those of the Device collection and the
+// server's page tests alike, so the tests run one after another.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests

@@ -301,6 +301,9 @@ namespace Xamarin.Forms.Platform.Android
                 case TimePicker time:
                     Add("[time] " + time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture), null, t => time.Time = TimeSpan.Parse(t, CultureInfo.InvariantCulture));
                     return;
+                case WebView web:
+                    Add("[web] " + Document(web));
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Add("[busy]");
                     return;
@@ -316,9 +319,6 @@ namespace Xamarin.Forms.Platform.Android
                     return;
                 case ItemsView itemsView:
                     ItemRows(itemsView);
-                    return;
-                case WebView web:
-                    Add("[web] " + Document(web));
                     return;
             }
             if (!groupRoot && e is View view && Taps(view).Any()) Group("[tap]", view, () => Tap(view));
