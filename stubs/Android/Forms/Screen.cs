@@ -1,6 +1,8 @@
 // Stand-in for Xamarin.Forms' Android platform: the renderer's text screen. It shows the page on
-// top (title, then each visible label, button, entry, switch, picker and list row, numbered),
-// sends Appearing/Disappearing as pages come and go, and passes on what a person types:
+// top (title, then each visible label, button, entry, switch, picker, web view and list row, numbered),
+// sends Appearing/Disappearing as pages come and go, shows a web view's document as its text
+// (the app's files under file:///android_asset/ are read from the assets folder beside the
+// program, as Android reads them from the APK's assets), and passes on what a person types:
 // `tap N`, `type N text`, `back`, or the answer to a shown alert. No logic of the app lives here.
 using System;
 using System.Collections.Generic;
@@ -28,6 +30,7 @@ namespace Xamarin.Forms.Platform.Android
         private static readonly MethodInfo CellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
         private readonly List<object> _dialogs = new List<object>();
         private readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> _rows = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
+        private readonly ConditionalWeakTable<WebView, Tuple<WebViewSource, string>> _documents = new ConditionalWeakTable<WebView, Tuple<WebViewSource, string>>();
         private List<Target> _targets = new List<Target>();
         private List<Page> _shown = new List<Page>();
         private List<string> _collect;
@@ -77,12 +80,28 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (_attached) return;
             _attached = true;
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Show(a));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Show(a));
-            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Show(a));
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Show(p, a));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Show(p, a));
+            MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Show(p, a));
         }
 
-        private void Show(object dialog) => MainLoop.Post(() => _dialogs.Add(dialog));
+        /// <summary>As the platform, shows only the dialogs of pages that are on it: in the main
+        /// page's tree, the modal stack or the popup stack; a page gone from the screen asks in vain.</summary>
+        private void Show(Page sender, object dialog) => MainLoop.Post(() =>
+        {
+            if (OnPlatform(sender)) _dialogs.Add(dialog);
+            else Note($"dialog of {sender?.GetType().Name}, which is not on the screen: not shown");
+        });
+
+        private static bool OnPlatform(Page page)
+        {
+            Element root = page;
+            while (root?.Parent != null) root = root.Parent;
+            if (root is Application) return true;
+            if (Application.Current?.NavigationProxy.ModalStack.Contains(root) == true) return true;
+            try { return ExtraPages?.Invoke()?.Contains(root) == true; }
+            catch (Exception) { return false; }
+        }
 
         internal void Note(string text) => Output?.WriteLine("! " + text);
 
@@ -282,6 +301,9 @@ namespace Xamarin.Forms.Platform.Android
                 case TimePicker time:
                     Add("[time] " + time.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture), null, t => time.Time = TimeSpan.Parse(t, CultureInfo.InvariantCulture));
                     return;
+                case WebView web:
+                    Add("[web] " + Document(web));
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Add("[busy]");
                     return;
@@ -346,6 +368,39 @@ namespace Xamarin.Forms.Platform.Android
             if (cell is TextCell text) Add(prefix + " " + Flat(text.Text) + (string.IsNullOrEmpty(text.Detail) ? "" : " | " + Flat(text.Detail)), tap);
             else if (cell is ViewCell view && view.View != null) Group(prefix, view.View, tap);
             else Add(prefix, tap);
+        }
+
+        /// <summary>The browser's part: the text of the document shown, without its markup, loaded
+        /// once per source as the platform's web view does: Navigating first (a cancel stops the
+        /// load), then Navigated; the address when nothing could be loaded.</summary>
+        private string Document(WebView web)
+        {
+            if (_documents.TryGetValue(web, out var loaded) && loaded.Item1 == web.Source) return loaded.Item2;
+            string html = (web.Source as HtmlWebViewSource)?.Html;
+            var url = (web.Source as UrlWebViewSource)?.Url;
+            if (url != null)
+            {
+                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url);
+                ((IWebViewController)web).SendNavigating(navigating);
+                if (!navigating.Cancel)
+                {
+                    html = ReadPage(url);
+                    ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url,
+                        html != null ? WebNavigationResult.Success : WebNavigationResult.Failure));
+                }
+            }
+            var text = html == null ? url
+                : System.Net.WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html, "<head.*?</head>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " "));
+            _documents.AddOrUpdate(web, Tuple.Create(web.Source, Flat(text)));
+            return Flat(text);
+        }
+
+        private static string ReadPage(string url)
+        {
+            const string assets = "file:///android_asset/";
+            if (!url.StartsWith(assets, StringComparison.Ordinal)) return null;
+            var file = Path.Combine(AppContext.BaseDirectory, "assets", Uri.UnescapeDataString(url.Substring(assets.Length)));
+            return File.Exists(file) ? File.ReadAllText(file) : null;
         }
 
         /// <summary>CollectionView/CarouselView: each item's template content, made once per item.</summary>

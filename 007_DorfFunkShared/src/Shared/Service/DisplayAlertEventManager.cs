@@ -27,21 +27,4 @@ namespace DorfFunkShared.Shared.Service
             public Action CancelAction { get; set; }
         }
     }
-
-    /// <summary>
-    /// An alert with one button, shown by the tabs page.
-    /// </summary>
-    public class DisplayAlertEvent : EventArgs
-    {
-        public string Title { get; set; }
-        public string Text { get; set; }
-        public string AcceptText { get; set; }
-    }
-
-    public class DisplayAlertManager
-    {
-        public static DisplayAlertManager Instance { get; } = new DisplayAlertManager();
-
-        public EventHandler<DisplayAlertEvent> DisplayAlertEventHandler;
-    }
 }

@@ -22,6 +22,7 @@ using RENLAVO.PlatformComponents.Service.GeoArea;
 using RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model;
 using RENLAVO.PlatformComponents.Settings;
 using System.Collections.Generic;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace de.bravavex.vellania.dd.SharedUI.Authentication
 {
@@ -186,10 +187,10 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
                                                                                    CheckVersionHelper.GetSystemVersion())
                                                .ConfigureAwait(true);
                     // Onboarding is shown when any one of these holds: no status returned,
-                    // onboarding flagged, home area selection not NOTREQUIRED, or no home area
+                    // onboarding flagged, home area selection not VALID, or no home area
                     // stored locally. Only when all four clear does the flow finish directly.
                     if (onboardingStatus == null || onboardingStatus.OnboardingRequired == true ||
-                        onboardingStatus.HomeGeoAreaSelectionStatus != ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.NOTREQUIRED ||
+                        onboardingStatus.HomeGeoAreaSelectionStatus != ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.VALID ||
                         PlatformComponentsSettings.HomeGeoAreaId == null)
                     {
                         Logger.Info(
@@ -300,7 +301,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             Device.BeginInvokeOnMainThread(async () =>
             {
                 HomeGeoAreaSelectionContentPage homeGeoAreaSelectionPage =
-                    new HomeGeoAreaSelectionContentPage(null, null);
+                    new HomeGeoAreaSelectionContentPage((Action)null, null);
                 // Subscription selection is built only on continue, so it receives the home area
                 // values chosen on the previous page.
                 homeGeoAreaSelectionPage.ContinueAction = async () =>
