@@ -201,7 +201,33 @@ namespace DorfFunkShared.UI.Post
             // seconds collapse into a single request whichever post type is sent.
             return Debouncer.DebounceAsync("CreateOrEditPostRequest", async delegate
             {
-                await action();
+                try
+                {
+                    // The button is disabled and the loading indicator shown before anything is
+                    // awaited, so a second tap cannot start a duplicate request.
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        SetTitleBarButtonState(false, sendButtonIsEnable);
+                        ShowLoadingIndicator();
+                    });
+                    // Closes any open popup before the request runs, so the request never starts while
+                    // a popup is still shown on top of the page.
+                    await SafeRemovePopupPageAsync(nameof(SendRequestAsync)).ConfigureAwait(true);
+                    // Only DDRequestException is caught here. Any other exception thrown by the action
+                    // passes through, and the send button stays disabled.
+                    await action().ConfigureAwait(true);
+                }
+                catch (DDRequestException ex)
+                {
+                    // On a request failure the error is shown and the send button is enabled again, so
+                    // the user can retry. This runs on the main thread because the await above may
+                    // resume elsewhere.
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        HandleError(ex.Error);
+                        SetTitleBarButtonState(true, sendButtonIsEnable);
+                    });
+                }
             }, TimeSpan.FromSeconds(3));
         }
 

@@ -23,37 +23,6 @@ namespace DorfFunkShared.UI.Post
 {
     public partial class CreateOrEditPostPage : BaseModalPage
     {
-        private async Task SendRequestAsync(Func<Task> action)
-        {
-            try
-            {
-                // The button is disabled and the loading indicator shown before anything is
-                // awaited, so a second tap cannot start a duplicate request.
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    SetTitleBarButtonState(false, sendButtonIsEnable);
-                    ShowLoadingIndicator();
-                });
-                // Closes any open popup before the request runs, so the request never starts while
-                // a popup is still shown on top of the page.
-                await SafeRemovePopupPageAsync(nameof(SendRequestAsync)).ConfigureAwait(true);
-                // Only DDRequestException is caught here. Any other exception thrown by the action
-                // passes through, and the send button stays disabled.
-                await action().ConfigureAwait(true);
-            }
-            catch (DDRequestException ex)
-            {
-                // On a request failure the error is shown and the send button is enabled again, so
-                // the user can retry. This runs on the main thread because the await above may
-                // resume elsewhere.
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    HandleError(ex.Error);
-                    SetTitleBarButtonState(true, sendButtonIsEnable);
-                });
-            }
-        }
-
         /// <summary>
         /// This is async void, so callers cannot await it. Every failure it handles must be caught
         /// inside.
@@ -168,13 +137,6 @@ namespace DorfFunkShared.UI.Post
             // Either id may be null. Only the ids that are present are added to the popup.
             if (e.ClientAttachmentID != null) createPopup.AddNewAttachment(e.ClientAttachmentID);
             if (e.ClientMediaID != null) createPopup.AddNewImage(e.ClientMediaID);
-        }
-
-        public enum PhotoOption
-        {
-            DELETEPHOTO,
-            PHOTOGALLERY,
-            TAKEAPHOTO
         }
     }
 }
