@@ -13,7 +13,6 @@ using DorfFunkShared.Services.Chat.Model;
 using DorfFunkShared.Shared;
 using DorfFunkShared.Shared.UI;
 using DorfFunkShared.Shared.UI.PostDetail;
-using DorfFunkShared.Shared.UI.Backend;
 using DorfFunkShared.Shared.UI.Common;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Service.Person;
@@ -30,7 +29,6 @@ namespace DorfFunkShared.UI.Chat
 {
     // Learn more about making custom code visible in the Xamarin.Forms previewer
     // by visiting https://aka.ms/xamarinforms-previewer
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public sealed partial class ChatPage : KeyboardAwareContentPage
     {
         private readonly ChatPageViewModel _viewModel = new ChatPageViewModel();

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using CarouselView.FormsPlugin.Abstractions;
 using de.bravavex.vellania.dd.BaseComponents;
-using RENLAVO.PlatformComponents.Utils;
 using RENLAVO.Xam.BaseUI.BaseModal;
 using RENLAVO.Xam.Plugins.PlacePicker;
-using RENLAVO.Xam.Plugins.PlacePicker.Model;
 using DorfFunkShared.Services;
 using DorfFunkShared.Util;
 using FFImageLoading;
@@ -26,22 +24,17 @@ using Xamarin.Essentials;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedComponents.Service;
 using SegmentedControl.FormsPlugin.Abstractions;
-using RENLAVO.PlatformComponents.Service.AppInteractionLog;
-using DorfFunkShared.Resources;
 using RENLAVO.PlatformComponents.Service.Base.Model;
 using DorfFunkShared.Services.Group.Model;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.RestEventQueueing.Events;
 using RENLAVO.PlatformComponents.Service;
-using RENLAVO.PlatformComponents.Service.EventCreation;
 using RENLAVO.PlatformComponents.Settings;
 using Nito.AsyncEx;
 using Plugin.CurrentActivity;
 using Microsoft.AppCenter.Crashes;
-using RENLAVO.PlatformComponents.Service.GlobalSearch;
 using DorfFunkShared.Shared.Service.Model;
 using static DorfFunkShared.Services.SpecialPostHelper.SpecialPostHelperTypes;
-using RENLAVO.PlatformComponents.Service.SpecialPosts;
 
 using View = Xamarin.Forms.View;
 using PostTypeEnum = IO.Swagger.Model.ClientPost.PostTypeEnum;
@@ -208,7 +201,33 @@ namespace DorfFunkShared.UI.Post
             // seconds collapse into a single request whichever post type is sent.
             return Debouncer.DebounceAsync("CreateOrEditPostRequest", async delegate
             {
-                await action();
+                try
+                {
+                    // The button is disabled and the loading indicator shown before anything is
+                    // awaited, so a second tap cannot start a duplicate request.
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        SetTitleBarButtonState(false, sendButtonIsEnable);
+                        ShowLoadingIndicator();
+                    });
+                    // Closes any open popup before the request runs, so the request never starts while
+                    // a popup is still shown on top of the page.
+                    await SafeRemovePopupPageAsync(nameof(SendRequestAsync)).ConfigureAwait(true);
+                    // Only DDRequestException is caught here. Any other exception thrown by the action
+                    // passes through, and the send button stays disabled.
+                    await action().ConfigureAwait(true);
+                }
+                catch (DDRequestException ex)
+                {
+                    // On a request failure the error is shown and the send button is enabled again, so
+                    // the user can retry. This runs on the main thread because the await above may
+                    // resume elsewhere.
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        HandleError(ex.Error);
+                        SetTitleBarButtonState(true, sendButtonIsEnable);
+                    });
+                }
             }, TimeSpan.FromSeconds(3));
         }
 

@@ -6,8 +6,6 @@ using DorfFunkShared.Shared.UI.Groups.GroupCreation;
 using DorfFunkShared.Shared.UI.Groups.GroupDetail;
 using DorfFunkShared.Shared.UI.Groups.GroupFeed;
 using DorfFunkShared.Shared.UI.Groups.GroupList;
-using DorfFunkShared.Shared.UI.Widgets.FilterBar;
-using DorfFunkShared.Shared.UI.Widgets.FilterBar.Filters;
 using DorfFunkShared.Shared.Util;
 using IO.Swagger.Model;
 using System;
@@ -21,7 +19,6 @@ using de.bravavex.vellania.dd.SharedComponents.Util;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Service.Base.Exchange;
-using Plugin.SharedTransitions;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using RENLAVO.Xam.BaseUI.Extension;
 

@@ -8,12 +8,10 @@ using Xamarin.Forms;
 using Plugin.Connectivity;
 using Xamarin.Forms.Xaml;
 using System.Diagnostics.CodeAnalysis;
-using RENLAVO.Xam.BaseUI.NavigationBars;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents.Extensions;
 using RENLAVO.PlatformComponents.Service.Person.Model;
 using de.bravavex.vellania.dd.SharedComponents.Util;
-using DorfFunk.Main.UI.Contacts.PersonReferenceList;
 
 namespace DorfFunkShared.Shared.UI.PagedPersonList
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using DorfFunkShared.Classes;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas;
@@ -14,7 +13,6 @@ using RENLAVO.Xam.BaseUI.CustomContentPages;
 
 namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class GroupCreationPage : BaseContentPage
 	{
 		
