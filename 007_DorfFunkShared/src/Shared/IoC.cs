@@ -22,6 +22,7 @@ using DorfFunkShared.Services.Common.Mapper;
 using DorfFunkShared.Services.Convenience;
 using DorfFunkShared.Services.Convenience.Exchange;
 using DorfFunkShared.Services.Convenience.Exchange.API;
+using DorfFunkShared.Services.Convenience.Mapper;
 using DorfFunkShared.Services.Convenience.Storage;
 using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Exchange;
