@@ -34,7 +34,6 @@ using Nito.AsyncEx;
 using Plugin.CurrentActivity;
 using Microsoft.AppCenter.Crashes;
 using DorfFunkShared.Shared.Service.Model;
-using static DorfFunkShared.Services.SpecialPostHelper.SpecialPostHelperTypes;
 
 using View = Xamarin.Forms.View;
 using PostTypeEnum = IO.Swagger.Model.ClientPost.PostTypeEnum;
