@@ -432,7 +432,7 @@ namespace DorfFunkShared.UI
                 GroupModel group = groupService.GetGroup(post.Gossip.GroupId);
                 // A group missing from the cache counts like a non-member. Members and any status
                 // not listed here fall through and the post opens.
-                if (group == null || group?.MembershipStatus == MembershipStatus.NotMember || group?.MembershipStatus == MembershipStatus.Left || group?.MembershipStatus == MembershipStatus.Pending)
+                if (group == null || group?.MembershipStatus == MembershipStatus.NotMember || group?.MembershipStatus == MembershipStatus.Rejected || group?.MembershipStatus == MembershipStatus.Pending)
                 {
                     // Public groups skip the sheet and open the post even for non-members. Only
                     // non-public groups end in the sheet and the return.

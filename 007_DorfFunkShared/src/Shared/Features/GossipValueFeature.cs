@@ -17,7 +17,7 @@ namespace DorfFunkShared.Shared.Features
         public const string FeatureIdentifier = "de.welverel.vellania.dd.dorffunk.gossip";
 
         public string Id { get; }
-        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.Gossip;
+        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.GOSSIP;
         public Dictionary<string, object> FeatureValues { get; }
         public bool Enabled { get; }
 

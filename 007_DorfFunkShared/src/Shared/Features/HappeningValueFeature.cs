@@ -17,7 +17,7 @@ namespace DorfFunkShared.Shared.Features
         public const string FeatureIdentifier = "de.welverel.vellania.dd.dorffunk.happening";
 
         public string Id { get; }
-        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.Happening;
+        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.HAPPENING;
         public Dictionary<string, object> FeatureValues { get; }
         public bool Enabled { get; }
 

@@ -17,7 +17,7 @@ namespace DorfFunkShared.Shared.Features
         public const string FeatureIdentifier = "de.welverel.vellania.dd.dorffunk.newsitem";
 
         public string Id { get; }
-        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.NewsItem;
+        public ClientPost.PostTypeEnum PostType => ClientPost.PostTypeEnum.NEWS_ITEM;
         public Dictionary<string, object> FeatureValues { get; }
         public bool Enabled { get; }
 

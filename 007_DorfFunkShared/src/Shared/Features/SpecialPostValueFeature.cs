@@ -16,7 +16,7 @@ namespace DorfFunkShared.Shared.Features
         public const string FeatureIdentifier = "de.welverel.vellania.dd.dorffunk.specialpost";
 
         public string Id { get; }
-        public PostTypeEnum PostType { get { return PostTypeEnum.SPECIALPOST; } }
+        public PostTypeEnum PostType { get { return PostTypeEnum.SPECIAL_POST; } }
         public Dictionary<string, object> FeatureValues { get; }
         public bool Enabled { get; }
 

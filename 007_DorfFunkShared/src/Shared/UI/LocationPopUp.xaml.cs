@@ -24,7 +24,7 @@ namespace DorfFunkShared.Shared.UI
         {
             InitializeComponent();
             position = new Xamarin.Forms.GoogleMaps.Position(pos.Latitude, pos.Longitude);
-            SetTitleBarContents(ModalType.LeftButton, "", "Fertig");
+            SetTitleBarContents(ModalType.TitleWithRightTextButton, "", "Fertig");
             location = name;
             map = new Map
             {

@@ -21,7 +21,7 @@ namespace DorfFunkShared.Shared.Util
                 ClientPost.PostTypeEnum.SEEKING => "btn_create_category_seeking_active.png",
                 ClientPost.PostTypeEnum.HAPPENING => "btn_create_category_events_active.png",
                 ClientPost.PostTypeEnum.SUGGESTION => "btn_create_category_suggestions_active.png",
-                ClientPost.PostTypeEnum.SPECIAL => "btn_create_category_dorfhelfer_active.png",
+                ClientPost.PostTypeEnum.SPECIAL_POST => "btn_create_category_dorfhelfer_active.png",
                 _ => throw new System.ArgumentException($"No active image available for post type {postType}", nameof(postType))
             };
         }
@@ -35,7 +35,7 @@ namespace DorfFunkShared.Shared.Util
                 ClientPost.PostTypeEnum.SEEKING => "btn_create_category_seeking_inactive.png",
                 ClientPost.PostTypeEnum.HAPPENING => "btn_create_category_events_inactive.png",
                 ClientPost.PostTypeEnum.SUGGESTION => "btn_create_category_suggestions_inactive.png",
-                ClientPost.PostTypeEnum.SPECIAL => "btn_create_category_dorfhelfer_inactive.png",
+                ClientPost.PostTypeEnum.SPECIAL_POST => "btn_create_category_dorfhelfer_inactive.png",
                 _ => throw new System.ArgumentException($"No inactive image available for post type {postType}", nameof(postType))
             };
         }
@@ -75,7 +75,7 @@ namespace DorfFunkShared.Shared.Util
                 ClientPost.PostTypeEnum.OFFER => (Color)Application.Current.Resources["ddOffer"],
                 ClientPost.PostTypeEnum.SEEKING => (Color)Application.Current.Resources["ddSeeking"],
                 ClientPost.PostTypeEnum.SUGGESTION => (Color)Application.Current.Resources["ddSuggestion"],
-                ClientPost.PostTypeEnum.SPECIAL => (Color)Application.Current.Resources["ddSpecialPost"],
+                ClientPost.PostTypeEnum.SPECIAL_POST => (Color)Application.Current.Resources["ddSpecialPost"],
                 _ => throw new System.ArgumentException($"No color available for post type {postType}", nameof(postType))
             };
         }
@@ -92,7 +92,7 @@ namespace DorfFunkShared.Shared.Util
                 ClientPost.PostTypeEnum.SUGGESTION => !FeatureManager.IsFeatureEnabled("DorfFunkFeatures.SuggestionStatus")
                     ? "Du sprühst vor Ideen? Melde deiner Gemeinde einen Vorschlag, Wunsch oder Mangel…"
                     : "Teile deinen Vorschlag, Wunsch oder Mangel mit der Gemeindeverwaltung…",
-                ClientPost.PostTypeEnum.SPECIAL => $"Im Kanal “{postType.GetName()}” kannst du deiner Umgebung Hilfe anbieten oder selbst nach Unterstützung fragen.",
+                ClientPost.PostTypeEnum.SPECIAL_POST => $"Im Kanal “{postType.GetName()}” kannst du deiner Umgebung Hilfe anbieten oder selbst nach Unterstützung fragen.",
                 ClientPost.PostTypeEnum.GOSSIP =>
                 "Von kurzen Fragen bis zu Gesprächen mit ordentlich Tiefgang…",
                 _ => "Von kurzen Fragen bis zu Gesprächen mit ordentlich Tiefgang…"

@@ -22,9 +22,9 @@ namespace DorfFunkShared.Shared.Util
         public static readonly List<ClientPost.PostTypeEnum> DefaultOrderedPostTypes =
             new()
             {
-                ClientPost.PostTypeEnum.SPECIAL,
+                ClientPost.PostTypeEnum.SPECIAL_POST,
                 ClientPost.PostTypeEnum.GOSSIP,
-                ClientPost.PostTypeEnum.NEWS,
+                ClientPost.PostTypeEnum.NEWS_ITEM,
                 ClientPost.PostTypeEnum.OFFER,
                 ClientPost.PostTypeEnum.SEEKING,
                 ClientPost.PostTypeEnum.HAPPENING,

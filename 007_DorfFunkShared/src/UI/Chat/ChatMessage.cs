@@ -194,13 +194,13 @@ namespace DorfFunkShared.UI.Chat
                 case ClientPost.PostTypeEnum.SEEKING:
                     BannerColor = (Color)Application.Current.Resources["ddSeeking"];
                     break;
-                case ClientPost.PostTypeEnum.NEWS:
+                case ClientPost.PostTypeEnum.NEWS_ITEM:
                     BannerColor = (Color)Application.Current.Resources["ddNews"];
                     break;
                 case ClientPost.PostTypeEnum.SUGGESTION:
                     BannerColor = (Color)Application.Current.Resources["ddSuggestion"];
                     break;
-                case ClientPost.PostTypeEnum.SPECIALPOST:
+                case ClientPost.PostTypeEnum.SPECIAL_POST:
                     BannerColor = (Color)Application.Current.Resources["ddSpecialPost"];
                     break;
                 default:

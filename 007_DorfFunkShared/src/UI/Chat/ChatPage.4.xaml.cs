@@ -34,11 +34,11 @@ namespace DorfFunkShared.UI.Chat
             {
                 // Without a local chat, blocked means the comment's creator has the SHADOW filter
                 // status; a missing creator counts as not blocked.
-                isBlocked = CommentService.Instance.GetClientComment(CommentId).Creator?.FilterStatusEnumValue == ClientPersonReference.FilterStatusEnum.SHADOW;
+                isBlocked = CommentService.Instance.GetClientComment(CommentId).Creator?.FilterStatusEnumValue == ClientPersonReference.FilterStatusEnum.BLOCKED;
             }
             else
             {
-                isBlocked = PostService.Instance.GetClientPost(PostId).Creator?.FilterStatusEnumValue == ClientPersonReference.FilterStatusEnum.SHADOW;
+                isBlocked = PostService.Instance.GetClientPost(PostId).Creator?.FilterStatusEnumValue == ClientPersonReference.FilterStatusEnum.BLOCKED;
             }
             
             // Blocked content can't be flagged, so the sheet may offer only unblocking, or nothing

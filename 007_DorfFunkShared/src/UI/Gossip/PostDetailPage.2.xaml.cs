@@ -422,7 +422,7 @@ namespace DorfFunkShared.UI.Gossip
                     "Beiträge im „Sag's uns“-Kanal ermöglichen den direkten Kontakt mit der Gemeindeverwaltung. Damit es übersichtlich bleibt, können nur der/die Ersteller*in oder Verwaltungsmitarbeitende hier kommentieren. Falls du ein eigenes Anliegen hast, erstelle einfach einen neuen Beitrag.",
                     "Alles klar").ConfigureAwait(true);
             }
-            else if (_viewModel.ItemType == ClientPost.PostTypeEnum.NEWS || _viewModel.ItemType == ClientPost.PostTypeEnum.HAPPENING)
+            else if (_viewModel.ItemType == ClientPost.PostTypeEnum.NEWS_ITEM || _viewModel.ItemType == ClientPost.PostTypeEnum.HAPPENING)
             {
                 //No comments because this types are not made to enable comments by creators
                 await DisplayAlert("Kommentare deaktiviert",

@@ -102,7 +102,7 @@ namespace DorfFunkShared.UI.Gossip
             get
             {
                 // Suggestions have comments restricted; other kinds have them disabled entirely.
-                return ItemType == PostTypeEnum.Suggestion
+                return ItemType == PostTypeEnum.SUGGESTION
                     ? "Kommentare eingeschränkt"
                     : "Kommentare deaktiviert";
             }
@@ -181,9 +181,9 @@ namespace DorfFunkShared.UI.Gossip
             {
                 // Chat is offered only for posts from another signed-in person, never for news or
                 // posts flagged as inappropriate.
-                return ItemType != PostTypeEnum.NewsItem && PlatformComponentsSettings.PersonId != null
+                return ItemType != PostTypeEnum.NEWS_ITEM && PlatformComponentsSettings.PersonId != null
                                                           && CreatorId != null
-                                                          && FilterStatus != FilterStatusEnum.Inappropriate
+                                                          && FilterStatus != FilterStatusEnum.FLAGGED
                                                           && FeatureManager.IsFeatureEnabled("DorfFunkFeatures.Chat")
                                                           && !IsCreatedByCurrentUser;
             }
@@ -532,7 +532,7 @@ namespace DorfFunkShared.UI.Gossip
             }
         }
 
-        public bool IsGroupJoined => Group?.MembershipStatus == MembershipStatus.MEMBER;
+        public bool IsGroupJoined => Group?.MembershipStatus == MembershipStatus.Approved;
 
         public bool IsJoinGroupButtonVisible => Group != null && !IsGroupJoined;
 
@@ -703,22 +703,22 @@ namespace DorfFunkShared.UI.Gossip
         {
             switch (ItemType)
             {
-                case PostTypeEnum.Happening:
+                case PostTypeEnum.HAPPENING:
                     SetThemeForHappening(post);
                     break;
-                case PostTypeEnum.Offer:
+                case PostTypeEnum.OFFER:
                     SetThemeForOffer();
                     break;
-                case PostTypeEnum.Seeking:
+                case PostTypeEnum.SEEKING:
                     SetThemeForSeeking();
                     break;
-                case PostTypeEnum.NewsItem:
+                case PostTypeEnum.NEWS_ITEM:
                     SetThemeForNewsItem(post);
                     break;
-                case PostTypeEnum.Suggestion:
+                case PostTypeEnum.SUGGESTION:
                     SetThemeForSuggestion(post);
                     break;
-                case PostTypeEnum.SpecialPost:
+                case PostTypeEnum.SPECIAL_POST:
                     SetThemeForSpecialPost(post);
                     break;
                 // Every kind without a case of its own, including group posts, goes through the
@@ -764,7 +764,7 @@ namespace DorfFunkShared.UI.Gossip
         /// </summary>
         private void SetHappeningParticipated(ClientPost post)
         {
-            if (post == null || post.TypeEnumValue != PostTypeEnum.Happening)
+            if (post == null || post.TypeEnumValue != PostTypeEnum.HAPPENING)
             {
                 return;
             }
@@ -931,7 +931,7 @@ namespace DorfFunkShared.UI.Gossip
 
             // The emergency colours only apply to news items from organisations tagged EMERGENCY.
             if (OrganizationModel?.Tags?.Contains(ClientOrganization.OrganizationTagsEnum.EMERGENCY) == true &&
-                ItemType == PostTypeEnum.NewsItem)
+                ItemType == PostTypeEnum.NEWS_ITEM)
             {
                 SetThemeForEmergencyAid();
             }

@@ -35,9 +35,9 @@ namespace DorfFunkShared.UI.PagedFeedView
                 // or whatever the setter assigned, as the value returned.
                 switch (PostPageType)
                 {
-                    case Shared.Service.Model.PostPageType.ALL: _placeholderTopText = "Noch herrscht Funkstille"; break;
-                    case Shared.Service.Model.PostPageType.COMMENTED: _placeholderTopText = "Funkbereit!"; break;
-                    case Shared.Service.Model.PostPageType.FRIEND:  _placeholderTopText = "Bereit zum Mitfunken?"; break;
+                    case Shared.Service.Model.PostPageType.FEED: _placeholderTopText = "Noch herrscht Funkstille"; break;
+                    case Shared.Service.Model.PostPageType.OWN: _placeholderTopText = "Funkbereit!"; break;
+                    case Shared.Service.Model.PostPageType.PARTICIPATED:  _placeholderTopText = "Bereit zum Mitfunken?"; break;
                 }
                 return _placeholderTopText;
             }
@@ -51,18 +51,18 @@ namespace DorfFunkShared.UI.PagedFeedView
             {
                 switch (PostPageType)
                 {
-                    case Shared.Service.Model.PostPageType.ALL:    
+                    case Shared.Service.Model.PostPageType.FEED:    
                         // Only ANNOUNCEMENT and EVENT get their own wording. Every other post
                         // type, including a null PostType, falls to the default text.
                         switch (PostType)
                         {
-                            case IO.Swagger.Model.ClientPost.PostTypeEnum.ANNOUNCEMENT: _placeholderBottomText = "Aktuell gibt es keine" + Environment.NewLine + "Neuigkeiten."; break;
-                            case IO.Swagger.Model.ClientPost.PostTypeEnum.EVENT: _placeholderBottomText = "Zurzeit stehen keine" + Environment.NewLine + "Veranstaltungen an."; break;
+                            case IO.Swagger.Model.ClientPost.PostTypeEnum.NEWS_ITEM: _placeholderBottomText = "Aktuell gibt es keine" + Environment.NewLine + "Neuigkeiten."; break;
+                            case IO.Swagger.Model.ClientPost.PostTypeEnum.HAPPENING: _placeholderBottomText = "Zurzeit stehen keine" + Environment.NewLine + "Veranstaltungen an."; break;
                             default: _placeholderBottomText = "Das lässt sich schnell ändern:" + Environment.NewLine + "Funk doch mal was!"; break;
                         }
                         break;
-                    case Shared.Service.Model.PostPageType.COMMENTED: _placeholderBottomText = "Deine Gemeinde freut sich darauf, von dir zu hören."; break;
-                    case Shared.Service.Model.PostPageType.FRIEND:    _placeholderBottomText = "Hier findest du Funks, die du kommentiert hast."; break;
+                    case Shared.Service.Model.PostPageType.OWN: _placeholderBottomText = "Deine Gemeinde freut sich darauf, von dir zu hören."; break;
+                    case Shared.Service.Model.PostPageType.PARTICIPATED:    _placeholderBottomText = "Hier findest du Funks, die du kommentiert hast."; break;
                 }
                 return _placeholderBottomText;
             }
@@ -154,7 +154,7 @@ namespace DorfFunkShared.UI.PagedFeedView
         /// For example, on the ALL page with a day limit of 7 the text reads "...aus den letzten 7
         /// Tagen.". A limit of 0, or any other page type, gives the channel message instead.
         /// </summary>
-        public string NoFurtherPostsText => PostPageType == Shared.Service.Model.PostPageType.ALL && PostDayLimit() != 0 ? "Es gibt keine weiteren Funks aus den letzten " + PostDayLimit() + " Tagen." : "Es gibt keine weiteren Funks in diesem Kanal.";
+        public string NoFurtherPostsText => PostPageType == Shared.Service.Model.PostPageType.FEED && PostDayLimit() != 0 ? "Es gibt keine weiteren Funks aus den letzten " + PostDayLimit() + " Tagen." : "Es gibt keine weiteren Funks in diesem Kanal.";
         
         private List<Services.Organization.Exchange.Model.ClientOrganization.OrganizationTagsEnum> _requiredOrganizationTags;
         public List<Services.Organization.Exchange.Model.ClientOrganization.OrganizationTagsEnum> RequiredOrganizationTags

@@ -23,9 +23,9 @@ namespace DorfFunkShared.UI.PagedFeedView
 
             // Only the ALL page is cut by age. If the page carries no sort type, the timestamp is
             // taken by LAST_ACTIVITY.
-            if (page?.PageTypeEnumValue == PostPageType.ALL)
+            if (page?.PageTypeEnumValue == PostPageType.FEED)
             {
-                contentList = PostService.LimitByTimestamp(contentList, PostService.GetTimestampProvider(page.SortTypeEnumValue.HasValue ? page.SortTypeEnumValue.GetValueOrDefault() : PostSortType.LAST_ACTIVITY), PostService.Instance.GetPostDayLimit(page.PostTypeEnumValue)).ToList();
+                contentList = PostService.LimitByTimestamp(contentList, PostService.GetTimestampProvider(page.SortTypeEnumValue.HasValue ? page.SortTypeEnumValue.GetValueOrDefault() : PostSortType.ACTIVITY), PostService.Instance.GetPostDayLimit(page.PostTypeEnumValue)).ToList();
             }
 
             // This must run before the POST filter below, so that only posts removed by the day
@@ -33,7 +33,7 @@ namespace DorfFunkShared.UI.PagedFeedView
             // so the result is false.
             bool postDayLimitReached = contentList?.Count() != page?.ContentList?.Count();
 
-            if (page?.PostTypeEnumValue == ClientPost.PostTypeEnum.POST)
+            if (page?.PostTypeEnumValue == ClientPost.PostTypeEnum.GOSSIP)
             {
                 contentList = contentList?.Where(p => p?.Gossip?.GroupId == null).ToList();
             }

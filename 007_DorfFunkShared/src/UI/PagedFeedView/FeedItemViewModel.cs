@@ -184,7 +184,7 @@ namespace DorfFunkShared.UI.PagedFeedView
                     }
                     break;
 
-                case ClientPost.PostTypeEnum.SPECIALPOST:
+                case ClientPost.PostTypeEnum.SPECIAL_POST:
                     BackgroundColor = (Color)Application.Current.Resources["ddWhite"];
 
                     //title
@@ -345,7 +345,7 @@ namespace DorfFunkShared.UI.PagedFeedView
             get
             {
                 // Banned posts and posts awaiting approval are set in italics, all others in bold.
-                if ((FilterStatus == ClientPost.FilterStatusEnum.BANNED) || (FilterStatus == ClientPost.FilterStatusEnum.PENDING_APPROVAL))
+                if ((FilterStatus == ClientPost.FilterStatusEnum.BLOCKED) || (FilterStatus == ClientPost.FilterStatusEnum.FLAGGED))
                 {
                     return CustomLabel.Type.ITALIC;
                 }

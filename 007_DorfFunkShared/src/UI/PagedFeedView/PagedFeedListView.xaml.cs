@@ -27,7 +27,7 @@ namespace DorfFunkShared.UI.PagedFeedView
     public partial class PagedFeedListView : RefreshView
     {
         public static readonly BindableProperty PagedFeedListViewTypeProperty = BindableProperty.Create(
-            nameof(PagedFeedListViewType), typeof(PostPageType), typeof(PagedFeedListView), PostPageType.ALL_POSTS, BindingMode.OneWay);
+            nameof(PagedFeedListViewType), typeof(PostPageType), typeof(PagedFeedListView), PostPageType.FEED, BindingMode.OneWay);
 
         public PostPageType PagedFeedListViewType
         {
@@ -229,9 +229,9 @@ namespace DorfFunkShared.UI.PagedFeedView
                 {
                     postItem.UpdateFeedItemViewModel(retrievedClientPost);
                 }
-                else if ((PagedFeedListViewType == PostPageType.ALL_POSTS
+                else if ((PagedFeedListViewType == PostPageType.FEED
                           && (!PagedFeedListViewPostType.HasValue || PagedFeedListViewPostType.Value == retrievedClientPost.TypeEnumValue))
-                         || (PagedFeedListViewType == PostPageType.OWN_POSTS && retrievedClientPost.IsCreatedByCurrentUser))
+                         || (PagedFeedListViewType == PostPageType.OWN && retrievedClientPost.IsCreatedByCurrentUser))
                 {
                     // The new post is not yet in our list but might belong into it
                     // Don't update the whole list right now as loosing the scroll position is very annoying, but tell the list
@@ -461,27 +461,27 @@ namespace DorfFunkShared.UI.PagedFeedView
             NewClientPostPage page = null;
             switch (PagedFeedListViewType)
             {
-                case PostPageType.ALL_POSTS:
+                case PostPageType.FEED:
                     // Only the announcement feed sorted by municipality priority passes the last
                     // full-refresh time as a changed-since filter. With the initial value of -1
                     // that filter is -1. All other feeds fetch without it.
-                    var changedSince = viewModel.PostType == PostTypeEnum.Announcement && viewModel.SortType == PostSortType.ANNOUNCEMENT_MUNICIPALITY_PRIO
+                    var changedSince = viewModel.PostType == PostTypeEnum.NEWS_ITEM && viewModel.SortType == PostSortType.ANNOUNCEMENT_MUNICIPALITY_PRIO
                         ? (long?)lastFullRefreshTimestampUtc
                         : null;
                     // Server pages are requested with 15 items each. A missing sort type falls
                     // back to creation date.
-                    page = await PostService.Instance.FetchFeedClientPostPageAsync(viewModel.PostType, viewModel.SortType ?? PostSortType.CREATION_DATE,
+                    page = await PostService.Instance.FetchFeedClientPostPageAsync(viewModel.PostType, viewModel.SortType ?? PostSortType.CREATED,
                         pageNumber, 15, changedSince,
                         viewModel.RequiredOrganizationTags, viewModel.ForbiddenOrganizationTags).ConfigureAwait(true);
                     break;
-                case PostPageType.GROUP_POSTS:
-                    page = await PostService.Instance.FetchGroupsFeedClientPostPageAsync(viewModel.PostType, viewModel.SortType ?? PostSortType.CREATION_DATE,
+                case PostPageType.GROUP:
+                    page = await PostService.Instance.FetchGroupsFeedClientPostPageAsync(viewModel.PostType, viewModel.SortType ?? PostSortType.CREATED,
                         pageNumber, 15).ConfigureAwait(true);
                     break;
-                case PostPageType.OWN_POSTS:
+                case PostPageType.OWN:
                     page = await PostService.Instance.FetchOwnClientPostPageAsync(null, pageNumber, 15).ConfigureAwait(true);
                     break;
-                case PostPageType.PARTICIPATED_POSTS:
+                case PostPageType.PARTICIPATED:
                     page = await PostService.Instance.FetchParticipatedClientPostPageAsync(null, pageNumber, 15).ConfigureAwait(true);
                     break;
             }
@@ -494,18 +494,18 @@ namespace DorfFunkShared.UI.PagedFeedView
             NewClientPostPage page = null;
             switch (PagedFeedListViewType)
             {
-                case PostPageType.ALL_POSTS:
-                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.ALL_POSTS, viewModel.PostType,
+                case PostPageType.FEED:
+                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.FEED, viewModel.PostType,
                         viewModel.SortType, viewModel.RequiredOrganizationTags, viewModel.ForbiddenOrganizationTags);
                     break;
-                case PostPageType.GROUP_POSTS:
-                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.GROUP_POSTS, null, null);
+                case PostPageType.GROUP:
+                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.GROUP, null, null);
                     break;
-                case PostPageType.OWN_POSTS:
-                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.OWN_POSTS, null, null);
+                case PostPageType.OWN:
+                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.OWN, null, null);
                     break;
-                case PostPageType.PARTICIPATED_POSTS:
-                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.PARTICIPATED_POSTS, null, null);
+                case PostPageType.PARTICIPATED:
+                    page = PostService.Instance.GetClientPostPage(pageNumber, PostPageType.PARTICIPATED, null, null);
                     break;
             }
 

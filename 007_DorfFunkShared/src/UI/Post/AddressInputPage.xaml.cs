@@ -23,7 +23,7 @@ namespace DorfFunkShared.UI.Post
                 City = city,
                 Name = name
             };
-            SetTitleBarContents(ModalType.RightActionSecondary, "Ort", "Fertig", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, "Ort", "Fertig", "Abbrechen");
         }
 
         protected override async void OnLeftButtonTap(object sender, EventArgs e)

@@ -81,25 +81,25 @@ namespace DorfFunkShared.UI.Post
 
             if (SpecialPostEnabled)
             {
-                categories.Add(new Category(PostTypeEnum.DFINFO));
+                categories.Add(new Category(PostTypeEnum.SPECIAL_POST));
             }
-            categories.Add(new Category(PostTypeEnum.DFNEWS));
+            categories.Add(new Category(PostTypeEnum.GOSSIP));
 
             if (OffersEnabled)
             {
-                categories.Add(new Category(PostTypeEnum.DFOFFER));
+                categories.Add(new Category(PostTypeEnum.OFFER));
             }
             if (SeekingsEnabled)
             {
-                categories.Add(new Category(PostTypeEnum.DFSEEKING));
+                categories.Add(new Category(PostTypeEnum.SEEKING));
             }
             if (HappeningsEnabled)
             {
-                categories.Add(new Category(PostTypeEnum.DFHAPPENING));
+                categories.Add(new Category(PostTypeEnum.HAPPENING));
             }
             if (SuggestionsEnabled)
             {
-                categories.Add(new Category(PostTypeEnum.DFSUGGESTION));
+                categories.Add(new Category(PostTypeEnum.SUGGESTION));
             }
 
             // A post type whose index lookup throws gets int.MaxValue and sorts last. A type
@@ -120,7 +120,7 @@ namespace DorfFunkShared.UI.Post
             if (GroupsEnabled && GroupFeedTabEnabled)
             {
                 var groups = await _groupService
-                    .GetGroupsAsync(GroupType.Joined)
+                    .GetGroupsAsync(GroupType.MyGroups)
                     .ConfigureAwait(false);
 
                 // Groups that need approval are listed only when private groups are enabled, and
@@ -254,7 +254,7 @@ namespace DorfFunkShared.UI.Post
         public Category(GroupModel group)
         {
             // Posts in a group are always news posts; the group is what tells this category apart.
-            PostType = PostTypeEnum.DFNEWS;
+            PostType = PostTypeEnum.GOSSIP;
             Group = group;
         }
 

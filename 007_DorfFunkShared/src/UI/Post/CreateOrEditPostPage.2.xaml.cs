@@ -53,7 +53,7 @@ namespace DorfFunkShared.UI.Post
 
             // Special posts need a category because it is turned into their custom attributes when
             // the create request is built.
-            if (_viewModel.PostType == PostTypeEnum.SPECIALPOST && _viewModel.PostOptionCategoryId == null)
+            if (_viewModel.PostType == PostTypeEnum.SPECIAL_POST && _viewModel.PostOptionCategoryId == null)
             {
                 await DisplayAlert("Fehler", "Die Art darf nicht leer sein!", "OK");
                 return;
@@ -84,7 +84,7 @@ namespace DorfFunkShared.UI.Post
                         case PostTypeEnum.SUGGESTION:
                             SendClientSuggestionCreateRequest();
                             break;
-                        case PostTypeEnum.SPECIALPOST:
+                        case PostTypeEnum.SPECIAL_POST:
                             SendClientSpecialPostCreateRequest();
                             break;
                         default:
@@ -136,7 +136,7 @@ namespace DorfFunkShared.UI.Post
                         case PostTypeEnum.SUGGESTION:
                             SendClientSuggestionChangeRequest();
                             break;
-                        case PostTypeEnum.SPECIALPOST:
+                        case PostTypeEnum.SPECIAL_POST:
                             SendClientSpecialPostChangeRequest();
                             break;
                         default:

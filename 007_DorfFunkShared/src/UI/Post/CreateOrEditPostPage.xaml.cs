@@ -144,7 +144,7 @@ namespace DorfFunkShared.UI.Post
 
             ChildContent.BindingContext = _viewModel;
 
-            SetTitleBarContents(ModalType.Light, TitleText, TextFinish, TextCancel);
+            SetTitleBarContents(ModalType.TitleWithBothButtons, TitleText, TextFinish, TextCancel);
             SetTitleBarButtonState(true);
             EditorView.Placeholder = _viewModel.Placeholder;
             CrossMedia.Current.Initialize();
@@ -205,7 +205,7 @@ namespace DorfFunkShared.UI.Post
 
             ChildContent.BindingContext = _viewModel;
             
-            SetTitleBarContents(ModalType.Light, TitleText, TextSend, TextCancel);
+            SetTitleBarContents(ModalType.TitleWithBothButtons, TitleText, TextSend, TextCancel);
             SetTitleBarButtonState(true);
             EditorView.Placeholder = _viewModel.Placeholder;
             CrossMedia.Current.Initialize();
@@ -352,7 +352,7 @@ namespace DorfFunkShared.UI.Post
                 });
             }
 
-            if (post?.TypeEnumValue == ClientPost.PostTypeEnum.SPECIAL && 
+            if (post?.TypeEnumValue == ClientPost.PostTypeEnum.SPECIAL_POST && 
                 ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer)
             {
                 Device.BeginInvokeOnMainThread(() =>
@@ -445,7 +445,7 @@ namespace DorfFunkShared.UI.Post
                                                    .Equals(_viewModel.PostType)
                                                    || (advancedOfferSeekingEnabled && (ClientPost.PostTypeEnum.OFFER == type
                                                    || ClientPost.PostTypeEnum.SEEKING == type))
-                                                   || ((ClientPost.PostTypeEnum.SPECIAL)
+                                                   || ((ClientPost.PostTypeEnum.SPECIAL_POST)
                                                    .Equals(_viewModel.PostType)
                                                    && ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer);
 

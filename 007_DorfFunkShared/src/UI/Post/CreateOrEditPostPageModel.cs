@@ -186,7 +186,7 @@ namespace DorfFunkShared.UI.Post
         /// </summary>
         public string PostOptionLocationDetailText
         {
-            get => _postOptionLocationDetailText ?? (PostType == PostTypeEnum.Suggestion && !PostLocationCellIsEnable ? PostOptionLocationDetailDeactivatedText : PostOptionLocationDetailTextDefault);
+            get => _postOptionLocationDetailText ?? (PostType == PostTypeEnum.SUGGESTION && !PostLocationCellIsEnable ? PostOptionLocationDetailDeactivatedText : PostOptionLocationDetailTextDefault);
             set
             {
                 _postOptionLocationDetailText = value;
@@ -201,7 +201,7 @@ namespace DorfFunkShared.UI.Post
         /// default fallback text never produces the clear icon.
         /// </summary>
         public string PostOptionLocationAccessoryImage =>
-            PostType == PostTypeEnum.Suggestion && !PostLocationCellIsEnable
+            PostType == PostTypeEnum.SUGGESTION && !PostLocationCellIsEnable
                 ? string.Empty
                 : _postOptionLocationDetailText != null ? "ic_clear.png" : "arrowRight.png";
 
@@ -219,7 +219,7 @@ namespace DorfFunkShared.UI.Post
             }
         }
 
-        public bool PostOptionDateIsLast => PostType == PostTypeEnum.Suggestion;
+        public bool PostOptionDateIsLast => PostType == PostTypeEnum.SUGGESTION;
 
         string _postOptionDateDetailText = "Keine Angabe";
 
@@ -284,14 +284,14 @@ namespace DorfFunkShared.UI.Post
                 {
                     // PostType is nullable, so Equals on the boxed value compares against the enum
                     // and yields false when PostType is null.
-                    if (PostType.Equals(PostTypeEnum.Suggestion))
+                    if (PostType.Equals(PostTypeEnum.SUGGESTION))
                     {
                         // The lookup result is dereferenced directly, so the id must be known to
                         // SuggestionService.
                         PostOptionCategoryDetailText = SuggestionService.Instance.GetSuggestionCategory(_postOptionCategoryId).DisplayName;
                     }
 
-                    if (PostType.Equals(PostTypeEnum.SpecialPost) && SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer)
+                    if (PostType.Equals(PostTypeEnum.SPECIAL_POST) && SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer)
                     {
                         PostOptionCategoryDetailText = SpecialPostHelper.GetDorfHelferTypeDisplayNameFromString(_postOptionCategoryId);
                     }
@@ -451,7 +451,7 @@ namespace DorfFunkShared.UI.Post
             {
                 // DorfHelfer special posts label the option row "Art", App posts "Web", and all
                 // other types "Kategorie".
-                return PostType == PostTypeEnum.SpecialPost && SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer ? "Art" :
+                return PostType == PostTypeEnum.SPECIAL_POST && SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer ? "Art" :
                 PostType == PostTypeEnum.App ? "Web" : "Kategorie";
             }
         }
@@ -474,8 +474,8 @@ namespace DorfFunkShared.UI.Post
             get
             {
                 return !FeatureManager.IsFeatureEnabled("DorfFunkFeatures.OfferAndSeekingCreationOptions")
-                    ? PostType != PostTypeEnum.Suggestion && !FeatureManager.IsFeatureEnabled("de.welverel.vellania.dd.dorffunk.attachment")
-                    : PostType == PostTypeEnum.Offer_or_Search;
+                    ? PostType != PostTypeEnum.SUGGESTION && !FeatureManager.IsFeatureEnabled("de.welverel.vellania.dd.dorffunk.attachment")
+                    : (PostType == PostTypeEnum.OFFER || PostType == PostTypeEnum.SEEKING);
 
             }
         }
@@ -497,7 +497,7 @@ namespace DorfFunkShared.UI.Post
         /// The location cell is greyed only for a Suggestion whose location cell is disabled;
         /// otherwise it uses the channel colour.
         /// </summary>
-        public Color LocationCellColor => PostType != PostTypeEnum.Suggestion || PostLocationCellIsEnable ? ContentColor : (Color)Application.Current.Resources["ddGrayInactive"];
+        public Color LocationCellColor => PostType != PostTypeEnum.SUGGESTION || PostLocationCellIsEnable ? ContentColor : (Color)Application.Current.Resources["ddGrayInactive"];
 
         public Color ContentColor
         {

@@ -33,7 +33,7 @@ namespace DorfFunkShared.UI.Post
 					IsTimeEnabled = isTimeEnabled,
 				};
 			base.ChildContent.BindingContext = this.viewModel;
-			base.SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.AddVisit, "Datum", "Fertig", "Abbrechen");
+			base.SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.TitleWithBothButtons, "Datum", "Fertig", "Abbrechen");
 		}
 
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]

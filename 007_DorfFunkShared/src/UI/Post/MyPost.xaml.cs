@@ -310,7 +310,7 @@ namespace DorfFunkShared.UI.Post
                     // it is fixed to Standard.
                     CreateOrEditPostPage page = FeatureManager.IsFeatureEnabled("DorfFunkFeatures.PostTypeSelection")
                         ? new CreateOrEditPostPage()
-                        : new CreateOrEditPostPage(ClientPost.PostTypeEnum.Standard);
+                        : new CreateOrEditPostPage(ClientPost.PostTypeEnum.GOSSIP);
                     await Navigation.PushPopupAsync(page);
                 }
                 else

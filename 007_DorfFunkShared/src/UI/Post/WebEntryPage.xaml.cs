@@ -11,7 +11,7 @@ namespace DorfFunkShared.UI.Post
             InitializeComponent();
             // Called after InitializeComponent, which applies the bar colours and font set in
             // XAML.
-            SetTitleBarContents(ModalType.BackOnly, "Website");
+            SetTitleBarContents(ModalType.TitleWithLeftBackButtonImage, "Website");
         }
     }
 }

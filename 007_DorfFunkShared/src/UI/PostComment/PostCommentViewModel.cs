@@ -308,7 +308,7 @@ namespace DorfFunkShared.UI.PostComment
                     FontSize = DefaultFontSize
                 });
             }
-            else if(FilterStatus == ClientPost.FilterStatusEnum.BLOCKEDCREATOR)
+            else if(FilterStatus == ClientPost.FilterStatusEnum.BLOCKED)
             {
                 fs.Spans.Add(new Span
                 {
@@ -318,7 +318,7 @@ namespace DorfFunkShared.UI.PostComment
                     FontAttributes = FontAttributes.Italic,
                     FontSize = DefaultFontSize
                 });
-            } else if (FilterStatus == ClientPost.FilterStatusEnum.REPORTED)
+            } else if (FilterStatus == ClientPost.FilterStatusEnum.FLAGGED)
             {
                 fs.Spans.Add(new Span
                 {

@@ -407,7 +407,7 @@ namespace DorfFunkShared.Shared.UI.Feed {
                 OrganizationModel = organizationService.GetOrganization(post.OrganizationId);
                 if (OrganizationModel?.Tags?.Contains(
                         ClientOrganization.OrganizationTagsEnum.POLICE
-                    ) == true && ItemType == ClientPost.PostTypeEnum.NEWS) {
+                    ) == true && ItemType == ClientPost.PostTypeEnum.NEWS_ITEM) {
                     TypeAndGeoAreaName = " · in Blaulicht" + geoAreaString;
                 }
             }

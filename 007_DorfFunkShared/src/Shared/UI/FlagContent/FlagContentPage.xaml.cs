@@ -55,7 +55,7 @@ namespace DorfFunkShared.Shared.UI.FlagContent
                 default:
                     throw new ArgumentOutOfRangeException("type", "Unknow flag type");
             }
-            SetTitleBarContents(ModalType.CENTER_BUTTON_TEXT, title, "Senden", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, title, "Senden", "Abbrechen");
 
             // Chats and groups start with Send disabled because their description is required;
             // posts and comments can be sent at once.

@@ -39,8 +39,8 @@ namespace DorfFunkShared.Shared.UI.Organizations
         /// gets the general heading.
         /// </summary>
         public string Title => (this.Tags == null || !this.Tags.Any() || this.Tags.Count > 1) ? "Organisationen in deiner Region" :
-            ((this.Tags.Contains(ClientOrganization.OrganizationTagsEnum.Volunteering))?"Ehrenamt in deiner Region":
-            ((this.Tags.Contains(ClientOrganization.OrganizationTagsEnum.EmergencyOrganization))? "Blaulichtorganisationen in deiner Region" :"Organisationen in deiner Region"));
+            ((this.Tags.Contains(ClientOrganization.OrganizationTagsEnum.VOLUNTEERING))?"Ehrenamt in deiner Region":
+            ((this.Tags.Contains(ClientOrganization.OrganizationTagsEnum.EMERGENCY))? "Blaulichtorganisationen in deiner Region" :"Organisationen in deiner Region"));
             
     }
 }

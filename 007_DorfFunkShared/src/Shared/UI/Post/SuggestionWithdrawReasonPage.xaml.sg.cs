@@ -25,7 +25,7 @@ namespace DorfFunkShared.Shared.UI.Post {
             this.InitializeComponent ();
             this.suggestionId = suggestionId;
             
-            SetTitleBarContents(ModalType.CloseButton, "Grund", "Senden", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, "Grund", "Senden", "Abbrechen");
             // Send starts disabled because the editor is empty; it is enabled only by text
             // changes.
             SetTitleBarButtonState(true, false);

@@ -62,7 +62,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
             {
                 switch (PostType)
                 {
-                    case ClientPost.PostTypeEnum.NEWS:
+                    case ClientPost.PostTypeEnum.NEWS_ITEM:
                         return "Aktuell gibt es keine";
                     case ClientPost.PostTypeEnum.HAPPENING:
                         return "Zurzeit stehen keine";
@@ -78,7 +78,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
             {
                 switch (PostType)
                 {
-                    case ClientPost.PostTypeEnum.NEWS:
+                    case ClientPost.PostTypeEnum.NEWS_ITEM:
                         return "Neuigkeiten.";
                     case ClientPost.PostTypeEnum.HAPPENING:
                         return "Veranstaltungen an.";
@@ -147,7 +147,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
             {
                 // Hidden for news, for events while event creation is off, and whenever the join
                 // button shows, so the two buttons never appear together.
-                return !(PostType == ClientPost.PostTypeEnum.NEWS || (PostType == ClientPost.PostTypeEnum.HAPPENING && !happeningCreationEnabled)) && !EnterGroupButtonIsVisible;
+                return !(PostType == ClientPost.PostTypeEnum.NEWS_ITEM || (PostType == ClientPost.PostTypeEnum.HAPPENING && !happeningCreationEnabled)) && !EnterGroupButtonIsVisible;
             }
         }
 

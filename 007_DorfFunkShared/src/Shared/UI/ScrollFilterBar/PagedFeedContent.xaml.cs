@@ -29,7 +29,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
         {
             // Before the view model exists the getters report the defaults TeaserOverview and
             // Newest, and the setters do nothing.
-            get => viewModel?.PostPageType ?? PostPageType.TeaserOverview;
+            get => viewModel?.PostPageType ?? PostPageType.FEED;
             set
             {
                 if (viewModel != null)
@@ -41,7 +41,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
 
         public PostSortType SortType
         {
-            get => viewModel?.SortType ?? PostSortType.Newest;
+            get => viewModel?.SortType ?? PostSortType.CREATED;
             set
             {
                 if (viewModel != null)
@@ -79,12 +79,12 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
                 // the stored value does not parse, and with the feature off every feed sorts by
                 // Creation.
                 viewModel.SortType = FeatureManager.IsFeatureEnabled("DorfFunkFeatures.FeedSorting")
-                    ? (postType == PostTypeEnum.Happening ? LocalSettings.CurrentHappeningSorting : LocalSettings.CurrentPostSorting)
-                        .ToEnum(postType == PostTypeEnum.Happening ? PostSortType.Date : PostSortType.Newest)
-                    : PostSortType.Creation;
+                    ? (postType == PostTypeEnum.HAPPENING ? LocalSettings.CurrentHappeningSorting : LocalSettings.CurrentPostSorting)
+                        .ToEnum(postType == PostTypeEnum.HAPPENING ? PostSortType.EVENTDATE : PostSortType.CREATED)
+                    : PostSortType.CREATED;
             }
 
-            viewModel.PostPageType = postPageType ?? PostPageType.TeaserOverview;
+            viewModel.PostPageType = postPageType ?? PostPageType.FEED;
             viewModel.RequiredOrganizationTags = requiredOrganizationTags;
             viewModel.ForbiddenOrganizationTags = forbiddenOrganizationTags;
 
@@ -117,7 +117,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
                     // with it on, a null PostType is passed through as is.
                     var popup = FeatureManager.IsFeatureEnabled("DorfFunkFeatures.PostTypeSelection")
                         ? new CreateOrEditPostPage(PostType)
-                        : new CreateOrEditPostPage(PostTypeEnum.NORMAL);
+                        : new CreateOrEditPostPage(PostTypeEnum.GOSSIP);
 
                     await Navigation.PushPopupAsync(popup, true);
                 }

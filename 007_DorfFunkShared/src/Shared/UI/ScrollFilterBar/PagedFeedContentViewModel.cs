@@ -88,7 +88,7 @@ namespace DorfFunkShared.Shared.UI.ScrollFilterBar
         /// A null PostType shows the button. EVENT never shows it, and HAPPENING shows it only when
         /// the creation feature flag is on.
         /// </summary>
-        public bool AddButtonIsVisible => PostType != PostTypeEnum.EVENT &&  (PostType != PostTypeEnum.HAPPENING || happeningCreationEnabled);
+        public bool AddButtonIsVisible => PostType != PostTypeEnum.NEWS_ITEM &&  (PostType != PostTypeEnum.HAPPENING || happeningCreationEnabled);
         /// <summary>
         /// Fixed at construction: 100 on tablets, 68 on every other idiom.
         /// </summary>

@@ -22,7 +22,7 @@ namespace DorfFunkShared.Shared.UI.Verification
         {
             InitializeComponent();
 
-            SetTitleBarContents(ModalType.None, "", "Schließen");
+            SetTitleBarContents(ModalType.TitleWithRightTextButton, "", "Schließen");
 
             TextLabel.FormattedText = new FormattedString()
             {

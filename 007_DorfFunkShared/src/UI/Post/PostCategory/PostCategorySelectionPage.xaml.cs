@@ -37,13 +37,13 @@ namespace DorfFunkShared.UI.Post.PostCategory
 
             // With a null PostType both checks are false, so no title is set and the list stays
             // empty.
-            if(PostType.Equals(ClientPost.PostTypeEnum.Suggestion)){
+            if(PostType.Equals(ClientPost.PostTypeEnum.SUGGESTION)){
                 // Must stay paired with the removal in OnDisappearing under the same condition, so
                 // the service instance stops calling into a closed page.
                 SuggestionService.Instance.SuggestionCategoriesRetrieved += OnSuggestionCategoriesRetrieved;
-                SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.MultieTapping, "Kategorie", "Fertig", "Abbrechen");
-            }if(PostType.Equals(ClientPost.PostTypeEnum.Special) && ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer){
-                SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.MultieTapping, "Art", "Fertig", "Abbrechen");
+                SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.TitleWithBothButtons, "Kategorie", "Fertig", "Abbrechen");
+            }if(PostType.Equals(ClientPost.PostTypeEnum.SPECIAL_POST) && ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer){
+                SetTitleBarContents(RENLAVO.Xam.BaseUI.BaseModal.BaseModalPage.ModalType.TitleWithBothButtons, "Art", "Fertig", "Abbrechen");
             }
             
             // Confirm stays disabled until an entry matches SelectedCategoryId.
@@ -58,7 +58,7 @@ namespace DorfFunkShared.UI.Post.PostCategory
 
         protected override void OnDisappearing(){
             base.OnDisappearing();
-            if(PostType.Equals(ClientPost.PostTypeEnum.Suggestion)){
+            if(PostType.Equals(ClientPost.PostTypeEnum.SUGGESTION)){
                 SuggestionService.Instance.SuggestionCategoriesRetrieved -= OnSuggestionCategoriesRetrieved;
             }
         }
@@ -71,7 +71,7 @@ namespace DorfFunkShared.UI.Post.PostCategory
         private void GetCategories()
         {
             var categories = new ObservableCollection<PostCategoryItemViewModel>();
-            if (PostType.Equals(ClientPost.PostTypeEnum.Suggestion))
+            if (PostType.Equals(ClientPost.PostTypeEnum.SUGGESTION))
             {
                                                categories = new ObservableCollection<PostCategoryItemViewModel>(
                     SuggestionService.Instance.GetSuggestionCategories()
@@ -84,7 +84,7 @@ namespace DorfFunkShared.UI.Post.PostCategory
                                                if (categories.LastOrDefault() != null) categories.LastOrDefault().IsLast = true;
             }
 
-            if (PostType.Equals(ClientPost.PostTypeEnum.Special) && ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer)
+            if (PostType.Equals(ClientPost.PostTypeEnum.SPECIAL_POST) && ClientPost.SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer)
             {
                                                categories = new ObservableCollection<PostCategoryItemViewModel>(
                     SpecialPostHelper.GetDorfHelferTypes()
@@ -115,7 +115,7 @@ namespace DorfFunkShared.UI.Post.PostCategory
         private async Task FetchCategoriesAsync() {
             // Offline, nothing is fetched and the list keeps what GetSuggestionCategories already
             // returns.
-            if (CrossConnectivity.Current.IsConnected && PostType.Equals(ClientPost.PostTypeEnum.Suggestion)){
+            if (CrossConnectivity.Current.IsConnected && PostType.Equals(ClientPost.PostTypeEnum.SUGGESTION)){
                 await SuggestionService.Instance.FetchSuggestionCategoriesAsync();
             }            
         }

@@ -12,7 +12,12 @@ namespace DorfFunkShared.Services.Group
     {
         MYGROUPS,
         GROUPSSUGGESTIONS,
-        ALL
+        ALL,
+
+        // The names the group pages use for these types (same values, so they match up).
+        MyGroups = MYGROUPS,
+        Suggestions = GROUPSSUGGESTIONS,
+        All = ALL
     }
 
     public interface IGroupService : IService

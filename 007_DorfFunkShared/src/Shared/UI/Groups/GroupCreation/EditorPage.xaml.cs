@@ -29,7 +29,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
         {
             InitializeComponent();
 
-            SetTitleBarContents(ModalType.Save, title, "Fertig", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, title, "Fertig", "Abbrechen");
             // A null initial text keeps save disabled unless empty text is allowed; an empty
             // string still enables it here.
             SetTitleBarButtonState(true, text != null || isNullable);

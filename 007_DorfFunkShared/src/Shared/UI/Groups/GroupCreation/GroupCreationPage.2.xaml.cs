@@ -26,8 +26,8 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 					viewModel.GroupDescription,
 					null,
 					viewModel.AccessibilityValue,
-					viewModel.AccessibilityValue == Accessibility.Public ? ContentVisibility.Public : ContentVisibility.MembersOnly,
-					Visibility.Public,
+					viewModel.AccessibilityValue == Accessibility.Public ? ContentVisibility.Anyone : ContentVisibility.Members,
+					Visibility.Anyone,
 					viewModel.GeoAreaSelectionResult?.GeoAreaIds,
 					temporaryMediaItemId,
 					viewModel.GeoAreaSelectionResult?.MainGeoArea?.Id,
@@ -67,9 +67,9 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 					viewModel.GroupDescription,
 					null,
 					viewModel.AccessibilityValue,
-					viewModel.AccessibilityValue == Accessibility.Public ? ContentVisibility.Public : ContentVisibility.MembersOnly,
+					viewModel.AccessibilityValue == Accessibility.Public ? ContentVisibility.Anyone : ContentVisibility.Members,
 					groupId,
-					Visibility.Public,
+					Visibility.Anyone,
 					viewModel.GeoAreaSelectionResult?.GeoAreaIds ?? viewModel.Group?.GeoAreaIds,
 					logo,
 					viewModel.GeoAreaSelectionResult?.MainGeoArea?.Id ?? viewModel.Group?.MainGeoAreaId,
@@ -204,7 +204,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 				{
 					case Accessibility.Public:
 						return "Öffentlich";
-					case Accessibility.ByRequest:
+					case Accessibility.ApprovalRequired:
 						return "Nur auf Anfrage";
 				}
 				// Any value other than the two handled ones is shown as public.

@@ -371,12 +371,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
                 SelectionPage selectionPage = new SelectionPage("Zutritt", "WIE KANN MAN DER GRUPPE BEITRETEN?",
                     new List<SelectionItemModel>()
                     {
-                        new SelectionItemModel(Accessibility.PUBLIC.ToString(),
+                        new SelectionItemModel(Accessibility.Public.ToString(),
                             "Öffentlich", "Jeder kann der Gruppe beitreten",
-                            viewModel.AccessibilityValue == Accessibility.PUBLIC),
-                        new SelectionItemModel(Accessibility.PRIVATE.ToString(),
+                            viewModel.AccessibilityValue == Accessibility.Public),
+                        new SelectionItemModel(Accessibility.ApprovalRequired.ToString(),
                             "Nur auf Anfrage", "Beitritt erst nach Zustimmung durch Admins",
-                            viewModel.AccessibilityValue == Accessibility.PRIVATE)
+                            viewModel.AccessibilityValue == Accessibility.ApprovalRequired)
                     });
                 selectionPage.OnSelected += OnAccessibilitySelected;
                 Navigation.PushPopupAsync(selectionPage, true).ConfigureAwait(true);
@@ -393,7 +393,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
             }
             
             // An identifier that cannot be parsed falls back to PUBLIC.
-            viewModel.AccessibilityValue = e.SelectedItem.Identifier.ToEnum<Accessibility>(Accessibility.PUBLIC);
+            viewModel.AccessibilityValue = e.SelectedItem.Identifier.ToEnum<Accessibility>(Accessibility.Public);
         }
 
         private async void DeleteGroup(object sender, EventArgs e)

@@ -22,7 +22,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
         public SelectionPage(string title, string description, List<SelectionItemModel> items)
         {
             InitializeComponent();
-            SetTitleBarContents(ModalType.Right, title, "Fertig", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, title, "Fertig", "Abbrechen");
 
             DescriptionLabel.Text = description;
             Items = items;

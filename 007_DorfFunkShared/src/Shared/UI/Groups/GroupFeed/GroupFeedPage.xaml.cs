@@ -58,13 +58,13 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
             // default.
             if (LocalSettings.CurrentGroupPostSorting == null)
             {
-                LocalSettings.CurrentGroupPostSorting = PostSortType.LastActivity.ToString();
+                LocalSettings.CurrentGroupPostSorting = PostSortType.ACTIVITY.ToString();
             }
 
             // The stored string is parsed back to PostSortType, falling back to LastActivity if it
             // does not parse. The post type is the enum's default value.
             _currentFeedContent = new FeedContent(default(ClientPost.PostTypeEnum),
-                LocalSettings.CurrentGroupPostSorting.ToEnum(PostSortType.LastActivity), group);
+                LocalSettings.CurrentGroupPostSorting.ToEnum(PostSortType.ACTIVITY), group);
             GroupFeedPageGrid.Children.Add(_currentFeedContent, 0 , 1);
 
             // The admin check runs in the background, so hasAdminRights stays false until it
@@ -177,10 +177,10 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
             // U+2713 is a check mark, appended to the option matching the current sort type.
             var checkMarkCodePoint = UnicodeCodePointsToStringConverter.Convert("U+2713");
             
-            var activityButtonString = PostSortType.LastActivity.ToHumanString() + 
-                                       (currentSortType == PostSortType.LastActivity ? " " + checkMarkCodePoint : "");
-            var createdButtonString = PostSortType.Created.ToHumanString() +
-                                      (currentSortType == PostSortType.Created ? " " + checkMarkCodePoint : "");
+            var activityButtonString = PostSortType.ACTIVITY.ToHumanString() + 
+                                       (currentSortType == PostSortType.ACTIVITY ? " " + checkMarkCodePoint : "");
+            var createdButtonString = PostSortType.CREATED.ToHumanString() +
+                                      (currentSortType == PostSortType.CREATED ? " " + checkMarkCodePoint : "");
             
             var actionList = new List<string>()
             {
@@ -198,11 +198,11 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
             // must use the built strings, not the plain sort names.
             if (action.Equals(activityButtonString))
             {
-                UpdateSorting(PostSortType.LastActivity);
+                UpdateSorting(PostSortType.ACTIVITY);
             }
             else if (action.Equals(createdButtonString))
             {
-                UpdateSorting(PostSortType.Created);
+                UpdateSorting(PostSortType.CREATED);
             }
         }
 

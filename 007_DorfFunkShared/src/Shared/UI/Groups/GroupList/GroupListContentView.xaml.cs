@@ -250,10 +250,10 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                         // suggestions.
                         switch (group.MembershipStatus)
                         {
-                            case MembershipStatus.REQUESTED:
+                            case MembershipStatus.Pending:
                                 requestedGroups.Add(new GroupListCellViewModel(group));
                                 break;
-                            case MembershipStatus.ACTIVE:
+                            case MembershipStatus.Approved:
                                 myGroups.Add(new GroupListCellViewModel(group));
                                 break;
                             default:
@@ -275,7 +275,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
 
             // Section order is fixed: own groups, then pending requests, then suggestions; empty
             // sections are left out entirely.
-            if (Type == GroupType.My || Type == GroupType.All)
+            if (Type == GroupType.MyGroups || Type == GroupType.All)
             {
                 if (myGroups.Any())
                 {
@@ -292,7 +292,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                 }
             }
 
-            if (Type == GroupType.Suggested || Type == GroupType.All)
+            if (Type == GroupType.Suggestions || Type == GroupType.All)
             {
                 if (suggestedGroups.Any())
                 {
@@ -313,12 +313,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                 // Public groups open for anyone; private ones only once membership is ACTIVE. The
                 // remaining branches are checked in order, so a public group with REQUESTED status
                 // still opens its feed.
-                if (tappedItem.Group is {} && (tappedItem.Group.IsPublicAccessible || tappedItem.Group.MembershipStatus == MembershipStatus.ACTIVE))
+                if (tappedItem.Group is {} && (tappedItem.Group.IsPublicAccessible || tappedItem.Group.MembershipStatus == MembershipStatus.Approved))
                 {
                     NavigateToGroupFeedEventHandler?.InvokeSafely(this,
                         new NavigateToGroupFeedEvent() {Group = tappedItem.Group});
                 }
-                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.PRIVATE_INVITABLE)
+                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.NotMember)
                 {
                     DisplayAlertEventManager.Instance.TriggerDisplayAlertEvent(new DisplayAlertEventManager.DisplayAlertEventArgs()
                     {
@@ -332,7 +332,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                         CancelText = "Später"
                     });
                 }
-                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.REQUESTED)
+                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.Pending)
                 {
                     DisplayAlertEventManager.Instance.TriggerDisplayAlertEvent(new DisplayAlertEventManager.DisplayAlertEventArgs()
                     {
@@ -341,7 +341,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                         OkText = "Alles klar"
                     });
                 }
-                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.DENIED)
+                else if (tappedItem.Group is {} && tappedItem.Group.MembershipStatus == MembershipStatus.Rejected)
                 {
                     DisplayAlertEventManager.Instance.TriggerDisplayAlertEvent(new DisplayAlertEventManager.DisplayAlertEventArgs()
                     {

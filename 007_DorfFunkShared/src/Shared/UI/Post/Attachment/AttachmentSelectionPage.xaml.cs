@@ -36,7 +36,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
             // The view model must be assigned before UpdateViewModelAttachments, which reads it.
             ChildContent.BindingContext = viewModel = new AttachmentSelectionPageViewModel(viewType);
 
-            SetTitleBarContents(ModalType.Left, "Anhänge", "Fertig", "Abbrechen");
+            SetTitleBarContents(ModalType.TitleWithBothButtons, "Anhänge", "Fertig", "Abbrechen");
 
             // This initial state is overwritten by UpdateViewModelAttachments below.
             SetTitleBarButtonState(true, attachments?.Count > 0);
@@ -53,7 +53,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
             try
             {
                 Analytics.TrackEvent("Picking attachments for " +
-                    (viewModel.AttachmentViewType == AttachmentViewType.Post ? "Post" : "Comment"));
+                    (viewModel.AttachmentViewType == AttachmentViewType.POST ? "Post" : "Comment"));
 
                 // The picker returns null when the user cancels, which skips everything below.
                 // ConfigureAwait(true) keeps the following view model and alert work on the UI
@@ -171,7 +171,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
             // be confirmed.
             SetTitleBarButtonState(true, attachments.Count > 0 || DeletedAttachments.Count > 0);
 
-            SetTitleBarContents(ModalType.MainTitle, $"Anhänge ({attachments.Count}/{viewModel.AttachmentsLimit})");
+            SetTitleBarContents(ModalType.Other, $"Anhänge ({attachments.Count}/{viewModel.AttachmentsLimit})");
         }
 
         protected override async void OnLeftButtonTap(object sender, EventArgs e)

@@ -62,7 +62,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList.GroupListCell
                 {
                     return "arrowRight.png";
                 }
-                else if (Group.MembershipStatus != MembershipStatus.Accepted)
+                else if (Group.MembershipStatus != MembershipStatus.Approved)
                 {
                     return "ic_group_closed.png";
                 }
