@@ -252,14 +252,14 @@ namespace DorfFunkShared.UI.Post
         {
             get
             {
-                return PostType == PostTypeEnum.App ? "Web" : "Kategorie";
+                return PostType == PostTypeEnum.HAPPENING ? "Web" : "Kategorie";
             }
         }
         public string PostOptionCategoryImage
         {
             get
             {
-                return PostType == PostTypeEnum.App ? "ic_meta_input_url.png" : "ic_meta_input_category.png";
+                return PostType == PostTypeEnum.HAPPENING ? "ic_meta_input_url.png" : "ic_meta_input_category.png";
             }
         }
         string _postOptionCategoryId;
@@ -452,7 +452,7 @@ namespace DorfFunkShared.UI.Post
                 // DorfHelfer special posts label the option row "Art", App posts "Web", and all
                 // other types "Kategorie".
                 return PostType == PostTypeEnum.SPECIAL_POST && SpecialPostType == SharedEnvironmentConstants.SpecialPostTypeDorfHelfer ? "Art" :
-                PostType == PostTypeEnum.App ? "Web" : "Kategorie";
+                PostType == PostTypeEnum.HAPPENING ? "Web" : "Kategorie";
             }
         }
 
@@ -460,7 +460,7 @@ namespace DorfFunkShared.UI.Post
         {
             get
             {
-                return PostType == PostTypeEnum.App ? "ic_meta_input_url.png" : "ic_meta_input_category.png";
+                return PostType == PostTypeEnum.HAPPENING ? "ic_meta_input_url.png" : "ic_meta_input_category.png";
             }
         }
 
