@@ -11,6 +11,8 @@ namespace Android.App
 {
     public class Activity : Android.Content.ContextWrapper
     {
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }

@@ -19,6 +19,7 @@ namespace Android.Content
             {
                 case ActivityService: return new Android.App.ActivityManager();
                 case WindowService: return new Android.Views.WindowManager();
+                case PowerService: return new Android.OS.PowerManager();
                 default: return null;
             }
         }
@@ -80,11 +81,11 @@ namespace Android.App
 
 namespace Android.OS
 {
-    public static class Build
+    public static partial class Build
     {
         public static string Model => Environment.MachineName;
 
-        public static class VERSION
+        public static partial class VERSION
         {
             public static string Release => Environment.OSVersion.Version.ToString();
         }

@@ -10,6 +10,7 @@ using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;
 using DorfFunkShared.Services.Chat;
 using DorfFunkShared.Services.Convenience;
 using DorfFunkShared.Services.Onboarding.Exchange.API;
+using DorfFunkShared.Services.Onboarding.Exchange.Model;
 using DorfFunkShared.Shared;
 using IO.Swagger.Client;
 

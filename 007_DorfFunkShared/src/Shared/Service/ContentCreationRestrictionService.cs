@@ -76,8 +76,8 @@ namespace DorfFunkShared.Shared.Service
                 contentCreationRestriction.AllowedVerificationStatusesAllOf,
                 contentCreationRestriction.AllowedVerificationStatusesAnyOf,
                 verificationStatusEnums,
-                ref missingVerificationsAllOf,
-                ref missingVerificationsAnyOf);
+                out missingVerificationsAllOf,
+                out missingVerificationsAnyOf);
 
             Logger.Info($"Content creation allowed: {result}");
 

@@ -4,6 +4,7 @@ using RENLAVO.AppComponents;
 using RENLAVO.PlatformComponents.Service.Onboarding;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;
 using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedComponents.Util;
 
 namespace DorfFunkShared.Shared.Service {
     /// <summary>
@@ -38,7 +39,7 @@ namespace DorfFunkShared.Shared.Service {
         {
             //get the current version number
             string version = CheckVersionHelper.GetVersion();
-            CheckVersionPlatform checkVersionPlatform = CheckVersionHelper.GetCheckVersionPlatform();
+            CheckVersionPlatform checkVersionPlatform = DeviceUtils.GetCheckVersionPlatform();
             Logger.Debug("[CheckVersionPage.CheckVersion] Check version: " + checkVersionPlatform + " " + version);
 
             try

@@ -22,7 +22,7 @@ namespace DorfFunkShared.Shared.UI.Verification
         {
             InitializeComponent();
 
-            SetTitleBarContents(ModalType.None, "", "Schließen");
+            SetTitleBarContents(ModalType.TitleWithRightTextButton, "", "Schließen");
 
             TextLabel.FormattedText = new FormattedString()
             {
@@ -30,7 +30,7 @@ namespace DorfFunkShared.Shared.UI.Verification
                 {
                     new Span
                     {
-                        Text = "Hast du unsere E-Mail nach deiner Registrierung erhalten?" + Environment.NewLine,
+                        Text = "Hast du unsere E-Mail nach deiner Registrierung erhalten?" + System.Environment.NewLine,
                         TextColor = (Color) Application.Current.Resources["ddTextColor1"],
                         FontSize = 18
                     },
@@ -49,7 +49,7 @@ namespace DorfFunkShared.Shared.UI.Verification
                     },
                     new Span
                     {
-                        Text = ")" + Environment.NewLine + Environment.NewLine,
+                        Text = ")" + System.Environment.NewLine + System.Environment.NewLine,
                         TextColor = (Color) Application.Current.Resources["ddTextColor1"],
                         FontSize = 14,
                     },

@@ -16,7 +16,7 @@ namespace DorfFunkShared.Shared.UI.Verification
         {
             InitializeComponent();
             // The headline sits in the page body, so the title bar text stays empty.
-            SetTitleBarContents(ModalType.TitleTextAndActionLink, "", "Schließen");
+            SetTitleBarContents(ModalType.TitleWithRightTextButton, "", "Schließen");
         }
 
         private async void OkButtonClicked(object sender, EventArgs e)

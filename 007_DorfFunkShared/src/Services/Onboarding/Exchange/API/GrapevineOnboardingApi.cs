@@ -1,6 +1,7 @@
 using DorfFunkShared.Services.Onboarding.Exchange.Model;
 using IO.Swagger.Client;
 using RestSharp;
+using FileParameter = IO.Swagger.Client.FileParameter;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
