@@ -25,7 +25,8 @@ namespace Tests
     /// <summary>
     /// Part 010's "More" table and the pages it opens on the text screen, as a signed-up person
     /// against stubs/Backend: information pages, notification settings, data report, deleting the
-    /// account, logging out; the developer view's features and the help contact page.
+    /// account, logging out (the obsolete MoreTableViewPage too); the developer view's features
+    /// and the help contact page.
     /// </summary>
     [Collection("Server")]
     public class SharedUIMoreTests
@@ -104,6 +105,18 @@ namespace Tests
             await OpenAsync("Nutzungsbedingungen", "Nutzungsbedingungen");
             await Screen.Current.WaitFor("[web] Nutzungsbedingungen Version 3");
             await BackToMoreAsync();
+        }
+
+        [Fact]
+        public async Task TheOlderMoreTableOpensTheLegalTexts()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            await LegalService.Instance.FetchLegalTextsAsync();
+            await ShowAsync(() => new MoreTableViewPage());
+
+            await OpenAsync("Nutzungsbedingungen", "Nutzungsbedingungen");
+            await Screen.Current.WaitFor("[web] Nutzungsbedingungen Version 3");
         }
 
         [Fact]

@@ -192,7 +192,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
 
                 // Runs off the UI thread. The handler registered below repeats the build whenever
                 // LegalService reports freshly fetched texts.
-                _ = Task.Run(CreateLegalTextEntries).RunDetached();
+                Task.Run(CreateLegalTextEntries).RunDetached();
                 LegalService.Instance.LegalTextsFetchedEventHandler += LegalTextsFetchedEventHandler;
 
                 //DeleteCells
@@ -276,7 +276,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
 
         private void LegalTextsFetchedEventHandler(object sender, EventArgs e)
         {
-            _ = Task.Run(CreateLegalTextEntries).RunDetached();
+            Task.Run(CreateLegalTextEntries).RunDetached();
         }
 
         private void CreateLegalTextEntries()
@@ -410,7 +410,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
 
             // Each appearance starts a fetch. When it finishes, the fetched event rebuilds the
             // About section if the texts changed.
-            _ = Task.Run(async () => await LegalService.Instance.FetchLegalTextsAsync().ConfigureAwait(false)).RunDetached();
+            Task.Run(async () => await LegalService.Instance.FetchLegalTextsAsync().ConfigureAwait(false)).RunDetached();
         }
 
         private void ShowLoginCell()
@@ -859,7 +859,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                 await navPage.Navigation.PushAsync(homeGeoAreaSubscriptionPage);
             };
 
-            _ = Navigation.PushModalAsync(navPage).RunDetached();
+            Navigation.PushModalAsync(navPage).RunDetached();
         }
 
         private void ChangePassword()
@@ -1183,7 +1183,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                         IconSource = MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(achievedLevel.Icon, MediaItemSize.Small),
                         AchievedDate = achievedLevel?.AchievedTimestamp?.toDDDateLocalFormattedDayAndMonthFullAndYearString()
                     };
-                    _ = Navigation.PushPopupAsync(new AchievementNotification(notificationModel)).RunDetached();
+                    Navigation.PushPopupAsync(new AchievementNotification(notificationModel)).RunDetached();
                 });
             }, TimeSpan.FromSeconds(0.3));
         }
