@@ -286,7 +286,7 @@ namespace DorfFunkShared.UI.Post
             return SendCreateRequestAsync(() =>
             {
                 var group = _viewModel.Group;
-                return PostService.Instance.CreateGossipInGroupAsync(group.Id, EditorView.Editor.Text, GetImagesForCreateRequest(), GetAttachmentsForCreateRequest());
+                return PostService.Instance.CreateGossipInGroupAsync(group.Id, EditorView.Editor.Text, GetImagesForCreateRequest(), GetAttachmentsForCreateRequest(), _viewModel.PostOptionHomeAreaSwitchValue);
             });
         }
 

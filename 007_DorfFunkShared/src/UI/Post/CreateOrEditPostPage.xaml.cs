@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using RENLAVO.Xam.BaseUI.BaseModal;
-using RENLAVO.Xam.BaseUI.Extension;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using DorfFunkShared.Environment;
@@ -180,7 +179,7 @@ namespace DorfFunkShared.UI.Post
             InitCreatePostPage(category);
         }
 
-        public CreateOrEditPostPage(ClientPost.PostTypeEnum? postType)
+        public CreateOrEditPostPage(ClientPost.PostTypeEnum? postType = null)
         {
             FeedItem = null;
             _postPageMode = PostPageMode.NEW;

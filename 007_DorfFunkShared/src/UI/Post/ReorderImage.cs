@@ -32,7 +32,7 @@ namespace DorfFunkShared.UI.Post
         /// image and are not bindable. Only id, kind, file, grid position and drag state are stored
         /// as bindable properties.
         /// </summary>
-        public ReorderImage(string id, ImageSource source, ImageKind kind, MediaFile file)
+        public ReorderImage(string id, ImageSource source, ImageKind kind, MediaFile file = null)
         {
             this.Id = id;
             Source = source;

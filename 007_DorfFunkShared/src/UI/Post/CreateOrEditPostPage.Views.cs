@@ -1,0 +1,40 @@
+using BaseComponents;
+using RENLAVO.Xam.BaseUI.BaseModal;
+using RENLAVO.Xam.BaseUI.LoadingIndicator;
+using DorfFunkShared.Util;
+using Xamarin.Forms;
+
+namespace DorfFunkShared.UI.Post
+{
+    /// <summary>
+    /// The named views of the page. CreateOrEditPostPage.2.cs's InitializeComponent builds them in
+    /// code and assigns them here.
+    /// </summary>
+    public partial class CreateOrEditPostPage : BaseModalPage
+    {
+        private ScrollView OverallScrollView;
+        private Image ArrowIcon;
+        private StackLayout ContentCell;
+        private ExtendedEditorView EditorView;
+        private CustomLabel TextCountLabel;
+        private Button AddImageButton;
+        private StackLayout ReorderGrid;
+        private ReorderGrid PostImages;
+        private StackLayout PostOptions;
+        private PostOptionStackLayout PostHomeAreaCell;
+        private PostOptionStackLayout PostDateCell;
+        private PostOptionStackLayout PostLocationCell;
+        private PostOptionStackLayout PostCategoryCell;
+        private PostOptionStackLayout PostAttachemntCell;
+        private CategoriesView Categories;
+
+        /// <summary>
+        /// Shows the loading indicator over the page while a send runs; it goes when the page
+        /// disappears.
+        /// </summary>
+        private void ShowLoadingIndicator()
+        {
+            new BaseLoadingIndicator(this).ShowAsync().RunDetached();
+        }
+    }
+}
