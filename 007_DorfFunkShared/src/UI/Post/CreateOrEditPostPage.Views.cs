@@ -29,12 +29,16 @@ namespace DorfFunkShared.UI.Post
         private CategoriesView Categories;
 
         /// <summary>
-        /// Shows the loading indicator over the page while a send runs; it goes when the page
-        /// disappears.
+        /// Shows the loading indicator over the page while a send runs. It goes when the page
+        /// disappears, or after ten seconds if the page was closed before it showed.
         /// </summary>
         private void ShowLoadingIndicator()
         {
-            new BaseLoadingIndicator(this).ShowAsync().RunDetached();
+            new BaseLoadingIndicator(this, 10, true)
+            {
+                ActivityIndicatorBackgroundColor = (Color) Application.Current.Resources["ddActivityIndicatorBackgroundColor"],
+                ActivityIndicatorColor = (Color) Application.Current.Resources["ddWhite"]
+            }.ShowAsync().RunDetached();
         }
     }
 }
