@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using BaseComponents;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedComponents.Push.Event;
@@ -12,6 +13,7 @@ using de.bravavex.vellania.dd.SharedUI.More;
 using de.bravavex.vellania.dd.SharedUI.Renderer;
 using de.bravavex.vellania.dd.SharedUI.Util.Media;
 using RENLAVO.PlatformComponents.RestEventQueueing;
+using SharedUI.More.Legal;
 using RENLAVO.PlatformComponents.Service.Common.Model;
 using RENLAVO.Xam.BaseUI.Extension;
 using DorfFunkShared.Push;
@@ -102,7 +104,7 @@ namespace DorfFunkShared.UI
         private readonly string instanceId = Guid.NewGuid().ToString();
         public Tabs(List<Page> pages)
         {
-            this._chatService = IoC.Resolve<IChatService>(log: true);
+            this._chatService = IoC.Resolve<IChatService>(true);
             BarTextColor = ((Color)Xamarin.Forms.Application.Current.Resources["ddWhite"]);
             BarBackgroundColor = ((Color)Xamarin.Forms.Application.Current.Resources["ddMainTabBarColor"]);
             SelectedTabColor = ((Color)Xamarin.Forms.Application.Current.Resources["ddWhite"]);
@@ -427,7 +429,7 @@ namespace DorfFunkShared.UI
             //// second check: for restricted posts (not public accessible) in groups
             else if (post.Gossip?.GroupId != null)
             {
-                IGroupService groupService = IoC.Resolve<IGroupService>(log: true);
+                IGroupService groupService = IoC.Resolve<IGroupService>(true);
 
                 GroupModel group = groupService.GetGroup(post.Gossip.GroupId);
                 // A group missing from the cache counts like a non-member. Members and any status
@@ -886,7 +888,7 @@ namespace DorfFunkShared.UI
                                         CrossPlatformPushManager.Instance.CreateLocalNotification(new CreateLocalNotificationEventArgs()
                                         {
                                             Id = e.messageId,
-                                            EventName = nameof(ClientChatMessageReceivedEvent),
+                                            EventName = "ClientChatMessageReceivedEvent",
                                             Title = DFSharedAppManager.AppDisplayName,
                                             Message = participantName + " hat dir privat gefunkt",
                                             NavigationInformation = e.NotificationClickedNavigationInformation
@@ -944,9 +946,9 @@ namespace DorfFunkShared.UI
                                                 CrossPlatformPushManager.Instance.CreateLocalNotification(new CreateLocalNotificationEventArgs()
                                                 {
                                                     Id = messageId,
-                                                    EventName = nameof(ClientChatMessageReceivedEvent),
+                                                    EventName = "ClientChatMessageReceivedEvent",
                                                     Title = DFSharedAppManager.AppDisplayName,
-                                                    Message = title + Environment.NewLine + message.Text,
+                                                    Message = title + System.Environment.NewLine + message.Text,
                                                     NavigationInformation = e.NotificationClickedNavigationInformation
                                                 });
                                             });

@@ -101,5 +101,15 @@ namespace DorfFunkShared.UI.Chat
                     break;
             }
         }
+
+        /// <summary>
+        /// Refreshes the chat from the server once the flag popup has closed, so the changes the
+        /// flag brought arrive through OnChatsChanged and OnMessagesChanged.
+        /// </summary>
+        private async void OnDisappearingCatchingChatChanges(object sender, EventArgs e)
+        {
+            ((Page)sender).Disappearing -= OnDisappearingCatchingChatChanges;
+            await RefreshChatDataAsync().ConfigureAwait(false);
+        }
     }
 }

@@ -1,6 +1,8 @@
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Application = Xamarin.Forms.Application;
+using VisualElement = Xamarin.Forms.VisualElement;
 using Xamarin.Forms.Xaml;
 
 namespace DorfFunkShared.UI.Chat

@@ -408,17 +408,17 @@ namespace DorfFunkShared.UI.Chat
             }
             else if (newSentTime.Date >= DateTime.Today.AddDays(-6))
             {
-                newHeadingIntervalText = newSentTime.GetLongLowerCaseWeekDayString();
+                newHeadingIntervalText = DateTimeUtils.GetLongLowerCaseWeekDayString(newSentTime);
             }
             else if (newSentTime.Year == DateTime.Today.Year)
             {
-                newHeadingIntervalText = newSentTime.getLocalizedShortString() + ". "
-                                                            + newSentTime.Day + ". " + newSentTime.GetShortLowerCaseMonthString();
+                newHeadingIntervalText = DateTimeUtils.getLocalizedShortString(newSentTime) + ". "
+                                                            + newSentTime.Day + ". " + DateTimeUtils.GetShortLowerCaseMonthString(newSentTime);
             }
             else
             {
-                newHeadingIntervalText = newSentTime.getLocalizedShortString() + ". " 
-                                                            + newSentTime.Day + ". " + newSentTime.GetShortLowerCaseMonthString()
+                newHeadingIntervalText = DateTimeUtils.getLocalizedShortString(newSentTime) + ". " 
+                                                            + newSentTime.Day + ". " + DateTimeUtils.GetShortLowerCaseMonthString(newSentTime)
                                                             + " " + newSentTime.Year;
             }
             return newHeadingIntervalText;
