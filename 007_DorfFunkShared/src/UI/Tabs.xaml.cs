@@ -40,6 +40,7 @@ using DorfFunkShared.UI.Chat;
 using DorfFunkShared.UI.Gossip;
 using DorfFunkShared.UI.Notification;
 using DorfFunkShared.UI.Post;
+using DorfFunkShared.UI.ScrollFilterBar;
 using DorfFunkShared.Util;
 using IO.Swagger.Model;
 using Plugin.Permissions;
