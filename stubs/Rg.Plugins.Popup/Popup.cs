@@ -218,7 +218,7 @@ namespace Rg.Plugins.Popup
 
 namespace Rg.Plugins.Popup.Extensions
 {
-    public static class NavigationExtension
+    public static partial class NavigationExtension
     {
         public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
         {

@@ -158,7 +158,7 @@ namespace Xamarin.Forms.GoogleMaps
         public bool ZoomControlsEnabled { get; set; } = true;
     }
 
-    public class Map : View
+    public partial class Map : View
     {
         public Map()
         {

@@ -9,6 +9,8 @@ using Xamarin.Forms.Xaml;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using de.bravavex.vellania.dd.BaseComponents;
+using Map = Xamarin.Forms.GoogleMaps.Map;
+using PermissionStatus = Plugin.Permissions.Abstractions.PermissionStatus;
 
 namespace DorfFunkShared.Shared.UI
 {

@@ -41,9 +41,9 @@ namespace DorfFunkShared.Shared.UI.Groups
             NavigationPage.SetHasNavigationBar(this, false);
 
             groupService =
-                IoC.Resolve<IGroupService>(registerIfNotFound: true);
+                IoC.Resolve<IGroupService>(required: true);
             groupExchange =
-                IoC.Resolve<IGroupExchange>(registerIfNotFound: true);
+                IoC.Resolve<IGroupExchange>(required: true);
 
             MessagingCenter.Subscribe<GroupListNavigationMessagingCenterManager, string>
                 (this, "OpenGroupDetail", (sender, groupId) =>
@@ -60,7 +60,7 @@ namespace DorfFunkShared.Shared.UI.Groups
                             // the popup opened.
                             GroupModel group =
                                 IoC.Resolve<IGroupService>(
-                                    registerIfNotFound: true)?.GetGroup(groupId);
+                                    required: true)?.GetGroup(groupId);
                             Navigation.PushModalAsync(new NavigationPage(
                                  new GroupCreationPage(group)));
                         };

@@ -55,7 +55,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                 // Address uses Organization without a null check, so this getter throws when no
                 // organization was passed, unlike the other visibility properties.
                 if (!string.IsNullOrWhiteSpace(Organization.Address?.Street))
-                    address += Organization.Address.Street + Environment.NewLine;
+                    address += Organization.Address.Street + System.Environment.NewLine;
                 if (!string.IsNullOrWhiteSpace(Organization.Address?.Zip))
                     address += Organization.Address.Zip + " ";
                 if (!string.IsNullOrWhiteSpace(Organization.Address?.City))

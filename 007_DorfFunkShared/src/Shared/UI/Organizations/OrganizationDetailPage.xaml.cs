@@ -58,7 +58,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                         ErrorPlaceholderSource = "placeholder_error_inverted",
                         IsZoomable = true
                     }
-            });
+            }, 0);
 
             // The popup closes itself when navigation happens, so it does not stay over a page
             // that is gone.
@@ -131,7 +131,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                     // Line breaks are replaced with spaces so a multi-line address becomes a
                     // single search query; the whole URL is then escaped so spaces and umlauts
                     // survive in the Uri.
-                    var address = viewModel.Organization.AddressString.Replace(Environment.NewLine, " ");
+                    var address = viewModel.Address.Replace(System.Environment.NewLine, " ");
                     await Launcher.OpenAsync(new Uri(Uri.EscapeUriString($"http://maps.google.com/?q={address}")))
                         .ConfigureAwait(true);
                 }
@@ -141,7 +141,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                     // The alert repeats the address so the user can search for it by hand;
                     // null-conditional access keeps the message itself from throwing.
                     await DisplayAlert("Fehler",
-                            $"Die Karten-App konnte nicht gestartet werden, versuche bitte selbst auf Google Maps nach der Adresse '{viewModel?.Organization?.AddressString}' zu suchen",
+                            $"Die Karten-App konnte nicht gestartet werden, versuche bitte selbst auf Google Maps nach der Adresse '{viewModel?.Address}' zu suchen",
                             "Alles klar!")
                         .ConfigureAwait(false);
                 }

@@ -18,7 +18,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 		
 		Task<Page> fav() => Navigation.PopModalAsync();
 
-		private async Task CreateGroup()
+		private async Task CreateGroupAsync()
 		{
 			try
 			{
@@ -45,7 +45,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 			}
 		}
 
-		private async Task EditGroup()
+		private async Task EditGroupAsync()
 		{
 			try
 			{

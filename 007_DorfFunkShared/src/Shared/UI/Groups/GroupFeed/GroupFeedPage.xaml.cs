@@ -14,6 +14,7 @@ using DorfFunkShared.Shared.Service;
 using DorfFunkShared.Shared.UI.Groups.GroupDetail;
 using DorfFunkShared.Shared.UI.Groups.GroupMember;
 using DorfFunkShared.Shared.UI.PagedPersonList;
+using RENLAVO.PlatformComponents.Service.Base.Util;
 using DorfFunkShared.Util;
 using IO.Swagger.Model;
 using Rg.Plugins.Popup.Extensions;

@@ -301,7 +301,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
                 var attachmentStream = await attachment.OpenReadAsync();
                 if (attachmentStream.Length > attachmentSizeLimit)
                 {
-                    errorMsgFiles.Append(" • " + attachment.FileName + " (> " + attachmentSizeLimit / 1000000 + " MB)" + Environment.NewLine);
+                    errorMsgFiles.Append(" • " + attachment.FileName + " (> " + attachmentSizeLimit / 1000000 + " MB)" + System.Environment.NewLine);
                 }
                 else
                 {
@@ -335,7 +335,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
                 
                 foreach (var filteredAttachment in filteredAttachments?.GetRange(startIndex, length.Value))
                 {
-                    errorMsgFiles.Append(" • " + filteredAttachment.FileName + Environment.NewLine);
+                    errorMsgFiles.Append(" • " + filteredAttachment.FileName + System.Environment.NewLine);
                 }
 
                 filteredAttachments?.RemoveRange(startIndex, length.Value);
@@ -362,7 +362,7 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
                 Attachments = filteredAttachments,
                 IsError = foreignFiles,
                 ErrorTitle = errorTitle,
-                ErrorMessage = errorMsg + Environment.NewLine + Environment.NewLine + errorMsgFiles
+                ErrorMessage = errorMsg + System.Environment.NewLine + System.Environment.NewLine + errorMsgFiles
             };
         }
     }

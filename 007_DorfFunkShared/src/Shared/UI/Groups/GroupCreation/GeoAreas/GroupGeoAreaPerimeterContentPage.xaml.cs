@@ -718,7 +718,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                     FontSize = 14,
                     HorizontalTextAlignment = TextAlignment.Center,
                     VerticalTextAlignment = TextAlignment.Start,
-                    Text = Environment.NewLine + Environment.NewLine + Environment.NewLine + Environment.NewLine +
+                    Text = System.Environment.NewLine + System.Environment.NewLine + System.Environment.NewLine + System.Environment.NewLine +
                            label,
                 };
 

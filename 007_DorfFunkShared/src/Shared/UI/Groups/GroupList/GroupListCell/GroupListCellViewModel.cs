@@ -132,7 +132,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList.GroupListCell
                 {
                     Logger.Error("Open group detail page failed", ex);
                 }
-            }, interval: TimeSpan.FromSeconds(1));
+            }, timeout: TimeSpan.FromSeconds(1));
         });
     }
 }

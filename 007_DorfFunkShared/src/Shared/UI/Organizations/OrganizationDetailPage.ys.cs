@@ -1,0 +1,18 @@
+namespace DorfFunkShared.Shared.UI.Organizations
+{
+    public partial class OrganizationDetailPage
+    {
+        private sealed partial class ys
+        {
+            /// <summary>
+            /// The page whose handlers and resources the person template uses.
+            /// </summary>
+            private readonly OrganizationDetailPage root;
+
+            internal ys(OrganizationDetailPage root)
+            {
+                this.root = root;
+            }
+        }
+    }
+}
