@@ -89,7 +89,7 @@ namespace DorfFunkShared.UI.Gossip
                 // The gallery opens at the carousel's current position, using large images.
                 _galleryPage = new GalleryPopupPage(postFromID.ImagesList.Select(mi => new GalleryImage
                 {
-                    ImageSource = mi.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.Large, true),
+                    ImageSource = MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(mi, MediaItemSize.Large, true),
                     PlaceholderSource = "placeholder_inverted",
                     ErrorPlaceholderSource = "placeholder_error_inverted",
                     IsZoomable = true,
@@ -740,7 +740,7 @@ namespace DorfFunkShared.UI.Gossip
                     UpdateCommentImageCount(_oldImageOrder.Count);
 
                     ReorderImage reorderImage = new ReorderImage(mi.Id,
-                        mi.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.Small), ImageKind.OLD);
+                        MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(mi, MediaItemSize.Small), ImageKind.OLD, null);
                     _images.Add(reorderImage);
                     AddImageToGallery(reorderImage);
                 }

@@ -605,7 +605,7 @@ namespace DorfFunkShared.UI.Gossip
                 return;
             }
 
-            List<string> participantProfilePictureList = participantsResponse.Participants.Select(participant => de.bravavex.vellania.dd.SharedUI.Util.Media.MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(participant.ProfilePicture)).ToList();
+            List<string> participantProfilePictureList = participantsResponse.Participants.Select(participant => de.bravavex.vellania.dd.SharedUI.Util.Media.MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(participant.ProfilePicture, default)).ToList();
 
             // Fits one 28-wide slot for the first picture plus one per further 23 units. Example:
             // availableWidth 120 gives floor((120 - 28) / 23) = 4 extra, so 5 pictures fit in

@@ -15,6 +15,25 @@ namespace DorfFunkShared.UI.Gossip
         private static readonly TimeSpan DebounceLong = TimeSpan.FromSeconds(3d);
 
         /// <summary>
+        /// Setting true gives the comment editor the focus, false takes it away.
+        /// </summary>
+        private bool PostCommentEditorFocus
+        {
+            get => Editor.IsFocused;
+            set
+            {
+                if (value)
+                {
+                    Editor.Focus();
+                }
+                else
+                {
+                    Editor.Unfocus();
+                }
+            }
+        }
+
+        /// <summary>
         /// async void because this is an event handler; there is no caller to await the alert.
         /// </summary>
         private async void OnPostDeletedEvent()

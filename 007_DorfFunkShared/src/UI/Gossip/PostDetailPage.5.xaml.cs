@@ -40,7 +40,7 @@ namespace DorfFunkShared.UI.Gossip
         /// Builds the comment menu from what the user may do; only entries added here can come back
         /// from the action sheet, so each case below is reachable only under its own condition.
         /// </summary>
-        private async Task OnCommentMenuIconTapped(PostCommentViewModel editingComment)
+        private async Task ShowForeignCommentActionsAsync(PostCommentViewModel editingComment)
         {
             var actionsList = new List<string>();
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using de.bravavex.vellania.dd.BaseComponents;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Settings;
@@ -27,7 +28,7 @@ namespace DorfFunkShared.UI.Gossip
         /// Builds the menu from the post's state, so an entry appears only when it applies. If no
         /// entry applies, no sheet is shown at all.
         /// </summary>
-        private async Task ShowActionSheetAsync(ClientPost post)
+        private async Task ShowForeignPostActionsAsync(ClientPost post)
         {
             List<string> actions = new List<string>();
 
@@ -125,7 +126,7 @@ namespace DorfFunkShared.UI.Gossip
 
         #region Delete & Edit Comment
 
-        private async Task EditCommentAsync(PostCommentViewModel editingComment)
+        private async Task ShowOwnCommentActionsAsync(PostCommentViewModel editingComment)
         {
             string answer = await DisplayActionsAsync(null, CancelText, DeleteText, EditText);
 
@@ -161,17 +162,17 @@ namespace DorfFunkShared.UI.Gossip
 
         #endregion
 
-        private async Task FetchCommentListAndUpdateViewAsync()
+        private async Task FillCommentListAsync(ObservableCollection<PostCommentViewModel> newComments)
         {
-            List<PostCommentViewModel> commentList = _viewModel.NonDeletedListComments;
+            List<PostCommentViewModel> commentList = newComments.Where(comment => comment.NotDeleted).ToList();
 
-            await _viewModel.UpdateCommentListAsync(commentList);
+            await UpdateCommentListAsync(new ObservableCollection<PostCommentViewModel>(commentList));
 
             if (_scrollToLastComment)
             {
                 // The result is discarded; the fetch is awaited only so that the scroll happens
                 // after it completes.
-                _ = await PostService.Instance.FetchClientPostAsync(PostId).ConfigureAwait(true);
+                await PostService.Instance.FetchClientPostAsync(PostId).ConfigureAwait(true);
 
                 // Delayed so the list view has laid out the updated items before scrolling.
                 DeviceUtils.InvokeOnMainThreadDelayed(ScrollToDelay, () =>

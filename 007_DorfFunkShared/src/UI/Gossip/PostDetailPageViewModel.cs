@@ -638,7 +638,7 @@ namespace DorfFunkShared.UI.Gossip
             // leaves the previous collection in place.
             if (AttachmentsEnabled && post.AttachmentsList.Count > 0)
             {
-                PostAttachments = new ObservableCollection<AttachmentItem>(post.AttachmentsList.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, Uri: a.Url)));
+                PostAttachments = new ObservableCollection<AttachmentItem>(post.AttachmentsList.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, path: a.Url)));
             }
 
             // Identity, text, type, theme and tags are only rebuilt when the modification stamp

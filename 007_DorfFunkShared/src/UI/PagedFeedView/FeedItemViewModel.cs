@@ -50,7 +50,7 @@ namespace DorfFunkShared.UI.PagedFeedView
             MediaItem imageToShow = post?.ImagesList?.FirstOrDefault(i => i.RelativeImageCropDefinition != null) ?? post?.ImagesList?.FirstOrDefault();
             // This reads IsImageVisible as it stands when the constructor runs; when it is true,
             // imageToShow is taken to be non-null.
-            ImageUrl = IsImageVisible ? imageToShow.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.Small) : "transparent.png";
+            ImageUrl = IsImageVisible ? MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(imageToShow, MediaItemSize.Small) : "transparent.png";
 
             // Without a crop definition no transformation is added and the image loads uncropped.
             if ((imageToShow?.RelativeImageCropDefinition) != null)
@@ -136,7 +136,7 @@ namespace DorfFunkShared.UI.PagedFeedView
                     if (post.Creator == null)
                     {
                         PersonName = post?.Happening?.SiteName ?? "DorfNews";
-                        PersonImageUrl = post?.Happening?.SitePicture != null ? post.Happening.SitePicture.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.SmallThumbnail, false) : "btn_menu_news_inactive";
+                        PersonImageUrl = post?.Happening?.SitePicture != null ? MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(post.Happening.SitePicture, MediaItemSize.SmallThumbnail, false) : "btn_menu_news_inactive";
                     }
                     BackgroundColor = (Color)Application.Current.Resources["ddWhite"];
                     IsDarkColorScheme = false;
@@ -160,7 +160,7 @@ namespace DorfFunkShared.UI.PagedFeedView
 
                     //"Person"
                     PersonName = post?.NewsItem?.SiteName ?? "DorfNews";
-                    PersonImageUrl = post?.NewsItem?.SitePicture != null ? post.NewsItem.SitePicture.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.SmallThumbnail, false) : "btn_menu_news_inactive";
+                    PersonImageUrl = post?.NewsItem?.SitePicture != null ? MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(post.NewsItem.SitePicture, MediaItemSize.SmallThumbnail, false) : "btn_menu_news_inactive";
 
                     PersonNameStringIsVisible = hasCategory;
                     if (!PersonNameStringIsVisible)
@@ -208,7 +208,7 @@ namespace DorfFunkShared.UI.PagedFeedView
             if (this.OrganizationModel != null)
             {
                 PersonName = this.OrganizationModel?.Name ?? PersonName;
-                PersonImageUrl = this.OrganizationModel?.LogoImage != null ? this.OrganizationModel.LogoImage.GetBestUrlForCurrentContextAndDesiredSize(
+                PersonImageUrl = this.OrganizationModel?.LogoImage != null ? MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(this.OrganizationModel.LogoImage, 
                                                                                 MediaItemSize.SmallThumbnail) : PersonImageUrl;
                 // Only news items from an organisation tagged for public emergency aid get the
                 // emergency title colour.
@@ -272,7 +272,7 @@ namespace DorfFunkShared.UI.PagedFeedView
 
 
                 MediaItem imageToShow = post?.ImagesList?.FirstOrDefault(i => i.RelativeImageCropDefinition != null) ?? post?.ImagesList?.FirstOrDefault();
-                ImageUrl = IsImageVisible ? imageToShow.GetBestUrlForCurrentContextAndDesiredSize(MediaItemSize.Small) : "transparent.png";
+                ImageUrl = IsImageVisible ? MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(imageToShow, MediaItemSize.Small) : "transparent.png";
 
                 if ((imageToShow?.RelativeImageCropDefinition) != null)
                 {

@@ -247,7 +247,7 @@ namespace DorfFunkShared.UI.PostComment
                     {
                         ImageSource =
                             MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(mi, MediaItemSize.Thumb,
-                                highRes: true),
+                                avoidThumbnail: true),
                         ImageThumbnailSource =
                             MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(mi, MediaItemSize.Tiny),
                         ImageId = mi.Id
@@ -262,7 +262,7 @@ namespace DorfFunkShared.UI.PostComment
             // never guards against a null list.
             if (AttachmentsEnabled && clientComment.AttachmentsList.Count > 0)
             {
-                CommentAttachments = new ObservableCollection<AttachmentItem>(clientComment.AttachmentsList?.Select(a => new AttachmentItem(a.Title, a.Title.GetAttachmentType(), a.Id, Url:a.Url)));
+                CommentAttachments = new ObservableCollection<AttachmentItem>(clientComment.AttachmentsList?.Select(a => new AttachmentItem(a.Title, a.Title.GetAttachmentType(), a.Id, path: a.Url)));
             }
             
             Text = clientComment.Text;
