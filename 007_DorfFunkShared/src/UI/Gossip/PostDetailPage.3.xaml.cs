@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using RENLAVO.Xam.BaseUI;
@@ -266,10 +267,9 @@ namespace DorfFunkShared.UI.Gossip
         {
             // A copy of the current attachments is passed, so the popup cannot change the
             // comment's list until a selection is confirmed.
-            AttachmentSelectionPageModel attachmentSelectionPageModel = new AttachmentSelectionPageModel(
+            ObservableCollection<AttachmentItem> attachmentSelection = new ObservableCollection<AttachmentItem>(
                 CommentAttachments.ToList());
-            AttachmentSelectionPageModel.RestoreSelection(attachmentSelectionPageModel);
-            AttachmentSelectionPage attachmentSelectionPage = new AttachmentSelectionPage(attachmentSelectionPageModel);
+            AttachmentSelectionPage attachmentSelectionPage = new AttachmentSelectionPage(attachmentSelection, AttachmentViewType.COMMENT);
 
             attachmentSelectionPage.AttachmentsSelected += OnAttachmentsSelected;
 
@@ -296,7 +296,7 @@ namespace DorfFunkShared.UI.Gossip
                 // The selection replaces the existing attachments in full rather than adding to
                 // them.
                 CommentAttachments.Clear();
-                foreach (AttachmentItem attachmentItem in e.AttachmentItems)
+                foreach (AttachmentItem attachmentItem in e.Attachments)
                 {
                     CommentAttachments.Add(attachmentItem);
                 }

@@ -56,9 +56,9 @@ namespace DorfFunkShared.UI.PagedFeedView
                         // type, including a null PostType, falls to the default text.
                         switch (PostType)
                         {
-                            case IO.Swagger.Model.ClientPost.PostTypeEnum.NEWS_ITEM: _placeholderBottomText = "Aktuell gibt es keine" + Environment.NewLine + "Neuigkeiten."; break;
-                            case IO.Swagger.Model.ClientPost.PostTypeEnum.HAPPENING: _placeholderBottomText = "Zurzeit stehen keine" + Environment.NewLine + "Veranstaltungen an."; break;
-                            default: _placeholderBottomText = "Das lässt sich schnell ändern:" + Environment.NewLine + "Funk doch mal was!"; break;
+                            case IO.Swagger.Model.ClientPost.PostTypeEnum.NEWS_ITEM: _placeholderBottomText = "Aktuell gibt es keine" + System.Environment.NewLine + "Neuigkeiten."; break;
+                            case IO.Swagger.Model.ClientPost.PostTypeEnum.HAPPENING: _placeholderBottomText = "Zurzeit stehen keine" + System.Environment.NewLine + "Veranstaltungen an."; break;
+                            default: _placeholderBottomText = "Das lässt sich schnell ändern:" + System.Environment.NewLine + "Funk doch mal was!"; break;
                         }
                         break;
                     case Shared.Service.Model.PostPageType.OWN: _placeholderBottomText = "Deine Gemeinde freut sich darauf, von dir zu hören."; break;

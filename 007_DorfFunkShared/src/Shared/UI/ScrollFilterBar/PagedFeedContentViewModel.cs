@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using de.bravavex.vellania.dd.SharedComponents;
+using FeatureManagement = de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using DorfFunkShared.Services;
 using static DorfFunkShared.Services.Organization.Exchange.Model.ClientOrganization;
 using DorfFunkShared.Shared.Service.Model;
