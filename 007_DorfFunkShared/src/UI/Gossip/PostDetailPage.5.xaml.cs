@@ -12,6 +12,8 @@ using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.Service;
+using DorfFunkShared.Shared.UI.FlagContent;
+using RENLAVO.Xam.BaseUI.Extension;
 using DorfFunkShared.Shared.UI.Post.Attachment;
 using DorfFunkShared.UI.PostComment;
 using IO.Swagger.Model;
@@ -115,23 +117,19 @@ namespace DorfFunkShared.UI.Gossip
                         // while different actions stay independent.
                         Debouncer.Debounce("ReportCommentButton", () =>
                         {
-                            new FlagObjectDialog(this, comment, new FlagObjectRequest
-                            {
-                                GroupID = Post.RecipientPage.ID,
-                                Object = comment
-                            });
+                            Navigation.PushPopupAsync(new FlagContentPage(FlagContentPage.FlagType.COMMENT, editingComment.CommentID), true);
                         }, DebounceMiddle);
                         break;
                     case BlockUserText:
-                        Debouncer.Debounce("BlockFunkCreator", () =>
+                        Debouncer.Debounce("BlockFunkCreator", async () =>
                         {
-                            new BlockUserDialog(this, comment.Creator);
+                            await BlockPersonAsync(comment.Creator);
                         }, DebounceMiddle);
                         break;
                     case UnblockUserText:
-                        Debouncer.Debounce("UnblockFunkCreator", () =>
+                        Debouncer.Debounce("UnblockFunkCreator", async () =>
                         {
-                            new UnblockUserDialog(this, comment.Creator);
+                            await UnblockPersonAsync(comment.Creator);
                         }, DebounceMiddle);
                         break;
                 }
