@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using RENLAVO.Xam.BaseUI;
@@ -266,10 +267,9 @@ namespace DorfFunkShared.UI.Gossip
         {
             // A copy of the current attachments is passed, so the popup cannot change the
             // comment's list until a selection is confirmed.
-            AttachmentSelectionPageModel attachmentSelectionPageModel = new AttachmentSelectionPageModel(
+            ObservableCollection<AttachmentItem> attachmentSelection = new ObservableCollection<AttachmentItem>(
                 CommentAttachments.ToList());
-            AttachmentSelectionPageModel.RestoreSelection(attachmentSelectionPageModel);
-            AttachmentSelectionPage attachmentSelectionPage = new AttachmentSelectionPage(attachmentSelectionPageModel);
+            AttachmentSelectionPage attachmentSelectionPage = new AttachmentSelectionPage(attachmentSelection, AttachmentViewType.COMMENT);
 
             attachmentSelectionPage.AttachmentsSelected += OnAttachmentsSelected;
 
@@ -296,7 +296,7 @@ namespace DorfFunkShared.UI.Gossip
                 // The selection replaces the existing attachments in full rather than adding to
                 // them.
                 CommentAttachments.Clear();
-                foreach (AttachmentItem attachmentItem in e.AttachmentItems)
+                foreach (AttachmentItem attachmentItem in e.Attachments)
                 {
                     CommentAttachments.Add(attachmentItem);
                 }
@@ -605,7 +605,7 @@ namespace DorfFunkShared.UI.Gossip
                 return;
             }
 
-            List<string> participantProfilePictureList = participantsResponse.Participants.Select(participant => de.bravavex.vellania.dd.SharedUI.Util.Media.MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(participant.ProfilePicture)).ToList();
+            List<string> participantProfilePictureList = participantsResponse.Participants.Select(participant => de.bravavex.vellania.dd.SharedUI.Util.Media.MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(participant.ProfilePicture, default)).ToList();
 
             // Fits one 28-wide slot for the first picture plus one per further 23 units. Example:
             // availableWidth 120 gives floor((120 - 28) / 23) = 4 extra, so 5 pictures fit in
