@@ -5,6 +5,7 @@ using de.bravavex.vellania.dd.SharedUI.More;
 using DorfFunkShared.UI;
 using DorfFunkShared.UI.Gossip;
 using DorfFunkShared.UI.Post;
+using DorfFunkShared.UI.ScrollFilterBar;
 using Xamarin.Forms;
 
 namespace DorfFunkShared.Shared.Util
