@@ -188,6 +188,15 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
 
             [EnumMember(Value = nameof(Other))]
             Other,
+
+            [EnumMember(Value = nameof(InformationOneButton))]
+            InformationOneButton,
+
+            [EnumMember(Value = nameof(InformationTwoButtons))]
+            InformationTwoButtons,
+
+            [EnumMember(Value = nameof(InformationThreeButtons))]
+            InformationThreeButtons,
         }
 
         public BaseModalPage()
@@ -207,6 +216,7 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
             NavBarLabel.BindingContext = this;
             LeftButton.BindingContext = this;
             RightButton.BindingContext = this;
+            MiddleButton.BindingContext = this;
         }
         #endregion
 
@@ -436,6 +446,19 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
         }
 
         /// <summary>
+        /// The information modes: the left and right texts fill the outer buttons, and only
+        /// InformationThreeButtons shows the middle button between them, in the title's place.
+        /// </summary>
+        protected void SetTitleBarContents(ModalType titleBarContents, string leftButtonTitle = "", string middleButtonTitle = "", string rightButtonTitle = "", string titleLabel = "")
+        {
+            NavBarLabel.Text = titleLabel;
+            LeftButton.Text = leftButtonTitle;
+            MiddleButton.Text = middleButtonTitle;
+            RightButton.Text = rightButtonTitle;
+            MiddleBtnContainer.IsVisible = titleBarContents == ModalType.InformationThreeButtons;
+        }
+
+        /// <summary>
         /// The label and its container are enabled or disabled together. A disabled button is drawn
         /// at half opacity.
         /// </summary>
@@ -460,6 +483,11 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
         protected virtual void OnLeftButtonTap(object sender, EventArgs e)
         {
             Logger.Debug("[Base Modal] Left Button clicked!");
+        }
+
+        protected virtual void OnMiddleButtonTap(object sender, EventArgs e)
+        {
+            Logger.Debug("[Base Modal] Middle Button clicked!");
         }
 
         public View ChildContent

@@ -45,6 +45,12 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
         private global::Xamarin.Forms.Label NavBarLabel;
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private global::Xamarin.Forms.StackLayout MiddleBtnContainer;
+
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private global::Xamarin.Forms.Label MiddleButton;
+
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
         private global::Xamarin.Forms.StackLayout RightBtnContainer;
 
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
@@ -73,6 +79,8 @@ namespace RENLAVO.Xam.BaseUI.BaseModal
             LeftButton = this.FindByName<global::Xamarin.Forms.Label>("LeftButton");
             TitleContainer = this.FindByName<global::Xamarin.Forms.StackLayout>("TitleContainer");
             NavBarLabel = this.FindByName<global::Xamarin.Forms.Label>("NavBarLabel");
+            MiddleBtnContainer = this.FindByName<global::Xamarin.Forms.StackLayout>("MiddleBtnContainer");
+            MiddleButton = this.FindByName<global::Xamarin.Forms.Label>("MiddleButton");
             RightBtnContainer = this.FindByName<global::Xamarin.Forms.StackLayout>("RightBtnContainer");
             RightButton = this.FindByName<global::Xamarin.Forms.Label>("RightButton");
             FrameContent = this.FindByName<global::Xamarin.Forms.Frame>("FrameContent");

@@ -24,6 +24,8 @@ using DorfFunkShared.Services;
 
 using Plugin.Connectivity;
 using RENLAVO.PlatformComponents.Settings;
+using DorfFunkShared.Shared.UI.FlagContent;
+using RENLAVO.Xam.BaseUI.Extension;
 
 namespace DorfFunkShared.UI.Chat
 {
@@ -603,9 +605,7 @@ namespace DorfFunkShared.UI.Chat
 
             if (shouldBlockPerson == ActionFlag)
             {
-                var dataForAppsNFlags = new DataForAppsNFlagsViewModel();
-                dataForAppsNFlags.ChosenPerson = _viewModel.PartnerPerson;
-                await BackendManager.Instance.CurrentFunkerFeedbackAsync(dataForAppsNFlags);
+                await Navigation.PushPopupAsync(new FlagContentPage(FlagContentPage.FlagType.CHAT, _viewModel.Chat?.Id ?? _viewModel.PartnerPerson.Id), true);
             }
 
             if (shouldBlockPerson == ActionBlock)

@@ -37,7 +37,13 @@ namespace IO.Swagger.Model
             /// Enum DELETED for value: DELETED
             /// </summary>
             [EnumMember(Value = "DELETED")]
-            DELETED = 2
+            DELETED = 2,
+
+            /// <summary>
+            /// Enum PENSIONER for value: PENSIONER
+            /// </summary>
+            [EnumMember(Value = "PENSIONER")]
+            PENSIONER = 3
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupDetail
         /// <summary>
         /// Invoke the right button action
         /// </summary>
-        protected override void OnRightButtonTap(object sender, EventArgs e)
+        protected override void OnMiddleButtonTap(object sender, EventArgs e)
         {
             base.OnLeftButtonTap(sender, e);
             Debouncer.Debounce("GroupCreationPage", () =>
@@ -71,7 +71,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupDetail
                 }
             }, TimeSpan.FromSeconds(2));
         }
-        protected override async void OnLeftButtonTap(object sender, EventArgs e)
+        protected override async void OnRightButtonTap(object sender, EventArgs e)
         {
             base.OnLeftButtonTap(sender, e);
             CloseGroupDetailAsync();

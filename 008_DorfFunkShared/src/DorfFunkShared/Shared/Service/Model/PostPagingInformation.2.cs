@@ -34,7 +34,7 @@ namespace DorfFunkShared.Shared.Service.Model
 namespace DorfFunkShared.Services
 {
     public enum PostSortType {
-        CREATED, ACTIVITY, EVENTDATE
+        CREATED, ACTIVITY, EVENTDATE, ANNOUNCEMENT_MUNICIPALITY_PRIO
     }
 
 }
