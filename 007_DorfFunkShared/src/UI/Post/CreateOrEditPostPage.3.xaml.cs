@@ -495,18 +495,21 @@ namespace DorfFunkShared.UI.Post
             if (sender is AttachmentSelectionPage picker) picker.AttachmentsSelected -= OnAttachmentsSelected;
             Device.BeginInvokeOnMainThread(() =>
             {
-                // The added attachment is inserted only if it is not already present, so repeated
-                // events do not duplicate it.
-                if (!_viewModel.PostAttachments.Contains(e.AttachmentAdded))
+                // The added attachments are inserted only if not already present, so repeated
+                // events do not duplicate them.
+                foreach (var attachmentAdded in e.Attachments)
                 {
-                    _viewModel.PostAttachments.Add(e.AttachmentAdded);
+                    if (!_viewModel.PostAttachments.Contains(attachmentAdded))
+                    {
+                        _viewModel.PostAttachments.Add(attachmentAdded);
+                    }
                 }
 
-                if (e.AttachmentRemoved is not null)
+                foreach (var attachmentRemoved in e.DeletedAttachments)
                 {
-                    // Removal matches the first attachment with the same content type, not the
-                    // same instance.
-                    var itemToRemove = _viewModel.PostAttachments.FirstOrDefault(item => item.ContentType == e.AttachmentRemoved.ContentType);
+                    // Removal matches the first attachment with the recorded id or temporary id,
+                    // not the same instance.
+                    var itemToRemove = _viewModel.PostAttachments.FirstOrDefault(item => item.Id == attachmentRemoved || item.TemporaryId == attachmentRemoved);
                     // If nothing matches, itemToRemove is null and the list is passed null.
                     _viewModel.PostAttachments.Remove(itemToRemove);
                 }

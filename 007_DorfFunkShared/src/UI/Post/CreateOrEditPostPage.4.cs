@@ -53,8 +53,8 @@ namespace DorfFunkShared.UI.Post
                         TemporaryDocumentItemIds = GetAttachmentsForCreateRequest(),
                         HiddenForOtherHomeAreas = _viewModel.PostOptionHomeAreaSwitchValue,
                         CustomLocationDefinition = hasCustomAddress
-                            ? new ClientLocationDefinition(city: addressCity, zip: addressZip, street: addressStreet,
-                                name: addressName)
+                            ? new ClientLocationDefinition(LocationString: GetAddressString(addressStreet, addressZip, addressCity),
+                                LocationName: addressName)
                             : null,
                         StartTime = startDate.toUtcMillis(),
                         EndTime = endDate.toUtcMillis(),
@@ -100,8 +100,8 @@ namespace DorfFunkShared.UI.Post
                     MediaItemPlaceHolders = GetImagesForChangeRequest(),
                     DocumentItemPlaceHolders = GetAttachmentsForChangeRequest(),
                     CustomLocationDefinition = hasCustomAddress
-                        ? new ClientLocationDefinition(city: addressCity, zip: addressZip, street: addressStreet,
-                            name: addressName)
+                        ? new ClientLocationDefinition(LocationString: GetAddressString(addressStreet, addressZip, addressCity),
+                            LocationName: addressName)
                         : null,
                     StartTime = startDate.toUtcMillis(),
                     EndTime = endDate.toUtcMillis(),

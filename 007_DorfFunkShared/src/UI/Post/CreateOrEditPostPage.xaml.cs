@@ -183,9 +183,9 @@ namespace DorfFunkShared.UI.Post
         {
             FeedItem = null;
             _postPageMode = PostPageMode.NEW;
-            // GROUP cannot be picked as a type without a group, so it is treated like no type and
-            // the picker is shown.
-            Category category = postType.HasValue && ClientPost.PostTypeEnum.GROUP != postType
+            // A group post is GOSSIP with a group, made through the GroupModel constructor; no
+            // post type stands for a group, so any type given is its category and none shows the picker.
+            Category category = postType.HasValue
                                     ? new Category(postType.Value)
                                     : null;
 
@@ -335,7 +335,7 @@ namespace DorfFunkShared.UI.Post
 
             // Unlike the images above, this dereferences post without a null check, so it relies
             // on GetClientPost returning the post for FeedItem.PostId.
-            _viewModel.PostAttachments = new ObservableCollection<AttachmentItem>(post.AttachmentsList.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, url: a.Url)));
+            _viewModel.PostAttachments = new ObservableCollection<AttachmentItem>(post.AttachmentsList.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, path: a.Url)));
             // One attachment shows "eine Datei", more show the count, such as "3 Dateien", and
             // none shows "Keine".
             _viewModel.PostOptionAttachmentDetailText = _viewModel.PostAttachments.Count > 0 ? _viewModel.PostAttachments.Count == 1 ? "eine Datei" : $"{_viewModel.PostAttachments.Count} Dateien" : "Keine";

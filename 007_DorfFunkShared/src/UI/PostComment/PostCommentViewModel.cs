@@ -262,7 +262,7 @@ namespace DorfFunkShared.UI.PostComment
             // never guards against a null list.
             if (AttachmentsEnabled && clientComment.AttachmentsList.Count > 0)
             {
-                CommentAttachments = new ObservableCollection<AttachmentItem>(clientComment.AttachmentsList?.Select(a => new AttachmentItem(a.Title, a.Title.GetAttachmentType(), a.Id, path: a.Url)));
+                CommentAttachments = new ObservableCollection<AttachmentItem>(clientComment.AttachmentsList?.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, path: a.Url)));
             }
             
             Text = clientComment.Text;

@@ -18,6 +18,10 @@ namespace DorfFunkShared.Services.Documents.Model
         /// </summary>
         public string Id { get; set; }
 
+        public string Title { get; set; }
+
+        public string Url { get; set; }
+
         public ClientDocumentItem() {}
     }
 }
