@@ -11,6 +11,11 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
     {
         public ObservableCollection<AttachmentItem> Attachments { get; set; }
         public ObservableCollection<string> DeletedAttachments { get; set; }
+        /// <summary>
+        /// The temporary ids of one uploaded document or image, for handlers that take a single file.
+        /// </summary>
+        public string ClientAttachmentID { get; set; }
+        public string ClientMediaID { get; set; }
         public AttachmentsSelectedEventArgs(ObservableCollection<AttachmentItem> attachments, ObservableCollection<string> deletedAttachments)
         {
             this.Attachments = attachments;
