@@ -10,6 +10,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.Platform.Android;
+using Map = Xamarin.Forms.GoogleMaps.Map;
 using Xunit;
 
 namespace Tests

@@ -12,6 +12,8 @@ using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.Xam.BaseUI.CustomContentPages;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.Service;
+using DorfFunkShared.Shared.UI.FlagContent;
+using RENLAVO.Xam.BaseUI.Extension;
 using DorfFunkShared.Shared.UI.Post.Attachment;
 using DorfFunkShared.UI.PostComment;
 using IO.Swagger.Model;
@@ -40,7 +42,7 @@ namespace DorfFunkShared.UI.Gossip
         /// Builds the comment menu from what the user may do; only entries added here can come back
         /// from the action sheet, so each case below is reachable only under its own condition.
         /// </summary>
-        private async Task OnCommentMenuIconTapped(PostCommentViewModel editingComment)
+        private async Task ShowForeignCommentActionsAsync(PostCommentViewModel editingComment)
         {
             var actionsList = new List<string>();
 
@@ -115,23 +117,19 @@ namespace DorfFunkShared.UI.Gossip
                         // while different actions stay independent.
                         Debouncer.Debounce("ReportCommentButton", () =>
                         {
-                            new FlagObjectDialog(this, comment, new FlagObjectRequest
-                            {
-                                GroupID = Post.RecipientPage.ID,
-                                Object = comment
-                            });
+                            Navigation.PushPopupAsync(new FlagContentPage(FlagContentPage.FlagType.COMMENT, editingComment.CommentID), true);
                         }, DebounceMiddle);
                         break;
                     case BlockUserText:
-                        Debouncer.Debounce("BlockFunkCreator", () =>
+                        Debouncer.Debounce("BlockFunkCreator", async () =>
                         {
-                            new BlockUserDialog(this, comment.Creator);
+                            await BlockPersonAsync(comment.Creator);
                         }, DebounceMiddle);
                         break;
                     case UnblockUserText:
-                        Debouncer.Debounce("UnblockFunkCreator", () =>
+                        Debouncer.Debounce("UnblockFunkCreator", async () =>
                         {
-                            new UnblockUserDialog(this, comment.Creator);
+                            await UnblockPersonAsync(comment.Creator);
                         }, DebounceMiddle);
                         break;
                 }
