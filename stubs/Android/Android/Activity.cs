@@ -9,7 +9,7 @@ namespace Android.OS
 
 namespace Android.App
 {
-    public class Activity : Android.Content.ContextWrapper
+    public partial class Activity : Android.Content.ContextWrapper
     {
         public Android.Views.Window Window { get; } = new Android.Views.Window();
 

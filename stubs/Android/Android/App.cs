@@ -20,6 +20,7 @@ namespace Android.Content
                 case ActivityService: return new Android.App.ActivityManager();
                 case WindowService: return new Android.Views.WindowManager();
                 case PowerService: return new Android.OS.PowerManager();
+                case NotificationService: return Android.App.NotificationManager.Current;
                 default: return null;
             }
         }

@@ -28,6 +28,8 @@ namespace Android.Content
     {
         NoHistory = 0x40000000,
         NewTask = 0x10000000,
+        SingleTop = 0x20000000,
+        NoAnimation = 0x00010000,
     }
 
     /// <summary>No activity on this phone answers the intent.</summary>
@@ -45,7 +47,7 @@ namespace Android.Content
             Data = uri;
         }
 
-        public string Action { get; }
+        public string Action { get; private set; }
         public Android.Net.Uri Data { get; }
         public ActivityFlags Flags { get; set; }
 

@@ -6,7 +6,7 @@ using SkiaSharp;
 
 namespace Android.Graphics
 {
-    public static class BitmapFactory
+    public static partial class BitmapFactory
     {
         public class Options : Java.Lang.Object
         {

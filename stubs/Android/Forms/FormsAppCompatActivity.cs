@@ -13,7 +13,7 @@ namespace Xamarin.Forms.Platform.Android
         public static int TabLayoutResource { get; set; }
         public static int ToolbarResource { get; set; }
 
-        protected void LoadApplication(Application application)
+        public void LoadApplication(Application application)
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             Application.Current = application;

@@ -104,12 +104,12 @@ namespace DorfFunk.Droid
                 new RENLAVO.PlatformComponents.PlatformComponentsInitializer(new RENLAVO.PlatformComponents.PlatformComponentsInitializer.Configuration
                 {
                     //Backend
-                    BaseUrl = "https://prod.villageplatform.example/",
+                    BaseUrl = System.Environment.GetEnvironmentVariable("DORFFUNK_BASE_URL") ?? "https://prod.villageplatform.example/",
                     AppVariantId = "de.welverel.vellania.dd.dorffunk",
                     RealmConfiguration = dbConfig,
                     //Auth0
-                    Auth0BaseUrl = "auth.villageplatform.example",
-                    Auth0Audience = "https://prod.villageplatform.example/",
+                    Auth0BaseUrl = System.Environment.GetEnvironmentVariable("DORFFUNK_AUTH0_BASE_URL") ?? "auth.villageplatform.example",
+                    Auth0Audience = System.Environment.GetEnvironmentVariable("DORFFUNK_AUTH0_AUDIENCE") ?? "https://prod.villageplatform.example/",
                     Auth0ClientId = "YOUR_AUTH0_CLIENT_ID",
                     Auth0DbConnectionName = "Username-Password-Authentication"
                 }).Init();

@@ -2,10 +2,10 @@ using System;
 using Android.App;
 using Android.Runtime;
 using DorfFunkShared.Droid;
-using BaseComponents = de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunk.Droid
 {
+    using BaseComponents = de.bravavex.vellania.dd.BaseComponents;
     [Application(LargeHeap = true)]
     public class MainApplication : Application, Application.IActivityLifecycleCallbacks
     {

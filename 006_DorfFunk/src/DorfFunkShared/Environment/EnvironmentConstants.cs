@@ -26,7 +26,7 @@ namespace DorfFunkShared.Environment
 
         public const string GoogleMapsApiKey = "YOUR_GOOGLE_MAPS_API_KEY";
 
-        private const LogLevel ReleaseLogLevel = LogLevel.Error;
+        private const LogLevel ReleaseLogLevel = LogLevel.ERROR;
 
         /// <summary>
         /// If set to a non null value, will override the default <see cref="LogLevel"/>.

@@ -36,7 +36,7 @@ namespace DorfFunk.Droid.Push
                 PushManager.CreateNotification(pushMessage, ApplicationContext);
 
                 CrossPlatformPushManager.Instance.HandlePushMessage(
-                    pushMessage, isManuallyOpened: false);
+                    pushMessage, shouldSkipInAppNotification: false);
             }
             catch (Exception e)
             {
