@@ -9,16 +9,22 @@ namespace Android.OS
 
 namespace Android.App
 {
+    using System.Linq;
+
     public partial class Activity : Android.Content.ContextWrapper
     {
         public Android.Views.Window Window { get; } = new Android.Views.Window();
 
-        protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
-        protected virtual void OnStart() { }
-        protected virtual void OnResume() { }
-        protected virtual void OnPause() { }
-        protected virtual void OnStop() { }
-        protected virtual void OnDestroy() { }
+        // As on Android, the base lifecycle methods tell the application's registered callbacks.
+        protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { foreach (var callback in Callbacks) callback.OnActivityCreated(this, savedInstanceState); }
+        protected virtual void OnStart() { foreach (var callback in Callbacks) callback.OnActivityStarted(this); }
+        protected virtual void OnResume() { foreach (var callback in Callbacks) callback.OnActivityResumed(this); }
+        protected virtual void OnPause() { foreach (var callback in Callbacks) callback.OnActivityPaused(this); }
+        protected virtual void OnStop() { foreach (var callback in Callbacks) callback.OnActivityStopped(this); }
+        protected virtual void OnDestroy() { foreach (var callback in Callbacks) callback.OnActivityDestroyed(this); }
+
+        private Application.IActivityLifecycleCallbacks[] Callbacks =>
+            (Application.Context as Application)?.ActivityLifecycleCallbacks.ToArray() ?? new Application.IActivityLifecycleCallbacks[0];
 
         /// <summary>Without a handler, back leaves the activity.</summary>
         public virtual void OnBackPressed() => Finish();

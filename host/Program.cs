@@ -1,0 +1,32 @@
+using System;
+using Android.Runtime;
+using DorfFunk.Droid;
+using Xamarin.Forms.Platform.Android;
+
+namespace Host
+{
+    /// <summary>
+    /// Does Android's part: creates the application and the launcher activity, takes them through
+    /// their start, and runs the main loop, where the text screen takes a person's typed lines.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            MainLoop.Run(() => Start());
+        }
+
+        /// <summary>On the main loop: the application's and the main activity's start.</summary>
+        public static MainActivity Start()
+        {
+            var application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+            application.OnCreate();
+
+            var activity = new MainActivity();
+            activity.PerformCreate(null);
+            activity.PerformStart();
+            activity.PerformResume();
+            return activity;
+        }
+    }
+}
