@@ -32,6 +32,9 @@ namespace Tests
 
         public static string BaseUrl => Started.Value;
 
+        /// <summary>The platform components' configuration pointing at the started server.</summary>
+        public static PlatformComponentsInitializer.Configuration Configuration { get; private set; }
+
         /// <summary>
         /// Signs up a new account and creates its person, as the app's onboarding does; returns
         /// the email.
@@ -108,7 +111,7 @@ namespace Tests
                 }
             }
 
-            new PlatformComponentsInitializer(new PlatformComponentsInitializer.Configuration
+            Configuration = new PlatformComponentsInitializer.Configuration
             {
                 // Ending in '/', as the app's MainActivity writes it (PersonService appends "person/picture").
                 BaseUrl = baseUrl + "/",
@@ -117,7 +120,8 @@ namespace Tests
                 Auth0ClientId = "dorffunk",
                 Auth0DbConnectionName = "Username-Password-Authentication",
                 Auth0Audience = baseUrl
-            }).Init();
+            };
+            new PlatformComponentsInitializer(Configuration).Init();
             return baseUrl;
         }
     }
