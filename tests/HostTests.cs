@@ -1,8 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
 using System.Threading.Tasks;
-using RENLAVO.PlatformComponents;
-using Xamarin.Forms;
-using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Tests
@@ -10,34 +10,51 @@ namespace Tests
     [Collection("Server")]
     public class HostTests
     {
+        /// <summary>
+        /// The host runs as the start command runs it, in a process of its own: the app's start
+        /// sets up the platform for good, which the other tests' phone must not share.
+        /// </summary>
         [Fact]
         public async Task TheAppStartsWithTheVersionCheckThenTheFirstOnboardingPage()
         {
             var baseUrl = Server.BaseUrl + "/";
-            Environment.SetEnvironmentVariable("DORFFUNK_BASE_URL", baseUrl);
-            Environment.SetEnvironmentVariable("DORFFUNK_AUTH0_BASE_URL", Server.Configuration.Auth0BaseUrl);
-            Environment.SetEnvironmentVariable("DORFFUNK_AUTH0_AUDIENCE", baseUrl);
-            await Phone.StartAsync();
-            var phoneApplication = await MainLoop.InvokeAsync(() => Application.Current);
-            // A popup that an earlier test left open would cover the app's pages.
-            await MainLoop.InvokeAsync(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync());
-            try
+            var configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
+            var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+            var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(root, "host/bin", configuration, "net10.0/host.dll")}\"")
             {
-                var firstScreen = await MainLoop.InvokeAsync(() =>
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            start.Environment["DORFFUNK_BASE_URL"] = baseUrl;
+            start.Environment["DORFFUNK_AUTH0_BASE_URL"] = Server.Configuration.Auth0BaseUrl;
+            start.Environment["DORFFUNK_AUTH0_AUDIENCE"] = baseUrl;
+            var screen = new StringBuilder();
+            var onboarding = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            using (var host = Process.Start(start))
+            {
+                host.OutputDataReceived += (sender, e) =>
                 {
-                    Host.Program.Start();
-                    return Screen.Current.Lines;
-                });
+                    lock (screen) screen.AppendLine(e.Data);
+                    if (e.Data?.Contains("Los geht's!") == true) onboarding.TrySetResult(true);
+                };
+                host.BeginOutputReadLine();
+                host.BeginErrorReadLine();
+                try
+                {
+                    await Task.WhenAny(onboarding.Task, Task.Delay(30000));
+                }
+                finally
+                {
+                    host.Kill(true);
+                }
+            }
 
-                Assert.Contains("CheckVersionPage", firstScreen[0]);
-                await Screen.Current.WaitFor("OnboardingContentPage");
-                await Screen.Current.WaitFor("Los geht's!");
-            }
-            finally
-            {
-                await MainLoop.InvokeAsync(() => Application.Current = phoneApplication);
-                new PlatformComponentsInitializer(Server.Configuration).Init();
-            }
+            var shown = screen.ToString();
+            Assert.True(onboarding.Task.IsCompleted, shown);
+            Assert.True(shown.IndexOf("=== (CheckVersionPage) ===") >= 0, shown);
+            Assert.True(shown.IndexOf("=== (CheckVersionPage) ===") < shown.IndexOf("=== (OnboardingContentPage) ==="), shown);
         }
     }
 }
