@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -55,6 +57,21 @@ namespace Tests
             Assert.True(onboarding.Task.IsCompleted, shown);
             Assert.True(shown.IndexOf("=== (CheckVersionPage) ===") >= 0, shown);
             Assert.True(shown.IndexOf("=== (CheckVersionPage) ===") < shown.IndexOf("=== (OnboardingContentPage) ==="), shown);
+        }
+
+        [Fact]
+        public void APushMessageBecomesANotification()
+        {
+            new DorfFunk.Droid.Push.FcmMessagingService().OnMessageReceived(new Firebase.Messaging.RemoteMessage(new Dictionary<string, string>
+            {
+                ["eventName"] = "ClientScoreChangedEvent",
+                ["event"] = "{}",
+                ["message"] = "Du hast 10 DigiTaler bekommen"
+            }));
+
+            var notification = Android.App.NotificationManager.Current.Posted.Values.Last();
+            Assert.Equal("DorfFunk", notification.Title);
+            Assert.Equal("Du hast 10 DigiTaler bekommen", notification.Text);
         }
     }
 }
