@@ -1,4 +1,5 @@
 using System;
+using DorfFunkShared.Droid;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -32,12 +33,6 @@ namespace Tests
         private const string Hilst = "c0a80001-0000-4000-8000-000000000013";
         private const string Otterberg = "c0a80001-0000-4000-8000-000000000021";
         private const string Trippstadt = "c0a80001-0000-4000-8000-000000000022";
-
-        /// <summary>The app's assets, as the host's IBaseUrl names them.</summary>
-        private sealed class AppAssets : IBaseUrl
-        {
-            public string Get() => "file:///android_asset/";
-        }
 
         private static async Task StartAsync()
         {
@@ -140,7 +135,7 @@ namespace Tests
             _ = Server.BaseUrl;
             Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword("p" + Guid.NewGuid().ToString("N") + "@example.org", Server.Password, null));
             await StartAsync();
-            DependencyService.Register<IBaseUrl, AppAssets>();
+            DependencyService.Register<IBaseUrl, BaseUrlAndroid>();
             var finished = new TaskCompletionSource<bool>();
             var photo = Path.GetTempFileName();
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });

@@ -1,3 +1,4 @@
+using DorfFunkShared.Droid;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -31,12 +32,6 @@ namespace Tests
     [Collection("Server")]
     public class SharedUILegalTests : System.IDisposable
     {
-        /// <summary>The app's assets, as the host's IBaseUrl names them.</summary>
-        private sealed class AppAssets : IBaseUrl
-        {
-            public string Get() => "file:///android_asset/";
-        }
-
         /// <summary>No login page of these tests listens on after it.</summary>
         public void Dispose() => ForgetEarlierLoginPages();
 
@@ -221,7 +216,7 @@ namespace Tests
             ForgetEarlierLoginPages();
             _ = Server.BaseUrl;
             AuthManager.Instance.Logout();
-            DependencyService.Register<IBaseUrl, AppAssets>();
+            DependencyService.Register<IBaseUrl, BaseUrlAndroid>();
             var email = "p" + System.Guid.NewGuid().ToString("N") + "@example.org";
             var finished = new TaskCompletionSource<bool>();
             TestLoginContentPage.Auth0ClientSecret = "test-secret";
