@@ -11,12 +11,7 @@ namespace DorfFunkShared.Shared.Util
     {
         public bool Equals(T x, T y)
         {
-            if (x == null || y == null)
-            {
-                return x == null && y == null;
-            }
-
-            return x.Id == y.Id;
+            return x.EqualsIdentifiable(y);
         }
 
         public int GetHashCode(T obj)
