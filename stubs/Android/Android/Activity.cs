@@ -30,12 +30,24 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
         public virtual void Finish() { }
 
-        public void PerformCreate(Android.OS.Bundle savedInstanceState) => OnCreate(savedInstanceState);
+        /// <summary>The activities created and not yet destroyed, to which Android hands intents.</summary>
+        internal static System.Collections.Generic.List<Activity> Running { get; } = new System.Collections.Generic.List<Activity>();
+
+        public void PerformCreate(Android.OS.Bundle savedInstanceState)
+        {
+            Running.Add(this);
+            OnCreate(savedInstanceState);
+        }
+
         public void PerformStart() => OnStart();
         public void PerformResume() => OnResume();
         public void PerformPause() => OnPause();
         public void PerformStop() => OnStop();
-        public void PerformDestroy() => OnDestroy();
+        public void PerformDestroy()
+        {
+            Running.Remove(this);
+            OnDestroy();
+        }
     }
 }
 

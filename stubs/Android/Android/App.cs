@@ -10,7 +10,8 @@ namespace Android.Content
         public const string WindowService = "window";
 
         public virtual Context ApplicationContext => Android.App.Application.Context;
-        public virtual string PackageName => "de.bravavex.vellania.dd.dorffunk";
+        // The package that MainActivity's sign-in callback filter names.
+        public virtual string PackageName => "de.welverel.vellania.dd.dorffunk.android";
         public virtual PM.PackageManager PackageManager { get; } = new PM.PackageManager();
 
         public virtual Java.Lang.Object GetSystemService(string name)

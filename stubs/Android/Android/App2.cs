@@ -1,6 +1,6 @@
 // Stand-in for Android's intents, URIs and the application's lifecycle: the members the project's
 // Android code calls (MainApplication, PlatformAuthManager, PlatformWebView). An activity that an
-// intent would start is recorded, not started: off a phone there is no browser to open.
+// intent would start is recorded, not started; a web address opens the browser (Browser.cs).
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +16,8 @@ namespace Android.Net
         }
 
         public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public string Scheme => uriString.Contains(':') ? uriString.Substring(0, uriString.IndexOf(':')) : null;
 
         public override string ToString() => uriString;
     }
@@ -49,6 +51,7 @@ namespace Android.Content
 
         public string Action { get; private set; }
         public Android.Net.Uri Data { get; }
+        public string DataString => Data?.ToString();
         public ActivityFlags Flags { get; set; }
 
         public Intent AddFlags(ActivityFlags flags)
@@ -60,8 +63,12 @@ namespace Android.Content
 
     public partial class Context
     {
-        /// <summary>Records the intent (Application.StartedActivities): nothing is started off a phone.</summary>
-        public virtual void StartActivity(Intent intent) => Android.App.Application.StartedActivities.Add(intent);
+        /// <summary>Records the intent (Application.StartedActivities); a web address opens the browser.</summary>
+        public virtual void StartActivity(Intent intent)
+        {
+            Android.App.Application.StartedActivities.Add(intent);
+            Xamarin.Forms.Platform.Android.Browser.Open(intent);
+        }
     }
 }
 

@@ -122,8 +122,8 @@ namespace Xamarin.Forms.Platform.Android
             var m = Regex.Match(line, @"^(?:(tap|type)\s+)?(\d+)(?:\s(.*))?$");
             int n = m.Success ? int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) : 0;
             if (line.Length == 0) return;
-            if (_dialogs.Count > 0) Answer(line);
-            else if (line == "back") (BackButton ?? (() => SendBackButtonPressed()))();
+            if (_dialogs.Count > 0 && Browser.Page == null) Answer(line);
+            else if (line == "back") (Browser.Page != null ? Browser.Close : BackButton ?? (() => SendBackButtonPressed()))();
             else if (!m.Success) Note("type: tap N | type N text | back");
             else if (n < 1 || n > _targets.Count) Note("no line " + n);
             else if (m.Groups[1].Value == "type") (_targets[n - 1].Type ?? (t => Note(n + " takes no text")))(m.Groups[3].Value);
@@ -144,7 +144,8 @@ namespace Xamarin.Forms.Platform.Android
         {
             _targets = new List<Target>();
             var lines = new List<string>();
-            if (_dialogs.Count > 0) return RenderDialog(_dialogs[0], lines);
+            // The browser is another app: it stands in front of the app's dialogs.
+            if (_dialogs.Count > 0 && Browser.Page == null) return RenderDialog(_dialogs[0], lines);
             for (int i = 0; i < 5; i++)
             {
                 var chain = Chain(Application.Current);
@@ -156,7 +157,7 @@ namespace Xamarin.Forms.Platform.Android
                 foreach (var come in chain.Where(p => !before.Contains(p))) come.SendAppearing();
             }
             Page popup = null;
-            try { popup = ExtraPages?.Invoke()?.LastOrDefault(); }
+            try { popup = Browser.Page ?? ExtraPages?.Invoke()?.LastOrDefault(); }
             catch (Exception e) { Note("popup pages: " + e.Message); }
             var pages = popup != null ? new List<Page> { popup } : _shown;
             var top = pages.LastOrDefault();

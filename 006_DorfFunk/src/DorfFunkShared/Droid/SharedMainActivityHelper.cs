@@ -8,6 +8,7 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedComponents.Auth;
 using DorfFunkShared.Shared.Util;
 using Plugin.CurrentActivity;
 using Xamarin.CommunityToolkit.Initializer;
@@ -89,6 +90,13 @@ namespace DorfFunkShared.Droid
         /// </summary>
         public static void OnNewIntent(Intent intent)
         {
+            // The hosted login's answer comes back to the callback that MainActivity's filter claims.
+            if (intent?.Data?.Scheme == Application.Context.PackageName)
+            {
+                PlatformAuthManager.Instance.ProcessLoginCallback(intent.DataString);
+                return;
+            }
+
             NavigationHelper.NavigateInApp(false, intent?.GetStringExtra("tab"), intent?.GetStringExtra("detail"),
                 intent?.GetStringExtra("detailitem"));
         }
