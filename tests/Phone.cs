@@ -26,7 +26,7 @@ namespace Tests
                 app.Resources["ddNavigationBarColor"] = Color.Blue;
                 app.Resources["ddNavigationBarButtonTextColor"] = Color.White;
                 app.Resources["ddWhite"] = Color.White;
-                app.Resources["PlatformFont"] = "sans";
+                app.Resources["PlatformFont"] = new OnPlatform<string> { Default = "sans" }; // as the app's dictionaries hold it
                 Application.Current = app;
             });
         });

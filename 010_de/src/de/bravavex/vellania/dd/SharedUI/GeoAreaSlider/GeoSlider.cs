@@ -19,7 +19,7 @@ namespace de.bravavex.vellania.dd.SharedUI.GeoAreaSlider
             geoAreasLabel = new Label
             {
                 TextColor = sliderColor,
-                FontFamily = (string)Application.Current.Resources["PlatformFont"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["PlatformFont"],
                 FontSize = 15,
                 HorizontalTextAlignment = TextAlignment.Center
             };

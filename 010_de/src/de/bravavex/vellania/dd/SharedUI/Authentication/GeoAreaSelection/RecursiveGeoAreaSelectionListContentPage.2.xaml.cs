@@ -113,7 +113,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				TextColor = (Color)appResources["ddWhite"],
-				FontFamily = (string)appResources["PlatformFont"],
+				FontFamily = (OnPlatform<string>)appResources["PlatformFont"],
 				FontSize = 17,
 				VerticalTextAlignment = TextAlignment.Center
 			};
@@ -146,7 +146,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
 				HorizontalOptions = LayoutOptions.End,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				TextColor = (Color)appResources["ddWhite"],
-				FontFamily = (string)appResources["PlatformFont"],
+				FontFamily = (OnPlatform<string>)appResources["PlatformFont"],
 				FontSize = 17,
 				VerticalTextAlignment = TextAlignment.Center
 			};
@@ -218,7 +218,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				FontAttributes = FontAttributes.Bold,
 				TextColor = (Color)appResources["ddWhite"],
-				FontFamily = (string)appResources["PlatformFont"],
+				FontFamily = (OnPlatform<string>)appResources["PlatformFont"],
 				FontSize = 15,
 				Opacity = 0.9,
 				VerticalTextAlignment = TextAlignment.Center
