@@ -1,5 +1,7 @@
 using de.bravavex.vellania.dd.SharedUI.More.Information;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DorfFunkShared.Droid.BaseUrlAndroid))]
+
 namespace DorfFunkShared.Droid
 {
     public class BaseUrlAndroid : IBaseUrl

@@ -5,6 +5,8 @@ using System;
 using Android;
 using Android.Content.PM;
 
+[assembly: Xamarin.Forms.Dependency(typeof(DorfFunkShared.Droid.DeviceInfoAndroid))]
+
 namespace DorfFunkShared.Droid
 {
     public class DeviceInfoAndroid : IDeviceInfo
