@@ -35,10 +35,12 @@ namespace DorfFunkShared.Shared
         public DFSharedAppHelper(Application application)
         {
             this.application = application;
+            IoC.Setup();
         }
 
         public void OnStart()
         {
+            IoC.Startup();
             application.MainPage = new CheckVersionPage(ContinueAfterVersionCheck);
         }
 
