@@ -86,11 +86,15 @@ namespace DorfFunkShared.Shared
         {
             application.MainPage = new Tabs(new List<Page>
             {
-                new NavigationPage(new FilterBarPage()),
-                new NavigationPage(new MyPost()),
-                new NavigationPage(new GroupsPage()),
-                new NavigationPage(new MoreTableViewContentPage())
+                Tab(new FilterBarPage()),
+                Tab(new MyPost()),
+                Tab(new GroupsPage(), "Gruppen"),
+                Tab(new MoreTableViewContentPage(), "Mehr")
             });
         }
+
+        /// <summary>A tab carries its root page's title, or the one its title bar shows (Tabs names
+        /// it "FeedBottomBarID" and so on).</summary>
+        private static NavigationPage Tab(Page root, string title = null) => new NavigationPage(root) { Title = title ?? root.Title };
     }
 }

@@ -275,7 +275,7 @@ namespace Xamarin.Forms.Platform.Android
                     else if (text.Length > 0) Add(text);
                     return;
                 case Button button:
-                    Add("[button] " + Flat(button.Text) + Off(button.IsEnabled), Enabled(button, button.SendClicked));
+                    Add("[button] " + (string.IsNullOrEmpty(button.Text) ? Name(button) : Flat(button.Text)) + Off(button.IsEnabled), Enabled(button, button.SendClicked));
                     return;
                 case ImageButton imageButton:
                     Add("[button] " + Name(imageButton) + Off(imageButton.IsEnabled), Enabled(imageButton, imageButton.SendClicked));
