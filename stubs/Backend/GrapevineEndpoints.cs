@@ -159,7 +159,7 @@ namespace Backend
                     inner["participated"] = me != null && post.Participants.Contains(me);
                 }
                 if (post.Type == "SUGGESTION") inner["suggestionStatus"] = post.SuggestionStatus;
-                return new JsonObject { ["type"] = post.Type, [TypeKey[post.Type]] = inner };
+                return new JsonObject { ["id"] = post.Id, ["type"] = post.Type, [TypeKey[post.Type]] = inner };
             }
 
             JsonObject CommentToClient(Comment c, string me)
