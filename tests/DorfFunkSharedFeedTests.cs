@@ -1,0 +1,180 @@
+using System;
+using System.Threading.Tasks;
+using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedUI;
+using DorfFunkShared;
+using DorfFunkShared.Services;
+using DorfFunkShared.Shared;
+using DorfFunkShared.Shared.UI.FlagContent;
+using DorfFunkShared.Shared.UI.Location;
+using DorfFunkShared.Shared.UI.Onboarding;
+using DorfFunkShared.Shared.UI.PostSearch;
+using DorfFunkShared.Shared.UI.Verification;
+using DorfFunkShared.UI.ScrollFilterBar;
+using IO.Swagger.Api;
+using IO.Swagger.Model;
+using Plugin.CurrentActivity;
+using Rg.Plugins.Popup.Pages;
+using RENLAVO.Xam.BaseUI.Extension;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Part 007's onboarding, feed with its filter bar, post search, flagging, e-mail
+    /// verification and location request pages on the text screen, against stubs/Backend.
+    /// </summary>
+    [Collection("Server")]
+    public class DorfFunkSharedFeedTests
+    {
+        static DorfFunkSharedFeedTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
+        /// <summary>The app's resources (006's App.xaml over SharedUI's), which 007's pages look up.</summary>
+        private static async Task StartAsync()
+        {
+            await Phone.StartAsync();
+            Debouncer.Reset();
+            await MainLoop.InvokeAsync(() =>
+            {
+                var current = Application.Current;
+                if (current.Resources.MergedDictionaries.Count == 0)
+                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+                if (current.Resources.TryGetValue("ddPostTypeFilterBarBackgroundColor", out _)) return;
+                var app = new DorfFunk.DorfFunkApp();
+                Application.Current = current;
+                current.Resources.MergedDictionaries.Add(app.Resources);
+            });
+        }
+
+        private static async Task ShowAsync(Func<Page> page)
+        {
+            await StartAsync();
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
+        }
+
+        /// <summary>Shows a start page and the popup over it, as the app pushes its popups.</summary>
+        private static async Task ShowPopupAsync(Func<PopupPage> popup)
+        {
+            var start = new ContentPage { Title = "Start" };
+            await ShowAsync(() => start);
+            await MainLoop.InvokeAsync(() => start.Navigation.PushPopupAsync(popup()));
+        }
+
+        private static async Task<string> GossipAsync(string text) =>
+            (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest(text))).PostId;
+
+        [Fact]
+        public async Task OnboardingLeadsFromTheVersionCheckToSigningIn()
+        {
+            _ = Server.BaseUrl;
+            await StartAsync();
+            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
+            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
+
+            await Phone.TapAsync("[button] Los geht's!");
+
+            await Screen.Current.WaitFor("[button] Anmelden");
+        }
+
+        [Fact]
+        public async Task TheTenantPagesHandOnWhenTapped()
+        {
+            var done = new TaskCompletionSource<string>();
+            await ShowAsync(() => new TenantErrorPage(() => done.TrySetResult("error")));
+            await Screen.Current.WaitFor("Frequenzänderung");
+            await Phone.TapAsync("[button] Los geht's!");
+            Assert.Equal("error", await done.Task);
+
+            done = new TaskCompletionSource<string>();
+            await ShowAsync(() => new TenantConceptOnboardingContentPage(() => done.TrySetResult("concept")));
+            await Screen.Current.WaitFor("Mehr Empfang!");
+            await Phone.TapAsync("[button] Los geht's!");
+            Assert.Equal("concept", await done.Task);
+        }
+
+        [Fact]
+        public async Task TheFilterBarShowsOnlyPostsOfTheChosenType()
+        {
+            await Server.SignUpAsync();
+            var gossip = "Plausch am Brunnen " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            var offer = "Biete Äpfel " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            await GossipAsync(gossip);
+            await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: offer));
+            await ShowAsync(() => new FilterBarPage());
+            await Screen.Current.WaitFor(gossip);
+            await Screen.Current.WaitFor(offer);
+
+            await Phone.TapAsync("[button] " + ClientPost.OfferName);
+
+            await Screen.Current.WaitFor(offer);
+            Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains(gossip));
+        }
+
+        [Fact]
+        public async Task SearchFindsAPostByItsText()
+        {
+            await Server.SignUpAsync();
+            var word = "Kirschkuchen" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            await GossipAsync("Wer backt " + word + "?");
+            await GossipAsync("Etwas anderes");
+            await ShowAsync(() => new PostSearchContentPage());
+
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search") + " " + word);
+
+            await Screen.Current.WaitFor("Wer backt " + word);
+            Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains("Etwas anderes"));
+        }
+
+        [Fact]
+        public async Task FlaggingAPostReachesTheServer()
+        {
+            await Server.SignUpAsync(firstName: "Autorin");
+            var post = await GossipAsync("Unpassender Funk");
+            await Server.SignUpAsync(firstName: "Leserin");
+            await ShowPopupAsync(() => new FlagContentPage(FlagContentPage.FlagType.POST, post));
+
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[editor") + " Beleidigend");
+            await Phone.TapAsync("[tap] Senden");
+            await Screen.Current.WaitFor("=== alert: Vielen Dank für deine Hilfe! ===");
+            await Screen.Current.Type("Alles klar");
+
+            await Screen.Current.WaitFor("=== Start ===");
+            Assert.Equal(ClientPost.FilterStatusEnum.FLAGGED, (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).FilterStatusEnumValue);
+        }
+
+        [Fact]
+        public async Task TheVerificationPopupResendsTheMail()
+        {
+            await Server.SignUpAsync();
+            await ShowPopupAsync(() => new EmailVerificationRequiredPopupPage());
+
+            await Phone.TapAsync("[button] E-Mail erneut schicken");
+
+            await Screen.Current.WaitFor("=== alert: E-Mail versendet! ===");
+            await Screen.Current.Type("Alles klar");
+            await Phone.TapAsync("Schließen");
+            await Screen.Current.WaitFor("=== Start ===");
+        }
+
+        [Fact]
+        public async Task DenyingTheLocationClosesTheRequestAndIsKept()
+        {
+            LocalSettings.hasLocationBeenDenied = false;
+            var start = new ContentPage { Title = "Start" };
+            await ShowAsync(() => start);
+            await MainLoop.InvokeAsync(() => start.Navigation.PushModalAsync(new NavigationPage(new LocationRequestContentPage())));
+            await Screen.Current.WaitFor("Dein Standort");
+
+            await Phone.TapAsync("[button] Zugriff nicht erlauben");
+
+            await Screen.Current.WaitFor("=== Start ===");
+            Assert.True(LocalSettings.hasLocationBeenDenied);
+        }
+    }
+}
