@@ -132,19 +132,24 @@ namespace Tests
         }
 
         [Fact]
-        public async Task FlaggingAPostReachesTheServer()
+        public async Task FlaggingAPostFromItsPageReachesTheServer()
         {
             await Server.SignUpAsync(firstName: "Autorin");
             var post = await GossipAsync("Unpassender Funk");
             await Server.SignUpAsync(firstName: "Leserin");
-            await ShowPopupAsync(() => new FlagContentPage(FlagContentPage.FlagType.POST, post));
+            await PostService.Instance.FetchClientPostAsync(post);
+            await ShowAsync(() => new DorfFunkShared.UI.Gossip.PostDetailPage(PostService.Instance.GetClientPost(post)));
+            await Screen.Current.WaitFor("Unpassender Funk");
 
+            await Phone.TapAsync("ic_more.png");
+            await Screen.Current.WaitFor("=== choose:");
+            await Screen.Current.Type("Melden");
             await Screen.Current.Type("type " + await Screen.Current.WaitFor("[editor") + " Beleidigend");
             await Phone.TapAsync("[tap] Senden");
             await Screen.Current.WaitFor("=== alert: Vielen Dank für deine Hilfe! ===");
             await Screen.Current.Type("Alles klar");
 
-            await Screen.Current.WaitFor("=== Start ===");
+            await Screen.Current.WaitFor("Dieser Funk wurde von dir gemeldet.");
             Assert.Equal(ClientPost.FilterStatusEnum.FLAGGED, (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).FilterStatusEnumValue);
         }
 
