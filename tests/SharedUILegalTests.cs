@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.Auth;
@@ -160,18 +159,13 @@ namespace Tests
 
             await Phone.TapAsync("[button] Anmelden / Registrieren");
 
-            // The person's part in the browser the app opened: the form, then email and password posted back.
-            for (var i = 0; i < 100 && Android.App.Application.StartedActivities.Count == opened; i++) await Task.Delay(100);
-            var start = Android.App.Application.StartedActivities.Last().Data.ToString();
-            using var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-            var form = Regex.Matches(await browser.GetStringAsync(start), "<input type=\"hidden\" name=\"([^\"]*)\" value=\"([^\"]*)\">")
-                .ToDictionary(m => WebUtility.HtmlDecode(m.Groups[1].Value), m => WebUtility.HtmlDecode(m.Groups[2].Value));
-            form["email"] = email;
-            form["password"] = Server.Password;
-            form["action"] = "login";
-            using var answer = await browser.PostAsync(new System.Uri(new System.Uri(start), "/authorize"), new FormUrlEncodedContent(form));
-            PlatformAuthManager.Instance.ProcessLoginCallback(answer.Headers.Location.ToString());
-
+            // The person's part in the browser the app opened; its answer goes to the app's callback,
+            // as MainActivity's OnNewIntent hands it on (no MainActivity runs here).
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry email]") + " " + email);
+            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry password]") + " " + Server.Password);
+            await Phone.TapAsync("[button] Log in");
+            for (var i = 0; i < 100 && Android.App.Application.StartedActivities.Count == opened + 1; i++) await Task.Delay(100);
+            SharedMainActivityHelper.OnNewIntent(Android.App.Application.StartedActivities.Last());
             Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
             Assert.Equal(email, AuthManager.Email);
         }
