@@ -22,7 +22,8 @@ namespace DorfFunkShared.UI.ScrollFilterBar
         /// </summary>
         public static string StartupDetailPage { get; set; }
 
-        private readonly Dictionary<ClientPost.PostTypeEnum?, FilterBarPageContentView> feedContents = new Dictionary<ClientPost.PostTypeEnum?, FilterBarPageContentView>();
+        // Keyed by the post type's name ("" for "Alle": a dictionary takes no null key).
+        private readonly Dictionary<string, FilterBarPageContentView> feedContents = new Dictionary<string, FilterBarPageContentView>();
         private readonly ContentView contentContainer = new ContentView { VerticalOptions = LayoutOptions.FillAndExpand };
         private FilterBarPageContentView currentContent;
 
@@ -81,10 +82,10 @@ namespace DorfFunkShared.UI.ScrollFilterBar
 
         private void ShowFeed(ClientPost.PostTypeEnum? postType)
         {
-            if (!feedContents.TryGetValue(postType, out FilterBarPageContentView feedContent))
+            if (!feedContents.TryGetValue(postType.ToString(), out FilterBarPageContentView feedContent))
             {
                 feedContent = new PagedFeedContent(postType);
-                feedContents.Add(postType, feedContent);
+                feedContents.Add(postType.ToString(), feedContent);
             }
             currentContent = feedContent;
             contentContainer.Content = feedContent;
