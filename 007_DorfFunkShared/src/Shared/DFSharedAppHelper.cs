@@ -82,12 +82,14 @@ namespace DorfFunkShared.Shared
 
         private void ShowTabs()
         {
+            // A tab shows its page's Title; a navigation page has none of its own.
+            MyPost myPost = new MyPost();
             application.MainPage = new Tabs(new List<Page>
             {
-                new NavigationPage(new FilterBarPage()),
-                new NavigationPage(new MyPost()),
-                new NavigationPage(new GroupsPage()),
-                new NavigationPage(new MoreTableViewContentPage())
+                new NavigationPage(new FilterBarPage()) { Title = "Feed" },
+                new NavigationPage(myPost) { Title = myPost.Title },
+                new NavigationPage(new GroupsPage()) { Title = "Gruppen" },
+                new NavigationPage(new MoreTableViewContentPage()) { Title = "Mehr" }
             });
         }
     }
