@@ -84,13 +84,15 @@ namespace DorfFunkShared.Shared
         {
             // A tab shows its page's Title; a navigation page has none of its own.
             MyPost myPost = new MyPost();
-            application.MainPage = new Tabs(new List<Page>
+            // Tabs hides the bar of the navigation page it sits in and pushes post details and
+            // chats on it.
+            application.MainPage = new NavigationPage(new Tabs(new List<Page>
             {
                 new NavigationPage(new FilterBarPage()) { Title = "Feed" },
                 new NavigationPage(myPost) { Title = myPost.Title },
                 new NavigationPage(new GroupsPage()) { Title = "Gruppen" },
                 new NavigationPage(new MoreTableViewContentPage()) { Title = "Mehr" }
-            });
+            }));
         }
     }
 }
