@@ -274,7 +274,8 @@ namespace Xamarin.Forms.Platform.Android
                     else if (text.Length > 0) Add(text);
                     return;
                 case Button button:
-                    Add("[button] " + Flat(button.Text) + Off(button.IsEnabled), Enabled(button, button.SendClicked));
+                    // As Android's button: a touch presses and releases it, then the click follows.
+                    Add("[button] " + Flat(button.Text) + Off(button.IsEnabled), Enabled(button, () => { button.SendPressed(); button.SendReleased(); button.SendClicked(); }));
                     return;
                 case ImageButton imageButton:
                     Add("[button] " + Name(imageButton) + Off(imageButton.IsEnabled), Enabled(imageButton, imageButton.SendClicked));
