@@ -24,7 +24,7 @@ namespace DorfFunkShared.Services.HappeningParticipation.Storage
         /// Get-only because Realm supplies the list; callers add to it and never replace it.
         /// </summary>
         [Preserve]
-        public IList<StoredPersonReference> Participants { get; }
+        public IList<StoredPersonReference> Participants { get; } = new List<StoredPersonReference>();
 
         [Preserve]
         public string HappeningId { get; set; }
