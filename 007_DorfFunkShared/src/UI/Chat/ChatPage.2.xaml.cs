@@ -53,6 +53,15 @@ namespace DorfFunkShared.UI.Chat
             }, TimeSpan.FromSeconds(1));
         }
 
+        /// <summary>
+        /// The add button beside the editor, enabled under the ChatImages feature. A chat message
+        /// carries text only (IChatService sends no image), so there is nothing to add to it.
+        /// </summary>
+        private void AddImageTapped(object sender, EventArgs e)
+        {
+            Logger.Debug("Add image tapped");
+        }
+
         private void HandleError(ErrorResponse resp)
         {
             Device.BeginInvokeOnMainThread(async () => await DisplayAlert("Fehler", "Nachricht konnte nicht gesendet werden", ActionOk));
