@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedUI;
+using DorfFunkShared.Services;
+using DorfFunkShared.Services.Chat;
+using DorfFunkShared.Shared;
+using IO.Swagger.Api;
+using IO.Swagger.Model;
+using Plugin.CurrentActivity;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Legal;
+using RENLAVO.PlatformComponents.Service.Person;
+using RENLAVO.PlatformComponents.Settings;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Part 007's UI on the text screen, as a signed-up person uses it against stubs/Backend: the
+    /// tabs the app's start shows, a post's detail with its comments, a chat, and the popup that
+    /// announces a chat message.
+    /// </summary>
+    [Collection("Server")]
+    public class DorfFunkSharedTabsTests
+    {
+        static DorfFunkSharedTabsTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
+        /// <summary>The app's own resources (006's App.xaml and SharedUI's it merges) on the phone's application.</summary>
+        private static async Task StartAsync()
+        {
+            await Phone.StartAsync();
+            Debouncer.Reset();
+            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
+            await MainLoop.InvokeAsync(() =>
+            {
+                var phone = Application.Current;
+                if (phone.Resources.MergedDictionaries.Count == 0)
+                    phone.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+                if (!phone.Resources.MergedDictionaries.Any(d => d.ContainsKey("ddMainTabBarColor")))
+                {
+                    var app = new DorfFunk.DorfFunkApp();
+                    Application.Current = phone;
+                    phone.Resources.MergedDictionaries.Add(app.Resources);
+                }
+            });
+        }
+
+        /// <summary>The app's start for a signed-in person: the version check, then the tabs.</summary>
+        private static async Task ShowTabsAsync()
+        {
+            await StartAsync();
+            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
+            await Screen.Current.WaitFor("[tab] Feed *", 20000);
+        }
+
+        /// <summary>Signs up a person who has accepted the legal texts, as onboarding ends; returns the person's id.</summary>
+        private static async Task<string> SignUpAsync(string firstName = "Anna")
+        {
+            await Server.SignUpAsync(firstName: firstName);
+            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
+                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            return PlatformComponentsSettings.PersonId;
+        }
+
+        private static async Task Eventually(Func<Task<bool>> condition)
+        {
+            for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
+            Assert.True(await condition());
+        }
+
+        private static async Task<string> GossipAsync(string text) =>
+            (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest(text))).PostId;
+
+        [Fact]
+        public async Task EachTabOpensItsPage()
+        {
+            await SignUpAsync();
+            await GossipAsync("Wer hat einen Anhänger?");
+            await ShowTabsAsync();
+
+            await Screen.Current.WaitFor("Wer hat einen Anhänger?");
+            foreach (var (tab, shown) in new[] { ("Ich", "Du | gerade · in Plausch | Wer hat einen Anhänger?"), ("Gruppen", "[tap] Meine Gruppen"), ("Mehr", "[row] Mein Profil"), ("Feed", "Wer hat einen Anhänger?") })
+            {
+                await Phone.TapAsync("[tab] " + tab);
+                await Screen.Current.WaitFor("[tab] " + tab + " *");
+                await Screen.Current.WaitFor(shown);
+            }
+        }
+
+        [Fact]
+        public async Task APostsDetailShowsItsCommentsTakesANewOneAndALike()
+        {
+            await SignUpAsync("Autorin");
+            var post = await GossipAsync("Wer kommt mit zum Weiher?");
+            await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich komme!"));
+            await SignUpAsync();
+            await ShowTabsAsync();
+
+            await Phone.TapAsync("Wer kommt mit zum Weiher?");
+            await Screen.Current.WaitFor("=== (PostDetailPage) ===");
+            await Screen.Current.WaitFor("[row] Autorin Muster | · | gerade | Ich komme!");
+            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor Kommentar schreiben]")} Ich bringe Kuchen mit.");
+            await Phone.TapAsync("[button] Senden");
+            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
+            await Phone.TapAsync("btn_feed_notliked");
+            await Screen.Current.WaitFor("[tap] btn_feed_liked");
+            await Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);
+        }
+
+        [Fact]
+        public async Task AHappeningsDetailTakesAParticipation()
+        {
+            await SignUpAsync("Veranstalterin");
+            var happening = (await HappeningService.Instance.SendClientHappeningCreateRequestAsync(new ClientHappeningCreateRequest(
+                StartTime: DateTimeOffset.UtcNow.AddDays(1).ToUnixTimeMilliseconds(), Text: "Dorffest am Samstag"))).PostId;
+            await SignUpAsync();
+            await ShowTabsAsync();
+
+            await Phone.TapAsync("Dorffest am Samstag");
+            await Screen.Current.WaitFor("=== (PostDetailPage) ===");
+            await Phone.TapAsync("[button] Ich bin interessiert!");
+            await Screen.Current.WaitFor("[button] Du bist interessiert!");
+            await Screen.Current.WaitFor("Eine Person ist interessiert.");
+            Assert.True((await new GrapevinepostApi().ReadSinglePostUsingGETAsync(happening)).Happening.Participated);
+        }
+
+        [Fact]
+        public async Task AChatFromTheChatListTakesAMessage()
+        {
+            await SignUpAsync("Autorin");
+            var post = await GossipAsync("Wer leiht mir eine Säge?");
+            await SignUpAsync();
+            await IoC.Resolve<IChatService>().AddMessageRegardingPostAsync(post, "Ich habe eine Säge.");
+            await ShowTabsAsync();
+
+            await Phone.TapAsync("[tab] Ich");
+            await Phone.TapAsync("[tap] Private Funks");
+            await Phone.TapAsync("[row] Autorin Muster | Ich habe eine Säge.");
+            await Screen.Current.WaitFor("=== (ChatPage) ===");
+            await Screen.Current.WaitFor("[row] Ich habe eine Säge.");
+            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor Privat funken]")} Bis morgen!");
+            await Phone.TapAsync("[button] Senden");
+            await Screen.Current.WaitFor("[row] Bis morgen!");
+            var chats = IoC.Resolve<IChatService>();
+            await Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(c => c.LastMessage?.Text == "Bis morgen!"); });
+        }
+
+        [Fact]
+        public async Task AChatMessagePushShowsThePopupWhichOpensTheChat()
+        {
+            await SignUpAsync("Autorin");
+            var authorEmail = PersonService.Instance.GetOwnPersonFromDB().Email;
+            var post = await GossipAsync("Wer leiht mir eine Leiter?");
+            var sender = await SignUpAsync("Fragende");
+            var chats = IoC.Resolve<IChatService>();
+            await chats.AddMessageRegardingPostAsync(post, "Ich habe eine.");
+            var chat = await chats.GetChatForPostAsync(post);
+            await Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 1);
+            var message = (await chats.GetMessagesAsync(chat.Id)).Single(m => !m.IsSending).Id;
+            Assert.True(AuthManager.Instance.LoginEmailPassword(authorEmail, Server.Password, null));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            await ShowTabsAsync();
+
+            new DorfFunk.Droid.Push.FcmMessagingService().OnMessageReceived(new Firebase.Messaging.RemoteMessage(new Dictionary<string, string>
+            {
+                ["eventName"] = "ClientChatMessageReceivedEvent",
+                ["event"] = $"{{\"chatId\":\"{chat.Id}\",\"messageId\":\"{message}\",\"senderPersonId\":\"{sender}\"}}"
+            }));
+            await Screen.Current.WaitFor("=== (ProfileNotificationPopup) ===");
+            await Phone.TapAsync("[tap] Fragende Muster. hat dir privat gefunkt: | \"Ich habe eine.\"");
+            await Screen.Current.WaitFor("=== (ChatPage) ===");
+            await Screen.Current.WaitFor("[row] Ich habe eine.");
+        }
+    }
+}
