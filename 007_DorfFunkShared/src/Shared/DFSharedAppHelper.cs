@@ -84,13 +84,15 @@ namespace DorfFunkShared.Shared
 
         private void ShowTabs()
         {
-            application.MainPage = new Tabs(new List<Page>
+            // Tabs hides the bar of the navigation page it sits in and pushes post details and
+            // chats on it.
+            application.MainPage = new NavigationPage(new Tabs(new List<Page>
             {
                 Tab(new FilterBarPage()),
                 Tab(new MyPost()),
                 Tab(new GroupsPage(), "Gruppen"),
                 Tab(new MoreTableViewContentPage(), "Mehr")
-            });
+            }));
         }
 
         /// <summary>A tab carries its root page's title, or the one its title bar shows (Tabs names
