@@ -302,7 +302,7 @@ namespace DorfFunkShared.UI.Post
             }
         }
 
-        private ObservableCollection<AttachmentItem> _postAttachments;
+        private ObservableCollection<AttachmentItem> _postAttachments = new ObservableCollection<AttachmentItem>();
         public ObservableCollection<AttachmentItem> PostAttachments
         {
             get => _postAttachments;
