@@ -1,0 +1,190 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedUI;
+using DorfFunkShared.Environment;
+using DorfFunkShared.Services;
+using DorfFunkShared.Shared;
+using DorfFunkShared.UI.PagedFeedView;
+using DorfFunkShared.UI.Post;
+using IO.Swagger.Api;
+using IO.Swagger.Client;
+using IO.Swagger.Model;
+using Plugin.Media;
+using RENLAVO.PlatformComponents.RestEventQueueing;
+using Rg.Plugins.Popup.Extensions;
+using SkiaSharp;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Part 007's post pages on the text screen: creating posts of each kind from "Meine Funks"
+    /// (CreateOrEditPostPage), editing and deleting one, and one's own posts listed (MyPost).
+    /// </summary>
+    [Collection("Server")]
+    public class DorfFunkSharedCreatePostTests
+    {
+        static DorfFunkSharedCreatePostTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
+        /// <summary>
+        /// The app's own resources (its App.xaml over SharedUI's) and its special post type
+        /// (MainActivity's EnvironmentConstants.Initialize), as its start gives them to the pages.
+        /// </summary>
+        private static async Task StartAsync()
+        {
+            await Phone.StartAsync();
+            Debouncer.Reset();
+            SharedEnvironmentConstants.SpecialPostTypeDorfHelfer = EnvironmentConstants.SpecialPostTypeDorfHelfer;
+            await MainLoop.InvokeAsync(() =>
+            {
+                var current = Application.Current;
+                if (current.Resources.TryGetValue("ddSegmentBarColor", out _)) return;
+                var resources = new DorfFunk.DorfFunkApp().Resources;
+                Application.Current = current;
+                if (current.Resources.MergedDictionaries.Count == 0)
+                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+                current.Resources.MergedDictionaries.Add(resources);
+            });
+        }
+
+        private static async Task TypeAsync(string line, string text) =>
+            await Screen.Current.Type($"type {await Screen.Current.WaitFor(line)} {text}");
+
+        /// <summary>Taps the image button shown above a label (category buttons, the editor's photo button).</summary>
+        private static async Task TapButtonAboveAsync(string label) =>
+            await Screen.Current.Type("tap " + (await Screen.Current.WaitFor(label) - 1));
+
+        private static async Task ShowMyPostsAsync()
+        {
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new MyPost()));
+            await Screen.Current.WaitFor("=== Ich ===");
+        }
+
+        /// <summary>
+        /// Taps the add button of "Meine Funks" (the last button on the page) and picks the kind;
+        /// the page takes one tap each two seconds and one send each three (Debouncer).
+        /// </summary>
+        private static async Task StartPostAsync(string kind)
+        {
+            await Screen.Current.WaitFor("[tap] Meine Funks");
+            Debouncer.Reset();
+            await Screen.Current.Type("tap " + Screen.Current.Lines.Last(line => line.EndsWith(". [button] ")).Split('.')[0]);
+            await TapButtonAboveAsync(kind);
+        }
+
+        [Fact]
+        public async Task APostOfEachKindIsCreatedFromMyPostsOneWithAPhotoAndADocument()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            var document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            using (var bitmap = new SKBitmap(64, 48))
+            using (var image = SKImage.FromBitmap(bitmap))
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            File.WriteAllText(document, "%PDF-1.4 Plan");
+            await ShowMyPostsAsync();
+            try
+            {
+                var posts = new[] { ("Hilf mit", "Ich kaufe ein"), ("Plausch", "Wer kommt mit?"), ("Biete", "Biete Äpfel"), ("Suche", "Suche Leiter"), ("Events", "Dorffest"), ("Sag's uns", "Bank am Weiher") };
+                foreach (var (kind, text) in posts)
+                {
+                    await StartPostAsync(kind);
+                    await TypeAsync("[editor", text);
+                    if (kind == "Hilf mit")
+                    {
+                        await Phone.TapAsync("[tap] Art");
+                        await Phone.TapAsync("[row] Mach ich");
+                        await Phone.TapAsync("[tap] Fertig");
+                    }
+                    if (kind == "Plausch")
+                    {
+                        CrossMedia.NextPhotoPath = photo;
+                        await TapButtonAboveAsync("[tap] Exklusiv für");
+                        await Screen.Current.Type((await Screen.Current.WaitFor("Foto auswählen")).ToString());
+                        await Screen.Current.WaitFor("[tap] BackgroundOfAddedPicture");
+                        FilePicker.NextPickedPaths = new[] { document };
+                        await Phone.TapAsync("[tap] Dateianhänge");
+                        await Phone.TapAsync("[button] Dateien hinzufügen");
+                        await Screen.Current.WaitFor("[row] " + Path.GetFileName(document));
+                        await Phone.TapAsync("[tap] Fertig");
+                    }
+                    await Phone.TapAsync("[tap] Senden");
+                    // Past the loading indicator, which may stay up to ten seconds.
+                    await Screen.Current.WaitFor($"gerade · in {kind} | {text}", 20000);
+                }
+
+                var own = (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList;
+                Assert.Equal(new[] { "SUGGESTION", "HAPPENING", "SEEKING", "OFFER", "GOSSIP", "SPECIAL_POST" }, own.Select(post => post.Type));
+                Assert.Equal(posts.Select(post => post.Item2).Reverse(), own.Select(post => post.Text));
+                var gossip = PostService.Instance.GetClientPost(own[4].ID);
+                using var uploaded = SKBitmap.Decode(await new HttpClient().GetByteArrayAsync(gossip.ImagesList.Single().Urls.Original));
+                Assert.Equal((64, 48), (uploaded.Width, uploaded.Height));
+                Assert.Equal(Path.GetFileName(document), gossip.AttachmentsList.Single().Title);
+            }
+            finally
+            {
+                File.Delete(photo);
+                File.Delete(document);
+            }
+        }
+
+        [Fact]
+        public async Task AnOwnPostIsEditedAndItsEditPageClosesWhenItIsDeleted()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            var id = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Flohmarkt am Samstag"))).PostId;
+            await ShowMyPostsAsync();
+            await Screen.Current.WaitFor("| Flohmarkt am Samstag |");
+            // As the post's detail page opens it (its menu's "Bearbeiten").
+            Task EditAsync() => MainLoop.InvokeAsync(() => Application.Current.MainPage.Navigation.PushPopupAsync(
+                new CreateOrEditPostPage(new FeedItemViewModel(PostService.Instance.GetClientPost(id), null))));
+
+            await EditAsync();
+            await TypeAsync("[editor", "Flohmarkt am Sonntag");
+            await Phone.TapAsync("[tap] Fertig");
+            await Screen.Current.WaitFor("| Flohmarkt am Sonntag |");
+            // The change is shown at once and sent through the event queue.
+            for (var i = 0; i < 50 && (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(id)).Text != "Flohmarkt am Sonntag"; i++) await Task.Delay(100);
+            Assert.Equal("Flohmarkt am Sonntag", (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(id)).Text);
+
+            Debouncer.Reset();
+            await EditAsync();
+            await Screen.Current.WaitFor("[tap] Fertig");
+            // As the detail page's "Löschen" does.
+            await EventQueue.Instance.QueueEventAsync(new ClientPostDeleteRequest(id));
+            await Screen.Current.WaitFor("=== Ich ===");
+            for (var i = 0; i < 50 && Screen.Current.Lines.Any(line => line.Contains("Flohmarkt")); i++) await Task.Delay(100);
+            Assert.DoesNotContain(Screen.Current.Lines, line => line.Contains("Flohmarkt"));
+            Assert.Equal(404, (await Assert.ThrowsAsync<ApiException>(() => new GrapevinepostApi().ReadSinglePostUsingGETAsync(id))).ErrorCode);
+        }
+
+        [Fact]
+        public async Task MyPostsListsOnlyTheOwnPosts()
+        {
+            await StartAsync();
+            await Server.SignUpAsync(firstName: "Berta");
+            await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Bertas Plausch"));
+            await Server.SignUpAsync();
+            await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Annas Plausch"));
+            await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: "Annas Äpfel"));
+
+            await ShowMyPostsAsync();
+
+            await Screen.Current.WaitFor("Du | gerade · in Biete | Annas Äpfel |");
+            Assert.Equal(new[] { "Annas Äpfel", "Annas Plausch" }, Screen.Current.Lines.Where(line => line.Contains(" · in ")).Select(line => line.Split(" | ")[2]));
+        }
+    }
+}
