@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
-using DorfFunkShared.Environment;
 using DorfFunkShared.Services;
 using DorfFunkShared.Shared;
 using DorfFunkShared.UI.PagedFeedView;
@@ -16,6 +15,7 @@ using IO.Swagger.Model;
 using Plugin.Media;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
 using SkiaSharp;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -37,15 +37,11 @@ namespace Tests
             IoC.Startup();
         }
 
-        /// <summary>
-        /// The app's own resources (its App.xaml over SharedUI's) and its special post type
-        /// (MainActivity's EnvironmentConstants.Initialize), as its start gives them to the pages.
-        /// </summary>
+        /// <summary>The app's own resources (its App.xaml over SharedUI's), as its start gives them to the pages.</summary>
         private static async Task StartAsync()
         {
             await Phone.StartAsync();
             Debouncer.Reset();
-            SharedEnvironmentConstants.SpecialPostTypeDorfHelfer = EnvironmentConstants.SpecialPostTypeDorfHelfer;
             await MainLoop.InvokeAsync(() =>
             {
                 var current = Application.Current;
@@ -67,6 +63,7 @@ namespace Tests
 
         private static async Task ShowMyPostsAsync()
         {
+            await MainLoop.InvokeAsync(() => PopupNavigation.Instance.PopAllAsync(false));
             await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new MyPost()));
             await Screen.Current.WaitFor("=== Ich ===");
         }
@@ -97,17 +94,13 @@ namespace Tests
             await ShowMyPostsAsync();
             try
             {
-                var posts = new[] { ("Hilf mit", "Ich kaufe ein"), ("Plausch", "Wer kommt mit?"), ("Biete", "Biete Äpfel"), ("Suche", "Suche Leiter"), ("Events", "Dorffest"), ("Sag's uns", "Bank am Weiher") };
+                // Special posts ("Hilf mit") are left out: the server's features turn them off (the
+                // page offers them only while it knows no features).
+                var posts = new[] { ("Plausch", "Wer kommt mit?"), ("Biete", "Biete Äpfel"), ("Suche", "Suche Leiter"), ("Events", "Dorffest"), ("Sag's uns", "Bank am Weiher") };
                 foreach (var (kind, text) in posts)
                 {
                     await StartPostAsync(kind);
                     await TypeAsync("[editor", text);
-                    if (kind == "Hilf mit")
-                    {
-                        await Phone.TapAsync("[tap] Art");
-                        await Phone.TapAsync("[row] Mach ich");
-                        await Phone.TapAsync("[tap] Fertig");
-                    }
                     if (kind == "Plausch")
                     {
                         CrossMedia.NextPhotoPath = photo;
@@ -126,9 +119,9 @@ namespace Tests
                 }
 
                 var own = (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList;
-                Assert.Equal(new[] { "SUGGESTION", "HAPPENING", "SEEKING", "OFFER", "GOSSIP", "SPECIAL_POST" }, own.Select(post => post.Type));
+                Assert.Equal(new[] { "SUGGESTION", "HAPPENING", "SEEKING", "OFFER", "GOSSIP" }, own.Select(post => post.Type));
                 Assert.Equal(posts.Select(post => post.Item2).Reverse(), own.Select(post => post.Text));
-                var gossip = PostService.Instance.GetClientPost(own[4].ID);
+                var gossip = PostService.Instance.GetClientPost(own.Last().ID);
                 using var uploaded = SKBitmap.Decode(await new HttpClient().GetByteArrayAsync(gossip.ImagesList.Single().Urls.Original));
                 Assert.Equal((64, 48), (uploaded.Width, uploaded.Height));
                 Assert.Equal(Path.GetFileName(document), gossip.AttachmentsList.Single().Title);
