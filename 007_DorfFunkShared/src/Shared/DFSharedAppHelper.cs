@@ -82,13 +82,13 @@ namespace DorfFunkShared.Shared
 
         private void ShowTabs()
         {
-            application.MainPage = new Tabs(new List<Page>
+            application.MainPage = new NavigationPage(new Tabs(new List<Page>
             {
                 new NavigationPage(new FilterBarPage()),
                 new NavigationPage(new MyPost()),
                 new NavigationPage(new GroupsPage()),
                 new NavigationPage(new MoreTableViewContentPage())
-            });
+            }));
         }
     }
 }
