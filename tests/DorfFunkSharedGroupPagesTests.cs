@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedUI;
+using DorfFunkShared.Services;
+using DorfFunkShared.Services.Group;
+using DorfFunkShared.Shared;
+using DorfFunkShared.Shared.UI.Conveniences;
+using DorfFunkShared.Shared.UI.Groups;
+using DorfFunkShared.Shared.UI.Organizations;
+using DorfFunkShared.UI;
+using RENLAVO.PlatformComponents.Service.GeoArea;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Part 007's group, organisation and convenience pages on the text screen, as a signed-up
+    /// person against stubs/Backend.
+    /// </summary>
+    [Collection("Server")]
+    public class DorfFunkSharedGroupPagesTests
+    {
+        private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
+
+        static DorfFunkSharedGroupPagesTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
+        /// <summary>The app's own resources (its App.xaml over SharedUI's), as its start gives them to the
+        /// pages; SharedUI's apart as well, since a merged dictionary's key test does not see what it is merged with.</summary>
+        private static async Task StartAsync()
+        {
+            await Phone.StartAsync();
+            Debouncer.Reset();
+            await MainLoop.InvokeAsync(() =>
+            {
+                var current = Application.Current;
+                if (current.Resources.MergedDictionaries.Count == 0)
+                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+                if (current.Resources.MergedDictionaries.Any(d => d.ContainsKey("ddGroup"))) return;
+                var resources = new DorfFunk.DorfFunkApp().Resources;
+                Application.Current = current;
+                current.Resources.MergedDictionaries.Add(resources);
+            });
+        }
+
+        private static async Task ShowAsync(Func<Page> page) => await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
+
+        /// <summary>Taps again, as a person does, while the page is not yet ready for the tap
+        /// (its button enabled or its handler attached a moment after it shows; taps debounced).</summary>
+        private static async Task TapUntilAsync(string text, string then)
+        {
+            for (var i = 0; ; i++)
+            {
+                await Phone.TapAsync(text);
+                try { await Screen.Current.WaitFor(then, 2500); return; }
+                catch (TimeoutException) when (i < 4) { }
+            }
+        }
+
+        /// <summary>Shows the page in a tab of the app's Tabs, which open the details the lists ask
+        /// for; as in the app, a page is on the screen before the tabs come (the lists size their
+        /// images by it).</summary>
+        private static async Task ShowInTabsAsync(Func<Page> page)
+        {
+            await Phone.ShowAsync(new ContentPage { Title = "Start" });
+            await Screen.Current.WaitFor("=== Start ===");
+            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new Tabs(new List<Page> { new NavigationPage(page()) })));
+        }
+
+        [Fact]
+        public async Task AGroupIsCreatedListedOpenedWithItsMembersAndJoinedByAnother()
+        {
+            await StartAsync();
+            await Server.SignUpAsync(firstName: "Gründerin");
+            await GeoAreaService.Instance.FetchGeoAreasAsync(new List<string> { Eppenbrunn }); // the home area, as the onboarding keeps it
+            var name = "Wanderfreunde " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            await ShowAsync(() => new GroupsPage());
+            await Phone.TapAsync("ic_plus.png");
+            await Phone.TapAsync("Gruppenname");
+            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor")} {name}");
+            await Phone.TapAsync("[tap] Fertig");
+            await Task.Delay(2000); // the page's taps on its rows are debounced for two seconds after it opens
+            await Phone.TapAsync("Reichweite | Bitte auswählen");
+            await Screen.Current.WaitFor("[tap] Eppenbrunn");
+            await TapUntilAsync("[tap] Weiter", "Reichweite der Gruppe");
+            await Phone.TapAsync("[tap] Fertig");
+            await Phone.TapAsync("[tap] Erstellen");
+            await Screen.Current.WaitFor("[row] WA | " + name + " | Trulben; Hilst; Eppenbrunn");
+
+            // Listed among the founder's groups; its detail, its feed, and its members from the feed's title.
+            await Phone.TapAsync("arrowRight.png");
+            await Screen.Current.WaitFor("Keine Beschreibung vorhanden.");
+            await Phone.TapAsync("[tap] Schließen");
+            await Phone.TapAsync("[row] WA | " + name);
+            await Screen.Current.WaitFor("Funk doch mal was!");
+            await Task.Delay(1000); // the feed fetches its admins first; a members fetch meanwhile is skipped
+            await Phone.TapAsync(name + " | 1 Mitglied");
+            await Screen.Current.WaitFor("[row] Gründerin Muster | Admin");
+            await Phone.TapAsync("[tap] Fertig");
+
+            // Another person finds the open group among the suggestions and joins it from its feed.
+            await Server.SignUpAsync(firstName: "Wanderer");
+            await IoC.Resolve<IGroupService>().RefreshGroupsAsync(); // the groups as this person sees them, as the app's start fetches them
+            await ShowAsync(() => new GroupsPage());
+            await Screen.Current.WaitFor("GRUPPEN IN DEINER REICHWEITE");
+            await TapUntilAsync("[row] WA | " + name, "GroupPostMoreButtonID");
+            await Phone.TapAsync("GroupPostMoreButtonID");
+            await Screen.Current.WaitFor("Gruppe beitreten");
+            await Screen.Current.Type("Gruppe beitreten");
+            await Screen.Current.WaitFor(name + " | 2 Mitglieder");
+            await Task.Delay(1000); // the join refreshes the group's admins and members first
+            await Phone.TapAsync(name + " | 2 Mitglieder");
+            await Screen.Current.WaitFor("[row] Wanderer Muster");
+            await Phone.TapAsync("[tap] Fertig");
+        }
+
+        [Fact]
+        public async Task OrganizationsAreListedAndOneOpensWithItsDetails()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            await ShowInTabsAsync(() => new OrganizationListPage());
+            await Phone.TapAsync("[row] Freiwillige Feuerwehr Eppenbrunn");
+            await Screen.Current.WaitFor("=== (OrganizationDetailPage) ===");
+            await Screen.Current.WaitFor("[tap] Hauptstraße 12 66957 Eppenbrunn");
+            await Screen.Current.WaitFor("Jonas Weber");
+        }
+
+        [Fact]
+        public async Task ConveniencesAreListedAndOneOpensWithItsDetails()
+        {
+            await StartAsync();
+            await Server.SignUpAsync();
+            await ShowInTabsAsync(() => new ConvenienceListPage());
+            await Phone.TapAsync("[row] Bürgerbus");
+            await Screen.Current.WaitFor("=== (ConvenienceDetailPage) ===");
+            await Screen.Current.WaitFor("Der Bürgerbus fährt dienstags und freitags nach Pirmasens.");
+            await Screen.Current.WaitFor("[button] Fahrplan");
+        }
+    }
+}
