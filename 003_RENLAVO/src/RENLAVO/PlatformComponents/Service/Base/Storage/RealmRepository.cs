@@ -37,13 +37,14 @@ namespace RENLAVO.PlatformComponents.Service.Base.Storage
         #region Overridable storage steps
 
         /// <summary>
-        /// Adds a new object to the realm and returns the managed object.
+        /// Adds a new object to the realm and returns the managed object; objects it links to that
+        /// are stored already (a deleted organisation's address) are updated.
         /// </summary>
         protected virtual TStorageModel AddObject(Realm realm, TStorageModel realmObject)
         {
             Check.ArgumentIsNotNull(realm, nameof(realm));
             Check.ArgumentIsNotNull(realmObject, nameof(realmObject));
-            return realm.Add(realmObject);
+            return realm.Add(realmObject, update: true);
         }
 
         /// <summary>
