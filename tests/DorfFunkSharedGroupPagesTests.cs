@@ -11,7 +11,9 @@ using DorfFunkShared.Shared.UI.Conveniences;
 using DorfFunkShared.Shared.UI.Groups;
 using DorfFunkShared.Shared.UI.Organizations;
 using DorfFunkShared.UI;
+using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.GeoArea;
+using RENLAVO.PlatformComponents.Service.Person;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -126,7 +128,15 @@ namespace Tests
         public async Task OrganizationsAreListedAndOneOpensWithItsDetails()
         {
             await StartAsync();
-            await Server.SignUpAsync();
+            var email = await Server.SignUpAsync();
+            await ShowInTabsAsync(() => new OrganizationListPage());
+            await Screen.Current.WaitFor("[row] Nachbarschaftshilfe Südwestpfalz");
+
+            // Logging out clears the organisations kept; signed in again, the list fetches and shows them anew.
+            AuthManager.Instance.Logout();
+            await Screen.Current.WaitFor("Keine Vereine gefunden");
+            Assert.True(AuthManager.Instance.LoginEmailPassword(email, Server.Password, null));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
             await ShowInTabsAsync(() => new OrganizationListPage());
             await Phone.TapAsync("[row] Freiwillige Feuerwehr Eppenbrunn");
             await Screen.Current.WaitFor("=== (OrganizationDetailPage) ===");
