@@ -69,15 +69,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Taps the add button of "Meine Funks" (the last button on the page) and picks the kind;
+        /// Taps the add button of "Meine Funks" and picks the kind;
         /// the page takes one tap each two seconds and one send each three (Debouncer).
         /// </summary>
         private static async Task StartPostAsync(string kind)
         {
             await Screen.Current.WaitFor("[tap] Meine Funks");
             Debouncer.Reset();
-            await Screen.Current.Type("tap " + Screen.Current.Lines.Last(line => line.EndsWith(". [button] ")).Split('.')[0]);
-            await TapButtonAboveAsync(kind);
+            await Phone.TapAsync("[button] MyPostsAddButtonID");
+            await Phone.TapAsync("[button] " + kind + "Button");
         }
 
         [Fact]

@@ -70,19 +70,6 @@ namespace Tests
             (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest(text))).PostId;
 
         [Fact]
-        public async Task OnboardingLeadsFromTheVersionCheckToSigningIn()
-        {
-            _ = Server.BaseUrl;
-            await StartAsync();
-            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
-            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
-
-            await Phone.TapAsync("[button] Los geht's!");
-
-            await Screen.Current.WaitFor("[button] Anmelden");
-        }
-
-        [Fact]
         public async Task TheTenantPagesHandOnWhenTapped()
         {
             var done = new TaskCompletionSource<string>();

@@ -14,7 +14,7 @@ namespace DorfFunkShared.UI.Post
             NavigationBarLeftButtonTextColor = GetStaticResource<Color>("ddNavigationBarButtonTextColor");
             NavigationBarRightButtonTextColor = GetStaticResource<Color>("ddNavigationBarButtonTextColor");
             ContentBackgroundColor = GetStaticResource<Color>("ddWhite");
-            TextFontFamily = GetStaticResource<string>("PlatformFont");
+            TextFontFamily = GetStaticResource<OnPlatform<string>>("PlatformFont");
             SetValue(PopupPage.AnimationProperty, new ModalPageAnimation());
 
             OverallScrollView = new ScrollView

@@ -66,7 +66,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                 nameLabel.SetBinding(Label.TextProperty, new Binding("Name"));
                 nameLabel.TextColor = (Color)FindResource("ddConvenienceTextColor");
                 nameLabel.FontSize = 17d;
-                nameLabel.FontFamily = (string)FindResource("PlatformFont");
+                nameLabel.FontFamily = (OnPlatform<string>)FindResource("PlatformFont");
                 // One line without wrapping keeps each row at a fixed height next to the 48 dip
                 // photo.
                 nameLabel.MaxLines = 1;
@@ -81,7 +81,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
                 positionLabel.SetBinding(Label.TextProperty, new Binding("Position"));
                 positionLabel.TextColor = (Color)FindResource("ddConvenienceTextColor");
                 positionLabel.FontSize = 15d;
-                positionLabel.FontFamily = (string)FindResource("PlatformFont");
+                positionLabel.FontFamily = (OnPlatform<string>)FindResource("PlatformFont");
                 positionLabel.MaxLines = 1;
                 positionLabel.LineBreakMode = LineBreakMode.NoWrap;
                 positionLabel.HorizontalOptions = LayoutOptions.Start;
