@@ -4,6 +4,7 @@
 // notification manager prints on the text screen.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Android.App
 {
@@ -113,7 +114,8 @@ namespace Android.App
         public string Name { get; }
     }
 
-    /// <summary>Posts notifications on the text screen, one line each, and keeps them by id.</summary>
+    /// <summary>Posts notifications on the text screen, one line each, and keeps them by id; a
+    /// person opens one with `open N`, which hands its intent to the activity it names.</summary>
     public class NotificationManager : Java.Lang.Object
     {
         private readonly Dictionary<string, NotificationChannel> channels = new Dictionary<string, NotificationChannel>();
@@ -129,7 +131,19 @@ namespace Android.App
         public void Notify(int id, Notification notification)
         {
             Posted[id] = notification;
-            Xamarin.Forms.Platform.Android.Screen.Current.Note("notification: " + notification.Title + ": " + notification.Text);
+            Xamarin.Forms.Platform.Android.Screen.Current.Note($"notification {id}: {notification.Title}: {notification.Text} (open {id})");
+        }
+
+        /// <summary>As a tap on the notification: its intent goes to the running activity of its
+        /// class (the app's MainActivity is single-task) and the notification goes away.</summary>
+        public void Open(int id)
+        {
+            if (!Posted.TryGetValue(id, out var notification)) return;
+            Posted.Remove(id);
+            var intent = notification.ContentIntent?.Intent;
+            var activity = Activity.Running.FirstOrDefault(a => a.GetType() == intent?.Component);
+            if (activity != null) activity.PerformNewIntent(intent);
+            else if (intent != null) Application.StartedActivities.Add(intent);
         }
     }
 }

@@ -123,6 +123,8 @@ namespace Xamarin.Forms.Platform.Android
             int n = m.Success ? int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) : 0;
             if (line.Length == 0) return;
             if (_dialogs.Count > 0 && Browser.Page == null) Answer(line);
+            else if (line.StartsWith("open ", StringComparison.Ordinal) && int.TryParse(line.Substring(5), out var posted))
+                global::Android.App.NotificationManager.Current.Open(posted);
             else if (line == "back") (Browser.Page != null ? Browser.Close : BackButton ?? (() => SendBackButtonPressed()))();
             else if (!m.Success) Note("type: tap N | type N text | back");
             else if (n < 1 || n > _targets.Count) Note("no line " + n);
