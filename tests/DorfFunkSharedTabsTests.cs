@@ -6,6 +6,7 @@ using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Chat;
+using DorfFunkShared.Services.Chat.Model;
 using DorfFunkShared.Shared;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
@@ -76,6 +77,15 @@ namespace Tests
             for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
             Assert.True(await condition());
         }
+
+        /// <summary>
+        /// Whether the person has read the chat up to its last message, as the open ChatPage marks it
+        /// (in the background, through the event queue): it must be done before the next test's
+        /// sign-up changes the person the queue sends for, or that person's queue waits behind a
+        /// read request the server refuses.
+        /// </summary>
+        private static bool IsRead(ChatModel chat) =>
+            chat.GetParticipantByPerson(PlatformComponentsSettings.PersonId).ReadTimestamp >= chat.LastMessage?.SentTimestamp;
 
         private static async Task<string> GossipAsync(string text) =>
             (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest(text))).PostId;
@@ -151,7 +161,7 @@ namespace Tests
             await Phone.TapAsync("[button] Senden");
             await Screen.Current.WaitFor("[row] Bis morgen!");
             var chats = IoC.Resolve<IChatService>();
-            await Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(c => c.LastMessage?.Text == "Bis morgen!"); });
+            await Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(c => c.LastMessage?.Text == "Bis morgen!" && IsRead(c)); });
         }
 
         [Fact]
@@ -179,6 +189,7 @@ namespace Tests
             await Phone.TapAsync("[tap] Fragende Muster. hat dir privat gefunkt: | \"Ich habe eine.\"");
             await Screen.Current.WaitFor("=== (ChatPage) ===");
             await Screen.Current.WaitFor("[row] Ich habe eine.");
+            await Eventually(async () => IsRead(await chats.GetChatAsync(chat.Id)));
         }
     }
 }
