@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Group;
+using DorfFunkShared.Services.Group.Exchange;
 using DorfFunkShared.Shared;
 using DorfFunkShared.Shared.UI.Conveniences;
 using DorfFunkShared.Shared.UI.Groups;
@@ -77,6 +79,17 @@ namespace Tests
             await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new Tabs(new List<Page> { new NavigationPage(page()) })));
         }
 
+        /// <summary>A GroupsPage hears of created groups for its life, as the app's one page does; those of
+        /// earlier tests' tabs are let go. One left on its suggestions would move its own hidden list to
+        /// "Meine Gruppen" on a creation, taking that list's two-second debounce (one per list type) from
+        /// the page on the screen, whose list then never refreshes.</summary>
+        private static void ForgetEarlierGroupsPages()
+        {
+            var exchange = IoC.Resolve<IGroupExchange>();
+            var handlers = exchange.GetType().GetField(nameof(IGroupExchange.OnCreateGroupSuccessful), BindingFlags.Instance | BindingFlags.NonPublic);
+            handlers.SetValue(exchange, Delegate.Combine(((Delegate)handlers.GetValue(exchange)).GetInvocationList().Where(h => !(h.Target is GroupsPage)).ToArray()));
+        }
+
         [Fact]
         public async Task AGroupIsCreatedListedOpenedWithItsMembersAndJoinedByAnother()
         {
@@ -84,6 +97,7 @@ namespace Tests
             await Server.SignUpAsync(firstName: "Gründerin");
             await GeoAreaService.Instance.FetchGeoAreasAsync(new List<string> { Eppenbrunn }); // the home area, as the onboarding keeps it
             var name = "Wanderfreunde " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            ForgetEarlierGroupsPages();
             await ShowAsync(() => new GroupsPage());
             await Phone.TapAsync("ic_plus.png");
             await Phone.TapAsync("Gruppenname");
