@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -41,9 +42,13 @@ namespace Tests
             await MainLoop.InvokeAsync(() => Application.Current.MainPage = new NavigationPage(page));
         }
 
+        /// <summary>Taps the line holding the text; its number is read and tapped in one turn of
+        /// the main loop, so a line that comes in between can't shift it.</summary>
         public static async Task TapAsync(string text)
         {
-            await Screen.Current.Type("tap " + await Screen.Current.WaitFor(text));
+            await Screen.Current.WaitFor(text);
+            await MainLoop.InvokeAsync(() => Screen.Current.Type("tap " + Screen.Current.Lines
+                .First(line => line.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).Split('.')[0]));
         }
     }
 }

@@ -54,8 +54,13 @@ namespace Xamarin.Forms.Platform.Android
         public IReadOnlyList<string> Lines =>
             MainLoop.IsMainThread ? Render() : MainLoop.InvokeAsync<IReadOnlyList<string>>(Render).GetAwaiter().GetResult();
 
-        /// <summary>Passes on a typed line, as a person at the terminal does.</summary>
-        public Task Type(string line) => MainLoop.InvokeAsync(() => TypeNow(line));
+        /// <summary>Passes on a typed line, as a person at the terminal does (at once on the main loop).</summary>
+        public Task Type(string line)
+        {
+            if (!MainLoop.IsMainThread) return MainLoop.InvokeAsync(() => TypeNow(line));
+            TypeNow(line);
+            return Task.CompletedTask;
+        }
 
         /// <summary>Waits until a line contains <paramref name="text"/>; returns its number (0: an unnumbered line).</summary>
         public async Task<int> WaitFor(string text, int timeoutMs = 10000)
