@@ -42,7 +42,9 @@ namespace Tests
                 Logger.Debug("debug never");
                 LogManager.Flush();
 
-                Assert.Equal(new[] { "Warn|warn kept", "Error|error kept", "Info|always kept" }, memory.Logs.ToArray());
+                // Only this test's lines: the app's pages of earlier tests may still be logging.
+                Assert.Equal(new[] { "Warn|warn kept", "Error|error kept", "Info|always kept" },
+                    memory.Logs.Where(line => new[] { " kept", " dropped", " never" }.Any(line.EndsWith)).ToArray());
             }
             finally
             {

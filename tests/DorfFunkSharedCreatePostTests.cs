@@ -37,23 +37,6 @@ namespace Tests
             IoC.Startup();
         }
 
-        /// <summary>The app's own resources (its App.xaml over SharedUI's), as its start gives them to the pages.</summary>
-        private static async Task StartAsync()
-        {
-            await Phone.StartAsync();
-            Debouncer.Reset();
-            await MainLoop.InvokeAsync(() =>
-            {
-                var current = Application.Current;
-                if (current.Resources.TryGetValue("ddSegmentBarColor", out _)) return;
-                var resources = new DorfFunk.DorfFunkApp().Resources;
-                Application.Current = current;
-                if (current.Resources.MergedDictionaries.Count == 0)
-                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
-                current.Resources.MergedDictionaries.Add(resources);
-            });
-        }
-
         private static async Task TypeAsync(string line, string text) =>
             await Screen.Current.Type($"type {await Screen.Current.WaitFor(line)} {text}");
 
@@ -83,7 +66,7 @@ namespace Tests
         [Fact]
         public async Task APostOfEachKindIsCreatedFromMyPostsOneWithAPhotoAndADocument()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Server.SignUpAsync();
             var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
             var document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
@@ -136,7 +119,7 @@ namespace Tests
         [Fact]
         public async Task AnOwnPostIsEditedAndItsEditPageClosesWhenItIsDeleted()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Server.SignUpAsync();
             var id = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Flohmarkt am Samstag"))).PostId;
             await ShowMyPostsAsync();
@@ -167,7 +150,7 @@ namespace Tests
         [Fact]
         public async Task MyPostsListsOnlyTheOwnPosts()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Server.SignUpAsync(firstName: "Berta");
             await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Bertas Plausch"));
             await Server.SignUpAsync();

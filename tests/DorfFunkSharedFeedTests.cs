@@ -35,26 +35,9 @@ namespace Tests
             IoC.Startup();
         }
 
-        /// <summary>The app's resources (006's App.xaml over SharedUI's), which 007's pages look up.</summary>
-        private static async Task StartAsync()
-        {
-            await Phone.StartAsync();
-            Debouncer.Reset();
-            await MainLoop.InvokeAsync(() =>
-            {
-                var current = Application.Current;
-                if (current.Resources.MergedDictionaries.Count == 0)
-                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
-                if (current.Resources.TryGetValue("ddPostTypeFilterBarBackgroundColor", out _)) return;
-                var app = new DorfFunk.DorfFunkApp();
-                Application.Current = current;
-                current.Resources.MergedDictionaries.Add(app.Resources);
-            });
-        }
-
         private static async Task ShowAsync(Func<Page> page)
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
         }
 

@@ -37,24 +37,6 @@ namespace Tests
             IoC.Startup();
         }
 
-        /// <summary>The app's own resources (its App.xaml over SharedUI's), as its start gives them to the
-        /// pages; SharedUI's apart as well, since a merged dictionary's key test does not see what it is merged with.</summary>
-        private static async Task StartAsync()
-        {
-            await Phone.StartAsync();
-            Debouncer.Reset();
-            await MainLoop.InvokeAsync(() =>
-            {
-                var current = Application.Current;
-                if (current.Resources.MergedDictionaries.Count == 0)
-                    current.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
-                if (current.Resources.MergedDictionaries.Any(d => d.ContainsKey("ddGroup"))) return;
-                var resources = new DorfFunk.DorfFunkApp().Resources;
-                Application.Current = current;
-                current.Resources.MergedDictionaries.Add(resources);
-            });
-        }
-
         private static async Task ShowAsync(Func<Page> page) => await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
 
         /// <summary>Taps again, as a person does, while the page is not yet ready for the tap
@@ -93,7 +75,7 @@ namespace Tests
         [Fact]
         public async Task AGroupIsCreatedListedOpenedWithItsMembersAndJoinedByAnother()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Server.SignUpAsync(firstName: "Gründerin");
             await GeoAreaService.Instance.FetchGeoAreasAsync(new List<string> { Eppenbrunn }); // the home area, as the onboarding keeps it
             var name = "Wanderfreunde " + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -141,7 +123,7 @@ namespace Tests
         [Fact]
         public async Task OrganizationsAreListedAndOneOpensWithItsDetails()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             var email = await Server.SignUpAsync();
             await ShowInTabsAsync(() => new OrganizationListPage());
             await Screen.Current.WaitFor("[row] Nachbarschaftshilfe Südwestpfalz");
@@ -161,7 +143,7 @@ namespace Tests
         [Fact]
         public async Task ConveniencesAreListedAndOneOpensWithItsDetails()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await Server.SignUpAsync();
             await ShowInTabsAsync(() => new ConvenienceListPage());
             await Phone.TapAsync("[row] Bürgerbus");

@@ -35,30 +35,10 @@ namespace Tests
             IoC.Startup();
         }
 
-        /// <summary>The app's own resources (006's App.xaml and SharedUI's it merges) on the phone's application.</summary>
-        private static async Task StartAsync()
-        {
-            await Phone.StartAsync();
-            Debouncer.Reset();
-            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
-            await MainLoop.InvokeAsync(() =>
-            {
-                var phone = Application.Current;
-                if (phone.Resources.MergedDictionaries.Count == 0)
-                    phone.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
-                if (!phone.Resources.MergedDictionaries.Any(d => d.ContainsKey("ddMainTabBarColor")))
-                {
-                    var app = new DorfFunk.DorfFunkApp();
-                    Application.Current = phone;
-                    phone.Resources.MergedDictionaries.Add(app.Resources);
-                }
-            });
-        }
-
         /// <summary>The app's start for a signed-in person: the version check, then the tabs.</summary>
         private static async Task ShowTabsAsync()
         {
-            await StartAsync();
+            await Phone.StartAppAsync();
             await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
             await Screen.Current.WaitFor("[tab] Feed *", 20000);
         }

@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using de.bravavex.vellania.dd.BaseComponents;
+using de.bravavex.vellania.dd.SharedUI;
+using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -32,8 +35,30 @@ namespace Tests
             });
         });
 
-        /// <summary>Starts the platform (Forms and its main loop) without showing a page.</summary>
+        private static bool appResources;
+
+        /// <summary>Starts the platform without showing a page.</summary>
         public static Task StartAsync() => Started.Value;
+
+        /// <summary>Starts the platform with the app's own resources (006's App.xaml over SharedUI's,
+        /// as the app's start gives them to 007's pages) and an activity; resets the pages' debouncer.</summary>
+        public static async Task StartAppAsync()
+        {
+            await Started.Value;
+            Debouncer.Reset();
+            CrossCurrentActivity.Current.Activity ??= new Android.App.Activity();
+            await MainLoop.InvokeAsync(() =>
+            {
+                var phone = Application.Current;
+                if (phone.Resources.MergedDictionaries.Count == 0)
+                    phone.Resources.MergedDictionaries.Add(new SharedResourceDictionary());
+                if (appResources) return;
+                appResources = true;
+                var app = new DorfFunk.DorfFunkApp();
+                Application.Current = phone;
+                phone.Resources.MergedDictionaries.Add(app.Resources);
+            });
+        }
 
         /// <summary>Shows the page as the app's main page, on the main loop.</summary>
         public static async Task ShowAsync(Page page)
