@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
@@ -60,10 +61,13 @@ namespace Tests
             });
         }
 
-        /// <summary>Shows the page as the app's main page, on the main loop.</summary>
+        /// <summary>Shows the page as the app's main page, on the main loop; first dismisses, as a
+        /// person would, a dialog or the browser that an earlier test's pages left open.</summary>
         public static async Task ShowAsync(Page page)
         {
             await Started.Value;
+            for (var i = 0; i < 5 && Regex.IsMatch(Screen.Current.Lines[0], "^=== (alert|choose|prompt|browser):"); i++)
+                await Screen.Current.Type("back");
             await MainLoop.InvokeAsync(() => Application.Current.MainPage = new NavigationPage(page));
         }
 

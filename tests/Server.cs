@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using RENLAVO.PlatformComponents;
 using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.Service.Person;
 using Xunit;
 
@@ -42,6 +43,8 @@ namespace Tests
         public static async Task<string> SignUpAsync(string homeArea = "c0a80001-0000-4000-8000-000000000011", string firstName = "Anna")
         {
             _ = BaseUrl;
+            // The previous person's queued requests go out under their own sign-in first.
+            for (var i = 0; i < 100 && EventQueue.Instance.Count > 0; i++) await Task.Delay(100);
             var email = "p" + Guid.NewGuid().ToString("N") + "@example.org";
             Assert.True(AuthManager.Instance.RegisterAndLoginEmailPassword(email, Password, null));
             // Sent again if a handler of the previous person's sign-in still ran in between (the
