@@ -24,7 +24,7 @@ namespace DorfFunkShared.Util
 
         public string ProvideValue(IServiceProvider serviceProvider)
         {
-            return Texts[Text];
+            return Texts.TryGetValue(Text, out var text) ? text : Text;
         }
 
         object IMarkupExtension.ProvideValue(IServiceProvider serviceProvider) => ProvideValue(serviceProvider);
