@@ -19,6 +19,8 @@ namespace Host
         /// <summary>On the main loop: the application's and the main activity's start.</summary>
         public static MainActivity Start()
         {
+            // The app's name, as Android takes it from the launcher activity's label.
+            Xamarin.Essentials.AppInfo.Name = ((Android.App.ActivityAttribute)Attribute.GetCustomAttribute(typeof(MainActivity), typeof(Android.App.ActivityAttribute))).Label;
             var application = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
             application.OnCreate();
 
