@@ -72,6 +72,18 @@ namespace Tests
             handlers.SetValue(exchange, Delegate.Combine(((Delegate)handlers.GetValue(exchange)).GetInvocationList().Where(h => !(h.Target is GroupsPage)).ToArray()));
         }
 
+        /// <summary>Opens the members from the group feed's title, and again, as a person does, while
+        /// they have not come in (the feed fetches its admins first; a members fetch meanwhile is skipped).</summary>
+        private static async Task OpenMembersAsync(string title, string member)
+        {
+            for (var i = 0; ; i++)
+            {
+                await Phone.TapAsync(title);
+                try { await Screen.Current.WaitFor(member, 3000); return; }
+                catch (TimeoutException) when (i < 4) { await Phone.TapAsync("[tap] Fertig"); }
+            }
+        }
+
         [Fact]
         public async Task AGroupIsCreatedListedOpenedWithItsMembersAndJoinedByAnother()
         {
@@ -99,9 +111,7 @@ namespace Tests
             await Phone.TapAsync("[tap] Schließen");
             await Phone.TapAsync("[row] WA | " + name);
             await Screen.Current.WaitFor("Funk doch mal was!");
-            await Task.Delay(1000); // the feed fetches its admins first; a members fetch meanwhile is skipped
-            await Phone.TapAsync(name + " | 1 Mitglied");
-            await Screen.Current.WaitFor("[row] Gründerin Muster | Admin");
+            await OpenMembersAsync(name + " | 1 Mitglied", "[row] Gründerin Muster | Admin");
             await Phone.TapAsync("[tap] Fertig");
 
             // Another person finds the open group among the suggestions and joins it from its feed.
@@ -114,9 +124,7 @@ namespace Tests
             await Screen.Current.WaitFor("Gruppe beitreten");
             await Screen.Current.Type("Gruppe beitreten");
             await Screen.Current.WaitFor(name + " | 2 Mitglieder");
-            await Task.Delay(1000); // the join refreshes the group's admins and members first
-            await Phone.TapAsync(name + " | 2 Mitglieder");
-            await Screen.Current.WaitFor("[row] Wanderer Muster");
+            await OpenMembersAsync(name + " | 2 Mitglieder", "[row] Wanderer Muster");
             await Phone.TapAsync("[tap] Fertig");
         }
 

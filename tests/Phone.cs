@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
 using Plugin.CurrentActivity;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -62,12 +63,13 @@ namespace Tests
         }
 
         /// <summary>Shows the page as the app's main page, on the main loop; first dismisses, as a
-        /// person would, a dialog or the browser that an earlier test's pages left open.</summary>
+        /// person would, a dialog, the browser or a popup that an earlier test's pages left open.</summary>
         public static async Task ShowAsync(Page page)
         {
             await Started.Value;
             for (var i = 0; i < 5 && Regex.IsMatch(Screen.Current.Lines[0], "^=== (alert|choose|prompt|browser):"); i++)
                 await Screen.Current.Type("back");
+            await MainLoop.InvokeAsync(() => PopupNavigation.Instance.PopAllAsync(false));
             await MainLoop.InvokeAsync(() => Application.Current.MainPage = new NavigationPage(page));
         }
 

@@ -199,7 +199,8 @@ namespace Backend
 
             IEnumerable<Post> Sorted(IEnumerable<Post> posts, string sortType) => sortType switch
             {
-                "CREATED" => posts.OrderByDescending(x => x.Created),
+                // Posts made in the same millisecond: the later one first, as the posts keep their order.
+                "CREATED" => posts.Select((x, i) => (x, i)).OrderByDescending(t => t.x.Created).ThenByDescending(t => t.i).Select(t => t.x),
                 "HAPPENING_START" => posts.OrderBy(x => (long?)x.Fields["startTime"]?.GetValue<long>() ?? long.MaxValue),
                 _ => posts.OrderByDescending(Activity)
             };
