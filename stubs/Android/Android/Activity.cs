@@ -33,6 +33,15 @@ namespace Android.App
         /// <summary>The activities created and not yet destroyed, to which Android hands intents.</summary>
         internal static System.Collections.Generic.List<Activity> Running { get; } = new System.Collections.Generic.List<Activity>();
 
+        /// <summary>As Android hands an intent on: to the running activity that takes it (its
+        /// OnNewIntent); with none running, the intent is recorded as started.</summary>
+        internal static void HandOn(Android.Content.Intent intent, System.Func<Activity, bool> takes)
+        {
+            var activity = Running.FirstOrDefault(takes);
+            if (activity != null) activity.PerformNewIntent(intent);
+            else Application.StartedActivities.Add(intent);
+        }
+
         public void PerformCreate(Android.OS.Bundle savedInstanceState)
         {
             Running.Add(this);

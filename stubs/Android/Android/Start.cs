@@ -4,7 +4,6 @@
 // notification manager prints on the text screen.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Android.App
 {
@@ -141,9 +140,7 @@ namespace Android.App
             if (!Posted.TryGetValue(id, out var notification)) return;
             Posted.Remove(id);
             var intent = notification.ContentIntent?.Intent;
-            var activity = Activity.Running.FirstOrDefault(a => a.GetType() == intent?.Component);
-            if (activity != null) activity.PerformNewIntent(intent);
-            else if (intent != null) Application.StartedActivities.Add(intent);
+            if (intent != null) Activity.HandOn(intent, a => a.GetType() == intent.Component);
         }
     }
 }

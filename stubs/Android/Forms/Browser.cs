@@ -71,11 +71,9 @@ namespace Xamarin.Forms.Platform.Android
             Close();
             var intent = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(address));
             var scheme = address.Substring(0, address.IndexOf(':'));
-            var activity = global::Android.App.Activity.Running.FirstOrDefault(a => a.GetType()
+            global::Android.App.Activity.HandOn(intent, a => a.GetType()
                 .GetCustomAttributes(typeof(global::Android.App.IntentFilterAttribute), true)
                 .Cast<global::Android.App.IntentFilterAttribute>().Any(filter => filter.DataScheme == scheme));
-            if (activity != null) activity.PerformNewIntent(intent);
-            else global::Android.App.Application.StartedActivities.Add(intent);
         }
 
         private static ContentPage Show(Uri address, string html)
