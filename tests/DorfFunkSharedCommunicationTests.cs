@@ -38,12 +38,6 @@ namespace Tests
             return (PlatformComponentsSettings.PersonId, email);
         }
 
-        private static async Task Eventually(Func<Task<bool>> condition)
-        {
-            for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
-            Assert.True(await condition());
-        }
-
         [Fact]
         public async Task ServicesComeUpThroughIoCAndCarryAChatOnAPostUntilItIsRead()
         {
@@ -58,18 +52,18 @@ namespace Tests
             var chat = await chats.GetChatForPostAsync(post.PostId);
             Assert.Equal(new[] { asker.Id, author.Id }, chat.Participants.Select(p => p.PersonReference.PersonId));
             await chats.AddMessageAsync(chat.Id, "Wann brauchst du sie?");
-            await Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 2);
+            await Server.Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 2);
 
             // The author's chats come in at sign-in, with both messages unread until the chat is read.
             Assert.True(AuthManager.Instance.LoginEmailPassword(author.Email, Server.Password, null));
             await PersonService.Instance.FetchOwnPersonDataAsync();
-            await Eventually(async () => { await chats.RefreshChatsAsync(); return chats.GetUnreadMessageCount() == 2; });
+            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return chats.GetUnreadMessageCount() == 2; });
             Assert.Equal("Wann brauchst du sie?", (await chats.GetChatsAsync()).Single(c => c.Id == chat.Id).LastMessage.Text);
             await chats.RefreshMessagesAsync(chat.Id);
             Assert.Equal(post.PostId, (await chats.GetMessagesAsync(chat.Id)).First().ReferencedEntityId);
             await chats.SetChatReadAsync(chat.Id);
             Assert.Equal(0, chats.GetUnreadMessageCount());
-            await Eventually(async () => { await chats.RefreshChatAsync(chat.Id); return (await chats.GetChatAsync(chat.Id)).UnreadMessageCount == 0; });
+            await Server.Eventually(async () => { await chats.RefreshChatAsync(chat.Id); return (await chats.GetChatAsync(chat.Id)).UnreadMessageCount == 0; });
         }
 
         private static async Task<string> CreateGroupAsync(IGroupService groups, string name, Accessibility accessibility)
@@ -77,7 +71,7 @@ namespace Tests
             await groups.CreateGroupAsync("Eine Gruppe", accessibility: accessibility, contentVisibility: ContentVisibility.Anyone,
                 visibility: Visibility.Anyone, includedGeoAreaIds: new() { Eppenbrunn }, mainGeoAreaId: Eppenbrunn, name: name, shortName: name);
             GroupModel created = null;
-            await Eventually(async () => (created = (await groups.GetGroupsAsync(GroupType.ALL)).FirstOrDefault(g => g.Name == name)) != null);
+            await Server.Eventually(async () => (created = (await groups.GetGroupsAsync(GroupType.ALL)).FirstOrDefault(g => g.Name == name)) != null);
             Assert.Equal(MembershipStatus.Approved, created.MembershipStatus);
             return created.Id;
         }
@@ -95,14 +89,14 @@ namespace Tests
             Assert.Contains(await groups.GetGroupsAsync(GroupType.ALL), g => g.Id == open && g.MembershipStatus == MembershipStatus.NotMember);
             await groups.JoinGroupAsync(open, null);
             await groups.JoinGroupAsync(closed, "Ich singe Alt.");
-            await Eventually(async () => (await groups.GetGroupAsync(open)).MembershipStatus == MembershipStatus.Approved
+            await Server.Eventually(async () => (await groups.GetGroupAsync(open)).MembershipStatus == MembershipStatus.Approved
                 && (await groups.GetGroupAsync(closed)).MembershipStatus == MembershipStatus.Pending);
             Assert.Equal(new[] { admin.Id, member.Id }, (await groups.FetchGroupMembersPageAsync(open, 0)).Members.Select(m => m.Id));
             Assert.Equal(new[] { admin.Id }, (await groups.FetchGroupMembersPageAsync(closed, 0)).Members.Select(m => m.Id));
             Assert.Equal(new[] { admin.Id }, (await groups.FetchGroupAdminsAsync(open)).Admins.Select(a => a.Id));
 
             await groups.LeaveGroupAsync(open);
-            await Eventually(async () => (await groups.GetGroupAsync(open)).MembershipStatus == MembershipStatus.NotMember);
+            await Server.Eventually(async () => (await groups.GetGroupAsync(open)).MembershipStatus == MembershipStatus.NotMember);
             Assert.Equal(new[] { admin.Id }, (await groups.FetchGroupMembersPageAsync(open, 0)).Members.Select(m => m.Id));
         }
 

@@ -47,7 +47,7 @@ namespace Tests
         private static async Task ShowMyPostsAsync()
         {
             await MainLoop.InvokeAsync(() => PopupNavigation.Instance.PopAllAsync(false));
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new MyPost()));
+            await Phone.ShowAsync(() => new MyPost());
             await Screen.Current.WaitFor("=== Ich ===");
         }
 

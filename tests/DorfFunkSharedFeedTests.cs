@@ -38,7 +38,7 @@ namespace Tests
         private static async Task ShowAsync(Func<Page> page)
         {
             await Phone.StartAppAsync();
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
+            await Phone.ShowAsync(page);
         }
 
         /// <summary>Shows a start page and the popup over it, as the app pushes its popups.</summary>

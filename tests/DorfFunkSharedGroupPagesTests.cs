@@ -37,8 +37,6 @@ namespace Tests
             IoC.Startup();
         }
 
-        private static async Task ShowAsync(Func<Page> page) => await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
-
         /// <summary>Taps again, as a person does, while the page is not yet ready for the tap
         /// (its button enabled or its handler attached a moment after it shows; taps debounced).</summary>
         private static async Task TapUntilAsync(string text, string then)
@@ -58,7 +56,7 @@ namespace Tests
         {
             await Phone.ShowAsync(new ContentPage { Title = "Start" });
             await Screen.Current.WaitFor("=== Start ===");
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new Tabs(new List<Page> { new NavigationPage(page()) })));
+            await Phone.ShowAsync(() => new Tabs(new List<Page> { new NavigationPage(page()) }));
         }
 
         /// <summary>A GroupsPage hears of created groups for its life, as the app's one page does; those of
@@ -92,7 +90,7 @@ namespace Tests
             await GeoAreaService.Instance.FetchGeoAreasAsync(new List<string> { Eppenbrunn }); // the home area, as the onboarding keeps it
             var name = "Wanderfreunde " + Guid.NewGuid().ToString("N").Substring(0, 6);
             ForgetEarlierGroupsPages();
-            await ShowAsync(() => new GroupsPage());
+            await Phone.ShowAsync(() => new GroupsPage());
             await Phone.TapAsync("ic_plus.png");
             await Phone.TapAsync("Gruppenname");
             await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor")} {name}");
@@ -117,7 +115,7 @@ namespace Tests
             // Another person finds the open group among the suggestions and joins it from its feed.
             await Server.SignUpAsync(firstName: "Wanderer");
             await IoC.Resolve<IGroupService>().RefreshGroupsAsync(); // the groups as this person sees them, as the app's start fetches them
-            await ShowAsync(() => new GroupsPage());
+            await Phone.ShowAsync(() => new GroupsPage());
             await Screen.Current.WaitFor("GRUPPEN IN DEINER REICHWEITE");
             await TapUntilAsync("[row] WA | " + name, "GroupPostMoreButtonID");
             await Phone.TapAsync("GroupPostMoreButtonID");

@@ -52,12 +52,6 @@ namespace Tests
             return PlatformComponentsSettings.PersonId;
         }
 
-        private static async Task Eventually(Func<Task<bool>> condition)
-        {
-            for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
-            Assert.True(await condition());
-        }
-
         /// <summary>
         /// Whether the person has read the chat up to its last message, as the open ChatPage marks it
         /// (in the background, through the event queue): it must be done before the next test's
@@ -103,7 +97,7 @@ namespace Tests
             await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
             await Phone.TapAsync("btn_feed_notliked");
             await Screen.Current.WaitFor("[tap] btn_feed_liked");
-            await Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);
+            await Server.Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);
         }
 
         [Fact]
@@ -141,7 +135,7 @@ namespace Tests
             await Phone.TapAsync("[button] Senden");
             await Screen.Current.WaitFor("[row] Bis morgen!");
             var chats = IoC.Resolve<IChatService>();
-            await Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(c => c.LastMessage?.Text == "Bis morgen!" && IsRead(c)); });
+            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(c => c.LastMessage?.Text == "Bis morgen!" && IsRead(c)); });
         }
 
         [Fact]
@@ -154,7 +148,7 @@ namespace Tests
             var chats = IoC.Resolve<IChatService>();
             await chats.AddMessageRegardingPostAsync(post, "Ich habe eine.");
             var chat = await chats.GetChatForPostAsync(post);
-            await Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 1);
+            await Server.Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 1);
             var message = (await chats.GetMessagesAsync(chat.Id)).Single(m => !m.IsSending).Id;
             Assert.True(AuthManager.Instance.LoginEmailPassword(authorEmail, Server.Password, null));
             await PersonService.Instance.FetchOwnPersonDataAsync();
@@ -169,7 +163,7 @@ namespace Tests
             await Phone.TapAsync("[tap] Fragende Muster. hat dir privat gefunkt: | \"Ich habe eine.\"");
             await Screen.Current.WaitFor("=== (ChatPage) ===");
             await Screen.Current.WaitFor("[row] Ich habe eine.");
-            await Eventually(async () => IsRead(await chats.GetChatAsync(chat.Id)));
+            await Server.Eventually(async () => IsRead(await chats.GetChatAsync(chat.Id)));
         }
     }
 }

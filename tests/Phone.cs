@@ -62,6 +62,9 @@ namespace Tests
             });
         }
 
+        /// <summary>Makes the page on the main loop, then shows it as <see cref="ShowAsync(Page)"/> does.</summary>
+        public static async Task ShowAsync(Func<Page> page) => await ShowAsync(await MainLoop.InvokeAsync(page));
+
         /// <summary>Shows the page as the app's main page, on the main loop; first dismisses, as a
         /// person would, a dialog, the browser or a popup that an earlier test's pages left open.</summary>
         public static async Task ShowAsync(Page page)

@@ -58,6 +58,13 @@ namespace Tests
             return email;
         }
 
+        /// <summary>Waits up to ten seconds until the condition holds, then asserts it.</summary>
+        public static async Task Eventually(Func<Task<bool>> condition)
+        {
+            for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
+            Assert.True(await condition());
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -140,7 +140,7 @@ namespace Tests
             var photo = Path.GetTempFileName();
             File.WriteAllBytes(photo, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             var regInfo = new RegistrationInformation { FirstName = "Berta", LastName = "Muster", Picture = new MediaFile(photo, () => File.OpenRead(photo)) };
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true))));
+            await Phone.ShowAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true)));
 
             await TapHomeAreaButtonAsync();
             await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");

@@ -68,7 +68,7 @@ namespace Tests
         {
             await Phone.StartAsync();
             await AddResourcesAsync();
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
+            await Phone.ShowAsync(page);
         }
 
         /// <summary>Shows a start page with the resources the pages look up, and the popup over it.</summary>

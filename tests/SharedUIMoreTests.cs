@@ -54,12 +54,10 @@ namespace Tests
             await Server.SignUpAsync();
             // As the app's start does; the table fetches them again on appearing, then with the same rows.
             await LegalService.Instance.FetchLegalTextsAsync();
-            await ShowAsync(() => new MoreTableViewContentPage());
+            await Phone.ShowAsync(() => new MoreTableViewContentPage());
             await Screen.Current.WaitFor("[row] Abmelden");
             return PersonService.Instance.GetOwnPersonFromDB().Id;
         }
-
-        private static async Task ShowAsync(Func<Page> page) => await Phone.ShowAsync(await MainLoop.InvokeAsync(page));
 
         private static async Task OpenAsync(string row, string title)
         {
@@ -113,7 +111,7 @@ namespace Tests
             await StartAsync();
             await Server.SignUpAsync();
             await LegalService.Instance.FetchLegalTextsAsync();
-            await ShowAsync(() => new MoreTableViewPage());
+            await Phone.ShowAsync(() => new MoreTableViewPage());
 
             await OpenAsync("Nutzungsbedingungen", "Nutzungsbedingungen");
             await Screen.Current.WaitFor("[web] Nutzungsbedingungen Version 3");
@@ -183,7 +181,7 @@ namespace Tests
         public async Task TurningOnAFeatureOverridesItLocally()
         {
             await StartAsync();
-            await ShowAsync(() => new FeatureManagementPage());
+            await Phone.ShowAsync(() => new FeatureManagementPage());
             try
             {
                 Assert.False(FeatureManager.IsFeatureEnabled(SharedFeature.LieferBar));
@@ -202,7 +200,7 @@ namespace Tests
         {
             await StartAsync();
             await Server.SignUpAsync();
-            await ShowAsync(() => new Contact());
+            await Phone.ShowAsync(() => new Contact());
 
             await Screen.Current.WaitFor("Sabine Hilfreich");
         }

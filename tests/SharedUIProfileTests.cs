@@ -148,7 +148,7 @@ namespace Tests
             await StartAsync();
             await SignUpWithTwentyPointsAsync();
 
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new AccountBalance()));
+            await Phone.ShowAsync(() => new AccountBalance());
 
             await Screen.Current.WaitFor("Willkommen bei DorfFunk | +10 DT");
             Assert.Contains(Screen.Current.Lines, line => line.EndsWith(". 20"));
@@ -160,7 +160,7 @@ namespace Tests
             await StartAsync();
             await SignUpWithTwentyPointsAsync();
 
-            await Phone.ShowAsync(await MainLoop.InvokeAsync(() => new AchievementPage()));
+            await Phone.ShowAsync(() => new AchievementPage());
 
             await Screen.Current.WaitFor("[row] Dorfkenner | Sammle 100 Punkte");
             await Phone.TapAsync("[row] Angekommen | 20 Punkte");
