@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace Tests
+{
+    /// <summary>
+    /// The host run as the start command runs it, in a process of its own against the tests'
+    /// server, with a data folder of its own: the app's start sets up the platform for good,
+    /// which the other tests' phone must not share. A test reads its text screen and types.
+    /// </summary>
+    public sealed class Host : IDisposable
+    {
+        private readonly StringBuilder _screen = new StringBuilder();
+        private readonly Process _process;
+        private int _seen;
+
+        public Host()
+        {
+            var baseUrl = Server.BaseUrl + "/";
+            var configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
+            var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+            var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(root, "host/bin", configuration, "net10.0/host.dll")}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            start.Environment["DORFFUNK_BASE_URL"] = baseUrl;
+            start.Environment["DORFFUNK_AUTH0_BASE_URL"] = Server.Configuration.Auth0BaseUrl;
+            start.Environment["DORFFUNK_AUTH0_AUDIENCE"] = baseUrl;
+            start.Environment["DORFFUNK_DATA"] = Path.Combine(Path.GetTempPath(), "dorffunk-host-" + Guid.NewGuid().ToString("N"));
+            _process = Process.Start(start);
+            _process.OutputDataReceived += (sender, e) => { lock (_screen) _screen.AppendLine(e.Data); };
+            _process.BeginOutputReadLine();
+            _process.BeginErrorReadLine();
+        }
+
+        /// <summary>The number of the line holding the text, once it is printed after what was seen before.</summary>
+        public async Task<string> Line(string text)
+        {
+            for (var i = 0; i < 300; i++)
+            {
+                lock (_screen)
+                {
+                    var shown = _screen.ToString();
+                    var at = shown.IndexOf(text, _seen, StringComparison.Ordinal);
+                    if (at >= 0)
+                    {
+                        var lineStart = shown.LastIndexOf('\n', at) + 1;
+                        _seen = at;
+                        var dot = shown.IndexOf('.', lineStart);
+                        return dot > lineStart && dot < at ? shown.Substring(lineStart, dot - lineStart) : "";
+                    }
+                }
+                await Task.Delay(100);
+            }
+            lock (_screen) throw new Xunit.Sdk.XunitException($"'{text}' is not on the screen:\n{_screen}");
+        }
+
+        /// <summary>Types a line, as a person does at the terminal.</summary>
+        public void Type(string line) => _process.StandardInput.WriteLine(line);
+
+        /// <summary>Taps the line holding the text.</summary>
+        public async Task Tap(string text) => Type("tap " + await Line(text));
+
+        /// <summary>Types the value into the entry on the line holding the text.</summary>
+        public async Task Type(string text, string value) => Type("type " + await Line(text) + " " + value);
+
+        /// <summary>
+        /// From the start, a person with an account (by default a new one) goes through the
+        /// onboarding and signs in through the hosted login to the feed.
+        /// </summary>
+        public async Task<string> SignInAsync(string email = null)
+        {
+            email ??= await Server.SignUpAsync();
+            await Line("=== (CheckVersionPage) ===");
+            await Line("=== (OnboardingContentPage) ===");
+            await Tap("[button] Los geht's!");
+            await Tap("[button] Anmelden / Registrieren");
+            await Type("[entry email]", email);
+            await Type("[entry password]", Server.Password);
+            await Tap("[button] Log in");
+            // The home area and the areas around it, as the person chose them before.
+            await Line("=== Heimatgemeinde ===");
+            await Tap("[tap] Weiter");
+            await Tap("[tap] Los geht's");
+            await Line("[tab] Feed *");
+            return email;
+        }
+
+        public void Dispose()
+        {
+            _process.Kill(true);
+            _process.Dispose();
+        }
+    }
+}
