@@ -4,7 +4,10 @@
 // comment is held between the caller and the author, found by asking this server's own
 // /grapevine/post/{id} or /grapevine/comment/{id} with the caller's token. Organisations and
 // conveniences are seeded below. Groups with accessibility APPROVAL_REQUIRED keep a join as a
-// pending request (part 008 calls no path to accept or deny it). Handlers that answer a Task take a
+// pending request until an admin accepts it (part 008 calls no path for that: the platform's admins
+// accept outside the app, here through POST /grapevine/event/groupPendingJoinAcceptRequest
+// {groupId, personIdToAccept}, the path of 008's ClientGroupPendingJoinAcceptRequest). A group's
+// posts are GrapevineEndpoints'; the group paths hand it the group ids. Handlers that answer a Task take a
 // CancellationToken too, so they are not taken as a RequestDelegate whose IResult would go unwritten.
 using System;
 using System.Collections.Generic;
@@ -268,15 +271,25 @@ namespace Backend
                     return Results.Json(c.Groups.Values.Where(g => !g.Deleted && (g.Visibility != "MEMBERS" || g.Members.Contains(me) || g.Pending.ContainsKey(me)))
                         .OrderBy(g => g.Name).Select(g => GroupFor(g, me)).ToList());
             });
-            // Posts of groups live with the posts; this file holds none, so the pages are empty.
+            // Posts of groups live with the posts (GrapevineEndpoints.GroupPosts); a group whose content only
+            // its members see shows others an empty page.
             object EmptyPage(HttpContext ctx) => new
             {
                 id = Guid.NewGuid().ToString(), content = new object[0], first = true, last = true, number = 0, numberOfElements = 0,
                 size = int.TryParse(ctx.Request.Query["size"], out var size) ? size : 20, totalElements = 0L, totalPages = 0
             };
-            app.MapGet("/grapevine/group/post", (HttpContext ctx) => Me(ctx) == null ? Program.NoPerson(ctx) : Results.Json(EmptyPage(ctx)));
+            app.MapGet("/grapevine/group/post", (HttpContext ctx) =>
+            {
+                var me = Me(ctx);
+                if (me == null) return Program.NoPerson(ctx);
+                List<string> ids;
+                lock (c.Lock) ids = c.Groups.Values.Where(g => !g.Deleted && g.Members.Contains(me)).Select(g => g.Id).ToList();
+                return GrapevineEndpoints.GroupPosts(ctx, ids);
+            });
             app.MapGet("/grapevine/group/{groupId}", (HttpContext ctx, string groupId) => OnGroup(ctx, groupId, false, (g, me) => Results.Json(GroupFor(g, me))));
-            app.MapGet("/grapevine/group/{groupId}/post", (HttpContext ctx, string groupId) => OnGroup(ctx, groupId, false, (g, me) => Results.Json(EmptyPage(ctx))));
+            app.MapGet("/grapevine/group/{groupId}/post", (HttpContext ctx, string groupId) =>
+                OnGroup(ctx, groupId, false, (g, me) => g.ContentVisibility == "MEMBERS" && !g.Members.Contains(me) ? Results.Json(EmptyPage(ctx)) : null)
+                ?? GrapevineEndpoints.GroupPosts(ctx, new List<string> { groupId }));
             app.MapGet("/grapevine/group/{groupId}/admin", (HttpContext ctx, string groupId) =>
                 OnGroup(ctx, groupId, false, (g, me) => Results.Json(PersonList(g.Members.Where(g.Admins.Contains)))));
             app.MapGet("/grapevine/group/{groupId}/member", (HttpContext ctx, string groupId, int? page, int? size) => OnGroup(ctx, groupId, false, (g, me) =>
@@ -315,6 +328,14 @@ namespace Backend
                     else g.Members.Add(me);
                 }
                 return Results.Json(new { group = GroupFor(g, me) });
+            }));
+            app.MapPost("/grapevine/event/groupPendingJoinAcceptRequest", (HttpContext ctx, CancellationToken _) => OnGroupEvent(ctx, true, (g, me, b) =>
+            {
+                var person = Str(b, "personIdToAccept");
+                if (person == null || !g.Pending.Remove(person))
+                    return Program.NotFound(ctx, "GroupMembershipNotFoundException", "No pending request of " + person);
+                g.Members.Add(person);
+                return Results.Json(new { groupId = g.Id, personIdAccepted = person });
             }));
             app.MapPost("/grapevine/event/groupLeaveRequest", (HttpContext ctx, CancellationToken _) => OnGroupEvent(ctx, false, (g, me, b) =>
             {

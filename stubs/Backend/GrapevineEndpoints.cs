@@ -55,6 +55,8 @@ namespace Backend
         public static readonly Dictionary<string, List<(string PersonId, long Overview, long Detail)>> Views =
             new Dictionary<string, List<(string, long, long)>>();
         private const long TempLifetime = 24 * 3600 * 1000;
+        /// <summary>The page of the caller's visible posts in the given groups (CommunicationEndpoints knows the groups).</summary>
+        public static Func<HttpContext, List<string>, IResult> GroupPosts;
 
         private static readonly (string Id, string DisplayName, string ShortName)[] SuggestionCategories =
         {
@@ -322,6 +324,14 @@ namespace Backend
                     && (from == null || Activity(x) >= from) && (to == null || x.Created <= to));
                 return Page(ctx, Sorted(posts, sort), p.Person.Id, Int(ctx, "page", 0), Int(ctx, "size", 15), type, "FEED");
             }));
+            GroupPosts = (ctx, groupIds) => As(ctx, p =>
+            {
+                string type = ctx.Request.Query["postType"];
+                long? from = Long(ctx, "startTime"), to = Long(ctx, "endTime");
+                var posts = Visible(p).Where(x => x.GroupId != null && groupIds.Contains(x.GroupId) && (string.IsNullOrEmpty(type) || x.Type == type)
+                    && (from == null || Activity(x) >= from) && (to == null || x.Created <= to));
+                return Page(ctx, Sorted(posts, ctx.Request.Query["sortType"]), p.Person.Id, Int(ctx, "page", 0), Int(ctx, "size", 15), type, "FEED");
+            });
             IResult AppVariantFeed(HttpContext ctx, PersonData p, long? from, long? to)
             {
                 string type = ctx.Request.Query["type"];
