@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
 using de.bravavex.vellania.dd.SharedUI.More;
 using DorfFunkShared.Shared.UI.CheckVersion;
+using DorfFunkShared.Shared.UI.Conveniences;
 using DorfFunkShared.Shared.UI.Groups;
 using DorfFunkShared.Shared.UI.Onboarding;
+using DorfFunkShared.Shared.UI.Organizations;
 using DorfFunkShared.UI;
 using DorfFunkShared.UI.Post;
 using DorfFunkShared.UI.ScrollFilterBar;
@@ -91,7 +93,13 @@ namespace DorfFunkShared.Shared
                 Tab(new FilterBarPage()),
                 Tab(new MyPost()),
                 Tab(new GroupsPage(), "Gruppen"),
-                Tab(new MoreTableViewContentPage(), "Mehr")
+                // The More page's app section holds the app's own entries: the organisations and the
+                // conveniences, whose details Tabs opens.
+                Tab(new MoreTableViewContentPage(appSpecificEntries: new List<MorePageItem>
+                {
+                    new MorePageItem("ORGANIZATIONS", "AppSection", "Vereine", () => new OrganizationListPage()),
+                    new MorePageItem("CONVENIENCES", "AppSection", "Dienste in deiner Umgebung", () => new ConvenienceListPage(true))
+                }), "Mehr")
             }));
         }
 
