@@ -1,0 +1,152 @@
+using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Person;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Groups, organisations and conveniences, flagging and blocking, from the host's start; the
+    /// other persons act through the server, signed in in the test process.
+    /// </summary>
+    [Collection("Server")]
+    public class HostGroupsAndOrganisationsTests
+    {
+        /// <summary>Posts the body to the server as the person signed in in the test process.</summary>
+        private static async Task<JsonElement> PostAsync(string path, object body)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", AuthManager.AccessToken);
+            var answer = await http.PostAsync(Server.BaseUrl + path, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"));
+            return JsonDocument.Parse(await answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync()).RootElement;
+        }
+
+        private static async Task<string> CreateGroupAsync(string name, string accessibility) =>
+            (await PostAsync("/grapevine/event/groupCreateRequest", new
+            {
+                name, shortName = name.Substring(0, 2).ToUpperInvariant(), groupAccessibility = accessibility,
+                groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011"
+            })).GetProperty("createdGroup").GetProperty("id").GetString();
+
+        [Fact]
+        public async Task APersonJoinsAnOpenGroupAndOneOnRequestSeesFeedAndMembersLeavesAndCreatesOne()
+        {
+            var anna = await Server.SignUpAsync();
+            var annaId = PersonService.Instance.GetOwnPersonFromDB().Id;
+            await Server.SignUpAsync(firstName: "Berta");
+            var tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            var open = await CreateGroupAsync("lauftreff " + tag, "PUBLIC");
+            var closed = await CreateGroupAsync("chor " + tag, "APPROVAL_REQUIRED");
+            await PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = open, text = "Laufen am Sonntag " + tag });
+            using var host = new Host();
+            await host.SignInAsync(anna);
+
+            // The open group from the suggestions: its feed, joined, its members, left. The header's
+            // buttons stand above the lists, so they are tapped by their fixed lines, as a person
+            // reads them off the screen (group feed: 2 title, 4 more; members: 2 Fertig; group creation's
+            // steps: 3 right; groups: 2 plus).
+            await host.Tap("[tab] Gruppen");
+            await host.Tap("[tap] Vorschläge");
+            await host.Line("| lauftreff " + tag);
+            await Task.Delay(2000); // the list takes taps a moment after it shows
+            await host.Tap("| lauftreff " + tag);
+            await host.Line("Laufen am Sonntag " + tag);
+            host.Type("tap 4");
+            await host.Line("Gruppe beitreten");
+            host.Type("Gruppe beitreten");
+            await host.Line("lauftreff " + tag + " | 2 Mitglieder");
+            host.Type("tap 2");
+            await host.Line("[row] Berta Muster | Admin");
+            await host.Line("[row] Anna Muster");
+            host.Type("tap 2"); // Fertig
+            await host.Line("=== (GroupFeedPage) ===");
+            host.Type("tap 4");
+            await host.Line("Gruppe verlassen");
+            host.Type("Gruppe verlassen");
+            await host.Line("=== alert: Gruppe verlassen ===");
+            host.Type("Ja");
+
+            // The group on request: asked for, waiting, accepted by its admin, then among the person's groups.
+            await host.Line("-- GRUPPEN IN DEINER REICHWEITE");
+            await host.Tap("| chor " + tag);
+            await host.Line("=== alert: Zugang anfragen? ===");
+            host.Type("Anfragen");
+            await host.Type("[editor", "Ich singe Alt");
+            await host.Tap("[tap] Senden");
+            await host.Tap("[tap] Meine Gruppen");
+            await host.Line("-- WARTET AUF FREISCHALTUNG");
+            await host.Line("| chor " + tag);
+            await PostAsync("/grapevine/event/groupPendingJoinAcceptRequest", new { groupId = closed, personIdToAccept = annaId });
+            await host.Tap("[tap] Vorschläge");
+            await host.Tap("[tap] Meine Gruppen");
+            await host.Line("-- MEINE GRUPPEN");
+            await host.Line("| chor " + tag);
+
+            // A group of the person's own, reaching the home area and the areas around it.
+            host.Type("tap 2");
+            await host.Tap("[tap] Gruppenname");
+            await host.Type("[editor", "Wanderfreunde " + tag);
+            await host.Tap("[tap] Fertig");
+            await Task.Delay(2000); // the page's taps on its rows are debounced for two seconds after it opens
+            await host.Tap("[tap] Reichweite | Bitte auswählen");
+            await host.Line("[tap] Eppenbrunn");
+            await Task.Delay(1500); // its button is enabled once the home area is set
+            host.Type("tap 3");
+            await host.Line("Reichweite der Gruppe");
+            host.Type("tap 3");
+            await host.Tap("[tap] Erstellen");
+            await host.Line("| Wanderfreunde " + tag + " | Trulben; Hilst; Eppenbrunn");
+        }
+
+        [Fact]
+        public async Task APersonFlagsAPostBlocksItsAuthorAndOpensOrganisationsAndConveniences()
+        {
+            var anna = await Server.SignUpAsync();
+            await Server.SignUpAsync(firstName: "Otto");
+            await PostAsync("/grapevine/event/gossipCreateRequest", new { text = "Rasenmäher zu verschenken" });
+            using var host = new Host();
+            await host.SignInAsync(anna);
+
+            // The feed once its post has taken the place of "Noch herrscht Funkstille" (line 9, under
+            // the filter buttons); on the post's page the more button is the header's line 4.
+            await host.Line("Sag's uns\n9. [row]");
+            await host.Tap("Rasenmäher zu verschenken");
+            await host.Tap("[button] ic_more.png");
+            await host.Line("Melden");
+            host.Type("Melden");
+            await host.Type("[editor", "Werbung");
+            await host.Tap("[tap] Senden");
+            await host.Line("=== alert: Vielen Dank für deine Hilfe! ===");
+            host.Type("Alles klar");
+            await host.Line("Dieser Funk wurde von dir gemeldet.");
+            host.Type("tap 4");
+            await host.Line("Funker*in blockieren");
+            host.Type("Funker*in blockieren");
+            await host.Line("=== alert: Otto Muster blockieren? ===");
+            host.Type("Blockieren");
+            await host.Line("Funks dieser Person werden blockiert.");
+            host.Type("back");
+
+            // The More tab asks first for the legal texts this person has not yet accepted.
+            await host.Tap("[tab] Mehr");
+            await host.Tap("[tap] Zustimmen");
+            await host.Line("=== alert: Bedingungen zustimmen ===");
+            host.Type("Zustimmen");
+            await host.Tap("[row] Vereine");
+            await host.Tap("[row] Freiwillige Feuerwehr Eppenbrunn");
+            await host.Line("=== (OrganizationDetailPage) ===");
+            await host.Line("[tap] Hauptstraße 12 66957 Eppenbrunn");
+            host.Type("back");
+            await host.Line("=== Vereine ===");
+            host.Type("back");
+            await host.Tap("[row] Dienste in deiner Umgebung");
+            await host.Tap("[row] Bürgerbus");
+            await host.Line("Der Bürgerbus fährt dienstags und freitags nach Pirmasens.");
+        }
+    }
+}
