@@ -49,7 +49,7 @@ namespace Tests
             // The open group from the suggestions: its feed, joined, its members, left. The header's
             // buttons stand above the lists, so they are tapped by their fixed lines, as a person
             // reads them off the screen (group feed: 2 title, 4 more; members: 2 Fertig; group creation's
-            // steps: 3 right; groups: 2 plus).
+            // steps: 3 right; groups: 2 plus, 3 and 4 its lists).
             await host.Tap("[tab] Gruppen");
             await host.Tap("[tap] Vorschläge");
             await host.Line("| lauftreff " + tag);
@@ -82,8 +82,10 @@ namespace Tests
             await host.Line("-- WARTET AUF FREISCHALTUNG");
             await host.Line("| chor " + tag);
             await PostAsync("/grapevine/event/groupPendingJoinAcceptRequest", new { groupId = closed, personIdToAccept = annaId });
-            await host.Tap("[tap] Vorschläge");
-            await host.Tap("[tap] Meine Gruppen");
+            await Task.Delay(2000); // a list refreshes on showing at most once in two seconds
+            host.Type("tap 4"); // Vorschläge
+            await host.Line("-- GRUPPEN IN DEINER REICHWEITE");
+            host.Type("tap 3"); // Meine Gruppen
             await host.Line("-- MEINE GRUPPEN");
             await host.Line("| chor " + tag);
 
