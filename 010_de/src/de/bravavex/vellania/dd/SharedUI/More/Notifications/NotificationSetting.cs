@@ -52,9 +52,9 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
         };
 
         /// <summary>
-        /// Must be set before the page refreshes; a null value makes RefreshTableView throw.
+        /// The icon of each push category by its id, as the app sets it; none until then.
         /// </summary>
-        public static Dictionary<string, string> Icons { get; set; }
+        public static Dictionary<string, string> Icons { get; set; } = new Dictionary<string, string>();
 
         private List<ClientPushCategoryUserSetting> postSettings = new List<ClientPushCategoryUserSetting>();
         private List<ClientPushCategoryUserSetting> otherSettings = new List<ClientPushCategoryUserSetting>();
