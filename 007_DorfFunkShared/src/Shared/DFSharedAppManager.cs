@@ -21,8 +21,14 @@ namespace DorfFunkShared.Shared
             get { return _instance ?? (_instance = new DFSharedAppManager()); }
         }
 
+        /// <summary>
+        /// A person who logs in is registered for push notifications, and unregistered before
+        /// logging out, while the sign-in still names them.
+        /// </summary>
         private DFSharedAppManager()
         {
+            RENLAVO.PlatformComponents.Authentication.AuthManager.Instance.LoggedIn += (sender, e) => RegisterForNotificationsEventHandler?.Invoke(this, EventArgs.Empty);
+            RENLAVO.PlatformComponents.Authentication.AuthManager.Instance.BeforeLogout += (sender, e) => UnregisterFromNotificationsEventHandler?.Invoke(this, EventArgs.Empty);
         }
 
         public event EventHandler RegisterForNotificationsEventHandler;
