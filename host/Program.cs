@@ -28,6 +28,11 @@ namespace Host
             activity.PerformCreate(null);
             activity.PerformStart();
             activity.PerformResume();
+
+            // Google Play services' part: Firebase gives the device its token and delivers the push
+            // messages sent to it, here from the FCM stand-in beside the app's server.
+            var server = Environment.GetEnvironmentVariable("DORFFUNK_BASE_URL");
+            if (server != null) Firebase.Messaging.FirebaseMessaging.Start(server, typeof(MainActivity).Assembly);
             return activity;
         }
     }

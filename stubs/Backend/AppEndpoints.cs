@@ -1,4 +1,5 @@
-// Stand-in for the platform's REST API: features, onboarding status, version check and push settings.
+// Stand-in for the platform's REST API: features, onboarding status, version check and push settings;
+// and FCM's side: the push messages sent to a device token, fetched by the phone (stubs/Firebase).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,6 +89,11 @@ namespace Backend
                     p?.PushEndpoints.Remove(platform + ":" + token);
                     return Results.Json(new { });
                 }
+            });
+            // The FCM stand-in's own: the messages sent to a device's token since it last asked.
+            app.MapGet("/fcm/{token}", (string token) =>
+            {
+                lock (s.Lock) { s.PushSent.Remove(token, out var sent); return Results.Json(sent ?? new List<Dictionary<string, string>>()); }
             });
             app.MapGet("/push/categorySettings", (HttpContext ctx) =>
             {

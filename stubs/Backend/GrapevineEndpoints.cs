@@ -3,7 +3,8 @@
 // area, own, own activity, time window, search), comments, likes, flags, happening participation,
 // suggestion categories and withdrawal, post views and documents (temporary uploads, attached to
 // posts and comments). Kept in memory here, under this file's own lock; State is only read (the
-// caller's person, selected geo areas, temporary media) and its score ledger booked (POST_CREATED).
+// caller's person, selected geo areas, temporary media), its score ledger booked (POST_CREATED) and
+// a push sent to a post's author when another person comments on it.
 // News items come from the platform's news sources, not the app: POST /grapevine/newsItem stands
 // for such a source publishing one ({text, geoAreaId, url, authorName, siteName}).
 using System;
@@ -372,6 +373,8 @@ namespace Backend
                     Comments[c.Id] = c;
                     post.LastComment = now;
                     s.Credit(p, "COMMENT_CREATED");
+                    if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author))
+                        s.Push(author, "b2000000-0000-4000-8000-000000000002", "ClientCommentOnPostEvent", new { postId, commentId = c.Id }, $"{p.Person.FirstName} {p.Person.LastName} hat deinen Beitrag kommentiert: {c.Text}");
                     return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(c, p.Person.Id) });
                 });
             });

@@ -1,6 +1,15 @@
 // Stand-in for Firebase's instance id and messaging: the token is handed in by whoever plays
 // Firebase's part (the host or a test), and a message is delivered by calling the service.
+// FirebaseMessaging.Start plays Firebase on the phone for the host: it gives the device a token
+// and hands the messages sent to that token (kept by the FCM stand-in in stubs/Backend) to the
+// app's services, as Google Play services do.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Text.Json;
+using System.Threading.Tasks;
 
 namespace Firebase.Iid
 {
@@ -33,5 +42,36 @@ namespace Firebase.Messaging
     public class FirebaseMessagingService : Android.App.Service
     {
         public virtual void OnMessageReceived(RemoteMessage message) { }
+    }
+
+    public static class FirebaseMessaging
+    {
+        /// <summary>
+        /// Gives the device a token (the app's instance id service hears of it) and from then on
+        /// fetches the messages the FCM stand-in at <paramref name="server"/> keeps for it, each
+        /// second, handing each to the app's messaging service off the main thread, as Firebase does.
+        /// </summary>
+        public static void Start(string server, Assembly app)
+        {
+            T Service<T>() => app.GetTypes().Where(t => typeof(T).IsAssignableFrom(t)).Select(t => (T)Activator.CreateInstance(t, true)).FirstOrDefault();
+            var token = Iid.FirebaseInstanceId.Instance.Token = Guid.NewGuid().ToString("N");
+            Service<Iid.FirebaseInstanceIdService>()?.OnTokenRefresh();
+            var messaging = Service<FirebaseMessagingService>();
+            if (messaging == null) return;
+            Task.Run(async () =>
+            {
+                using var http = new HttpClient();
+                while (true)
+                {
+                    try
+                    {
+                        var sent = JsonSerializer.Deserialize<List<Dictionary<string, string>>>(await http.GetStringAsync(server.TrimEnd('/') + "/fcm/" + token));
+                        foreach (var data in sent) messaging.OnMessageReceived(new RemoteMessage(data));
+                    }
+                    catch (HttpRequestException) { }
+                    await Task.Delay(1000);
+                }
+            });
+        }
     }
 }
