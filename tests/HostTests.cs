@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -18,21 +16,6 @@ namespace Tests
         {
             using var host = new Host();
             await host.SignInAsync();
-        }
-
-        [Fact]
-        public void APushMessageBecomesANotification()
-        {
-            new DorfFunk.Droid.Push.FcmMessagingService().OnMessageReceived(new Firebase.Messaging.RemoteMessage(new Dictionary<string, string>
-            {
-                ["eventName"] = "ClientScoreChangedEvent",
-                ["event"] = "{}",
-                ["message"] = "Du hast 10 DigiTaler bekommen"
-            }));
-
-            var notification = Android.App.NotificationManager.Current.Posted.Values.Last();
-            Assert.Equal("DorfFunk", notification.Title);
-            Assert.Equal("Du hast 10 DigiTaler bekommen", notification.Text);
         }
     }
 }

@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using DorfFunkShared.Services;
+using IO.Swagger.Model;
+using RENLAVO.PlatformComponents.Authentication;
+using SkiaSharp;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// From the host's start: the "Mehr" tab's pages, and a push message from the server reaching
+    /// the running app as a notification that opens the post.
+    /// </summary>
+    [Collection("Server")]
+    public class HostMoreAndPushTests
+    {
+        /// <summary>The person agrees to the legal texts the app asks for once it has fetched them.</summary>
+        private static async Task AgreeAsync(Host host)
+        {
+            await host.Line("=== (UpdatedLegalTextsPopupPage) ===");
+            await host.Tap("[tap] Zustimmen");
+            await host.Line("=== alert: Bedingungen zustimmen ===");
+            host.Type("Zustimmen");
+        }
+
+        private static async Task<string> GetAsync(string token, string path)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return await http.GetStringAsync(Server.BaseUrl + path);
+        }
+
+        /// <summary>
+        /// In "Mehr" the person gives the profile an address and a photo from the gallery (both
+        /// reach the server), opens the notification settings and the terms of use, and logs out.
+        /// </summary>
+        [Fact]
+        public async Task MoreChangesTheProfilesAddressAndPhotoShowsNotificationsAndTermsAndLogsOut()
+        {
+            var email = await Server.SignUpAsync();
+            var token = AuthManager.AccessToken;
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bitmap = new SKBitmap(64, 48))
+            using (var image = SKImage.FromBitmap(bitmap))
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            using var host = new Host();
+            await host.SignInAsync(email);
+
+            await host.Tap("[tab] Mehr");
+            await AgreeAsync(host);
+            await host.Tap("[row] Mein Profil");
+            await host.Tap("[toolbar] Bearbeiten");
+            await host.Line("[toolbar] Fertig");
+            await host.Type("[entry Straße]", "Hauptstraße 1");
+            await host.Type("[entry PLZ]", "66957");
+            await host.Type("[entry Ort]", "Eppenbrunn");
+            host.Type("photo " + photo);
+            await host.Tap("[tap] ProfilePicture");
+            await host.Line("=== choose: Foto hinzufügen ===");
+            host.Type("Foto auswählen");
+            await host.Tap("[toolbar] Fertig");
+            await host.Line("[entry Ort] Eppenbrunn (disabled)");
+            await Server.Eventually(async () => JsonDocument.Parse(await GetAsync(token, "/person")).RootElement.TryGetProperty("profilePicture", out var picture)
+                && picture.ValueKind == JsonValueKind.Object);
+            var person = JsonDocument.Parse(await GetAsync(token, "/person")).RootElement;
+            Assert.Equal("66957", person.GetProperty("address").GetProperty("zip").GetString());
+            using var http = new HttpClient();
+            Assert.NotEmpty(await http.GetByteArrayAsync(person.GetProperty("profilePicture").GetProperty("urls").GetProperty("medium").GetString()));
+
+            host.Type("back");
+            await host.Tap("[row] Benachrichtigungen");
+            await host.Line("Kommentare");
+            host.Type("back");
+            await host.Tap("[row] Nutzungsbedingungen");
+            await host.Line("[web] Nutzungsbedingungen Version 3");
+            host.Type("back");
+            await host.Tap("[row] Abmelden");
+            await host.Line("[row] Anmelden");
+            File.Delete(photo);
+        }
+
+        /// <summary>
+        /// The app registers its push token when the person logs in; another person's comment on
+        /// their post makes the server send a push, which shows as a notification; opening it
+        /// shows the post with the comment.
+        /// </summary>
+        [Fact]
+        public async Task ACommentOnOnesPostArrivesAsANotificationThatOpensThePost()
+        {
+            var email = await Server.SignUpAsync();
+            var token = AuthManager.AccessToken;
+            var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Wer leiht mir eine Leiter?"))).PostId;
+            using var host = new Host();
+            await host.SignInAsync(email);
+            await Server.Eventually(async () => (await GetAsync(token, "/push/endpoint")).Contains("FCM:"));
+
+            await Server.SignUpAsync(firstName: "Berta");
+            await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich habe eine."));
+            await host.Line("Berta Muster hat deinen Beitrag kommentiert: Ich habe eine.");
+            host.Type("open " + Regex.Match(await host.Line(" (open "), @"notification (-?\d+):").Groups[1].Value);
+            await host.Line("=== (PostDetailPage) ===");
+            await host.Line("Wer leiht mir eine Leiter?");
+            await host.Line("Ich habe eine.");
+        }
+    }
+}
