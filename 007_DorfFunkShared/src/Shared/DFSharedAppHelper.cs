@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
 using de.bravavex.vellania.dd.SharedUI.More;
+using de.bravavex.vellania.dd.SharedUI.More.Account;
+using de.bravavex.vellania.dd.SharedUI.More.Achievements;
+using de.bravavex.vellania.dd.SharedUI.More.Notifications;
 using DorfFunkShared.Shared.UI.CheckVersion;
 using DorfFunkShared.Shared.UI.Conveniences;
 using DorfFunkShared.Shared.UI.Groups;
@@ -38,6 +42,8 @@ namespace DorfFunkShared.Shared
         {
             this.application = application;
             IoC.Setup();
+            // The notification settings show no category icons in this app.
+            NotificationSetting.Icons = new Dictionary<string, string>();
         }
 
         public void OnStart()
@@ -86,6 +92,19 @@ namespace DorfFunkShared.Shared
 
         private void ShowTabs()
         {
+            // The More page's app entries: the account balance and achievements beside the profile,
+            // and the organisations and conveniences, whose details Tabs opens.
+            var moreEntries = new List<MorePageItem>
+            {
+                new MorePageItem("ACCOUNTBALANCE", "ProfilSection", "Kontostand", () => new AccountBalance(), "icon_list_4.png"),
+                new MorePageItem("ORGANIZATIONS", "AppSection", "Vereine", () => new OrganizationListPage()),
+                new MorePageItem("CONVENIENCES", "AppSection", "Dienste in deiner Umgebung", () => new ConvenienceListPage(true))
+            };
+            if (FeatureManager.IsFeatureEnabled("Achievements"))
+            {
+                moreEntries.Insert(1, new MorePageItem("ACHIEVEMENT", "ProfilSection", "Auszeichnungen", () => new AchievementPage(), "icon_list_5.png"));
+            }
+
             // Tabs hides the bar of the navigation page it sits in and pushes post details and
             // chats on it.
             application.MainPage = new NavigationPage(new Tabs(new List<Page>
@@ -93,13 +112,7 @@ namespace DorfFunkShared.Shared
                 Tab(new FilterBarPage()),
                 Tab(new MyPost()),
                 Tab(new GroupsPage(), "Gruppen"),
-                // The More page's app section holds the app's own entries: the organisations and the
-                // conveniences, whose details Tabs opens.
-                Tab(new MoreTableViewContentPage(appSpecificEntries: new List<MorePageItem>
-                {
-                    new MorePageItem("ORGANIZATIONS", "AppSection", "Vereine", () => new OrganizationListPage()),
-                    new MorePageItem("CONVENIENCES", "AppSection", "Dienste in deiner Umgebung", () => new ConvenienceListPage(true))
-                }), "Mehr")
+                Tab(new MoreTableViewContentPage(appSpecificEntries: moreEntries), "Mehr")
             }));
         }
 

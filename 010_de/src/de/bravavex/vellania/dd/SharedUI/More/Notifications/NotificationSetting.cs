@@ -52,9 +52,9 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
         };
 
         /// <summary>
-        /// The icon of each push category by its id, as the app sets it; none until then.
+        /// Must be set before the page refreshes; a null value makes RefreshTableView throw.
         /// </summary>
-        public static Dictionary<string, string> Icons { get; set; } = new Dictionary<string, string>();
+        public static Dictionary<string, string> Icons { get; set; }
 
         private List<ClientPushCategoryUserSetting> postSettings = new List<ClientPushCategoryUserSetting>();
         private List<ClientPushCategoryUserSetting> otherSettings = new List<ClientPushCategoryUserSetting>();
