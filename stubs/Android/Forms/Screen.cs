@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms' Android platform: the renderer's text screen. It shows the page on
-// top (title, then each visible label, button, entry, switch, picker, web view and list row, numbered),
+// top (title, then each visible label, button, entry, switch, slider, picker, web view and list row, numbered),
 // sends Appearing/Disappearing as pages come and go, shows a web view's document as its text
 // (the app's files under file:///android_asset/ are read from the assets folder beside the
 // program, as Android reads them from the APK's assets), and passes on what a person types:
@@ -155,7 +155,8 @@ namespace Xamarin.Forms.Platform.Android
             if (_dialogs.Count > 0 && Browser.Page == null) return RenderDialog(_dialogs[0], lines);
             for (int i = 0; i < 5; i++)
             {
-                var chain = Chain(Application.Current);
+                // The browser is another activity: while it is in front, the app's pages have disappeared.
+                var chain = Browser.Page == null ? Chain(Application.Current) : new List<Page>();
                 if (chain.SequenceEqual(_shown)) break;
                 foreach (var gone in Enumerable.Reverse(_shown).Where(p => !chain.Contains(p)).ToList()) gone.SendDisappearing();
                 var before = _shown;
@@ -297,6 +298,9 @@ namespace Xamarin.Forms.Platform.Android
                     return;
                 case Switch toggle:
                     Add("[switch] " + (toggle.IsToggled ? "on" : "off"), Enabled(toggle, () => toggle.IsToggled = !toggle.IsToggled));
+                    return;
+                case Slider slider:
+                    Add("[slider] " + slider.Value.ToString("0.#", CultureInfo.InvariantCulture) + Off(slider.IsEnabled), null, t => slider.Value = double.Parse(t, CultureInfo.InvariantCulture));
                     return;
                 case Picker picker:
                     var items = picker.Items;
@@ -441,6 +445,9 @@ namespace Xamarin.Forms.Platform.Android
             }
             Extra(structured?.Footer);
             _rows.AddOrUpdate(owner, now);
+            // As Android's list after a layout with new rows: every row is shown, so none is left
+            // after the last visible one, which is within any threshold.
+            if (owner.RemainingItemsThreshold >= 0 && items.Any(i => !old.ContainsKey(i))) MainLoop.Post(owner.SendRemainingItemsThresholdReached);
         }
 
         private void Extra(object content)
