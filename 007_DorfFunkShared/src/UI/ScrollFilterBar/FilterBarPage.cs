@@ -11,8 +11,8 @@ namespace DorfFunkShared.UI.ScrollFilterBar
 {
     /// <summary>
     /// The feed tab's root page: a scrollable bar of post type filters ("Alle" first, then the post
-    /// types in their feature order) above the feed of the selected filter. Each filter's feed is
-    /// created on its first selection and kept.
+    /// types in their feature order) above the feed of the selected filter, and the search in its
+    /// bar. Each filter's feed is created on its first selection and kept.
     /// </summary>
     public class FilterBarPage : BaseContentPage
     {
@@ -54,6 +54,9 @@ namespace DorfFunkShared.UI.ScrollFilterBar
             };
 
             ShowFeed(null);
+
+            // The feed's search: Tabs opens the search page on this message.
+            ToolbarItems.Add(new ToolbarItem("Suchen", null, PostDetailNavigationMessagingCenterManager.Instance.SendOpenPostSearchMessage));
 
             MessagingCenter.Subscribe<NavigationMessagingCenterManager, string>(this,
                 "openDetailPage_Feed", (sender, openDetail) =>
