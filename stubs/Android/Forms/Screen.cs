@@ -3,7 +3,9 @@
 // sends Appearing/Disappearing as pages come and go, shows a web view's document as its text
 // (the app's files under file:///android_asset/ are read from the assets folder beside the
 // program, as Android reads them from the APK's assets), and passes on what a person types:
-// `tap N`, `type N text`, `back`, or the answer to a shown alert. No logic of the app lives here.
+// `tap N`, `type N text`, `back`, or the answer to a shown alert; `photo PATH` and `file PATH` hand
+// in the photo and the file the person picks next (the camera/gallery and the file picker).
+// No logic of the app lives here.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -130,8 +132,10 @@ namespace Xamarin.Forms.Platform.Android
             if (_dialogs.Count > 0 && Browser.Page == null) Answer(line);
             else if (line.StartsWith("open ", StringComparison.Ordinal) && int.TryParse(line.Substring(5), out var posted))
                 global::Android.App.NotificationManager.Current.Open(posted);
+            else if (line.StartsWith("photo ", StringComparison.Ordinal)) Plugin.Media.CrossMedia.NextPhotoPath = line.Substring(6).Trim();
+            else if (line.StartsWith("file ", StringComparison.Ordinal)) Xamarin.Essentials.FilePicker.NextPickedPaths = new[] { line.Substring(5).Trim() };
             else if (line == "back") (Browser.Page != null ? Browser.Close : BackButton ?? (() => SendBackButtonPressed()))();
-            else if (!m.Success) Note("type: tap N | type N text | back");
+            else if (!m.Success) Note("type: tap N | type N text | back | photo PATH | file PATH");
             else if (n < 1 || n > _targets.Count) Note("no line " + n);
             else if (m.Groups[1].Value == "type") (_targets[n - 1].Type ?? (t => Note(n + " takes no text")))(m.Groups[3].Value);
             else (_targets[n - 1].Tap ?? (() => Note(n + " cannot be tapped")))();
