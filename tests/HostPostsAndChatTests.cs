@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using DorfFunkShared.Services;
+using DorfFunkShared.Services.Chat;
+using DorfFunkShared.Shared;
+using IO.Swagger.Model;
+using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.Person;
+using SkiaSharp;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// From the host's start: a person posts with a photo and a document, edits, finds and deletes
+    /// the post; and chats on another person's post, who answers through the server.
+    /// </summary>
+    [Collection("Server")]
+    public class HostPostsAndChatTests
+    {
+        static HostPostsAndChatTests()
+        {
+            IoC.Setup();
+            IoC.Startup();
+        }
+
+        /// <summary>Answers the dialog on the screen with the choice holding the text.</summary>
+        private static async Task AnswerAsync(Host host, string choice) => host.Type(await host.Line(choice));
+
+        [Fact]
+        public async Task APostWithAPhotoAndADocumentIsCreatedEditedFoundUnderOwnPostsAndDeleted()
+        {
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            var document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
+            using (var bitmap = new SKBitmap(64, 48))
+            using (var image = SKImage.FromBitmap(bitmap))
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            File.WriteAllText(document, "%PDF-1.4 Plan");
+            using var host = new Host();
+            try
+            {
+                // At home where no other test posts, so the feed holds just this post.
+                await host.SignInAsync(await Server.SignUpAsync(homeArea: "c0a80001-0000-4000-8000-000000000012"));
+                await host.Tap("[tab] Ich");
+                await host.Tap("[tab] Feed");
+                await host.Tap("[button] FeedAddButtonID");
+                await host.Tap("[button] PlauschButton");
+                await host.Type("[editor Von kurzen Fragen", "Wer kommt mit zum Weiher?");
+                host.Type("photo " + photo);
+                await host.Tap("[button] AddImageToPostButtonID");
+                await AnswerAsync(host, "Foto auswählen");
+                await host.Line("[tap] BackgroundOfAddedPicture");
+                host.Type("file " + document);
+                await host.Tap("[tap] Dateianhänge");
+                await host.Tap("[button] Dateien hinzufügen");
+                await host.Line("Anhänge (1/5)");
+                await host.Tap("[tap] Fertig");
+                await host.Tap("[tap] Senden");
+                // Once sent, the post stands once in the feed: its stand-in while sending has gone.
+                await host.Line("10. [tap] Du | gerade · in Plausch | Wer kommt mit zum Weiher? | 0 | 0\n11. [tap] btn_feed_notliked_light.png\n12. [button] FeedAddButtonID");
+                host.Type("tap 10");
+
+                // The server keeps the photo and the document with the post.
+                var post = (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList.Single();
+                using (var uploaded = SKBitmap.Decode(await new HttpClient().GetByteArrayAsync(post.ImagesList.Single().Urls.Original)))
+                    Assert.Equal((64, 48), (uploaded.Width, uploaded.Height));
+                Assert.Equal(Path.GetFileName(document), post.AttachmentsList.Single().Title);
+
+                await host.Line("=== (PostDetailPage) ===");
+                await host.Line("[tap] " + Path.GetFileName(document));
+                await host.Tap("[button] ic_more.png");
+                await AnswerAsync(host, "Bearbeiten");
+                await host.Type("[editor Von kurzen Fragen", "Wer kommt mit zum Badesee?");
+                await host.Line("[tap] Dateianhänge | eine Datei");
+                // The page takes one send each three seconds (Debouncer), the first one included.
+                await Task.Delay(3000);
+                await host.Tap("[tap] Fertig");
+                await host.Line("Wer kommt mit zum Badesee?");
+                await host.Line("editiert gerade");
+
+                host.Type("back");
+                await host.Line("Du | gerade · in Plausch | Wer kommt mit zum Badesee?");
+                await host.Tap("[tab] Ich");
+                await host.Line("5. [tap] Du | gerade · in Plausch | Wer kommt mit zum Badesee?");
+                host.Type("tap 5");
+                await host.Tap("[button] ic_more.png");
+                await AnswerAsync(host, "Löschen");
+                await host.Line("=== alert: Funk löschen? ===");
+                await AnswerAsync(host, "Löschen");
+                await host.Line("Funkbereit!");
+                Assert.Empty((await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList);
+            }
+            finally
+            {
+                File.Delete(photo);
+                File.Delete(document);
+            }
+        }
+
+        [Fact]
+        public async Task AChatStartedOnAnothersPostShowsTheAnswerAndItsUnreadCount()
+        {
+            var bertaEmail = await Server.SignUpAsync(firstName: "Berta");
+            var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Wer leiht mir eine Leiter?"))).PostId;
+            using var host = new Host();
+            await host.SignInAsync();
+
+            // Tapped once the feed's empty-list hint above it has gone.
+            await host.Line("10. [tap] Berta Muster | gerade · in Plausch");
+            host.Type("tap 10");
+            await host.Tap("[button] Privat anfunken");
+            await host.Line("=== (ChatPage) ===");
+            await host.Line("Berta Muster");
+            await host.Type("[editor Privat funken]", "Ich habe eine Leiter.");
+            await host.Tap("[button] Senden");
+            await host.Line("[row] Ich habe eine Leiter.");
+            host.Type("back");
+            host.Type("back");
+            await host.Line("=== Feed ===");
+
+            // Berta answers.
+            Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            var chats = IoC.Resolve<IChatService>();
+            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return await chats.GetChatForPostAsync(post) != null; });
+            await chats.AddMessageAsync((await chats.GetChatForPostAsync(post)).Id, "Super, wann kann ich sie holen?");
+
+            await host.Tap("[tab] Ich");
+            await host.Tap("[tap] Private Funks");
+            await host.Tap("[row] Berta Muster | Super, wann kann ich sie holen? | 1 ungelesen");
+            await host.Line("[row] Super, wann kann ich sie holen?");
+            host.Type("back");
+            await host.Line("[row] Berta Muster | Super, wann kann ich sie holen?\n");
+        }
+    }
+}
