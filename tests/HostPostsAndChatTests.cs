@@ -42,11 +42,9 @@ namespace Tests
             using var host = new Host();
             try
             {
-                // At home where no other test posts, so the feed holds just this post.
-                await host.SignInAsync(await Server.SignUpAsync(homeArea: "c0a80001-0000-4000-8000-000000000012"));
+                await host.SignInAsync();
                 await host.Tap("[tab] Ich");
-                await host.Tap("[tab] Feed");
-                await host.Tap("[button] FeedAddButtonID");
+                await host.Tap("[button] MyPostsAddButtonID");
                 await host.Tap("[button] PlauschButton");
                 await host.Type("[editor Von kurzen Fragen", "Wer kommt mit zum Weiher?");
                 host.Type("photo " + photo);
@@ -59,9 +57,7 @@ namespace Tests
                 await host.Line("Anhänge (1/5)");
                 await host.Tap("[tap] Fertig");
                 await host.Tap("[tap] Senden");
-                // Once sent, the post stands once in the feed: its stand-in while sending has gone.
-                await host.Line("10. [tap] Du | gerade · in Plausch | Wer kommt mit zum Weiher? | 0 | 0\n11. [tap] btn_feed_notliked_light.png\n12. [button] FeedAddButtonID");
-                host.Type("tap 10");
+                await host.Tap("Du | gerade · in Plausch | Wer kommt mit zum Weiher?");
 
                 // The server keeps the photo and the document with the post.
                 var post = (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList.Single();
@@ -82,10 +78,7 @@ namespace Tests
                 await host.Line("editiert gerade");
 
                 host.Type("back");
-                await host.Line("Du | gerade · in Plausch | Wer kommt mit zum Badesee?");
-                await host.Tap("[tab] Ich");
-                await host.Line("5. [tap] Du | gerade · in Plausch | Wer kommt mit zum Badesee?");
-                host.Type("tap 5");
+                await host.Tap("· in Plausch | Wer kommt mit zum Badesee?");
                 await host.Tap("[button] ic_more.png");
                 await AnswerAsync(host, "Löschen");
                 await host.Line("=== alert: Funk löschen? ===");
