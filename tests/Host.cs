@@ -40,18 +40,33 @@ namespace Tests
         }
 
         /// <summary>The number of the line holding the text, once it is printed after what was seen before.</summary>
-        public async Task<string> Line(string text)
+        public Task<string> Line(string text) => Find(text, false);
+
+        /// <summary>
+        /// As Line, but once the screen has settled (lists load their rows after the page shows,
+        /// and the lines below move): the number the text holds on the last screen printed.
+        /// </summary>
+        private async Task<string> Find(string text, bool settle)
         {
             for (var i = 0; i < 300; i++)
             {
-                lock (_screen)
+                int at;
+                lock (_screen) at = _screen.ToString().IndexOf(text, _seen, StringComparison.Ordinal);
+                if (at >= 0)
                 {
-                    var shown = _screen.ToString();
-                    var at = shown.IndexOf(text, _seen, StringComparison.Ordinal);
-                    if (at >= 0)
+                    for (var quiet = 0; settle && quiet < 20; quiet++)
                     {
-                        var lineStart = shown.LastIndexOf('\n', at) + 1;
+                        int length;
+                        lock (_screen) length = _screen.Length;
+                        await Task.Delay(300);
+                        lock (_screen) if (_screen.Length == length) break;
+                    }
+                    lock (_screen)
+                    {
+                        var shown = _screen.ToString();
                         _seen = at;
+                        at = settle ? shown.LastIndexOf(text, StringComparison.Ordinal) : at;
+                        var lineStart = shown.LastIndexOf('\n', at) + 1;
                         var dot = shown.IndexOf('.', lineStart);
                         return dot > lineStart && dot < at ? shown.Substring(lineStart, dot - lineStart) : "";
                     }
@@ -65,10 +80,10 @@ namespace Tests
         public void Type(string line) => _process.StandardInput.WriteLine(line);
 
         /// <summary>Taps the line holding the text.</summary>
-        public async Task Tap(string text) => Type("tap " + await Line(text));
+        public async Task Tap(string text) => Type("tap " + await Find(text, true));
 
         /// <summary>Types the value into the entry on the line holding the text.</summary>
-        public async Task Type(string text, string value) => Type("type " + await Line(text) + " " + value);
+        public async Task Type(string text, string value) => Type("type " + await Find(text, true) + " " + value);
 
         /// <summary>
         /// From the start, a person with an account (by default a new one) goes through the

@@ -20,6 +20,7 @@ namespace Tests
     {
         private const string Eppenbrunn = "c0a80001-0000-4000-8000-000000000011";
         private const string Trulben = "c0a80001-0000-4000-8000-000000000012";
+        private const string Hilst = "c0a80001-0000-4000-8000-000000000013";
         private const string Otterberg = "c0a80001-0000-4000-8000-000000000021";
 
         private static async Task<string> GossipAsync(string text) =>
@@ -85,9 +86,9 @@ namespace Tests
         {
             await Server.SignUpAsync(Otterberg);
             await GossipAsync("Plausch aus Otterberg");
-            await Server.SignUpAsync(Trulben);
-            await GossipAsync("Plausch aus Trulben");
-            await Server.SignUpAsync(firstName: "Otto");
+            await Server.SignUpAsync(Hilst);
+            await GossipAsync("Plausch aus Hilst");
+            await Server.SignUpAsync(Trulben, "Otto");
             for (var i = 1; i <= 12; i++) await GossipAsync("Plausch Nummer " + i);
             await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: "Biete Äpfel"));
             await SeekingService.Instance.SendClientSeekingCreateRequestAsync(new ClientSeekingCreateRequest(Text: "Suche Leiter"));
@@ -99,22 +100,22 @@ namespace Tests
             await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(happening, "Wer bringt Kuchen?"));
             using (var http = new HttpClient())
                 (await http.PostAsync(Server.BaseUrl + "/grapevine/newsItem", new StringContent(
-                    "{\"text\":\"Neues aus Eppenbrunn\",\"geoAreaId\":\"" + Eppenbrunn + "\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
+                    "{\"text\":\"Neues aus Trulben\",\"geoAreaId\":\"" + Trulben + "\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
 
-            // The person reading chose their home and Trulben around it before.
-            var reader = await Server.SignUpAsync();
-            await GeoAreaService.Instance.SendChangeSelectedAreasEventAsync(new List<string> { Eppenbrunn, Trulben });
+            // The person reading chose their home, Trulben, and Hilst around it before; no other test posts there.
+            var reader = await Server.SignUpAsync(Trulben);
+            await GeoAreaService.Instance.SendChangeSelectedAreasEventAsync(new List<string> { Trulben, Hilst });
             using var host = new Host();
             await host.SignInAsync(reader);
 
             // The bar above the feed, whose lines keep their numbers.
             var search = await host.Line("[toolbar] Suchen");
             var offers = await host.Line("[button] Biete");
-            // Newest first, 15 to a page: Trulben's post, the oldest in the chosen areas, comes with
+            // Newest first, 15 to a page: Hilst's post, the oldest in the chosen areas, comes with
             // the second page, and Otterberg's, outside them, not at all.
-            foreach (var text in new[] { "Neues aus Eppenbrunn", "Dorffest", "Bank am Weiher", "Suche Leiter", "Biete Äpfel" })
+            foreach (var text in new[] { "Neues aus Trulben", "Dorffest", "Bank am Weiher", "Suche Leiter", "Biete Äpfel" })
                 await host.Line(text);
-            var last = int.Parse(await host.Line("Plausch aus Trulben"));
+            var last = int.Parse(await host.Line("Plausch aus Hilst"));
             Assert.Equal((last + 2).ToString(), await host.Line("[button] FeedAddButtonID"));
 
             host.Type("tap " + offers);

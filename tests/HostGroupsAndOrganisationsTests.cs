@@ -114,9 +114,7 @@ namespace Tests
             using var host = new Host();
             await host.SignInAsync(anna);
 
-            // The feed once its post has taken the place of "Noch herrscht Funkstille" (line 9, under
-            // the filter buttons); on the post's page the more button is the header's line 4.
-            await host.Line("Sag's uns\n9. [row]");
+            // On the post's page the more button is the header's line 4.
             await host.Tap("Rasenmäher zu verschenken");
             await host.Tap("[button] ic_more.png");
             await host.Line("Melden");

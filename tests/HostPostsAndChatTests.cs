@@ -97,13 +97,11 @@ namespace Tests
         public async Task AChatStartedOnAnothersPostShowsTheAnswerAndItsUnreadCount()
         {
             var bertaEmail = await Server.SignUpAsync(firstName: "Berta");
-            var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Wer leiht mir eine Leiter?"))).PostId;
+            var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Wer leiht mir eine Schubkarre?"))).PostId;
             using var host = new Host();
             await host.SignInAsync();
 
-            // Tapped once the feed's empty-list hint above it has gone.
-            await host.Line("10. [tap] Berta Muster | gerade · in Plausch");
-            host.Type("tap 10");
+            await host.Tap("[tap] Berta Muster | gerade · in Plausch · aus Eppenbrunn | Wer leiht mir eine Schubkarre?");
             await host.Tap("[button] Privat anfunken");
             await host.Line("=== (ChatPage) ===");
             await host.Line("Berta Muster");
