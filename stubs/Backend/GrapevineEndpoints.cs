@@ -316,23 +316,21 @@ namespace Backend
             });
 
             // ---- reading posts ----
+            // A feed page of the posts in a place (the selected areas, or groups), by type and time window.
+            IResult PlaceFeed(HttpContext ctx, PersonData p, Func<Post, bool> inPlace)
+            {
+                string type = ctx.Request.Query["postType"], sort = ctx.Request.Query["sortType"];
+                long? from = Long(ctx, "startTime"), to = Long(ctx, "endTime");
+                var posts = Visible(p).Where(x => inPlace(x) && (string.IsNullOrEmpty(type) || x.Type == type)
+                    && (from == null || Activity(x) >= from) && (to == null || x.Created <= to));
+                return Page(ctx, Sorted(posts, sort), p.Person.Id, Int(ctx, "page", 0), Int(ctx, "size", 15), type, "FEED");
+            }
             app.MapGet("/grapevine/post/geoarea", (HttpContext ctx) => As(ctx, p =>
             {
                 var areas = s.SelectedFor(ctx).ToHashSet();
-                string type = ctx.Request.Query["postType"], sort = ctx.Request.Query["sortType"];
-                long? from = Long(ctx, "startTime"), to = Long(ctx, "endTime");
-                var posts = Visible(p).Where(x => x.GroupId == null && areas.Contains(x.GeoAreaId) && (string.IsNullOrEmpty(type) || x.Type == type)
-                    && (from == null || Activity(x) >= from) && (to == null || x.Created <= to));
-                return Page(ctx, Sorted(posts, sort), p.Person.Id, Int(ctx, "page", 0), Int(ctx, "size", 15), type, "FEED");
+                return PlaceFeed(ctx, p, x => x.GroupId == null && areas.Contains(x.GeoAreaId));
             }));
-            GroupPosts = (ctx, groupIds) => As(ctx, p =>
-            {
-                string type = ctx.Request.Query["postType"];
-                long? from = Long(ctx, "startTime"), to = Long(ctx, "endTime");
-                var posts = Visible(p).Where(x => x.GroupId != null && groupIds.Contains(x.GroupId) && (string.IsNullOrEmpty(type) || x.Type == type)
-                    && (from == null || Activity(x) >= from) && (to == null || x.Created <= to));
-                return Page(ctx, Sorted(posts, ctx.Request.Query["sortType"]), p.Person.Id, Int(ctx, "page", 0), Int(ctx, "size", 15), type, "FEED");
-            });
+            GroupPosts = (ctx, groupIds) => As(ctx, p => PlaceFeed(ctx, p, x => x.GroupId != null && groupIds.Contains(x.GroupId)));
             IResult AppVariantFeed(HttpContext ctx, PersonData p, long? from, long? to)
             {
                 string type = ctx.Request.Query["type"];
