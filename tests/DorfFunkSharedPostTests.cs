@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
@@ -47,9 +46,7 @@ namespace Tests
             var ids = new List<string>();
             for (var i = 0; i < 3; i++) ids.Add(await GossipAsync("Plausch " + i));
             var offer = (await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: "Biete Äpfel"))).PostId;
-            using (var http = new HttpClient())
-                (await http.PostAsync(Server.BaseUrl + "/grapevine/newsItem", new StringContent(
-                    "{\"text\":\"Neues aus Eppenbrunn\",\"geoAreaId\":\"" + Eppenbrunn + "\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
+            await Server.PostAsync("/grapevine/newsItem", new { text = "Neues aus Eppenbrunn", geoAreaId = Eppenbrunn });
 
             var first = await PostService.Instance.FetchFeedClientPostPageAsync(ClientPost.PostTypeEnum.GOSSIP, PostSortType.CREATED, 0, 2);
             var second = await PostService.Instance.FetchFeedClientPostPageAsync(ClientPost.PostTypeEnum.GOSSIP, PostSortType.CREATED, 1, 2);

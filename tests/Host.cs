@@ -107,6 +107,15 @@ namespace Tests
             return email;
         }
 
+        /// <summary>The person agrees to the legal texts the app asks for once it has fetched them.</summary>
+        public async Task AgreeToLegalTextsAsync()
+        {
+            await Line("=== (UpdatedLegalTextsPopupPage) ===");
+            await Tap("[tap] Zustimmen");
+            await Line("=== alert: Bedingungen zustimmen ===");
+            Type("Zustimmen");
+        }
+
         public void Dispose()
         {
             _process.Kill(true);

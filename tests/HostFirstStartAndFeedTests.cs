@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 using DorfFunkShared.Services;
 using IO.Swagger.Api;
@@ -56,10 +54,7 @@ namespace Tests
             await host.Line("[tab] Feed *");
 
             await host.Tap("[tab] Mehr");
-            await host.Line("=== (UpdatedLegalTextsPopupPage) ===");
-            await host.Tap("[tap] Zustimmen");
-            await host.Line("=== alert: Bedingungen zustimmen ===");
-            host.Type("Zustimmen");
+            await host.AgreeToLegalTextsAsync();
             await host.Tap("[row] Abmelden");
             // The login takes one fetched person in two seconds (the first was the sign-up's); a
             // person signing in again is never quicker.
@@ -98,9 +93,7 @@ namespace Tests
             var happening = (await HappeningService.Instance.SendClientHappeningCreateRequestAsync(new ClientHappeningCreateRequest(
                 StartTime: DateTimeOffset.UtcNow.AddDays(2).ToUnixTimeMilliseconds(), Text: "Dorffest"))).PostId;
             await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(happening, "Wer bringt Kuchen?"));
-            using (var http = new HttpClient())
-                (await http.PostAsync(Server.BaseUrl + "/grapevine/newsItem", new StringContent(
-                    "{\"text\":\"Neues aus Trulben\",\"geoAreaId\":\"" + Trulben + "\"}", Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
+            await Server.PostAsync("/grapevine/newsItem", new { text = "Neues aus Trulben", geoAreaId = Trulben });
 
             // The person reading chose their home, Trulben, and Hilst around it before; no other test posts there.
             var reader = await Server.SignUpAsync(Trulben);

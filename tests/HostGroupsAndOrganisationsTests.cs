@@ -1,10 +1,5 @@
 using System;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
-using System.Text.Json;
 using System.Threading.Tasks;
-using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.Person;
 using Xunit;
 
@@ -17,17 +12,8 @@ namespace Tests
     [Collection("Server")]
     public class HostGroupsAndOrganisationsTests
     {
-        /// <summary>Posts the body to the server as the person signed in in the test process.</summary>
-        private static async Task<JsonElement> PostAsync(string path, object body)
-        {
-            using var http = new HttpClient();
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", AuthManager.AccessToken);
-            var answer = await http.PostAsync(Server.BaseUrl + path, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"));
-            return JsonDocument.Parse(await answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync()).RootElement;
-        }
-
         private static async Task<string> CreateGroupAsync(string name, string accessibility) =>
-            (await PostAsync("/grapevine/event/groupCreateRequest", new
+            (await Server.PostAsync("/grapevine/event/groupCreateRequest", new
             {
                 name, shortName = name.Substring(0, 2).ToUpperInvariant(), groupAccessibility = accessibility,
                 groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011"
@@ -42,7 +28,7 @@ namespace Tests
             var tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             var open = await CreateGroupAsync("lauftreff " + tag, "PUBLIC");
             var closed = await CreateGroupAsync("chor " + tag, "APPROVAL_REQUIRED");
-            await PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = open, text = "Laufen am Sonntag " + tag });
+            await Server.PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = open, text = "Laufen am Sonntag " + tag });
             using var host = new Host();
             await host.SignInAsync(anna);
 
@@ -81,7 +67,7 @@ namespace Tests
             await host.Tap("[tap] Meine Gruppen");
             await host.Line("-- WARTET AUF FREISCHALTUNG");
             await host.Line("| chor " + tag);
-            await PostAsync("/grapevine/event/groupPendingJoinAcceptRequest", new { groupId = closed, personIdToAccept = annaId });
+            await Server.PostAsync("/grapevine/event/groupPendingJoinAcceptRequest", new { groupId = closed, personIdToAccept = annaId });
             await Task.Delay(2000); // a list refreshes on showing at most once in two seconds
             host.Type("tap 4"); // Vorschläge
             await host.Line("-- GRUPPEN IN DEINER REICHWEITE");
@@ -110,7 +96,7 @@ namespace Tests
         {
             var anna = await Server.SignUpAsync();
             await Server.SignUpAsync(firstName: "Otto");
-            await PostAsync("/grapevine/event/gossipCreateRequest", new { text = "Rasenmäher zu verschenken" });
+            await Server.PostAsync("/grapevine/event/gossipCreateRequest", new { text = "Rasenmäher zu verschenken" });
             using var host = new Host();
             await host.SignInAsync(anna);
 
@@ -134,9 +120,7 @@ namespace Tests
 
             // The More tab asks first for the legal texts this person has not yet accepted.
             await host.Tap("[tab] Mehr");
-            await host.Tap("[tap] Zustimmen");
-            await host.Line("=== alert: Bedingungen zustimmen ===");
-            host.Type("Zustimmen");
+            await host.AgreeToLegalTextsAsync();
             await host.Tap("[row] Vereine");
             await host.Tap("[row] Freiwillige Feuerwehr Eppenbrunn");
             await host.Line("=== (OrganizationDetailPage) ===");

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -21,22 +20,6 @@ namespace Tests
     [Collection("Server")]
     public class HostMoreAndPushTests
     {
-        /// <summary>The person agrees to the legal texts the app asks for once it has fetched them.</summary>
-        private static async Task AgreeAsync(Host host)
-        {
-            await host.Line("=== (UpdatedLegalTextsPopupPage) ===");
-            await host.Tap("[tap] Zustimmen");
-            await host.Line("=== alert: Bedingungen zustimmen ===");
-            host.Type("Zustimmen");
-        }
-
-        private static async Task<string> GetAsync(string token, string path)
-        {
-            using var http = new HttpClient();
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            return await http.GetStringAsync(Server.BaseUrl + path);
-        }
-
         /// <summary>
         /// In "Mehr" the person gives the profile an address and a photo from the gallery (both
         /// reach the server), opens the notification settings and the terms of use, and logs out.
@@ -54,7 +37,7 @@ namespace Tests
             await host.SignInAsync(email);
 
             await host.Tap("[tab] Mehr");
-            await AgreeAsync(host);
+            await host.AgreeToLegalTextsAsync();
             await host.Tap("[row] Mein Profil");
             await host.Tap("[toolbar] Bearbeiten");
             await host.Line("[toolbar] Fertig");
@@ -67,9 +50,9 @@ namespace Tests
             host.Type("Foto auswählen");
             await host.Tap("[toolbar] Fertig");
             await host.Line("[entry Ort] Eppenbrunn (disabled)");
-            await Server.Eventually(async () => JsonDocument.Parse(await GetAsync(token, "/person")).RootElement.TryGetProperty("profilePicture", out var picture)
+            await Server.Eventually(async () => JsonDocument.Parse(await Server.GetAsync("/person", token)).RootElement.TryGetProperty("profilePicture", out var picture)
                 && picture.ValueKind == JsonValueKind.Object);
-            var person = JsonDocument.Parse(await GetAsync(token, "/person")).RootElement;
+            var person = JsonDocument.Parse(await Server.GetAsync("/person", token)).RootElement;
             Assert.Equal("66957", person.GetProperty("address").GetProperty("zip").GetString());
             using var http = new HttpClient();
             Assert.NotEmpty(await http.GetByteArrayAsync(person.GetProperty("profilePicture").GetProperty("urls").GetProperty("medium").GetString()));
@@ -99,7 +82,7 @@ namespace Tests
             var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Wer leiht mir eine Leiter?"))).PostId;
             using var host = new Host();
             await host.SignInAsync(email);
-            await Server.Eventually(async () => (await GetAsync(token, "/push/endpoint")).Contains("FCM:"));
+            await Server.Eventually(async () => (await Server.GetAsync("/push/endpoint", token)).Contains("FCM:"));
 
             await Server.SignUpAsync(firstName: "Berta");
             await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich habe eine."));

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using IO.Swagger.Api;
 using IO.Swagger.Client;
@@ -74,13 +72,6 @@ namespace Tests
         private const string Trulben = "c0a80001-0000-4000-8000-000000000012";
         private const string Hilst = "c0a80001-0000-4000-8000-000000000013";
 
-        private static async Task<string> GetAsync(string path)
-        {
-            using var http = new HttpClient();
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", AuthManager.AccessToken);
-            return await http.GetStringAsync(Server.BaseUrl + path);
-        }
-
         [Fact]
         public async Task SignUpSignInWithEmailAndPasswordAndLogOut()
         {
@@ -116,7 +107,7 @@ namespace Tests
             }
             Assert.NotEqual(old, AuthManager.AccessToken);
             Assert.False(AuthManager.IsAccessTokenExpiredOrWillExpireSoon);
-            Assert.Contains("Muster", await GetAsync("/person"));
+            Assert.Contains("Muster", await Server.GetAsync("/person"));
         }
 
         [Fact]
@@ -184,7 +175,7 @@ namespace Tests
             await PersonService.Instance.SendUpdatePersonRequestAsync(new ClientPersonUpdateRequest(FirstName: "Berta", NickName: "Bertl"));
             await PersonService.Instance.BlockPersonAsync(other);
 
-            Assert.Contains("\"firstName\":\"Berta\"", await GetAsync("/person"));
+            Assert.Contains("\"firstName\":\"Berta\"", await Server.GetAsync("/person"));
             Assert.Equal("Bertl", PersonService.Instance.GetOwnPersonFromDB().NickName);
             Assert.Contains("<li>" + other + "</li>", await LegalService.Instance.GetDataPrivacyReportAsync());
         }
@@ -210,10 +201,10 @@ namespace Tests
             await Server.SignUpAsync();
 
             await NotificationService.Instance.RegisterForNotificationsAsync("fcm-token-1", "FCM");
-            Assert.Contains("FCM:fcm-token-1", await GetAsync("/push/endpoint"));
+            Assert.Contains("FCM:fcm-token-1", await Server.GetAsync("/push/endpoint"));
 
             await NotificationService.Instance.UnregisterFromNotificationsAsync("fcm-token-1", "FCM");
-            Assert.DoesNotContain("fcm-token-1", await GetAsync("/push/endpoint"));
+            Assert.DoesNotContain("fcm-token-1", await Server.GetAsync("/push/endpoint"));
         }
 
         [Fact]
@@ -234,7 +225,7 @@ namespace Tests
 
             for (var i = 0; i < 100 && EventQueue.Instance.Count > 0; i++) await Task.Delay(100);
             Assert.Equal(0, EventQueue.Instance.Count);
-            Assert.Contains("\"allRequiredAccepted\":true", await GetAsync("/legal/status"));
+            Assert.Contains("\"allRequiredAccepted\":true", await Server.GetAsync("/legal/status"));
         }
     }
 }

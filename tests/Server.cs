@@ -3,6 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
@@ -56,6 +59,23 @@ namespace Tests
             }
             Assert.True(AuthManager.Instance.IsLoggedIn);
             return email;
+        }
+
+        /// <summary>Gets the path from the server as the person signed in (in the test process, unless another token is given).</summary>
+        public static async Task<string> GetAsync(string path, string token = null)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token ?? AuthManager.AccessToken);
+            return await http.GetStringAsync(BaseUrl + path);
+        }
+
+        /// <summary>Posts the body as JSON to the server as the person signed in in the test process.</summary>
+        public static async Task<JsonElement> PostAsync(string path, object body)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", AuthManager.AccessToken);
+            var answer = await http.PostAsync(BaseUrl + path, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"));
+            return JsonDocument.Parse(await answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync()).RootElement;
         }
 
         /// <summary>Waits up to ten seconds until the condition holds, then asserts it.</summary>
