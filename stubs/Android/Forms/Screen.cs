@@ -424,8 +424,10 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>CollectionView/CarouselView: each item's template content, made once per item.</summary>
         private void ItemRows(ItemsView owner)
         {
-            var old = _rows.TryGetValue(owner, out var made) ? made : new Dictionary<object, View>();
-            var now = new Dictionary<object, View>();
+            // Each row keeps its view by the item itself: two items that are Equal (a post's view
+            // models compare by the post's id) are still two rows, each bound to its own item.
+            var old = _rows.TryGetValue(owner, out var made) ? made : new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
+            var now = new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
             var structured = owner as StructuredItemsView;
             Extra(structured?.Header);
             var items = owner.ItemsSource?.Cast<object>().Where(i => i != null).ToList() ?? new List<object>();
