@@ -97,9 +97,14 @@ namespace Tests
                         await Phone.TapAsync("[tap] Fertig");
                     }
                     await Phone.TapAsync("[tap] Senden");
-                    // Past the loading indicator, which may stay up to ten seconds.
-                    await Screen.Current.WaitFor($"gerade · in {kind} | {text}", 20000);
+                    // The list shows the post at once, but a reload of its first page that began
+                    // before the server held the post may drop it again (a new person's first rows
+                    // start that reload), so the server is asked, past the loading indicator.
+                    for (var i = 0; i < 200 && !(await new GrapevinepostApi().GetAllPostsPersonUsingGETAsync()).Content.Any(post => post.Text == text); i++) await Task.Delay(100);
                 }
+                Debouncer.Reset();
+                await ShowMyPostsAsync();
+                foreach (var (kind, text) in posts) await Screen.Current.WaitFor($"gerade · in {kind} | {text}");
 
                 var own = (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList;
                 Assert.Equal(new[] { "SUGGESTION", "HAPPENING", "SEEKING", "OFFER", "GOSSIP" }, own.Select(post => post.Type));

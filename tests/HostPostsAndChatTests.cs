@@ -76,6 +76,9 @@ namespace Tests
                 await host.Tap("[tap] Fertig");
                 await host.Line("Wer kommt mit zum Badesee?");
                 await host.Line("editiert gerade");
+                // The change goes out through the event queue; "Meine Funks" reloads from the
+                // server on the way back, so a person who waits sees it there.
+                await Server.Eventually(async () => (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList.Single().Text == "Wer kommt mit zum Badesee?");
 
                 host.Type("back");
                 await host.Tap("· in Plausch | Wer kommt mit zum Badesee?");

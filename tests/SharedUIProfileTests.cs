@@ -50,15 +50,12 @@ namespace Tests
         private static async Task<MyProfile> OpenMyProfileAsync()
         {
             LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile);
-            var appeared = false;
             var fetched = new TaskCompletionSource<bool>();
-            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) =>
-            {
-                if (appeared) fetched.TrySetResult(true);
-            };
-            PersonService.Instance.PersonFetched += onFetched;
+            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) => fetched.TrySetResult(true);
             var page = await MainLoop.InvokeAsync(() => new MyProfile());
-            page.Appearing += (sender, e) => appeared = true;
+            // Heard after the page's own handler, which hands the filling of the fields to the
+            // main loop before the test's next steps get there.
+            page.Appearing += (sender, e) => PersonService.Instance.PersonFetched += onFetched;
             await Phone.ShowAsync(page);
             await fetched.Task.WaitAsync(TimeSpan.FromSeconds(10));
             PersonService.Instance.PersonFetched -= onFetched;
