@@ -27,7 +27,8 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
     /// <see cref="RetryBaseDelay"/>); when the event wants a retry (<see cref="IQueueableEvent.ShouldRetry"/>)
     /// it stays at the head and is tried again after a growing delay, up to <see cref="MaxRetries"/>
     /// times; otherwise it is given up: its error handler is called, its offline data removed and it
-    /// leaves the queue, and the queue goes on with the next event.
+    /// leaves the queue, and the queue goes on with the next event. A sent event's offline data is
+    /// removed too: the server's data (under the real id) takes its place.
     /// </para>
     /// The queue starts sending when an event is queued, when the connection comes back
     /// (CrossConnectivity.ConnectivityChanged) and when <see cref="ProcessQueueAsync"/> is called
@@ -362,6 +363,9 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
                     case QueuedEventResultStatus.Sent:
                         Remove(queued);
                         Logger.Debug("[EventQueue] sent #" + queued.ID + " " + queueableEvent.GetType().Name);
+                        // The server's data has come in: the local stand-in (e.g. a post under a
+                        // temporary id, now mapped to its real id) goes.
+                        await RemoveOfflineDataSafelyAsync(queueableEvent).ConfigureAwait(false);
                         NotifyDequeueSuccessful(queueableEvent, result.Result);
                         break;
 
@@ -390,17 +394,22 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
                             break;
                         }
                         await HandleErrorSafelyAsync(queueableEvent, result.Exception).ConfigureAwait(false);
-                        try
-                        {
-                            await queueableEvent.RemoveOfflineDataAsync().ConfigureAwait(false);
-                        }
-                        catch (Exception e)
-                        {
-                            Logger.Error("[EventQueue] removing offline data of " + queueableEvent.GetType().Name + " failed: " + e.Message, e);
-                        }
+                        await RemoveOfflineDataSafelyAsync(queueableEvent).ConfigureAwait(false);
                         NotifyDequeueFailed(queueableEvent, result.Exception);
                         break;
                 }
+            }
+        }
+
+        private static async Task RemoveOfflineDataSafelyAsync(IQueueableEvent queueableEvent)
+        {
+            try
+            {
+                await queueableEvent.RemoveOfflineDataAsync().ConfigureAwait(false);
+            }
+            catch (Exception e)
+            {
+                Logger.Error("[EventQueue] removing offline data of " + queueableEvent.GetType().Name + " failed: " + e.Message, e);
             }
         }
 
