@@ -84,9 +84,11 @@ namespace DorfFunkShared.Shared
                 return;
             }
 
+            // Once signed in (or registered), the version check runs again: the status it fetches
+            // stores the person's home and selected areas, which the tabs' pages read.
             NavigationPage navigationPage = null;
             navigationPage = new NavigationPage(new OnboardingContentPage(new Command(async () =>
-                await navigationPage.PushAsync(new LoginContentPage(ShowTabs)))));
+                await navigationPage.PushAsync(new LoginContentPage(() => application.MainPage = new CheckVersionPage(ShowTabs))))));
             application.MainPage = navigationPage;
         }
 
