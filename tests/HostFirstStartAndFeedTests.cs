@@ -55,6 +55,10 @@ namespace Tests
 
             await host.Tap("[tab] Mehr");
             await host.AgreeToLegalTextsAsync();
+            // The chosen home is stored with the sign-up.
+            await host.Tap("[row] Heimatgemeinde & Empfang");
+            await host.Line("[tap] Eppenbrunn");
+            host.Type("tap 1"); // Abbrechen, above the home
             await host.Tap("[row] Abmelden");
             // The login takes one fetched person in two seconds (the first was the sign-up's); a
             // person signing in again is never quicker.
