@@ -100,7 +100,7 @@ namespace Tests
                     // The list shows the post at once, but a reload of its first page that began
                     // before the server held the post may drop it again (a new person's first rows
                     // start that reload), so the server is asked, past the loading indicator.
-                    for (var i = 0; i < 200 && !(await new GrapevinepostApi().GetAllPostsPersonUsingGETAsync()).Content.Any(post => post.Text == text); i++) await Task.Delay(100);
+                    await Server.Eventually(async () => (await new GrapevinepostApi().GetAllPostsPersonUsingGETAsync()).Content.Any(post => post.Text == text), 20);
                 }
                 Debouncer.Reset();
                 await ShowMyPostsAsync();

@@ -78,10 +78,10 @@ namespace Tests
             return JsonDocument.Parse(await answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync()).RootElement;
         }
 
-        /// <summary>Waits up to ten seconds until the condition holds, then asserts it.</summary>
-        public static async Task Eventually(Func<Task<bool>> condition)
+        /// <summary>Waits up to the given seconds (ten by default) until the condition holds, then asserts it.</summary>
+        public static async Task Eventually(Func<Task<bool>> condition, int seconds = 10)
         {
-            for (var i = 0; i < 100 && !await condition(); i++) await Task.Delay(100);
+            for (var i = 0; i < seconds * 10 && !await condition(); i++) await Task.Delay(100);
             Assert.True(await condition());
         }
 
