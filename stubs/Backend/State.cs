@@ -272,7 +272,7 @@ namespace Backend
             Type = error,
             Message = message,
             Detail = message,
-            Exception = "de.fhg.iese.dd.platform." + error,
+            Exception = "de.welverel.vellania.dd.platform." + error,
             Path = ctx.Request.Path,
             Timestamp = Now()
         };

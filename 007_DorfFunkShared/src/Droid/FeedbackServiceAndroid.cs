@@ -33,7 +33,7 @@ namespace DorfFunkShared.Droid
             string feedback = await Application.Current.MainPage.DisplayPromptAsync(title, message, "Senden", "Abbrechen");
             if (!string.IsNullOrWhiteSpace(feedback))
             {
-                Logger.Info($"[FeedbackServiceAndroid] {reference} (screenshot: {includeScreenshot}): {feedback}", null);
+                Logger.AlwaysInfo($"[FeedbackServiceAndroid] {reference} (screenshot: {includeScreenshot}): {feedback}", null);
             }
         }
     }
