@@ -111,23 +111,25 @@ namespace Tests
             await host.Type("[editor Privat funken]", "Ich habe eine Leiter.");
             await host.Tap("[button] Senden");
             await host.Line("[row] Ich habe eine Leiter.");
-            host.Type("back");
-            host.Type("back");
-            await host.Line("=== Feed ===");
 
-            // Berta answers.
+            // Berta answers while the chat is open: the server's push brings the answer in.
             Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
             await PersonService.Instance.FetchOwnPersonDataAsync();
             var chats = IoC.Resolve<IChatService>();
             await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return await chats.GetChatForPostAsync(post) != null; });
             await chats.AddMessageAsync((await chats.GetChatForPostAsync(post)).Id, "Super, wann kann ich sie holen?");
-
-            await host.Tap("[tab] Ich");
-            await host.Tap("[tap] Private Funks");
-            await host.Tap("[row] Berta Muster | Super, wann kann ich sie holen? | 1 ungelesen");
             await host.Line("[row] Super, wann kann ich sie holen?");
             host.Type("back");
-            await host.Line("[row] Berta Muster | Super, wann kann ich sie holen?\n");
+            host.Type("back");
+            await host.Line("=== Feed ===");
+
+            await chats.AddMessageAsync((await chats.GetChatForPostAsync(post)).Id, "Morgen?");
+            await host.Tap("[tab] Ich");
+            await host.Tap("[tap] Private Funks");
+            await host.Tap("[row] Berta Muster | Morgen? | 1 ungelesen");
+            await host.Line("[row] Morgen?");
+            host.Type("back");
+            await host.Line("[row] Berta Muster | Morgen?\n");
         }
     }
 }

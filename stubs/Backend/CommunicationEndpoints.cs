@@ -1,6 +1,7 @@
 // Stand-in for the platform's REST API: the paths of part 008's chat, group, organisation,
 // convenience and verification clients. Chats and groups are kept in memory in Communication
-// (its own lock); State is only read, for the caller's person. A chat started on a post or a
+// (its own lock); State is read for the caller's person, and a chat message is pushed through it to
+// the chat's other participants. A chat started on a post or a
 // comment is held between the caller and the author, found by asking this server's own
 // /grapevine/post/{id} or /grapevine/comment/{id} with the caller's token. Organisations and
 // conveniences are seeded below. Groups with accessibility APPROVAL_REQUIRED keep a join as a
@@ -136,7 +137,14 @@ namespace Backend
                 ch.Messages.Add(m);
                 c.Messages[m.Id] = m;
                 foreach (var p in ch.Participants) p.ReceivedTime = now;
-                ch.Participants.First(p => p.PersonId == sender).ReadTime = now;
+                var from = ch.Participants.First(p => p.PersonId == sender);
+                from.ReadTime = now;
+                lock (s.Lock)
+                    foreach (var p in ch.Participants.Where(p => p != from))
+                        if (s.Persons.TryGetValue(p.PersonId, out var to) && s.Persons.TryGetValue(sender, out var me))
+                            s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatMessageReceivedEvent",
+                                new { chatId = ch.Id, messageId = m.Id, senderParticipantId = from.Id, senderPersonId = sender },
+                                $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
                 return m;
             }
             async Task<IResult> Start(HttpContext ctx, string kind, Func<Communication.Chat, object> answer)
