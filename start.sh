@@ -16,7 +16,7 @@ until curl -s -o /dev/null http://127.0.0.1:5080/legal; do
 done
 
 export SSL_CERT_FILE="$PWD/.cert/trust.pem"
-export DORFFUNK_BASE_URL=http://127.0.0.1:5080/
+export DORFFUNK_BASE_URL=${DORFFUNK_BASE_URL:-http://127.0.0.1:5080/}
 export DORFFUNK_AUTH0_BASE_URL=127.0.0.1:5443
 export DORFFUNK_AUTH0_AUDIENCE=http://127.0.0.1:5080/
 dotnet host/bin/Debug/net10.0/host.dll

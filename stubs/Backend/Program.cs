@@ -71,6 +71,8 @@ namespace Backend
                     ctx.Request.Path = new PathString(Regex.Replace(ctx.Request.Path.Value, "/{2,}", "/"));
                 return next(ctx);
             });
+            // The same paths under /dev: the app shows its Developer View for a server whose address has "dev" in it.
+            app.UsePathBase("/dev");
             app.UseRouting();
             PersonEndpoints.Map(app, state);
             LegalEndpoints.Map(app, state);

@@ -9,6 +9,7 @@ using Android.Util;
 using Android.Views;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.Auth;
+using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using DorfFunkShared.Shared.Util;
 using Plugin.CurrentActivity;
 using Xamarin.CommunityToolkit.Initializer;
@@ -56,6 +57,8 @@ namespace DorfFunkShared.Droid
         public static void OnCreate(Bundle bundle)
         {
             Logger.Info("[" + nameof(SharedMainActivityHelper) + "] activity created" + (bundle != null ? " from saved state" : string.Empty));
+            // The features set in the Developer View are kept for the next start of this version.
+            LocalFeatureManager.Initialize();
         }
 
         public static void InitializeExternalPackages(Activity activity, Bundle bundle)
