@@ -94,7 +94,9 @@ namespace Tests
             await Screen.Current.WaitFor("[row] Autorin Muster | · | gerade | Ich komme!");
             await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor Kommentar schreiben]")} Ich bringe Kuchen mit.");
             await Phone.TapAsync("[button] Senden");
-            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
+            // A load of the comments that the page began before may hide the placeholder again, until
+            // the server's answer brings the comment back (the event queue may be slow to send it).
+            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.", 30000);
             await Phone.TapAsync("btn_feed_notliked");
             await Screen.Current.WaitFor("[tap] btn_feed_liked");
             await Server.Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);

@@ -111,22 +111,26 @@ namespace Tests
             await host.Type("[editor Privat funken]", "Ich habe eine Leiter.");
             await host.Tap("[button] Senden");
             await host.Line("[row] Ich habe eine Leiter.");
-
-            // Berta answers while the chat is open: the server's push brings the answer in.
-            Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
-            await PersonService.Instance.FetchOwnPersonDataAsync();
-            var chats = IoC.Resolve<IChatService>();
-            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return await chats.GetChatForPostAsync(post) != null; });
-            await chats.AddMessageAsync((await chats.GetChatForPostAsync(post)).Id, "Super, wann kann ich sie holen?");
-            await host.Line("[row] Super, wann kann ich sie holen?");
             host.Type("back");
             host.Type("back");
             await host.Line("=== Feed ===");
 
-            await chats.AddMessageAsync((await chats.GetChatForPostAsync(post)).Id, "Morgen?");
+            // Berta answers: the server's push shows the answer over the feed, until it closes by itself.
+            Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            var chats = IoC.Resolve<IChatService>();
+            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return await chats.GetChatForPostAsync(post) != null; });
+            var chat = (await chats.GetChatForPostAsync(post)).Id;
+            await chats.AddMessageAsync(chat, "Super, wann kann ich sie holen?");
+            await host.Line("hat dir privat gefunkt: | \"Super, wann kann ich sie holen?\"");
+            await host.Line("=== Feed ===");
+
             await host.Tap("[tab] Ich");
             await host.Tap("[tap] Private Funks");
-            await host.Tap("[row] Berta Muster | Morgen? | 1 ungelesen");
+            await host.Tap("[row] Berta Muster | Super, wann kann ich sie holen? | 1 ungelesen");
+            await host.Line("[row] Super, wann kann ich sie holen?");
+            // Her next answer comes into the open chat.
+            await chats.AddMessageAsync(chat, "Morgen?");
             await host.Line("[row] Morgen?");
             host.Type("back");
             await host.Line("[row] Berta Muster | Morgen?\n");
