@@ -99,6 +99,7 @@ namespace Tests
             await Phone.TapAsync("Reichweite | Bitte auswählen");
             await Screen.Current.WaitFor("[tap] Eppenbrunn");
             await TapUntilAsync("[tap] Weiter", "Reichweite der Gruppe");
+            await Screen.Current.WaitFor("3 Gemeinden im Umkreis");
             await Phone.TapAsync("[tap] Fertig");
             await Phone.TapAsync("[tap] Erstellen");
             await Screen.Current.WaitFor("[row] WA | " + name + " | Trulben; Hilst; Eppenbrunn");
