@@ -17,7 +17,9 @@ namespace Tests
         private readonly Process _process;
         private int _seen;
 
-        public Host()
+        /// <param name="path">the server address's path, for the app (as "dev/" for the dev address)</param>
+        /// <param name="data">the app's data folder, to start it again as it was left (a new one by default)</param>
+        public Host(string path = "", string data = null)
         {
             var baseUrl = Server.BaseUrl + "/";
             var configuration = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
@@ -29,15 +31,17 @@ namespace Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
-            start.Environment["DORFFUNK_BASE_URL"] = baseUrl;
+            start.Environment["DORFFUNK_BASE_URL"] = baseUrl + path;
             start.Environment["DORFFUNK_AUTH0_BASE_URL"] = Server.Configuration.Auth0BaseUrl;
             start.Environment["DORFFUNK_AUTH0_AUDIENCE"] = baseUrl;
-            start.Environment["DORFFUNK_DATA"] = Path.Combine(Path.GetTempPath(), "dorffunk-host-" + Guid.NewGuid().ToString("N"));
+            start.Environment["DORFFUNK_DATA"] = data ?? NewDataFolder();
             _process = Process.Start(start);
             _process.OutputDataReceived += (sender, e) => { lock (_screen) _screen.AppendLine(e.Data); };
             _process.BeginOutputReadLine();
             _process.BeginErrorReadLine();
         }
+
+        public static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "dorffunk-host-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>The number of the line holding the text, once it is printed after what was seen before.</summary>
         public Task<string> Line(string text) => Find(text, false);

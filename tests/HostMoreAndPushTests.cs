@@ -70,6 +70,34 @@ namespace Tests
         }
 
         /// <summary>
+        /// Against the server's dev address the app shows its Developer View; Achievements, switched
+        /// on in its Features, holds at the next start, whose "Mehr" lists the achievements.
+        /// </summary>
+        [Fact]
+        public async Task TheDeveloperViewSwitchesOnAchievementsForTheNextStart()
+        {
+            var email = await Server.SignUpAsync();
+            var data = Host.NewDataFolder();
+            using (var host = new Host("dev/", data))
+            {
+                await host.SignInAsync(email);
+                await host.Tap("[tab] Mehr");
+                await host.AgreeToLegalTextsAsync();
+                await host.Tap("[row] Developer View");
+                await host.Tap("[row] Features");
+                var row = int.Parse(await host.Line("[row] Achievements"));
+                host.Type($"tap {row + 1}");
+                await host.Line($"[row] Achievements\n{row + 1}. [switch] on");
+            }
+
+            using var again = new Host("dev/", data);
+            await again.Line("[tab] Feed *");
+            await again.Tap("[tab] Mehr");
+            await again.Tap("[row] Auszeichnungen");
+            await again.Line("[row] Neu im Dorf | Du bist dabei");
+        }
+
+        /// <summary>
         /// The app registers its push token when the person logs in; another person's comment on
         /// their post makes the server send a push, which shows as a notification; opening it
         /// shows the post with the comment.
