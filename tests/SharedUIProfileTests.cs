@@ -51,11 +51,12 @@ namespace Tests
         {
             LocalFeatureManager.Instance.SetFeatureEnabled(SharedFeature.ShowAddressInProfile);
             var fetched = new TaskCompletionSource<bool>();
-            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) => fetched.TrySetResult(true);
+            // Heard from before the page appears, so a quick answer is not missed; the page's own
+            // handler, heard after this one, hands the filling of the fields to the main loop, so
+            // the test goes on two turns of the loop later, once the fields are filled.
+            EventHandler<PersonService.PersonFetchedEventArgs> onFetched = (sender, e) => MainLoop.Post(() => MainLoop.Post(() => fetched.TrySetResult(true)));
+            PersonService.Instance.PersonFetched += onFetched;
             var page = await MainLoop.InvokeAsync(() => new MyProfile());
-            // Heard after the page's own handler, which hands the filling of the fields to the
-            // main loop before the test's next steps get there.
-            page.Appearing += (sender, e) => PersonService.Instance.PersonFetched += onFetched;
             await Phone.ShowAsync(page);
             await fetched.Task.WaitAsync(TimeSpan.FromSeconds(10));
             PersonService.Instance.PersonFetched -= onFetched;
