@@ -37,9 +37,6 @@ namespace Tests
             IoC.Startup();
         }
 
-        private static async Task TypeAsync(string line, string text) =>
-            await Screen.Current.Type($"type {await Screen.Current.WaitFor(line)} {text}");
-
         /// <summary>Taps the image button shown above a label (category buttons, the editor's photo button).</summary>
         private static async Task TapButtonAboveAsync(string label) =>
             await Screen.Current.Type("tap " + (await Screen.Current.WaitFor(label) - 1));
@@ -83,7 +80,7 @@ namespace Tests
                 foreach (var (kind, text) in posts)
                 {
                     await StartPostAsync(kind);
-                    await TypeAsync("[editor", text);
+                    await Phone.TypeAsync("[editor", text);
                     if (kind == "Plausch")
                     {
                         CrossMedia.NextPhotoPath = photo;
@@ -134,7 +131,7 @@ namespace Tests
                 new CreateOrEditPostPage(new FeedItemViewModel(PostService.Instance.GetClientPost(id), null))));
 
             await EditAsync();
-            await TypeAsync("[editor", "Flohmarkt am Sonntag");
+            await Phone.TypeAsync("[editor", "Flohmarkt am Sonntag");
             await Phone.TapAsync("[tap] Fertig");
             await Screen.Current.WaitFor("| Flohmarkt am Sonntag |");
             // The change is shown at once and sent through the event queue.

@@ -95,7 +95,7 @@ namespace Tests
             await GossipAsync("Etwas anderes");
             await ShowAsync(() => new PostSearchContentPage());
 
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search") + " " + word);
+            await Phone.TypeAsync("[search", word);
 
             await Screen.Current.WaitFor("Wer backt " + word);
             Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains("Etwas anderes"));
@@ -114,7 +114,7 @@ namespace Tests
             await Phone.TapAsync("ic_more.png");
             await Screen.Current.WaitFor("=== choose:");
             await Screen.Current.Type("Melden");
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[editor") + " Beleidigend");
+            await Phone.TypeAsync("[editor", "Beleidigend");
             await Phone.TapAsync("[tap] Senden");
             await Screen.Current.WaitFor("=== alert: Vielen Dank für deine Hilfe! ===");
             await Screen.Current.Type("Alles klar");

@@ -70,15 +70,22 @@ namespace Tests
             handlers.SetValue(exchange, Delegate.Combine(((Delegate)handlers.GetValue(exchange)).GetInvocationList().Where(h => !(h.Target is GroupsPage)).ToArray()));
         }
 
-        /// <summary>Opens the members from the group feed's title, and again, as a person does, while
-        /// they have not come in (the feed fetches its admins first; a members fetch meanwhile is skipped).</summary>
-        private static async Task OpenMembersAsync(string title, string member)
+        /// <summary>Opens the members from the group feed's title, and, while they have not come in,
+        /// again from the group's feed opened anew, as a person does: the feed fetches its admins in the
+        /// background, and a members fetch meanwhile is skipped, as is the admins fetch while the members
+        /// are fetched.</summary>
+        private static async Task OpenMembersAsync(string row, string title, string member)
         {
             for (var i = 0; ; i++)
             {
                 await Phone.TapAsync(title);
                 try { await Screen.Current.WaitFor(member, 3000); return; }
-                catch (TimeoutException) when (i < 4) { await Phone.TapAsync("[tap] Fertig"); }
+                catch (TimeoutException) when (i < 4)
+                {
+                    await Phone.TapAsync("[tap] Fertig");
+                    await Phone.TapAsync("GroupFeedBackButtonID");
+                    await TapUntilAsync(row, "GroupPostMoreButtonID");
+                }
             }
         }
 
@@ -93,7 +100,7 @@ namespace Tests
             await Phone.ShowAsync(() => new GroupsPage());
             await Phone.TapAsync("ic_plus.png");
             await Phone.TapAsync("Gruppenname");
-            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor")} {name}");
+            await Phone.TypeAsync("[editor", name);
             await Phone.TapAsync("[tap] Fertig");
             await Task.Delay(2000); // the page's taps on its rows are debounced for two seconds after it opens
             await Phone.TapAsync("Reichweite | Bitte auswählen");
@@ -110,7 +117,7 @@ namespace Tests
             await Phone.TapAsync("[tap] Schließen");
             await Phone.TapAsync("[row] WA | " + name);
             await Screen.Current.WaitFor("Funk doch mal was!");
-            await OpenMembersAsync(name + " | 1 Mitglied", "[row] Gründerin Muster | Admin");
+            await OpenMembersAsync("[row] WA | " + name, name + " | 1 Mitglied", "[row] Gründerin Muster | Admin");
             await Phone.TapAsync("[tap] Fertig");
 
             // Another person finds the open group among the suggestions and joins it from its feed.
@@ -123,7 +130,7 @@ namespace Tests
             await Screen.Current.WaitFor("Gruppe beitreten");
             await Screen.Current.Type("Gruppe beitreten");
             await Screen.Current.WaitFor(name + " | 2 Mitglieder");
-            await OpenMembersAsync(name + " | 2 Mitglieder", "[row] Wanderer Muster");
+            await OpenMembersAsync("[row] WA | " + name, name + " | 2 Mitglieder", "[row] Wanderer Muster");
             await Phone.TapAsync("[tap] Fertig");
         }
 

@@ -92,11 +92,9 @@ namespace Tests
             await Phone.TapAsync("Wer kommt mit zum Weiher?");
             await Screen.Current.WaitFor("=== (PostDetailPage) ===");
             await Screen.Current.WaitFor("[row] Autorin Muster | · | gerade | Ich komme!");
-            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor Kommentar schreiben]")} Ich bringe Kuchen mit.");
+            await Phone.TypeAsync("[editor Kommentar schreiben]", "Ich bringe Kuchen mit.");
             await Phone.TapAsync("[button] Senden");
-            // A load of the comments that the page began before may hide the placeholder again, until
-            // the server's answer brings the comment back (the event queue may be slow to send it).
-            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.", 30000);
+            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
             await Phone.TapAsync("btn_feed_notliked");
             await Screen.Current.WaitFor("[tap] btn_feed_liked");
             await Server.Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);
@@ -133,7 +131,7 @@ namespace Tests
             await Phone.TapAsync("[row] Autorin Muster | Ich habe eine Säge.");
             await Screen.Current.WaitFor("=== (ChatPage) ===");
             await Screen.Current.WaitFor("[row] Ich habe eine Säge.");
-            await Screen.Current.Type($"type {await Screen.Current.WaitFor("[editor Privat funken]")} Bis morgen!");
+            await Phone.TypeAsync("[editor Privat funken]", "Bis morgen!");
             await Phone.TapAsync("[button] Senden");
             await Screen.Current.WaitFor("[row] Bis morgen!");
             var chats = IoC.Resolve<IChatService>();

@@ -78,11 +78,16 @@ namespace Tests
 
         /// <summary>Taps the line holding the text; its number is read and tapped in one turn of
         /// the main loop, so a line that comes in between can't shift it.</summary>
-        public static async Task TapAsync(string text)
+        public static Task TapAsync(string text) => OnLineAsync(text, number => "tap " + number);
+
+        /// <summary>Types the value into the entry on the line holding the text, as TapAsync taps.</summary>
+        public static Task TypeAsync(string text, string value) => OnLineAsync(text, number => $"type {number} {value}");
+
+        private static async Task OnLineAsync(string text, Func<string, string> command)
         {
             await Screen.Current.WaitFor(text);
-            await MainLoop.InvokeAsync(() => Screen.Current.Type("tap " + Screen.Current.Lines
-                .First(line => line.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).Split('.')[0]));
+            await MainLoop.InvokeAsync(() => Screen.Current.Type(command(Screen.Current.Lines
+                .First(line => line.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).Split('.')[0])));
         }
     }
 }

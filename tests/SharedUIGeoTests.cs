@@ -143,7 +143,7 @@ namespace Tests
             await Phone.ShowAsync(() => new HomeGeoAreaSelectionContentPage(regInfo, () => finished.TrySetResult(true)));
 
             await TapHomeAreaButtonAsync();
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
+            await Phone.TypeAsync("[search Heimatgemeinde suchen...]", "Hilst");
             await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
             await Phone.TapAsync("[tap] Auswählen");
             await Screen.Current.WaitFor("[tap] Hilst");

@@ -161,8 +161,8 @@ namespace Tests
 
             // The person's part in the browser the app opened; its answer goes to the app's callback,
             // as MainActivity's OnNewIntent hands it on (no MainActivity runs here).
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry email]") + " " + email);
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry password]") + " " + Server.Password);
+            await Phone.TypeAsync("[entry email]", email);
+            await Phone.TypeAsync("[entry password]", Server.Password);
             await Phone.TapAsync("[button] Log in");
             for (var i = 0; i < 100 && Android.App.Application.StartedActivities.Count == opened + 1; i++) await Task.Delay(100);
             SharedMainActivityHelper.OnNewIntent(Android.App.Application.StartedActivities.Last());
@@ -179,8 +179,8 @@ namespace Tests
             TestLoginContentPage.Auth0ClientSecret = "test-secret";
             await ShowLoginPageAsync(() => new TestLoginContentPage(() => finished.TrySetResult(true)));
 
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " " + Server.Password);
+            await Phone.TypeAsync("[entry E-Mail]", email);
+            await Phone.TypeAsync("[entry Passwort]", Server.Password);
             await Phone.TapAsync("[button] Test-Login");
 
             Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(10000)));
@@ -196,8 +196,8 @@ namespace Tests
             TestLoginContentPage.Auth0ClientSecret = "test-secret";
             await ShowLoginPageAsync(() => new TestLoginContentPage(() => { }));
 
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " falsch-123");
+            await Phone.TypeAsync("[entry E-Mail]", email);
+            await Phone.TypeAsync("[entry Passwort]", "falsch-123");
             await Phone.TapAsync("[button] Test-Login");
 
             Assert.False(AuthManager.Instance.IsLoggedIn);
@@ -217,14 +217,14 @@ namespace Tests
             await ShowLoginPageAsync(() => new TestLoginContentPage(() => finished.TrySetResult(true)));
 
             // An email without an account: the page signs it up with the password given.
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry E-Mail]") + " " + email);
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Passwort]") + " " + Server.Password);
+            await Phone.TypeAsync("[entry E-Mail]", email);
+            await Phone.TypeAsync("[entry Passwort]", Server.Password);
             await Phone.TapAsync("[button] Test-Login");
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Vorname*]") + " Greta");
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[entry Nachname*]") + " Gans");
+            await Phone.TypeAsync("[entry Vorname*]", "Greta");
+            await Phone.TypeAsync("[entry Nachname*]", "Gans");
             await Phone.TapAsync("[tap] Weiter");
             await Phone.TapAsync("[tap] Bitte wählen");
-            await Screen.Current.Type("type " + await Screen.Current.WaitFor("[search Heimatgemeinde suchen...]") + " Hilst");
+            await Phone.TypeAsync("[search Heimatgemeinde suchen...]", "Hilst");
             await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
             await Phone.TapAsync("[tap] Auswählen");
             await Screen.Current.WaitFor("[tap] Hilst");

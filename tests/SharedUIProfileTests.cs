@@ -39,9 +39,6 @@ namespace Tests
             });
         }
 
-        private static async Task TypeAsync(string line, string text) =>
-            await Screen.Current.Type($"type {await Screen.Current.WaitFor(line)} {text}");
-
         /// <summary>
         /// Opens MyProfile with the address section on; it shows the stored person at once and the
         /// server's copy when the fetch it starts on appearing is back, which a person waits for
@@ -88,10 +85,10 @@ namespace Tests
             {
                 var page = await OpenMyProfileAsync();
                 await Phone.TapAsync("[toolbar] Bearbeiten");
-                await TypeAsync("[entry Vorname]", "Berta");
-                await TypeAsync("[entry Straße]", "Hauptstraße 1");
-                await TypeAsync("[entry PLZ]", "66957");
-                await TypeAsync("[entry Ort]", "Eppenbrunn");
+                await Phone.TypeAsync("[entry Vorname]", "Berta");
+                await Phone.TypeAsync("[entry Straße]", "Hauptstraße 1");
+                await Phone.TypeAsync("[entry PLZ]", "66957");
+                await Phone.TypeAsync("[entry Ort]", "Eppenbrunn");
                 CrossMedia.NextPhotoPath = photo;
                 await Phone.TapAsync("[tap] ProfilePicture");
                 await Screen.Current.Type((await Screen.Current.WaitFor("Foto aufnehmen")).ToString());
@@ -126,7 +123,7 @@ namespace Tests
             {
                 await OpenMyProfileAsync();
                 await Phone.TapAsync("[toolbar] Bearbeiten");
-                await TypeAsync("[entry Straße]", "Hauptstraße 1");
+                await Phone.TypeAsync("[entry Straße]", "Hauptstraße 1");
                 await Phone.TapAsync("[toolbar] Fertig");
 
                 await Screen.Current.WaitFor("=== alert: Wohnort überprüfen ===");
