@@ -140,11 +140,12 @@ namespace Backend
                 var from = ch.Participants.First(p => p.PersonId == sender);
                 from.ReadTime = now;
                 lock (s.Lock)
-                    foreach (var p in ch.Participants.Where(p => p != from))
-                        if (s.Persons.TryGetValue(p.PersonId, out var to) && s.Persons.TryGetValue(sender, out var me))
-                            s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatMessageReceivedEvent",
-                                new { chatId = ch.Id, messageId = m.Id, senderParticipantId = from.Id, senderPersonId = sender },
-                                $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
+                    if (s.Persons.TryGetValue(sender, out var me))
+                        foreach (var p in ch.Participants.Where(p => p != from))
+                            if (s.Persons.TryGetValue(p.PersonId, out var to))
+                                s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatMessageReceivedEvent",
+                                    new { chatId = ch.Id, messageId = m.Id, senderParticipantId = from.Id, senderPersonId = sender },
+                                    $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
                 return m;
             }
             async Task<IResult> Start(HttpContext ctx, string kind, Func<Communication.Chat, object> answer)
