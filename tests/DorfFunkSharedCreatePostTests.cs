@@ -39,7 +39,7 @@ namespace Tests
 
         /// <summary>Taps the image button shown above a label (category buttons, the editor's photo button).</summary>
         private static async Task TapButtonAboveAsync(string label) =>
-            await Screen.Current.Type("tap " + (await Screen.Current.WaitFor(label) - 1));
+            await Phone.TapAsync(label, -1);
 
         private static async Task ShowMyPostsAsync()
         {

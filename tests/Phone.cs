@@ -77,8 +77,8 @@ namespace Tests
         }
 
         /// <summary>Taps the line holding the text; its number is read and tapped in one turn of
-        /// the main loop, so a line that comes in between can't shift it.</summary>
-        public static Task TapAsync(string text) => OnLineAsync(text, number => "tap " + number);
+        /// the main loop, so a line that comes in between can't shift it; an offset taps a line near it.</summary>
+        public static Task TapAsync(string text, int offset = 0) => OnLineAsync(text, number => "tap " + (int.Parse(number) + offset));
 
         /// <summary>Types the value into the entry on the line holding the text, as TapAsync taps.</summary>
         public static Task TypeAsync(string text, string value) => OnLineAsync(text, number => $"type {number} {value}");
