@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
+using DorfFunkShared.Environment;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Chat;
 using DorfFunkShared.Services.Chat.Model;
@@ -69,6 +70,7 @@ namespace Tests
         {
             await SignUpAsync();
             await GossipAsync("Wer hat einen Anhänger?");
+            SharedEnvironmentConstants.AppDownloadLink = "https://www.backend.example/mitfunken/";
             await ShowTabsAsync();
 
             await Screen.Current.WaitFor("Wer hat einen Anhänger?");
@@ -78,6 +80,11 @@ namespace Tests
                 await Screen.Current.WaitFor("[tab] " + tab + " *");
                 await Screen.Current.WaitFor(shown);
             }
+
+            // The More tab's invitation carries the app's download link, as the app's start sets it.
+            await Phone.TapAsync("[tab] Mehr");
+            await Phone.TapAsync("einladen");
+            await Server.Eventually(() => Task.FromResult(Xamarin.Essentials.Share.Requests.LastOrDefault()?.Text.EndsWith(": https://www.backend.example/mitfunken/") == true));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using de.bravavex.vellania.dd.SharedUI.More;
 using de.bravavex.vellania.dd.SharedUI.More.Account;
 using de.bravavex.vellania.dd.SharedUI.More.Achievements;
 using de.bravavex.vellania.dd.SharedUI.More.Notifications;
+using DorfFunkShared.Environment;
 using DorfFunkShared.Shared.UI.CheckVersion;
 using DorfFunkShared.Shared.UI.Conveniences;
 using DorfFunkShared.Shared.UI.Groups;
@@ -114,7 +115,7 @@ namespace DorfFunkShared.Shared
                 Tab(new FilterBarPage()),
                 Tab(new MyPost()),
                 Tab(new GroupsPage(), "Gruppen"),
-                Tab(new MoreTableViewContentPage(appSpecificEntries: moreEntries), "Mehr")
+                Tab(new MoreTableViewContentPage(SharedEnvironmentConstants.AppDownloadLink, appSpecificEntries: moreEntries), "Mehr")
             }));
         }
 
