@@ -47,6 +47,8 @@ namespace Tests
                 await host.Tap("[button] MyPostsAddButtonID");
                 await host.Tap("[button] PlauschButton");
                 await host.Type("[editor Von kurzen Fragen", "Wer kommt mit zum Weiher?");
+                // The text's limit is the one the server's gossip feature gives.
+                await host.Line("25 / 500");
                 host.Type("photo " + photo);
                 await host.Tap("[button] AddImageToPostButtonID");
                 await AnswerAsync(host, "Foto auswählen");

@@ -95,6 +95,10 @@ namespace DorfFunkShared.Shared
 
         private void ShowTabs()
         {
+            // The post types' names, text limits and order come from the features the version check
+            // stored; the feed's filter bar reads them.
+            Util.PostTypeValueFeatureHelper.InitializeFeatureValuesForPostTypes();
+
             // The More page's app entries: the account balance and achievements beside the profile,
             // and the organisations and conveniences, whose details Tabs opens.
             var moreEntries = new List<MorePageItem>
