@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using DorfFunkShared.Services;
@@ -11,12 +10,14 @@ using DorfFunkShared.Services.Documents;
 using DorfFunkShared.Services.Documents.Exchange;
 using DorfFunkShared.Services.Documents.Exchange.API;
 using DorfFunkShared.Services.HappeningParticipation.Exchange;
+using DorfFunkShared.Shared;
 using IO.Swagger.Api;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.RestEventQueueing;
 using RENLAVO.PlatformComponents.Service.Person;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace Tests
@@ -162,7 +163,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task OldContentDeletionRemovesOldPostsOfOthersAndKeepsRecentOnes()
+        public async Task TheAppsFirstStartOfTheDayRemovesOldPostsOfOthersAndKeepsRecentOnes()
         {
             await Server.SignUpAsync();
             var recent = await GossipAsync("Neu");
@@ -175,20 +176,13 @@ namespace Tests
                 Gossip = new ClientGossip { Id = oldId, Text = "Alt", Created = old, LastModified = old, Creator = new ClientPersonReference { Id = Guid.NewGuid().ToString() } }
             });
             Assert.NotNull(PostService.Instance.GetClientPost(oldId));
+            DorfFunkShared.LocalSettings.LastContentDeletionDay = 0;
 
-            await new OldContentDeletionHelper(NoChats.Create()).DeleteOldContentAsync();
+            await Phone.StartAppAsync();
+            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Xamarin.Forms.Application.Current).OnStart());
 
-            Assert.Null(PostService.Instance.GetClientPost(oldId));
+            await Server.Eventually(() => Task.FromResult(PostService.Instance.GetClientPost(oldId) == null));
             Assert.NotNull(PostService.Instance.GetClientPost(recent));
-        }
-
-        /// <summary>A chat service that references nothing (chats are not this test's job).</summary>
-        public class NoChats : DispatchProxy
-        {
-            public static IChatService Create() => Create<IChatService, NoChats>();
-
-            protected override object Invoke(MethodInfo method, object[] args) =>
-                method.ReturnType == typeof(Task<List<string>>) ? Task.FromResult(new List<string>()) : null;
         }
     }
 }

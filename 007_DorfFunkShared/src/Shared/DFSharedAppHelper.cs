@@ -50,6 +50,12 @@ namespace DorfFunkShared.Shared
         public void OnStart()
         {
             IoC.Startup();
+            // Old posts and comments of others, and what only they referenced, leave the store once a day.
+            if (LocalSettings.LastContentDeletionDay != DateTime.Today.DayOfYear)
+            {
+                LocalSettings.LastContentDeletionDay = DateTime.Today.DayOfYear;
+                _ = IoC.Resolve<Services.IOldContentDeletionHelper>().DeleteOldContentAsync();
+            }
             application.MainPage = new CheckVersionPage(ContinueAfterVersionCheck);
         }
 
