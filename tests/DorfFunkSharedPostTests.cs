@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using DorfFunkShared.Services;
-using DorfFunkShared.Services.Chat;
 using DorfFunkShared.Services.Documents;
 using DorfFunkShared.Services.Documents.Exchange;
 using DorfFunkShared.Services.Documents.Exchange.API;
