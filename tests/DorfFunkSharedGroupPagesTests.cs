@@ -95,6 +95,7 @@ namespace Tests
             await Phone.StartAppAsync();
             await Server.SignUpAsync(firstName: "Gründerin");
             await GeoAreaService.Instance.FetchGeoAreasAsync(new List<string> { Eppenbrunn }); // the home area, as the onboarding keeps it
+            await GeoAreaService.Instance.FetchSelectedGeoAreasAsync(); // and this person's areas, not an earlier test's
             var name = "Wanderfreunde " + Guid.NewGuid().ToString("N").Substring(0, 6);
             ForgetEarlierGroupsPages();
             await Phone.ShowAsync(() => new GroupsPage());
@@ -107,9 +108,12 @@ namespace Tests
             await Screen.Current.WaitFor("[tap] Eppenbrunn");
             await TapUntilAsync("[tap] Weiter", "Reichweite der Gruppe");
             await Screen.Current.WaitFor("3 Gemeinden im Umkreis");
+            // The area feature bounds the circle (36 km when it names no radius), so Trippstadt, 31 km away, can be taken in.
+            await Phone.TypeAsync("[slider]", "64000");
+            await Screen.Current.WaitFor("4 Gemeinden im Umkreis von 32 km");
             await Phone.TapAsync("[tap] Fertig");
             await Phone.TapAsync("[tap] Erstellen");
-            await Screen.Current.WaitFor("[row] WA | " + name + " | Trulben; Hilst; Eppenbrunn");
+            await Screen.Current.WaitFor("[row] WA | " + name + " | Trulben; Hilst; Trippstadt; Eppenbrunn");
 
             // Listed among the founder's groups; its detail, its feed, and its members from the feed's title.
             await Phone.TapAsync("arrowRight.png");

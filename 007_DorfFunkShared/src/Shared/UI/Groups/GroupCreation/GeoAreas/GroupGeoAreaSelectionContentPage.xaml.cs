@@ -216,12 +216,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
 
         private async Task LoadAvailableNearGeoAreasAndInitDistances()
         {
-            await GeoAreaSubscriptionContentPage.InitDistances(SelectedGroupGeoArea.Id).ConfigureAwait(true);
+            await GroupGeoAreaPerimeterContentPage.InitDistances(SelectedGroupGeoArea.Id).ConfigureAwait(true);
             // Cleared first so a reader never sees the list of the previous locality while the new
             // fetch runs.
             AvailableNearGeoAreas = null;
             AvailableNearGeoAreas = await GeoAreaService.Instance.FetchNearestGeoAreasAsync(SelectedGroupGeoArea.Center.Latitude.Value, SelectedGroupGeoArea.Center.Longitude.Value,
-                                                                                            GeoAreaSubscriptionContentPage.MAX_ZOOM_DISTANCE_METERS/2000d).ConfigureAwait(false);
+                                                                                            GroupGeoAreaPerimeterContentPage.MAX_ZOOM_DISTANCE_METERS/2000d).ConfigureAwait(false);
         }
 
         private void InitializeSelectedGeoArea()
