@@ -72,8 +72,7 @@ namespace Tests
         }
 
         /// <summary>Taps the switch that follows the row holding <paramref name="row"/>.</summary>
-        private static async Task ToggleAsync(string row) =>
-            await Screen.Current.Type("tap " + (await Screen.Current.WaitFor("[row] " + row) + 1));
+        private static Task ToggleAsync(string row) => Phone.TapAsync("[row] " + row, 1);
 
         private static async Task AnswerAsync(string alert, string answer)
         {
