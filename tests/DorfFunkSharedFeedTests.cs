@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
@@ -14,6 +15,7 @@ using DorfFunkShared.UI.ScrollFilterBar;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using Plugin.CurrentActivity;
+using RENLAVO.PlatformComponents.Service.Legal;
 using Rg.Plugins.Popup.Pages;
 using RENLAVO.Xam.BaseUI.Extension;
 using Xamarin.Forms;
@@ -55,13 +57,18 @@ namespace Tests
         [Fact]
         public async Task TheTenantPagesHandOnWhenTapped()
         {
-            var done = new TaskCompletionSource<string>();
-            await ShowAsync(() => new TenantErrorPage(() => done.TrySetResult("error")));
-            await Screen.Current.WaitFor("Frequenzänderung");
+            // A person whose home area the server no longer serves is told so at the app's start,
+            // and goes on to sign in again.
+            await Server.SignUpAsync(homeArea: Guid.NewGuid().ToString());
+            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
+                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Phone.StartAppAsync();
+            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
+            await Screen.Current.WaitFor("Frequenzänderung", 20000);
             await Phone.TapAsync("[button] Los geht's!");
-            Assert.Equal("error", await done.Task);
+            await Screen.Current.WaitFor("[button] Anmelden / Registrieren");
 
-            done = new TaskCompletionSource<string>();
+            var done = new TaskCompletionSource<string>();
             await ShowAsync(() => new TenantConceptOnboardingContentPage(() => done.TrySetResult("concept")));
             await Screen.Current.WaitFor("Mehr Empfang!");
             await Phone.TapAsync("[button] Los geht's!");

@@ -94,8 +94,17 @@ namespace DorfFunkShared.Shared
             // Once signed in (or registered), the version check runs again: the status it fetches
             // stores the person's home and selected areas, which the tabs' pages read.
             NavigationPage navigationPage = null;
-            navigationPage = new NavigationPage(new OnboardingContentPage(new Command(async () =>
-                await navigationPage.PushAsync(new LoginContentPage(() => application.MainPage = new CheckVersionPage(ShowTabs))))));
+            Action signIn = async () =>
+                await navigationPage.PushAsync(new LoginContentPage(() => application.MainPage = new CheckVersionPage(ShowTabs)));
+            // A signed-in person whose home area the server no longer serves as it was (its areas
+            // were arranged anew) is told so on the tenant error page before signing in and
+            // choosing the areas again.
+            var homeStatus = (OnboardingStatusOnStart as ClientOnboardingStatus)?.HomeGeoAreaSelectionStatus;
+            navigationPage = new NavigationPage(
+                homeStatus == ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.INVALIDNOTAVAILABLE ||
+                homeStatus == ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.INVALIDNOTLEAF
+                    ? new TenantErrorPage(signIn)
+                    : (Page)new OnboardingContentPage(new Command(signIn)));
             application.MainPage = navigationPage;
         }
 
