@@ -91,7 +91,7 @@ namespace Tests
 
         /// <summary>
         /// From the start, a person with an account (by default a new one) goes through the
-        /// onboarding and signs in through the hosted login to the feed.
+        /// onboarding and signs in through the hosted login to the feed, and agrees to the legal texts.
         /// </summary>
         public async Task<string> SignInAsync(string email = null)
         {
@@ -108,10 +108,11 @@ namespace Tests
             await Tap("[tap] Weiter");
             await Tap("[tap] Los geht's");
             await Line("[tab] Feed *");
+            await AgreeToLegalTextsAsync();
             return email;
         }
 
-        /// <summary>The person agrees to the legal texts the app asks for once it has fetched them.</summary>
+        /// <summary>The person agrees to the legal texts the tabs ask for once they are shown.</summary>
         public async Task AgreeToLegalTextsAsync()
         {
             await Line("=== (UpdatedLegalTextsPopupPage) ===");

@@ -52,9 +52,9 @@ namespace Tests
             host.Type("tap 2"); // Weiter
             await host.Tap("[button] Zustimmen und registrieren");
             await host.Line("[tab] Feed *");
+            await host.AgreeToLegalTextsAsync();
 
             await host.Tap("[tab] Mehr");
-            await host.AgreeToLegalTextsAsync();
             // The chosen home is stored with the sign-up.
             await host.Tap("[row] Heimatgemeinde & Empfang");
             await host.Line("[tap] Eppenbrunn");

@@ -118,9 +118,7 @@ namespace Tests
             await host.Line("Funks dieser Person werden blockiert.");
             host.Type("back");
 
-            // The More tab asks first for the legal texts this person has not yet accepted.
             await host.Tap("[tab] Mehr");
-            await host.AgreeToLegalTextsAsync();
             await host.Tap("[row] Vereine");
             await host.Tap("[row] Freiwillige Feuerwehr Eppenbrunn");
             await host.Line("=== (OrganizationDetailPage) ===");

@@ -37,7 +37,6 @@ namespace Tests
             await host.SignInAsync(email);
 
             await host.Tap("[tab] Mehr");
-            await host.AgreeToLegalTextsAsync();
             await host.Tap("[row] Mein Profil");
             await host.Tap("[toolbar] Bearbeiten");
             await host.Line("[toolbar] Fertig");
@@ -82,7 +81,6 @@ namespace Tests
             {
                 await host.SignInAsync(email);
                 await host.Tap("[tab] Mehr");
-                await host.AgreeToLegalTextsAsync();
                 await host.Tap("[row] Developer View");
                 await host.Tap("[row] Features");
                 var row = int.Parse(await host.Line("[row] Achievements"));

@@ -15,6 +15,7 @@ using DorfFunkShared.Shared.UI.Organizations;
 using DorfFunkShared.UI;
 using DorfFunkShared.UI.Post;
 using DorfFunkShared.UI.ScrollFilterBar;
+using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;
 using Xamarin.Forms;
 
@@ -136,6 +137,13 @@ namespace DorfFunkShared.Shared
                 Tab(new GroupsPage(), "Gruppen"),
                 Tab(new MoreTableViewContentPage(SharedEnvironmentConstants.AppDownloadLink, appSpecificEntries: moreEntries), "Mehr")
             }));
+
+            // The version check's legal-text status came before Tabs listened for it: texts still to
+            // be accepted are fetched again, so that Tabs asks for them.
+            if ((OnboardingStatusOnStart as ClientOnboardingStatus)?.LegalTextStatus?.AllRequiredAccepted == false)
+            {
+                _ = LegalService.Instance.FetchLegalTextsAsync();
+            }
         }
 
         /// <summary>A tab carries its root page's title, or the one its title bar shows (Tabs names
