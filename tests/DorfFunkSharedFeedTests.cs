@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
@@ -15,7 +14,6 @@ using DorfFunkShared.UI.ScrollFilterBar;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using Plugin.CurrentActivity;
-using RENLAVO.PlatformComponents.Service.Legal;
 using Rg.Plugins.Popup.Pages;
 using RENLAVO.Xam.BaseUI.Extension;
 using Xamarin.Forms;
@@ -60,8 +58,7 @@ namespace Tests
             // A person whose home area the server no longer serves is told so at the app's start,
             // and goes on to sign in again.
             await Server.SignUpAsync(homeArea: Guid.NewGuid().ToString());
-            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
-                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Server.AcceptLegalTextsAsync();
             await Phone.StartAppAsync();
             await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
             await Screen.Current.WaitFor("Frequenzänderung", 20000);

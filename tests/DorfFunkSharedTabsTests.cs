@@ -13,7 +13,6 @@ using IO.Swagger.Api;
 using IO.Swagger.Model;
 using Plugin.CurrentActivity;
 using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Settings;
 using Xamarin.Forms;
@@ -48,8 +47,7 @@ namespace Tests
         private static async Task<string> SignUpAsync(string firstName = "Anna")
         {
             await Server.SignUpAsync(firstName: firstName);
-            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
-                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Server.AcceptLegalTextsAsync();
             return PlatformComponentsSettings.PersonId;
         }
 

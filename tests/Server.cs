@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using RENLAVO.PlatformComponents;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.RestEventQueueing;
+using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Person;
 using Xunit;
 
@@ -60,6 +61,10 @@ namespace Tests
             Assert.True(AuthManager.Instance.IsLoggedIn);
             return email;
         }
+
+        /// <summary>The person signed in accepts the platform's required legal texts, as onboarding ends.</summary>
+        public static Task AcceptLegalTextsAsync() => LegalService.Instance.AcceptLegalTextsAsync(
+            new IO.Swagger.Model.ClientLegalTextAcceptRequest(new System.Collections.Generic.List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
 
         /// <summary>Gets the path from the server as the person signed in (in the test process, unless another token is given).</summary>
         public static async Task<string> GetAsync(string path, string token = null)

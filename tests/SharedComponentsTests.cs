@@ -16,7 +16,6 @@ using de.bravavex.vellania.dd.SharedComponents.Service;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Onboarding;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model;
@@ -96,8 +95,7 @@ namespace Tests
         {
             await Phone.StartAsync(); // the services tell their listeners on the main thread
             await Server.SignUpAsync();
-            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
-                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Server.AcceptLegalTextsAsync();
 
             await ScoreAccountService.Instance.fetchAccountDataAsync();
             await ScoreAchievementService.Instance.FetchAvailableAchievedAchievementDataAsync();

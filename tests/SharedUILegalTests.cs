@@ -45,8 +45,7 @@ namespace Tests
         private static async Task<string> SignedUpAndLoggedOutAsync()
         {
             var email = await Server.SignUpAsync();
-            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
-                new System.Collections.Generic.List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Server.AcceptLegalTextsAsync();
             AuthManager.Instance.Logout();
             return email;
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -13,7 +12,6 @@ using de.bravavex.vellania.dd.SharedUI.More.Profile;
 using IO.Swagger.Model;
 using Plugin.Media;
 using RENLAVO.PlatformComponents.Authentication;
-using RENLAVO.PlatformComponents.Service.Legal;
 using RENLAVO.PlatformComponents.Service.Person;
 using SkiaSharp;
 using Xamarin.Forms;
@@ -65,8 +63,7 @@ namespace Tests
         private static async Task SignUpWithTwentyPointsAsync()
         {
             await Server.SignUpAsync();
-            await LegalService.Instance.AcceptLegalTextsAsync(new ClientLegalTextAcceptRequest(
-                new List<string> { "dorffunk-terms-of-use", "dorffunk-data-privacy" }));
+            await Server.AcceptLegalTextsAsync();
         }
 
         [Fact]
