@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
 using de.bravavex.vellania.dd.SharedUI.More;
@@ -55,7 +56,7 @@ namespace DorfFunkShared.Shared
             if (LocalSettings.LastContentDeletionDay != DateTime.Today.DayOfYear)
             {
                 LocalSettings.LastContentDeletionDay = DateTime.Today.DayOfYear;
-                _ = IoC.Resolve<Services.IOldContentDeletionHelper>().DeleteOldContentAsync();
+                IoC.Resolve<Services.IOldContentDeletionHelper>().DeleteOldContentAsync().RunDetached();
             }
             application.MainPage = new CheckVersionPage(ContinueAfterVersionCheck);
         }
@@ -142,7 +143,7 @@ namespace DorfFunkShared.Shared
             // be accepted are fetched again, so that Tabs asks for them.
             if ((OnboardingStatusOnStart as ClientOnboardingStatus)?.LegalTextStatus?.AllRequiredAccepted == false)
             {
-                _ = LegalService.Instance.FetchLegalTextsAsync();
+                LegalService.Instance.FetchLegalTextsAsync().RunDetached();
             }
         }
 
