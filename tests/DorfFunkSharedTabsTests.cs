@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
@@ -12,9 +13,11 @@ using DorfFunkShared.Shared;
 using IO.Swagger.Api;
 using IO.Swagger.Model;
 using Plugin.CurrentActivity;
+using Plugin.Media;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Settings;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -86,20 +89,34 @@ namespace Tests
         }
 
         [Fact]
-        public async Task APostsDetailShowsItsCommentsTakesANewOneAndALike()
+        public async Task APostsDetailShowsItsCommentsTakesANewOneWithAPhotoAndALike()
         {
             await SignUpAsync("Autorin");
             var post = await GossipAsync("Wer kommt mit zum Weiher?");
             await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich komme!"));
             await SignUpAsync();
             await ShowTabsAsync();
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bitmap = new SKBitmap(64, 48))
+            using (var image = SKImage.FromBitmap(bitmap))
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
 
             await Phone.TapAsync("Wer kommt mit zum Weiher?");
             await Screen.Current.WaitFor("=== (PostDetailPage) ===");
             await Screen.Current.WaitFor("[row] Autorin Muster | · | gerade | Ich komme!");
+            CrossMedia.NextPhotoPath = photo;
+            await Phone.TapAsync("[button] +");
+            await Screen.Current.Type((await Screen.Current.WaitFor("Foto auswählen")).ToString());
+            await Screen.Current.WaitFor("[tap] BackgroundOfAddedPicture");
             await Phone.TypeAsync("[editor Kommentar schreiben]", "Ich bringe Kuchen mit.");
             await Phone.TapAsync("[button] Senden");
+            // The comment's photo comes back with the server's comment, below its author's picture,
+            // and opens in the gallery.
             await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
+            await Phone.TapAsync("[row] Du | · | gerade | Ich bringe Kuchen mit.", 2);
+            await Screen.Current.WaitFor("=== (GalleryPopupPage) ===");
+            File.Delete(photo);
+            await Phone.TapAsync("[tap] Zurück");
             await Phone.TapAsync("btn_feed_notliked");
             await Screen.Current.WaitFor("[tap] btn_feed_liked");
             await Server.Eventually(async () => (await new GrapevinepostApi().ReadSinglePostUsingGETAsync(post)).Liked == true);

@@ -37,7 +37,7 @@ namespace Backend
             public string Id, PostId, CreatorId, ReplyToId, Text;
             public long Created, LastModified;
             public bool Deleted;
-            public List<string> DocumentIds = new List<string>();
+            public List<string> ImageIds = new List<string>(), DocumentIds = new List<string>();
             public HashSet<string> LikedBy = new HashSet<string>(), FlaggedBy = new HashSet<string>();
         }
 
@@ -153,9 +153,7 @@ namespace Backend
                 inner["liked"] = me != null && post.LikedBy.Contains(me);
                 inner["commentsAllowed"] = true;
                 if (me != null && post.FlaggedBy.Contains(me)) inner["filterStatus"] = "FLAGGED";
-                inner["images"] = System.Text.Json.JsonSerializer.SerializeToNode(post.ImageIds.Select(i => Image(ctx, i)).Where(i => i != null).ToList());
-                inner["attachments"] = System.Text.Json.JsonSerializer.SerializeToNode(post.DocumentIds
-                    .Where(Documents.ContainsKey).Select(d => Doc(ctx, Documents[d])).ToList());
+                Files(ctx, inner, post.ImageIds, post.DocumentIds);
                 if (post.Type == "HAPPENING")
                 {
                     inner["participantCount"] = post.Participants.Count;
@@ -165,7 +163,15 @@ namespace Backend
                 return new JsonObject { ["id"] = post.Id, ["type"] = post.Type, [TypeKey[post.Type]] = inner };
             }
 
-            JsonObject CommentToClient(Comment c, string me)
+            // A post's or comment's images and attachments, as the client reads them.
+            void Files(HttpContext ctx, JsonObject into, List<string> imageIds, List<string> documentIds)
+            {
+                into["images"] = System.Text.Json.JsonSerializer.SerializeToNode(imageIds.Select(i => Image(ctx, i)).Where(i => i != null).ToList());
+                into["attachments"] = System.Text.Json.JsonSerializer.SerializeToNode(documentIds
+                    .Where(Documents.ContainsKey).Select(d => Doc(ctx, Documents[d])).ToList());
+            }
+
+            JsonObject CommentToClient(HttpContext ctx, Comment c, string me)
             {
                 var o = new JsonObject
                 {
@@ -177,6 +183,7 @@ namespace Backend
                 if (c.ReplyToId != null && Comments.TryGetValue(c.ReplyToId, out var r))
                     o["replyTo"] = System.Text.Json.JsonSerializer.SerializeToNode(Person(r.CreatorId));
                 if (me != null && c.FlaggedBy.Contains(me)) o["filterStatus"] = "FLAGGED";
+                Files(ctx, o, c.ImageIds, c.DocumentIds);
                 return o;
             }
 
@@ -227,18 +234,23 @@ namespace Backend
                 }
                 if (Str(b, "suggestionCategoryId") is string cat && SuggestionCategories.FirstOrDefault(c => c.Id == cat) is var sc && sc.Id != null)
                     post.Fields["suggestionCategory"] = new JsonObject { ["id"] = sc.Id, ["displayName"] = sc.DisplayName, ["shortName"] = sc.ShortName };
+                ChangeFiles(b, post.ImageIds, post.DocumentIds);
+            }
+
+            void ChangeFiles(JsonObject b, List<string> imageIds, List<string> documentIds)
+            {
                 if (b["documentItemPlaceHolders"] is JsonArray docs)
                 {
-                    // The placeholders name the post's documents after the change: kept ones by id, new ones by temporary id.
+                    // The placeholders name the documents after the change: kept ones by id, new ones by temporary id.
                     var keep = docs.OfType<JsonObject>().Select(d => Str(d, "documentItemId")).Where(x => x != null).ToHashSet();
-                    post.DocumentIds.RemoveAll(d => !keep.Contains(d));
-                    TakeDocuments(post.DocumentIds, docs.OfType<JsonObject>().Select(d => Str(d, "temporaryDocumentItemId")).Where(x => x != null));
+                    documentIds.RemoveAll(d => !keep.Contains(d));
+                    TakeDocuments(documentIds, docs.OfType<JsonObject>().Select(d => Str(d, "temporaryDocumentItemId")).Where(x => x != null));
                 }
                 if (b["mediaItemPlaceHolders"] is JsonArray media)
                 {
                     var kept = media.OfType<JsonObject>().Select(m => Str(m, "mediaItemId")).Where(x => x != null).ToHashSet();
-                    post.ImageIds.RemoveAll(i => !(s.Media.TryGetValue(i, out var m) && kept.Contains(m.MediaId)));
-                    post.ImageIds.AddRange(media.OfType<JsonObject>().Select(m => Str(m, "temporaryMediaItemId")).Where(x => x != null));
+                    imageIds.RemoveAll(i => !(s.Media.TryGetValue(i, out var m) && kept.Contains(m.MediaId)));
+                    imageIds.AddRange(media.OfType<JsonObject>().Select(m => Str(m, "temporaryMediaItemId")).Where(x => x != null));
                 }
             }
 
@@ -377,13 +389,14 @@ namespace Backend
                     if (string.IsNullOrWhiteSpace(Str(b, "text"))) return Bad(ctx, "CommentInvalidException", "A comment needs a text");
                     var now = State.Now();
                     var c = new Comment { Id = Guid.NewGuid().ToString(), PostId = postId, CreatorId = p.Person.Id, ReplyToId = Str(b, "replyToCommentId"), Text = Str(b, "text"), Created = now, LastModified = now };
+                    c.ImageIds.AddRange(Strs(b, "temporaryMediaItemIds").Where(s.Media.ContainsKey));
                     TakeDocuments(c.DocumentIds, Strs(b, "temporaryDocumentItemIds"));
                     Comments[c.Id] = c;
                     post.LastComment = now;
                     s.Credit(p, "COMMENT_CREATED");
                     if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author))
                         s.Push(author, "b2000000-0000-4000-8000-000000000002", "ClientCommentOnPostEvent", new { postId, commentId = c.Id }, $"{p.Person.FirstName} {p.Person.LastName} hat deinen Beitrag kommentiert: {c.Text}");
-                    return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(c, p.Person.Id) });
+                    return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(ctx, c, p.Person.Id) });
                 });
             });
             IResult OwnComment(HttpContext ctx, PersonData p, string id, Func<Comment, IResult> then)
@@ -399,8 +412,9 @@ namespace Backend
                 return As(ctx, p => OwnComment(ctx, p, Str(b, "commentId"), c =>
                 {
                     if (Str(b, "text") is string t) c.Text = t;
+                    ChangeFiles(b, c.ImageIds, c.DocumentIds);
                     c.LastModified = State.Now();
-                    return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(c, p.Person.Id) });
+                    return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(ctx, c, p.Person.Id) });
                 }));
             });
             app.MapPost("/grapevine/event/commentDeleteRequest", async (HttpContext ctx) =>
@@ -423,10 +437,10 @@ namespace Backend
                 string postId = ctx.Request.Query["postId"];
                 if (postId == null || !Posts.TryGetValue(postId, out var post) || post.Deleted) return NoPost(ctx, postId);
                 return Results.Json(Comments.Values.Where(c => c.PostId == postId && !p.Blocked.Contains(c.CreatorId))
-                    .OrderBy(c => c.Created).Select(c => CommentToClient(c, p.Person.Id)).ToList());
+                    .OrderBy(c => c.Created).Select(c => CommentToClient(ctx, c, p.Person.Id)).ToList());
             }));
             app.MapGet("/grapevine/comment/{commentId}", (HttpContext ctx, string commentId) => As(ctx, p =>
-                Comments.TryGetValue(commentId, out var c) ? Results.Json(CommentToClient(c, p.Person.Id))
+                Comments.TryGetValue(commentId, out var c) ? Results.Json(CommentToClient(ctx, c, p.Person.Id))
                     : Results.Json(State.Error(ctx, 404, "COMMENT_NOT_FOUND", "No such comment: " + commentId), statusCode: 404)));
 
             // ---- likes and flags ----
@@ -452,7 +466,7 @@ namespace Backend
                     if (id == null || !Comments.TryGetValue(id, out var c) || c.Deleted)
                         return Results.Json(State.Error(ctx, 404, "COMMENT_NOT_FOUND", "No such comment: " + id), statusCode: 404);
                     if (like) c.LikedBy.Add(p.Person.Id); else c.LikedBy.Remove(p.Person.Id);
-                    return Results.Json(new JsonObject { ["comment"] = CommentToClient(c, p.Person.Id) });
+                    return Results.Json(new JsonObject { ["comment"] = CommentToClient(ctx, c, p.Person.Id) });
                 });
             });
             CommentLike("likeCommentRequest", true);
