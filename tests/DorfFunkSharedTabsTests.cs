@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task APostsDetailShowsItsCommentsTakesANewOneWithAPhotoAndALike()
+        public async Task APostsDetailShowsItsCommentsTakesAnAnswerWithAPhotoAndALike()
         {
             await SignUpAsync("Autorin");
             var post = await GossipAsync("Wer kommt mit zum Weiher?");
@@ -104,6 +104,10 @@ namespace Tests
             await Phone.TapAsync("Wer kommt mit zum Weiher?");
             await Screen.Current.WaitFor("=== (PostDetailPage) ===");
             await Screen.Current.WaitFor("[row] Autorin Muster | · | gerade | Ich komme!");
+            // An answer to another's comment names whom it answers while it is written.
+            await Phone.TapAsync("[row] Autorin Muster | · | gerade | Ich komme!", 2);
+            await Screen.Current.Type((await Screen.Current.WaitFor("Antworten")).ToString());
+            await Screen.Current.WaitFor("Antwort an: Autorin Muster");
             CrossMedia.NextPhotoPath = photo;
             await Phone.TapAsync("[button] +");
             await Screen.Current.Type((await Screen.Current.WaitFor("Foto auswählen")).ToString());
@@ -112,8 +116,8 @@ namespace Tests
             await Phone.TapAsync("[button] Senden");
             // The comment's photo comes back with the server's comment, below its author's picture,
             // and opens in the gallery.
-            await Screen.Current.WaitFor("[row] Du | · | gerade | Ich bringe Kuchen mit.");
-            await Phone.TapAsync("[row] Du | · | gerade | Ich bringe Kuchen mit.", 2);
+            await Screen.Current.WaitFor("[row] Du | · | gerade | @Autorin Muster Ich bringe Kuchen mit.");
+            await Phone.TapAsync("[row] Du | · | gerade | @Autorin Muster Ich bringe Kuchen mit.", 2);
             await Screen.Current.WaitFor("=== (GalleryPopupPage) ===");
             File.Delete(photo);
             await Phone.TapAsync("[tap] Zurück");

@@ -107,6 +107,13 @@ namespace DorfFunkShared.UI.Gossip
                             // after the action sheet has closed.
                             Device.BeginInvokeOnMainThread(
                                 () => { PostCommentEditorFocus = true; });
+                            // The answering row is shown on a later pass too, after the clearing
+                            // above has hidden it.
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                _viewModel.AnsweringTo = editingComment.PersonName;
+                                _viewModel.IsAnsweringRowVisible = true;
+                            });
                             _editingCommentID = editingComment.CommentID;
                             _isReplyingComment = true;
                         }
