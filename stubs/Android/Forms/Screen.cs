@@ -301,7 +301,9 @@ namespace Xamarin.Forms.Platform.Android
                     Add($"[{kind} {input.Placeholder}] {shown}" + Off(input.IsEnabled), null, t => Input(input, t, done));
                     return;
                 case Switch toggle:
-                    Add("[switch] " + (toggle.IsToggled ? "on" : "off"), Enabled(toggle, () => toggle.IsToggled = !toggle.IsToggled));
+                    // An input-transparent switch takes no touch itself: it goes to the view beneath, as on Android.
+                    Add("[switch] " + (toggle.IsToggled ? "on" : "off"),
+                        toggle.InputTransparent ? Beneath(toggle) : Enabled(toggle, () => toggle.IsToggled = !toggle.IsToggled));
                     return;
                 case Slider slider:
                     Add("[slider] " + slider.Value.ToString("0.#", CultureInfo.InvariantCulture) + Off(slider.IsEnabled), null, t => slider.Value = double.Parse(t, CultureInfo.InvariantCulture));
@@ -477,6 +479,13 @@ namespace Xamarin.Forms.Platform.Android
         private static void Tap(View view)
         {
             foreach (var tap in Taps(view).ToList()) tap.SendTapped(view);
+        }
+
+        private static Action Beneath(Element element)
+        {
+            for (var parent = element.Parent; parent != null; parent = parent.Parent)
+                if (parent is View view && Taps(view).Any()) return () => Tap(view);
+            return null;
         }
 
         private Action Enabled(VisualElement element, Action action) => () =>
