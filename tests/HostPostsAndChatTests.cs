@@ -16,7 +16,8 @@ namespace Tests
 {
     /// <summary>
     /// From the host's start: a person posts with a photo and a document, edits, finds and deletes
-    /// the post; and chats on another person's post, who answers through the server.
+    /// the post; creates an event with its time and place; and chats on another person's post, who
+    /// answers through the server.
     /// </summary>
     [Collection("Server")]
     public class HostPostsAndChatTests
@@ -96,6 +97,32 @@ namespace Tests
                 File.Delete(photo);
                 File.Delete(document);
             }
+        }
+
+        [Fact]
+        public async Task AnEventIsCreatedWithItsTimeAndPlace()
+        {
+            using var host = new Host();
+            await host.SignInAsync();
+            await host.Tap("[tab] Ich");
+            await host.Tap("[button] MyPostsAddButtonID");
+            await host.Tap("[button] EventsButton");
+            await host.Type("[editor Du planst", "Flohmarkt im Dorf");
+            await host.Tap("[tap] Datum");
+            // The switch lets its row take the touch, which turns the event's times on.
+            await host.Tap("[switch] on");
+            await host.Tap("[tap] Fertig");
+            await host.Tap("[tap] Ort | Keine Angabe");
+            await host.Type("[entry (Optional)]", "Festwiese");
+            foreach (var (label, value) in new[] { ("Straße", "Hauptstraße 1"), ("PLZ", "66957"), ("Stadt", "Eppenbrunn") })
+                host.Type($"type {int.Parse(await host.Line(label)) + 1} {value}");
+            await host.Tap("[tap] Fertig");
+            await host.Tap("[tap] Senden");
+            // The loading indicator goes by itself, and the event is listed with its place.
+            await host.Tap("in Events | Flohmarkt im Dorf");
+            await host.Line("=== (PostDetailPage) ===");
+            await host.Line("Festwiese");
+            Assert.False((await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList.Single().Happening.AllDayEvent);
         }
 
         [Fact]

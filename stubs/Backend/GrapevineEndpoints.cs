@@ -221,6 +221,18 @@ namespace Backend
                     if (TempDocuments.TryGetValue(t, out var d)) { TempDocuments.Remove(t); Documents[d].TempId = null; into.Add(d); }
             }
 
+            // The app writes a place's location string as "street, zip city"; its name and position are kept as given.
+            JsonObject AddressOf(JsonObject location)
+            {
+                var parts = (Str(location, "locationString") ?? "").Split(", ", 2);
+                var zipCity = (parts.Length > 1 ? parts[1] : "").Split(' ', 2);
+                return new JsonObject
+                {
+                    ["name"] = Str(location, "locationName"), ["street"] = parts[0], ["zip"] = zipCity[0],
+                    ["city"] = zipCity.Length > 1 ? zipCity[1] : null, ["gpsLocation"] = location["gpsLocation"]?.DeepClone()
+                };
+            }
+
             // Copies the post's own fields from the request; on change only those given (all, with useEmptyFields).
             void Apply(Post post, JsonObject b, bool change)
             {
@@ -228,10 +240,12 @@ namespace Backend
                 foreach (var kv in b)
                 {
                     if (Meta.Contains(kv.Key)) continue;
-                    if (kv.Value == null) { if (change && empty) post.Fields.Remove(kv.Key); continue; }
-                    var key = kv.Key == "customLocationDefinition" && post.Type == "HAPPENING" ? "venue" : kv.Key;
-                    post.Fields[key] = kv.Value.DeepClone();
+                    // A place given by its location definition is kept as the address the client reads.
+                    var key = kv.Key == "customLocationDefinition" ? "customAddress" : kv.Key;
+                    if (kv.Value == null) { if (change && empty) post.Fields.Remove(key); continue; }
+                    post.Fields[key] = key == "customAddress" ? AddressOf((JsonObject)kv.Value) : kv.Value.DeepClone();
                 }
+                if (b["removeCustomAddress"] is JsonValue r && r.TryGetValue<bool>(out var remove) && remove) post.Fields.Remove("customAddress");
                 if (Str(b, "suggestionCategoryId") is string cat && SuggestionCategories.FirstOrDefault(c => c.Id == cat) is var sc && sc.Id != null)
                     post.Fields["suggestionCategory"] = new JsonObject { ["id"] = sc.Id, ["displayName"] = sc.DisplayName, ["shortName"] = sc.ShortName };
                 ChangeFiles(b, post.ImageIds, post.DocumentIds);
