@@ -162,6 +162,13 @@ namespace Rg.Plugins.Popup.Services
 
         public async Task RemovePageAsync(PopupPage page, bool animate = true)
         {
+            // As the plugin, a call from another thread is done on the main thread, where the screen is drawn.
+            if (Device.IsInvokeRequired)
+            {
+                await Device.InvokeOnMainThreadAsync(() => RemovePageAsync(page, animate)).ConfigureAwait(false);
+                return;
+            }
+
             lock (_stack)
             {
                 if (!_stack.Contains(page))
