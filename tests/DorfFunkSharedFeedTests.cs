@@ -73,7 +73,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task TheFilterBarShowsOnlyPostsOfTheChosenType()
+        public async Task TheFilterBarShowsOnlyPostsOfTheChosenTypeAndAddsOneOfIt()
         {
             await Server.SignUpAsync();
             var gossip = "Plausch am Brunnen " + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -88,6 +88,12 @@ namespace Tests
 
             await Screen.Current.WaitFor(offer);
             Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains(gossip));
+
+            // The add button writes a post of the chosen type; a suggestion's place is greyed until it may be set.
+            await Phone.TapAsync("[button] " + ClientPost.SuggestionName);
+            await Phone.TapAsync("[button] FeedAddButtonID");
+            await Screen.Current.WaitFor("=== (CreateOrEditPostPage) ===");
+            await Screen.Current.WaitFor("[tap] " + ClientPost.SuggestionName);
         }
 
         [Fact]
