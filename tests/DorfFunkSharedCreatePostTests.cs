@@ -65,11 +65,8 @@ namespace Tests
         {
             await Phone.StartAppAsync();
             await Server.SignUpAsync();
-            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            var photo = Phone.WritePhoto();
             var document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-            using (var bitmap = new SKBitmap(64, 48))
-            using (var image = SKImage.FromBitmap(bitmap))
-                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
             File.WriteAllText(document, "%PDF-1.4 Plan");
             await ShowMyPostsAsync();
             try

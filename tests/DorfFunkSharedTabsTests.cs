@@ -17,7 +17,6 @@ using Plugin.Media;
 using RENLAVO.PlatformComponents.Authentication;
 using RENLAVO.PlatformComponents.Service.Person;
 using RENLAVO.PlatformComponents.Settings;
-using SkiaSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
@@ -96,10 +95,7 @@ namespace Tests
             await CommentService.Instance.SendClientCommentCreateRequestAsync(new ClientCommentCreateRequest(post, "Ich komme!"));
             await SignUpAsync();
             await ShowTabsAsync();
-            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
-            using (var bitmap = new SKBitmap(64, 48))
-            using (var image = SKImage.FromBitmap(bitmap))
-                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            var photo = Phone.WritePhoto();
 
             await Phone.TapAsync("Wer kommt mit zum Weiher?");
             await Screen.Current.WaitFor("=== (PostDetailPage) ===");

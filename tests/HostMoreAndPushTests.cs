@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using DorfFunkShared.Services;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
-using SkiaSharp;
 using Xunit;
 
 namespace Tests
@@ -29,10 +28,7 @@ namespace Tests
         {
             var email = await Server.SignUpAsync();
             var token = AuthManager.AccessToken;
-            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
-            using (var bitmap = new SKBitmap(64, 48))
-            using (var image = SKImage.FromBitmap(bitmap))
-                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            var photo = Phone.WritePhoto();
             using var host = new Host();
             await host.SignInAsync(email);
 

@@ -34,11 +34,8 @@ namespace Tests
         [Fact]
         public async Task APostWithAPhotoAndADocumentIsCreatedEditedFoundUnderOwnPostsAndDeleted()
         {
-            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            var photo = Phone.WritePhoto();
             var document = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-            using (var bitmap = new SKBitmap(64, 48))
-            using (var image = SKImage.FromBitmap(bitmap))
-                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
             File.WriteAllText(document, "%PDF-1.4 Plan");
             using var host = new Host();
             try

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -6,6 +7,7 @@ using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
 using Plugin.CurrentActivity;
 using Rg.Plugins.Popup.Services;
+using SkiaSharp;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -38,6 +40,16 @@ namespace Tests
         });
 
         private static bool appResources;
+
+        /// <summary>Writes a 64×48 JPEG to a new file in the temp folder, a photo for the person to pick; returns its path.</summary>
+        public static string WritePhoto()
+        {
+            var photo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+            using (var bitmap = new SKBitmap(64, 48))
+            using (var image = SKImage.FromBitmap(bitmap))
+                File.WriteAllBytes(photo, image.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+            return photo;
+        }
 
         /// <summary>Starts the platform without showing a page.</summary>
         public static Task StartAsync() => Started.Value;
