@@ -251,6 +251,13 @@ namespace Backend
                 ChangeFiles(b, post.ImageIds, post.DocumentIds);
             }
 
+            // A new post's or comment's images and documents, uploaded before under temporary ids.
+            void NewFiles(JsonObject b, List<string> imageIds, List<string> documentIds)
+            {
+                imageIds.AddRange(Strs(b, "temporaryMediaItemIds").Where(s.Media.ContainsKey));
+                TakeDocuments(documentIds, Strs(b, "temporaryDocumentItemIds"));
+            }
+
             void ChangeFiles(JsonObject b, List<string> imageIds, List<string> documentIds)
             {
                 if (b["documentItemPlaceHolders"] is JsonArray docs)
@@ -283,8 +290,7 @@ namespace Backend
                         GroupId = inGroup ? Str(b, "groupId") : null, Created = now, LastModified = now
                     };
                     Apply(post, b, false);
-                    post.ImageIds.AddRange(Strs(b, "temporaryMediaItemIds").Where(s.Media.ContainsKey));
-                    TakeDocuments(post.DocumentIds, Strs(b, "temporaryDocumentItemIds"));
+                    NewFiles(b, post.ImageIds, post.DocumentIds);
                     Posts[post.Id] = post;
                     s.Credit(p, "POST_CREATED");
                     return Results.Json(new JsonObject { ["postId"] = post.Id, ["post"] = ToClient(ctx, post, p.Person.Id) });
@@ -403,8 +409,7 @@ namespace Backend
                     if (string.IsNullOrWhiteSpace(Str(b, "text"))) return Bad(ctx, "CommentInvalidException", "A comment needs a text");
                     var now = State.Now();
                     var c = new Comment { Id = Guid.NewGuid().ToString(), PostId = postId, CreatorId = p.Person.Id, ReplyToId = Str(b, "replyToCommentId"), Text = Str(b, "text"), Created = now, LastModified = now };
-                    c.ImageIds.AddRange(Strs(b, "temporaryMediaItemIds").Where(s.Media.ContainsKey));
-                    TakeDocuments(c.DocumentIds, Strs(b, "temporaryDocumentItemIds"));
+                    NewFiles(b, c.ImageIds, c.DocumentIds);
                     Comments[c.Id] = c;
                     post.LastComment = now;
                     s.Credit(p, "COMMENT_CREATED");
