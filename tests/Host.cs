@@ -91,9 +91,10 @@ namespace Tests
 
         /// <summary>
         /// From the start, a person with an account (by default a new one) goes through the
-        /// onboarding and signs in through the hosted login to the feed, and agrees to the legal texts.
+        /// onboarding and signs in through the hosted login to the feed, and agrees to the legal texts
+        /// (unless told not to).
         /// </summary>
-        public async Task<string> SignInAsync(string email = null)
+        public async Task<string> SignInAsync(string email = null, bool agree = true)
         {
             email ??= await Server.SignUpAsync();
             await Line("=== (CheckVersionPage) ===");
@@ -103,12 +104,8 @@ namespace Tests
             await Type("[entry email]", email);
             await Type("[entry password]", Server.Password);
             await Tap("[button] Log in");
-            // The home area and the areas around it, as the person chose them before.
-            await Line("=== Heimatgemeinde ===");
-            await Tap("[tap] Weiter");
-            await Tap("[tap] Los geht's");
             await Line("[tab] Feed *");
-            await AgreeToLegalTextsAsync();
+            if (agree) await AgreeToLegalTextsAsync();
             return email;
         }
 

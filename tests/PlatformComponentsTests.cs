@@ -153,7 +153,7 @@ namespace Tests
             var status = Assert.IsType<ClientOnboardingStatus>(
                 await OnboardingService.Instance.FetchOnboardingStatus(CheckVersionPlatform.Android, "1.2.0"));
 
-            Assert.True(status.OnboardingRequired);
+            Assert.False(status.OnboardingRequired);
             Assert.Equal(email, status.OwnPerson.Email);
             Assert.Equal(ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.VALID, status.HomeGeoAreaSelectionStatus);
             Assert.Equal("Eppenbrunn", GeoAreaService.Instance.GetHomeGeoArea().Name);

@@ -39,8 +39,7 @@ namespace Backend
                         homeGeoArea = home == null ? null : State.ToClient(home, false),
                         homeGeoAreaSelectionStatus = homeStatus,
                         legalTextStatus = legal,
-                        onboardingRequired = p == null || homeStatus != "VALID" || legal.AllRequiredAccepted != true
-                                             || version.Supported != true,
+                        onboardingRequired = p == null || homeStatus != "VALID" || version.Supported != true,
                         ownPerson = p?.Person,
                         pushCategorySettings = s.PushSettings(p),
                         selectedGeoAreaIdsInvalid = selected.Where(id => !s.Areas.ContainsKey(id))
