@@ -52,7 +52,8 @@ namespace Tests
             var chat = await chats.GetChatForPostAsync(post.PostId);
             Assert.Equal(new[] { asker.Id, author.Id }, chat.Participants.Select(p => p.PersonReference.PersonId));
             await chats.AddMessageAsync(chat.Id, "Wann brauchst du sie?");
-            await Server.Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 2);
+            // The two and, before them, the server's message naming the post.
+            await Server.Eventually(async () => (await chats.GetMessagesAsync(chat.Id)).Count(m => !m.IsSending) == 3);
 
             // The author's chats come in at sign-in, with both messages unread until the chat is read.
             Assert.True(AuthManager.Instance.LoginEmailPassword(author.Email, Server.Password, null));

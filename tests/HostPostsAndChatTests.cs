@@ -145,8 +145,8 @@ namespace Tests
             Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
             await PersonService.Instance.FetchOwnPersonDataAsync();
             var chats = IoC.Resolve<IChatService>();
-            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return await chats.GetChatForPostAsync(post) != null; });
-            var chat = (await chats.GetChatForPostAsync(post)).Id;
+            await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(); });
+            var chat = (await chats.GetChatsAsync()).Single().Id;
             await chats.AddMessageAsync(chat, "Super, wann kann ich sie holen?");
             await host.Line("hat dir privat gefunkt: | \"Super, wann kann ich sie holen?\"");
             await host.Line("=== Feed ===");
