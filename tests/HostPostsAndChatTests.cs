@@ -160,6 +160,10 @@ namespace Tests
             await host.Line("[row] Morgen?");
             host.Type("back");
             await host.Line("[row] Berta Muster | Morgen?\n");
+            // The banner above the messages names the post the chat is about, and opens it.
+            await host.Tap("[row] Berta Muster | Morgen?");
+            await host.Tap("[row] Zu Bertas Funk von gerade | Wer leiht mir eine Schubkarre?");
+            await host.Line("=== (PostDetailPage) ===");
         }
     }
 }

@@ -3,18 +3,14 @@ using Xamarin.Forms;
 namespace DorfFunkShared.UI.Chat
 {
     /// <summary>
-    /// ChatPage.xaml's message template selector: the person's own (outgoing) messages take
-    /// OwnTemplate, every other message DefaultTemplate.
+    /// ChatPage.xaml's message template selector: ChatTemplateSelector under the names the XAML
+    /// gives its two message templates, other people's messages (DefaultTemplate) and the
+    /// person's own (OwnTemplate). ChatPage adds the banner and date templates.
     /// </summary>
-    public class ChatMessageTemplateSelector : DataTemplateSelector
+    internal class ChatMessageTemplateSelector : ChatTemplateSelector
     {
-        public DataTemplate DefaultTemplate { get; set; }
+        public DataTemplate DefaultTemplate { get => IncomingTemplate; set => IncomingTemplate = value; }
 
-        public DataTemplate OwnTemplate { get; set; }
-
-        protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
-        {
-            return ((ChatMessage)item).Type == MessageType.OUTGOING ? OwnTemplate : DefaultTemplate;
-        }
+        public DataTemplate OwnTemplate { get => OutgoingTemplate; set => OutgoingTemplate = value; }
     }
 }

@@ -119,6 +119,11 @@ namespace DorfFunkShared.UI.Chat
         private void InitializeChatPage()
         {
             NavigationPage.SetHasNavigationBar(this, false);
+            // The banner over the post or comment the chat started on, and the date lines between
+            // the messages, take their own cells.
+            var templates = (ChatMessageTemplateSelector)Resources["MessageTemplateSelector"];
+            templates.BannerTemplate = templates.SystemTemplate = CreateBannerTemplate();
+            templates.DateTemplate = LoadDataTemplate();
             BindingContext = _viewModel;
             // The message name is built from ChatId as it is at construction. For pages opened
             // from a post or comment, ChatId is still null here, and a later ChatId assignment
