@@ -36,6 +36,10 @@ namespace DorfFunkShared.Shared.UI.Organizations
             // Links the indicator dots to the carousel; this must run after InitializeComponent,
             // which creates both views.
             CarouselView.IndicatorView = CarouselIndicatorView;
+            // The detail images, the facts and the people take the page's own templates.
+            CarouselView.ItemTemplate = CreateDetailImageTemplate();
+            BindableLayout.SetItemTemplate(FactsLayout, new DataTemplate(LoadFactTemplate));
+            BindableLayout.SetItemTemplate(PeopleLayout, new DataTemplate(new ys(this).LoadDataTemplate));
         }
 
         private void ProfilePictureClicked(object sender, EventArgs e)
