@@ -137,16 +137,20 @@ namespace Tests
             await host.Type("[editor Privat funken]", "Ich habe eine Leiter.");
             await host.Tap("[button] Senden");
             await host.Line("[row] Ich habe eine Leiter.");
-            host.Type("back");
-            host.Type("back");
-            await host.Line("=== Feed ===");
 
-            // Berta answers: the server's push shows the answer over the feed, until it closes by itself.
+            // Berta reads it: the server's push marks it read in the open chat.
             Assert.True(AuthManager.Instance.LoginEmailPassword(bertaEmail, Server.Password, null));
             await PersonService.Instance.FetchOwnPersonDataAsync();
             var chats = IoC.Resolve<IChatService>();
             await Server.Eventually(async () => { await chats.RefreshChatsAsync(); return (await chats.GetChatsAsync()).Any(); });
             var chat = (await chats.GetChatsAsync()).Single().Id;
+            await chats.SetChatReadAsync(chat);
+            await host.Line("[row] Gelesen | Ich habe eine Leiter.");
+            host.Type("back");
+            host.Type("back");
+            await host.Line("=== Feed ===");
+
+            // Berta answers: the server's push shows the answer over the feed, until it closes by itself.
             await chats.AddMessageAsync(chat, "Super, wann kann ich sie holen?");
             await host.Line("hat dir privat gefunkt: | \"Super, wann kann ich sie holen?\"");
             await host.Line("=== Feed ===");

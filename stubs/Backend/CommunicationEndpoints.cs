@@ -221,6 +221,10 @@ namespace Backend
                 {
                     var p = ch.Participants.First(x => x.PersonId == me);
                     p.ReadTime = Math.Max(p.ReadTime ?? 0, Long(body, "readTime") ?? State.Now());
+                    lock (s.Lock)
+                        foreach (var o in ch.Participants.Where(o => o != p))
+                            if (s.Persons.TryGetValue(o.PersonId, out var to))
+                                s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatReadEvent", new { chatId = ch.Id, participantId = p.Id, readTime = p.ReadTime }, null);
                     return Results.Json(new { chatId = ch.Id, readTime = p.ReadTime });
                 });
             });

@@ -180,11 +180,11 @@ namespace Backend
         public readonly Dictionary<string, List<Dictionary<string, string>>> PushSent = new Dictionary<string, List<Dictionary<string, string>>>();
 
         /// <summary>Sends a push message to the person's FCM endpoints, as the platform does through FCM;
-        /// silent (no message to show) when the person turned the push category's loud push off (call under Lock).</summary>
+        /// silent (no message to show) when it has none or the person turned the push category's loud push off (call under Lock).</summary>
         public void Push(PersonData p, string categoryId, string eventName, object pushEvent, string message)
         {
             var data = new Dictionary<string, string> { ["eventName"] = eventName, ["event"] = JsonSerializer.Serialize(pushEvent) };
-            if (PushSettings(p).FirstOrDefault(c => c.Id == categoryId)?.LoudPushEnabled != false) data["message"] = message;
+            if (message != null && PushSettings(p).FirstOrDefault(c => c.Id == categoryId)?.LoudPushEnabled != false) data["message"] = message;
             foreach (var token in p.PushEndpoints.Where(e => e.StartsWith("FCM:")).Select(e => e.Substring(4)))
             {
                 if (!PushSent.TryGetValue(token, out var sent)) PushSent[token] = sent = new List<Dictionary<string, string>>();
