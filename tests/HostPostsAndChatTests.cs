@@ -80,12 +80,18 @@ namespace Tests
                 // server on the way back, so a person who waits sees it there.
                 await Server.Eventually(async () => (await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList.Single().Text == "Wer kommt mit zum Badesee?");
 
+                // Deleted from the feed, it is gone from "Meine Funks" too.
                 host.Type("back");
+                await host.Tap("[tab] Feed");
                 await host.Tap("· in Plausch | Wer kommt mit zum Badesee?");
                 await host.Tap("[button] ic_more.png");
                 await AnswerAsync(host, "Löschen");
                 await host.Line("=== alert: Funk löschen? ===");
                 await AnswerAsync(host, "Löschen");
+                await host.Line("=== Feed ===");
+                // The list loads a page once each two seconds (Debouncer), and it loaded on the way back.
+                await Task.Delay(2000);
+                await host.Tap("[tab] Ich");
                 await host.Line("Funkbereit!");
                 Assert.Empty((await PostService.Instance.FetchOwnClientPostPageAsync()).ContentList);
             }

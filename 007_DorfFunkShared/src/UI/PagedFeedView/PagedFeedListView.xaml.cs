@@ -421,10 +421,15 @@ namespace DorfFunkShared.UI.PagedFeedView
 
         private async Task DisplayPostReferencePageAsync(IClientPostReferencePage page)
         {
-            // An empty page changes nothing, not even NextPageNumber or ReachedEnd. The caller's
-            // end check relies only on the page being null or numbered lower.
+            // An empty page changes neither NextPageNumber nor ReachedEnd. The caller's end check
+            // relies only on the page being null or numbered lower. An empty first page empties
+            // the list, as a refresh replaces it.
             if (page?.FeedItemViewModels?.Any() != true)
             {
+                if (page?.PageNumber == 0)
+                {
+                    await DeviceUtils.InvokeOnMainThreadAsync(() => viewModel.FeedItems.Clear()).ConfigureAwait(true);
+                }
                 return;
             }
 
