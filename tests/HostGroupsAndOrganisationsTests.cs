@@ -46,6 +46,11 @@ namespace Tests
             await host.Line("Gruppe beitreten");
             host.Type("Gruppe beitreten");
             await host.Line("lauftreff " + tag + " | 2 Mitglieder");
+            // A member adds a post to the group's feed.
+            await host.Tap("[button] FeedAddButtonID");
+            await host.Type("[editor", "Wer läuft mit? " + tag);
+            await host.Tap("[tap] Senden");
+            await host.Line("| Wer läuft mit? " + tag);
             host.Type("tap 2");
             await host.Line("[row] Berta Muster | Admin");
             await host.Line("[row] Anna Muster");

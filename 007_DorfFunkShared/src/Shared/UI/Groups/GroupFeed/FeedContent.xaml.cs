@@ -1,19 +1,24 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using BaseComponents;
 using DorfFunkShared.Services;
+using DorfFunkShared.Services.Group;
 using DorfFunkShared.Services.Group.Model;
 using DorfFunkShared.Shared.UI.ScrollFilterBar;
 using DorfFunkShared.UI.PagedFeedView;
+using DorfFunkShared.UI.Post;
+using RENLAVO.PlatformComponents.Service.Base.Util;
 using IO.Swagger.Model;
 using de.bravavex.vellania.dd.BaseComponents;
+using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 
 namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
 {
     /// <summary>
     /// The feed of one group: its stored posts in the chosen sort order, fetched anew from the
-    /// server when the feed appears or its sorting changes.
+    /// server when the feed appears or its sorting changes; its members add posts to it.
     /// </summary>
     public partial class FeedContent : FilterBarPageContentView
     {
@@ -34,8 +39,37 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
         public override void OnAppearing()
         {
             base.OnAppearing();
+            IoC.Resolve<IGroupService>().OnGroupsChanged += OnGroupsChanged;
+            PostService.Instance.ClientPostRetrievedEvent += OnPostRetrieved;
             ShowStoredPosts();
             UpdateSortingAsync().RunDetached();
+        }
+
+        public override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            IoC.Resolve<IGroupService>().OnGroupsChanged -= OnGroupsChanged;
+            PostService.Instance.ClientPostRetrievedEvent -= OnPostRetrieved;
+        }
+
+        // A post added here (or changed) shows at once.
+        private void OnPostRetrieved(object sender, PostService.ClientPostRetrievedEventArgs e)
+        {
+            Device.BeginInvokeOnMainThread(ShowStoredPosts);
+        }
+
+        // Joining or leaving shows or hides the add button.
+        private void OnGroupsChanged(object sender, GroupsChangedEventArgs e)
+        {
+            if (e.ChangeSet.TryGetUpdated(viewModel.Group, out GroupModel updatedGroup))
+            {
+                viewModel.Group = updatedGroup;
+            }
+        }
+
+        private void OnAddFeedButtonClicked(object sender, EventArgs e)
+        {
+            Debouncer.Debounce("AddFeedButtonClicked", async () => await Navigation.PushPopupAsync(new CreateOrEditPostPage(Group), true), TimeSpan.FromSeconds(2));
         }
 
         public async Task UpdateSortingAsync()
