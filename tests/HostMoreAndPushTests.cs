@@ -89,6 +89,9 @@ namespace Tests
             await again.Tap("[tab] Mehr");
             await again.Tap("[row] Auszeichnungen");
             await again.Line("[row] Neu im Dorf | Du bist dabei");
+            // A level not reached yet shows what it takes.
+            await again.Tap("[row] Dorfkenner | Sammle 100 Punkte");
+            await again.Line("=== Dorfkenner ===");
         }
 
         /// <summary>

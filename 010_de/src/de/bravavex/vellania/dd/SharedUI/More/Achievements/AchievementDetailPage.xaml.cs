@@ -39,8 +39,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
         }
 
         /// <summary>
-        /// The cast of AchievedTimestamp throws when it has no value, so this assumes every level
-        /// passed in carries a timestamp.
+        /// A level not yet reached has no AchievedTimestamp, and so no date.
         /// </summary>
         private void setData()
         {
@@ -50,8 +49,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
                 Title = level.Name,
                 Text = level.DescriptionText,
                 Achieved = level.Achieved,
-                AchievedDate = DateTimeUtils.toDDDateLocalFormattedDayAndMonthFullAndYearString(
-                    (long)level.AchievedTimestamp),
+                AchievedDate = level.AchievedTimestamp?.toDDDateLocalFormattedDayAndMonthFullAndYearString(),
                 IconSource = MediaUtil.GetBestUrlForCurrentContextAndDesiredSize(this.level.Icon,
                     MediaItemSize.Maximum),
                 ChallengeDescription = level.ChallengeDescriptionText,
