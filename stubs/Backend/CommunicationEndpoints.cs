@@ -141,12 +141,17 @@ namespace Backend
                 from.ReadTime = now;
                 lock (s.Lock)
                     if (refId == null && s.Persons.TryGetValue(sender, out var me))
-                        foreach (var p in ch.Participants.Where(p => p != from))
-                            if (s.Persons.TryGetValue(p.PersonId, out var to))
-                                s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatMessageReceivedEvent",
-                                    new { chatId = ch.Id, messageId = m.Id, senderParticipantId = from.Id, senderPersonId = sender },
-                                    $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
+                        PushOthers(ch, from, "ClientChatMessageReceivedEvent",
+                            new { chatId = ch.Id, messageId = m.Id, senderParticipantId = from.Id, senderPersonId = sender },
+                            $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
                 return m;
+            }
+            // A chat push (category "Chat") to the chat's participants but the one it comes from (call under s.Lock).
+            void PushOthers(Communication.Chat ch, Communication.Participant from, string eventName, object pushEvent, string message)
+            {
+                foreach (var p in ch.Participants.Where(p => p != from))
+                    if (s.Persons.TryGetValue(p.PersonId, out var to))
+                        s.Push(to, "b2000000-0000-4000-8000-000000000003", eventName, pushEvent, message);
             }
             async Task<IResult> Start(HttpContext ctx, string kind, Func<Communication.Chat, object> answer)
             {
@@ -222,9 +227,7 @@ namespace Backend
                     var p = ch.Participants.First(x => x.PersonId == me);
                     p.ReadTime = Math.Max(p.ReadTime ?? 0, Long(body, "readTime") ?? State.Now());
                     lock (s.Lock)
-                        foreach (var o in ch.Participants.Where(o => o != p))
-                            if (s.Persons.TryGetValue(o.PersonId, out var to))
-                                s.Push(to, "b2000000-0000-4000-8000-000000000003", "ClientChatReadEvent", new { chatId = ch.Id, participantId = p.Id, readTime = p.ReadTime }, null);
+                        PushOthers(ch, p, "ClientChatReadEvent", new { chatId = ch.Id, participantId = p.Id, readTime = p.ReadTime }, null);
                     return Results.Json(new { chatId = ch.Id, readTime = p.ReadTime });
                 });
             });
