@@ -34,9 +34,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 					viewModel.GroupName,
 					viewModel.ShortName).ConfigureAwait(false);
 
-				// ConfigureAwait(false) above may leave this continuation off the UI thread, while
-				// the pop here runs directly on it.
-				await Navigation.PopModalAsync().ConfigureAwait(true);
+				await Device.InvokeOnMainThreadAsync(() => Navigation.PopModalAsync()).ConfigureAwait(true);
 			}
 			catch (Exception e)
 			{
