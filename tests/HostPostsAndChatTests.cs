@@ -152,7 +152,13 @@ namespace Tests
             var chat = (await chats.GetChatsAsync()).Single().Id;
             await chats.SetChatReadAsync(chat);
             await host.Line("[row] Gelesen | Ich habe eine Leiter.");
-            host.Type("back");
+            // The header's menu (4) offers flagging and blocking; its back button (1) closes the chat.
+            host.Type("tap 4");
+            await host.Line("Funker*in blockieren");
+            host.Type("Abbrechen");
+            await host.Line("=== (ChatPage) ===");
+            host.Type("tap 1");
+            await host.Line("=== (PostDetailPage) ===");
             host.Type("back");
             await host.Line("=== Feed ===");
 
