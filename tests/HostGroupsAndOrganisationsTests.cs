@@ -50,7 +50,8 @@ namespace Tests
             await host.Tap("[button] FeedAddButtonID");
             await host.Type("[editor", "Wer läuft mit? " + tag);
             await host.Tap("[tap] Senden");
-            await host.Line("| Wer läuft mit? " + tag);
+            // It shows once: its waiting copy goes when it is sent, and Berta's post follows it.
+            await host.Line("| Wer läuft mit? " + tag + " | 0 | 0\n7. [tap] btn_feed_notliked_dark.png\n8. [row] \n9. [tap] lauftreff " + tag + " | Berta");
             host.Type("tap 2");
             await host.Line("[row] Berta Muster | Admin");
             await host.Line("[row] Anna Muster");

@@ -40,7 +40,8 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
         {
             base.OnAppearing();
             IoC.Resolve<IGroupService>().OnGroupsChanged += OnGroupsChanged;
-            PostService.Instance.ClientPostRetrievedEvent += OnPostRetrieved;
+            PostService.Instance.ClientPostRetrievedEvent += OnPostsChanged;
+            PostService.Instance.ClientPostDeletedEvent += OnPostsChanged;
             ShowStoredPosts();
             UpdateSortingAsync().RunDetached();
         }
@@ -49,11 +50,13 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
         {
             base.OnDisappearing();
             IoC.Resolve<IGroupService>().OnGroupsChanged -= OnGroupsChanged;
-            PostService.Instance.ClientPostRetrievedEvent -= OnPostRetrieved;
+            PostService.Instance.ClientPostRetrievedEvent -= OnPostsChanged;
+            PostService.Instance.ClientPostDeletedEvent -= OnPostsChanged;
         }
 
-        // A post added here (or changed) shows at once.
-        private void OnPostRetrieved(object sender, PostService.ClientPostRetrievedEventArgs e)
+        // A post added here (or changed) shows at once; a deleted one, or the waiting copy of a sent
+        // one (stored under a temporary id), goes at once.
+        private void OnPostsChanged(object sender, EventArgs e)
         {
             Device.BeginInvokeOnMainThread(ShowStoredPosts);
         }
