@@ -213,6 +213,10 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                                     {
                                         await Launcher.OpenAsync(SharedSettings.SupportLink).ConfigureAwait(true);
                                     }
+                                    else
+                                    {
+                                        await OpenSettingsDetailPageAsync(new Information.Contact()).ConfigureAwait(true);
+                                    }
                                 });
                             },
                             icon: "icon_help.png",
@@ -565,7 +569,12 @@ namespace de.bravavex.vellania.dd.SharedUI.More
             {
                 if (AuthManager.Instance.IsLoggedIn)
                 {
-                    Xamarin.Forms.Device.BeginInvokeOnMainThread(ShowProfileCell);
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+                    {
+                        // As in InitializeCells, the app-specific profile entries follow the profile cells.
+                        ShowProfileCell();
+                        ProfilSection.AddRange(CreateAppSpecificCells("ProfilSection").Where(c => c != null));
+                    });
                 }
             };
 
