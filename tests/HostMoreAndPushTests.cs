@@ -21,7 +21,9 @@ namespace Tests
     {
         /// <summary>
         /// In "Mehr" the person gives the profile an address and a photo from the gallery (both
-        /// reach the server), opens the notification settings and the terms of use, and logs out.
+        /// reach the server), opens the notification settings, the terms of use and help (the support
+        /// contact), and logs out; the first person's areas leave the phone, and the next person to
+        /// sign in finds their own entries.
         /// </summary>
         [Fact]
         public async Task MoreChangesTheProfilesAddressAndPhotoShowsNotificationsAndTermsAndLogsOut()
@@ -29,7 +31,8 @@ namespace Tests
             var email = await Server.SignUpAsync();
             var token = AuthManager.AccessToken;
             var photo = Phone.WritePhoto();
-            using var host = new Host();
+            var data = Host.NewDataFolder();
+            using var host = new Host("", data);
             await host.SignInAsync(email);
 
             await host.Tap("[tab] Mehr");
@@ -59,8 +62,22 @@ namespace Tests
             await host.Tap("[row] Nutzungsbedingungen");
             await host.Line("[web] Nutzungsbedingungen Version 3");
             host.Type("back");
+            await host.Tap("[row] Hilfe erhalten");
+            await host.Line("=== (Contact) ===");
+            host.Type("back");
             await host.Tap("[row] Abmelden");
-            await host.Line("[row] Anmelden");
+            // Another person signs in on the phone: "Mehr" shows theirs, none of the first person's.
+            var other = await Server.SignUpAsync(firstName: "Bernd");
+            await host.Tap("[row] Anmelden");
+            Assert.DoesNotContain("HomeGeoAreaId", File.ReadAllText(Path.Combine(data, "settings.json")));
+            await host.Tap("[button] Anmelden / Registrieren");
+            await host.Type("[entry email]", other);
+            await host.Type("[entry password]", Server.Password);
+            await host.Tap("[button] Log in");
+            await host.AgreeToLegalTextsAsync();
+            await host.Line("[row] Mein Profil | >\n2. [row] Heimatgemeinde & Empfang | >\n3. [row] Kontostand");
+            host.Type("tap 1");
+            await host.Line("Bernd Muster\n");
             File.Delete(photo);
         }
 

@@ -23,12 +23,18 @@ namespace DorfFunkShared.Shared
 
         /// <summary>
         /// A person who logs in is registered for push notifications, and unregistered before
-        /// logging out, while the sign-in still names them.
+        /// logging out, while the sign-in still names them; once logged out, their person, account,
+        /// achievements and areas leave the phone.
         /// </summary>
         private DFSharedAppManager()
         {
             RENLAVO.PlatformComponents.Authentication.AuthManager.Instance.LoggedIn += (sender, e) => RegisterForNotificationsEventHandler?.Invoke(this, EventArgs.Empty);
             RENLAVO.PlatformComponents.Authentication.AuthManager.Instance.BeforeLogout += (sender, e) => UnregisterFromNotificationsEventHandler?.Invoke(this, EventArgs.Empty);
+            RENLAVO.PlatformComponents.Authentication.AuthManager.Instance.LoggedOut += (sender, e) =>
+            {
+                de.bravavex.vellania.dd.SharedComponents.Service.GeneralService.Instance.deleteDataOnLogout();
+                RENLAVO.PlatformComponents.Service.GeoArea.GeoAreaService.Instance.DeleteSelectedAndHomeGeoAreasOnLogout();
+            };
         }
 
         public event EventHandler RegisterForNotificationsEventHandler;
