@@ -7,7 +7,6 @@ using DorfFunkShared.Services;
 using DorfFunkShared.Shared;
 using DorfFunkShared.Shared.UI.FlagContent;
 using DorfFunkShared.Shared.UI.Location;
-using DorfFunkShared.Shared.UI.Onboarding;
 using DorfFunkShared.Shared.UI.PostSearch;
 using DorfFunkShared.Shared.UI.Verification;
 using DorfFunkShared.UI.ScrollFilterBar;
@@ -65,11 +64,19 @@ namespace Tests
             await Phone.TapAsync("[button] Los geht's!");
             await Screen.Current.WaitFor("[button] Anmelden / Registrieren");
 
-            var done = new TaskCompletionSource<string>();
-            await ShowAsync(() => new TenantConceptOnboardingContentPage(() => done.TrySetResult("concept")));
-            await Screen.Current.WaitFor("Mehr Empfang!");
+            // A person signed in before the areas around the home came is told of them once, and
+            // chooses home and areas before the tabs.
+            await Server.SignUpAsync();
+            await Server.AcceptLegalTextsAsync();
+            DorfFunkShared.LocalSettings.IsUpdatedToTenantConcept = false;
+            await MainLoop.InvokeAsync(() => new DFSharedAppHelper(Application.Current).OnStart());
+            await Screen.Current.WaitFor("Mehr Empfang!", 20000);
             await Phone.TapAsync("[button] Los geht's!");
-            Assert.Equal("concept", await done.Task);
+            await Phone.TapAsync("[tap] Weiter");
+            await Screen.Current.WaitFor("Empfangsstärke");
+            await Phone.TapAsync("[tap] Los geht's");
+            await Screen.Current.WaitFor("[tab] Feed *", 20000);
+            Assert.True(DorfFunkShared.LocalSettings.IsUpdatedToTenantConcept);
         }
 
         [Fact]

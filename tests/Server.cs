@@ -59,6 +59,8 @@ namespace Tests
                 await PersonService.Instance.SendCreatePersonRequestAsync(firstName, "Muster", email, homeArea);
             }
             Assert.True(AuthManager.Instance.IsLoggedIn);
+            // As a sign-in through the app, which chooses or reads the areas around the home.
+            DorfFunkShared.LocalSettings.IsUpdatedToTenantConcept = true;
             return email;
         }
 

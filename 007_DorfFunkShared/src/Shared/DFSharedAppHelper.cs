@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BaseComponents;
 using de.bravavex.vellania.dd.SharedComponents.FeatureManagement;
 using de.bravavex.vellania.dd.SharedUI.Authentication;
+using de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection;
 using de.bravavex.vellania.dd.SharedUI.More;
 using de.bravavex.vellania.dd.SharedUI.More.Account;
 using de.bravavex.vellania.dd.SharedUI.More.Achievements;
@@ -82,22 +83,34 @@ namespace DorfFunkShared.Shared
         }
 
         /// <summary>
-        /// A signed-in person whose onboarding is done goes to the tabs; anyone else (the status
-        /// before sign-in, or onboarding still required) through onboarding and sign-in.
+        /// A signed-in person whose onboarding is done goes to the tabs (once told of the areas
+        /// around the home, if they signed in before them); anyone else (the status before
+        /// sign-in, or onboarding still required) through onboarding and sign-in.
         /// </summary>
         private void ContinueAfterVersionCheck()
         {
             if (OnboardingStatusOnStart is ClientOnboardingStatus status && status.OnboardingRequired == false)
             {
-                ShowTabs();
+                if (LocalSettings.IsUpdatedToTenantConcept)
+                {
+                    ShowTabs();
+                }
+                else
+                {
+                    ShowTenantConceptOnboarding();
+                }
                 return;
             }
 
             // Once signed in (or registered), the version check runs again: the status it fetches
-            // stores the person's home and selected areas, which the tabs' pages read.
+            // stores the person's home and selected areas, which the tabs' pages read. Signing in
+            // through this version chooses or reads the areas around the home.
             NavigationPage navigationPage = null;
-            Action signIn = async () =>
-                await navigationPage.PushAsync(new LoginContentPage(() => application.MainPage = new CheckVersionPage(ShowTabs)));
+            Action signIn = async () => await navigationPage.PushAsync(new LoginContentPage(() =>
+            {
+                LocalSettings.IsUpdatedToTenantConcept = true;
+                application.MainPage = new CheckVersionPage(ShowTabs);
+            }));
             // A signed-in person whose home area the server no longer serves as it was (its areas
             // were arranged anew) is told so on the tenant error page before signing in and
             // choosing the areas again.
@@ -107,6 +120,32 @@ namespace DorfFunkShared.Shared
                 homeStatus == ClientOnboardingStatus.HomeGeoAreaSelectionStatusEnum.INVALIDNOTLEAF
                     ? new TenantErrorPage(signIn)
                     : (Page)new OnboardingContentPage(new Command(signIn)));
+            application.MainPage = navigationPage;
+        }
+
+        /// <summary>
+        /// "Mehr Empfang!": a person who signed in before the areas around the home came chooses
+        /// their home and the areas around it, as at sign-in, and then sees the tabs.
+        /// </summary>
+        private void ShowTenantConceptOnboarding()
+        {
+            NavigationPage navigationPage = null;
+            navigationPage = new NavigationPage(new TenantConceptOnboardingContentPage(async () =>
+            {
+                var homeGeoAreaSelectionPage = new HomeGeoAreaSelectionContentPage((Action)null, null);
+                homeGeoAreaSelectionPage.ContinueAction = async () => await navigationPage.PushAsync(new GeoAreaSubscriptionContentPage(
+                    async () => await navigationPage.PopAsync(true),
+                    () =>
+                    {
+                        LocalSettings.IsUpdatedToTenantConcept = true;
+                        ShowTabs();
+                    },
+                    homeGeoAreaSelectionPage.HomeGeoAreaChanged,
+                    homeGeoAreaSelectionPage.SelectedHomeGeoArea,
+                    homeGeoAreaSelectionPage.AvailableNearGeoAreas,
+                    "Los geht's"));
+                await navigationPage.PushAsync(homeGeoAreaSelectionPage);
+            }));
             application.MainPage = navigationPage;
         }
 
