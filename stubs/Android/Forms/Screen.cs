@@ -4,7 +4,9 @@
 // (the app's files under file:///android_asset/ are read from the assets folder beside the
 // program, as Android reads them from the APK's assets), and passes on what a person types:
 // `tap N`, `type N text`, `back`, or the answer to a shown alert; `photo PATH` and `file PATH` hand
-// in the photo and the file the person picks next (the camera/gallery and the file picker).
+// in the photo and the file the person picks next (the camera/gallery and the file picker);
+// `open N` opens a printed notification; `offline` and `online` take the phone's connection away
+// and give it back (Plugin.Connectivity).
 // No logic of the app lives here.
 using System;
 using System.Collections.Generic;
@@ -134,8 +136,9 @@ namespace Xamarin.Forms.Platform.Android
                 global::Android.App.NotificationManager.Current.Open(posted);
             else if (line.StartsWith("photo ", StringComparison.Ordinal)) Plugin.Media.CrossMedia.NextPhotoPath = line.Substring(6).Trim();
             else if (line.StartsWith("file ", StringComparison.Ordinal)) Xamarin.Essentials.FilePicker.NextPickedPaths = new[] { line.Substring(5).Trim() };
+            else if (line == "offline" || line == "online") Plugin.Connectivity.CrossConnectivity.Current.IsConnected = line == "online";
             else if (line == "back") (Browser.Page != null ? Browser.Close : BackButton ?? (() => SendBackButtonPressed()))();
-            else if (!m.Success) Note("type: tap N | type N text | back | photo PATH | file PATH");
+            else if (!m.Success) Note("type: tap N | type N text | back | photo PATH | file PATH | open N | offline | online");
             else if (n < 1 || n > _targets.Count) Note("no line " + n);
             else if (m.Groups[1].Value == "type") (_targets[n - 1].Type ?? (t => Note(n + " takes no text")))(m.Groups[3].Value);
             else (_targets[n - 1].Tap ?? (() => Note(n + " cannot be tapped")))();
