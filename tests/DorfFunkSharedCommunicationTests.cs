@@ -65,6 +65,9 @@ namespace Tests
             await chats.SetChatReadAsync(chat.Id);
             Assert.Equal(0, chats.GetUnreadMessageCount());
             await Server.Eventually(async () => { await chats.RefreshChatAsync(chat.Id); return (await chats.GetChatAsync(chat.Id)).UnreadMessageCount == 0; });
+            // Once the author blocks the asker, the chat reads as blocked.
+            await PersonService.Instance.BlockPersonAsync(asker.Id);
+            await Server.Eventually(async () => { await chats.RefreshChatAsync(chat.Id); return (await chats.GetChatAsync(chat.Id)).IsBlocked; });
         }
 
         private static async Task<string> CreateGroupAsync(IGroupService groups, string name, Accessibility accessibility)

@@ -97,6 +97,8 @@ namespace Backend
             var c = new Communication();
 
             string Me(HttpContext ctx) { lock (s.Lock) return s.Find(ctx)?.Person.Id; }
+            // True when the person blocked the other one (POST /filter/event/personBlockRequest).
+            bool Blocks(string personId, string otherId) { lock (s.Lock) return s.Persons.TryGetValue(personId, out var d) && d.Blocked.Contains(otherId); }
             object Person(string id)
             {
                 lock (s.Lock)
@@ -123,7 +125,7 @@ namespace Backend
                     chatParticipants = ch.Participants.Select(p => new { id = p.Id, person = Person(p.PersonId), receivedTime = p.ReceivedTime, readTime = p.ReadTime }).ToList(),
                     lastMessage = ch.Messages.Count == 0 ? null : Msg(ch.Messages[^1]),
                     unreadMessageCount = (long)ch.Messages.Count(m => m.SenderId != me && m.ReferencedEntityId == null && m.Created > (mine?.ReadTime ?? 0)),
-                    filterStatus = ch.FlaggedBy.ContainsKey(me) ? "FLAGGED" : null
+                    filterStatus = ch.Participants.Any(p => Blocks(me, p.PersonId)) ? "BLOCKED" : ch.FlaggedBy.ContainsKey(me) ? "FLAGGED" : null
                 };
             }
             Communication.Message Add(Communication.Chat ch, string sender, string text, long? sentTime, string id = null, string refId = null, string refName = null)
@@ -146,10 +148,11 @@ namespace Backend
                             $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
                 return m;
             }
-            // A chat push (category "Chat") to the chat's participants but the one it comes from (call under s.Lock).
+            // A chat push (category "Chat") to the chat's participants but the one it comes from and
+            // those who blocked them (call under s.Lock).
             void PushOthers(Communication.Chat ch, Communication.Participant from, string eventName, object pushEvent, string message)
             {
-                foreach (var p in ch.Participants.Where(p => p != from))
+                foreach (var p in ch.Participants.Where(p => p != from && !Blocks(p.PersonId, from.PersonId)))
                     if (s.Persons.TryGetValue(p.PersonId, out var to))
                         s.Push(to, "b2000000-0000-4000-8000-000000000003", eventName, pushEvent, message);
             }

@@ -4,7 +4,7 @@
 // suggestion categories and withdrawal, post views and documents (temporary uploads, attached to
 // posts and comments). Kept in memory here, under this file's own lock; State is only read (the
 // caller's person, selected geo areas, temporary media), its score ledger booked (POST_CREATED) and
-// a push sent to a post's author when another person comments on it.
+// a push sent to a post's author when another person, whom the author has not blocked, comments on it.
 // News items come from the platform's news sources, not the app: POST /grapevine/newsItem stands
 // for such a source publishing one ({text, geoAreaId, url, authorName, siteName}).
 using System;
@@ -413,7 +413,7 @@ namespace Backend
                     Comments[c.Id] = c;
                     post.LastComment = now;
                     s.Credit(p, "COMMENT_CREATED");
-                    if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author))
+                    if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author) && !author.Blocked.Contains(p.Person.Id))
                         s.Push(author, "b2000000-0000-4000-8000-000000000002", "ClientCommentOnPostEvent", new { postId, commentId = c.Id }, $"{p.Person.FirstName} {p.Person.LastName} hat deinen Beitrag kommentiert: {c.Text}");
                     return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(ctx, c, p.Person.Id) });
                 });
