@@ -70,6 +70,10 @@ namespace Tests
             var other = await Server.SignUpAsync(firstName: "Bernd");
             await host.Tap("[row] Anmelden");
             Assert.DoesNotContain("HomeGeoAreaId", File.ReadAllText(Path.Combine(data, "settings.json")));
+            // The sign-in page shows the imprint the phone kept while signed in.
+            await host.Tap("[button] Impressum");
+            await host.Line("[web] Impressum Version 1");
+            host.Type("back");
             await host.Tap("[button] Anmelden / Registrieren");
             await host.Type("[entry email]", other);
             await host.Type("[entry password]", Server.Password);

@@ -133,13 +133,15 @@ namespace Backend
         {
             var texts = Seed.LegalTexts.OrderBy(t => t.OrderValue ?? 0).ToList();
             var accepted = texts.Where(t => AcceptanceOf(p, t) != null).Select(t => t.With(AcceptanceOf(p, t))).ToList();
-            var open = texts.Where(t => t.Required == true && AcceptanceOf(p, t) == null).Select(t => t.With(null)).ToList();
+            // Every text not accepted yet is open, the optional ones too: the app keeps only the texts
+            // of the two lists (LegalService.PersistLegalTextsAsync) and picks the required ones itself.
+            var open = texts.Where(t => AcceptanceOf(p, t) == null).Select(t => t.With(null)).ToList();
             return new ClientLegalTextStatus
             {
                 Id = "legalTextStatus-" + (p?.Person.Id ?? "anonymous"),
                 AcceptedLegalTexts = accepted,
                 OpenLegalTexts = open,
-                AllRequiredAccepted = open.Count == 0
+                AllRequiredAccepted = open.All(t => t.Required != true)
             };
         }
 
