@@ -151,6 +151,7 @@ namespace Tests
         {
             await MoreAsync();
             var token = AuthManager.AccessToken;
+            var post = (await Server.PostAsync("/grapevine/event/gossipCreateRequest", new { text = "Mein letzter Funk" })).GetProperty("postId").GetString();
             await OpenAsync("Konto löschen", "Konto löschen");
 
             await Phone.TapAsync("[button] Konto löschen");
@@ -162,6 +163,9 @@ namespace Tests
             using var http = new HttpClient();
             http.DefaultRequestHeaders.Add("Authorization", "Bearer " + token);
             Assert.NotEqual(HttpStatusCode.OK, (await http.GetAsync(Server.BaseUrl + "/person")).StatusCode);
+            // The person's post went with them: another person's feed no longer has it.
+            await Server.SignUpAsync(firstName: "Berta");
+            Assert.DoesNotContain(post, await Server.GetAsync("/grapevine/post/geoarea"));
         }
 
         [Fact]

@@ -52,6 +52,9 @@ namespace Backend
 
     public static class CommunicationEndpoints
     {
+        /// <summary>Takes the person out of the chats they take part in, as their account is deleted (set in Map, which keeps the chats).</summary>
+        public static Action<string> RemoveChatParticipationsOf;
+
         public static readonly object[] Organizations =
         {
             new
@@ -95,6 +98,11 @@ namespace Backend
         public static void Map(WebApplication app, State s)
         {
             var c = new Communication();
+            RemoveChatParticipationsOf = personId =>
+            {
+                lock (c.Lock)
+                    foreach (var ch in c.Chats.Values) ch.Participants.RemoveAll(p => p.PersonId == personId);
+            };
 
             string Me(HttpContext ctx) { lock (s.Lock) return s.Find(ctx)?.Person.Id; }
             // True when the person blocked the other one (POST /filter/event/personBlockRequest).

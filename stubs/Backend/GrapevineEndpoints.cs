@@ -90,6 +90,16 @@ namespace Backend
             }
         }
 
+        /// <summary>Removes the person's posts and comments, as their account is deleted.</summary>
+        internal static void RemovePostsAndCommentsOf(string personId)
+        {
+            lock (Lock)
+            {
+                foreach (var id in Posts.Values.Where(p => p.CreatorId == personId).Select(p => p.Id).ToList()) Posts.Remove(id);
+                foreach (var id in Comments.Values.Where(c => c.CreatorId == personId).Select(c => c.Id).ToList()) Comments.Remove(id);
+            }
+        }
+
         public static void Map(WebApplication app, State s)
         {
             IResult Bad(HttpContext ctx, string error, string message) =>

@@ -196,13 +196,18 @@ namespace Backend
             });
             app.MapDelete("/dataprivacy/person", (HttpContext ctx) =>
             {
+                string id;
                 lock (s.Lock)
                 {
                     var p = s.Find(ctx);
                     if (p == null) return Program.NoPerson(ctx);
-                    s.RemovePerson(p.Person.Id);
-                    return Results.Text("The person " + p.Person.Id + " and all of their data were deleted.", "text/plain");
+                    s.RemovePerson(id = p.Person.Id);
                 }
+                // Their posts, comments and chat participations go with them (outside State's lock,
+                // which the chats' lock is taken before).
+                GrapevineEndpoints.RemovePostsAndCommentsOf(id);
+                CommunicationEndpoints.RemoveChatParticipationsOf(id);
+                return Results.Text("The person " + id + " and all of their data were deleted.", "text/plain");
             });
         }
 
