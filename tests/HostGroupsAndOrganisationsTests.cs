@@ -87,6 +87,10 @@ namespace Tests
             await host.Type("[editor", "Wanderfreunde " + tag);
             await host.Tap("[tap] Fertig");
             await Task.Delay(2000); // the page's taps on its rows are debounced for two seconds after it opens
+            // Its picture, the logo the list shows in place of its initials.
+            host.Type("photo " + Phone.WritePhoto());
+            await host.Tap("[tap] Gruppenbild hinzufügen");
+            host.Type(await host.Line("Bild auswählen"));
             await host.Tap("[tap] Reichweite | Bitte auswählen");
             await host.Line("[tap] Eppenbrunn");
             await Task.Delay(1500); // its button is enabled once the home area is set
@@ -94,7 +98,7 @@ namespace Tests
             await host.Line("Reichweite der Gruppe");
             host.Type("tap 3");
             await host.Tap("[tap] Erstellen");
-            await host.Line("| Wanderfreunde " + tag + " | Trulben; Hilst; Eppenbrunn");
+            await host.Line("[row] Wanderfreunde " + tag + " | Trulben; Hilst; Eppenbrunn");
         }
 
         [Fact]

@@ -35,6 +35,7 @@ namespace Backend
         public class Group
         {
             public string Id, Name, ShortName, Description, Accessibility, ContentVisibility, Visibility, MainGeoAreaId;
+            public string LogoId; // the logo's temporary media item id (State.Media)
             public List<string> GeoAreaIds = new List<string>();
             public bool Deleted;
             public List<string> Members = new List<string>(); // in the order they joined
@@ -250,9 +251,19 @@ namespace Backend
 
             // ---- groups ----
             string Status(Communication.Group g, string me) => g.Members.Contains(me) ? "APPROVED" : g.Pending.ContainsKey(me) ? "PENDING" : "NOT_MEMBER";
-            object GroupFor(Communication.Group g, string me) => new
+            // The group's logo, served as a post's images are.
+            object Logo(HttpContext ctx, string tempMediaId)
             {
-                deleted = g.Deleted, description = g.Description, geoAreaIds = g.GeoAreaIds, id = g.Id, mainGeoAreaId = g.MainGeoAreaId,
+                lock (s.Lock)
+                {
+                    if (tempMediaId == null || !s.Media.TryGetValue(tempMediaId, out var m)) return null;
+                    var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
+                    return new { id = m.MediaId, urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url } };
+                }
+            }
+            object GroupFor(HttpContext ctx, Communication.Group g, string me) => new
+            {
+                deleted = g.Deleted, description = g.Description, geoAreaIds = g.GeoAreaIds, id = g.Id, logo = Logo(ctx, g.LogoId), mainGeoAreaId = g.MainGeoAreaId,
                 memberCount = (long)g.Members.Count, name = g.Name, shortName = g.ShortName, accessibility = g.Accessibility,
                 contentVisibility = g.ContentVisibility, filterStatus = g.FlaggedBy.ContainsKey(me) ? "FLAGGED" : null,
                 membershipStatus = Status(g, me), visibility = g.Visibility
@@ -273,6 +284,11 @@ namespace Backend
                     g.GeoAreaIds = inc.EnumerateArray().Select(e => e.GetString()).Where(id => !excluded.Contains(id)).Distinct().ToList();
                 }
                 if (g.MainGeoAreaId != null && !g.GeoAreaIds.Contains(g.MainGeoAreaId)) g.GeoAreaIds.Insert(0, g.MainGeoAreaId);
+                // The logo: uploaded as a temporary media item (logoTemporaryMediaItemId on creation, the logo
+                // placeholder's temporaryMediaItemId on change); a change keeps the logo its placeholder names
+                // by mediaItemId and removes it when there is no placeholder.
+                var logo = b.TryGetProperty("logo", out var l) ? l : default;
+                g.LogoId = Str(b, "logoTemporaryMediaItemId") ?? Str(logo, "temporaryMediaItemId") ?? (Str(logo, "mediaItemId") != null ? g.LogoId : null);
             }
             // Runs then on the group named by groupId (from the path or the body), under the lock.
             IResult OnGroup(HttpContext ctx, string groupId, bool adminOnly, Func<Communication.Group, string, IResult> then)
@@ -299,7 +315,7 @@ namespace Backend
                 if (me == null) return Program.NoPerson(ctx);
                 lock (c.Lock)
                     return Results.Json(c.Groups.Values.Where(g => !g.Deleted && (g.Visibility != "MEMBERS" || g.Members.Contains(me) || g.Pending.ContainsKey(me)))
-                        .OrderBy(g => g.Name).Select(g => GroupFor(g, me)).ToList());
+                        .OrderBy(g => g.Name).Select(g => GroupFor(ctx, g, me)).ToList());
             });
             // Posts of groups live with the posts (GrapevineEndpoints.GroupPosts); a group whose content only
             // its members see shows others an empty page.
@@ -316,7 +332,7 @@ namespace Backend
                 lock (c.Lock) ids = c.Groups.Values.Where(g => !g.Deleted && g.Members.Contains(me)).Select(g => g.Id).ToList();
                 return GrapevineEndpoints.GroupPosts(ctx, ids);
             });
-            app.MapGet("/grapevine/group/{groupId}", (HttpContext ctx, string groupId) => OnGroup(ctx, groupId, false, (g, me) => Results.Json(GroupFor(g, me))));
+            app.MapGet("/grapevine/group/{groupId}", (HttpContext ctx, string groupId) => OnGroup(ctx, groupId, false, (g, me) => Results.Json(GroupFor(ctx, g, me))));
             app.MapGet("/grapevine/group/{groupId}/post", (HttpContext ctx, string groupId) =>
                 OnGroup(ctx, groupId, false, (g, me) => g.ContentVisibility == "MEMBERS" && !g.Members.Contains(me) ? Results.Json(EmptyPage(ctx)) : null)
                 ?? GrapevineEndpoints.GroupPosts(ctx, new List<string> { groupId }));
@@ -345,11 +361,11 @@ namespace Backend
                     g.Members.Add(me);
                     g.Admins.Add(me);
                     c.Groups[g.Id] = g;
-                    return Results.Json(new { createdGroup = GroupFor(g, me) });
+                    return Results.Json(new { createdGroup = GroupFor(ctx, g, me) });
                 }
             });
             app.MapPost("/grapevine/event/groupChangeRequest", (HttpContext ctx, CancellationToken _) =>
-                OnGroupEvent(ctx, true, (g, me, b) => { Apply(g, b); return Results.Json(new { updatedGroup = GroupFor(g, me) }); }));
+                OnGroupEvent(ctx, true, (g, me, b) => { Apply(g, b); return Results.Json(new { updatedGroup = GroupFor(ctx, g, me) }); }));
             app.MapPost("/grapevine/event/groupJoinRequest", (HttpContext ctx, CancellationToken _) => OnGroupEvent(ctx, false, (g, me, b) =>
             {
                 if (!g.Members.Contains(me))
@@ -357,7 +373,7 @@ namespace Backend
                     if (g.Accessibility == "APPROVAL_REQUIRED") g.Pending[me] = Str(b, "memberIntroductionText");
                     else g.Members.Add(me);
                 }
-                return Results.Json(new { group = GroupFor(g, me) });
+                return Results.Json(new { group = GroupFor(ctx, g, me) });
             }));
             app.MapPost("/grapevine/event/groupPendingJoinAcceptRequest", (HttpContext ctx, CancellationToken _) => OnGroupEvent(ctx, true, (g, me, b) =>
             {
@@ -374,7 +390,7 @@ namespace Backend
                 g.Members.Remove(me);
                 g.Admins.Remove(me);
                 g.Pending.Remove(me);
-                return Results.Json(new { group = GroupFor(g, me) });
+                return Results.Json(new { group = GroupFor(ctx, g, me) });
             }));
             app.MapPost("/grapevine/event/groupDeleteRequest", (HttpContext ctx, CancellationToken _) =>
                 OnGroupEvent(ctx, true, (g, me, b) => { g.Deleted = true; return Results.Json(new { groupId = g.Id }); }));
