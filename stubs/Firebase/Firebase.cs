@@ -68,7 +68,9 @@ namespace Firebase.Messaging
                         var sent = JsonSerializer.Deserialize<List<Dictionary<string, string>>>(await http.GetStringAsync(server.TrimEnd('/') + "/fcm/" + token));
                         foreach (var data in sent) messaging.OnMessageReceived(new RemoteMessage(data));
                     }
-                    catch (HttpRequestException) { }
+                    // Any failed poll is tried again a second later: a server unreachable for longer than the
+                    // client's timeout ends the request in a TaskCanceledException, not an HttpRequestException.
+                    catch (Exception) { }
                     await Task.Delay(1000);
                 }
             });
