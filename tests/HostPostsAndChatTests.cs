@@ -152,11 +152,20 @@ namespace Tests
             var chat = (await chats.GetChatsAsync()).Single().Id;
             await chats.SetChatReadAsync(chat);
             await host.Line("[row] Gelesen | Ich habe eine Leiter.");
-            // The header's menu (4) offers flagging and blocking; its back button (1) closes the chat.
+            // The header's menu (4) blocks Berta (the chat then says so) and unblocks her; its back
+            // button (1) closes the chat.
             host.Type("tap 4");
             await host.Line("Funker*in blockieren");
-            host.Type("Abbrechen");
-            await host.Line("=== (ChatPage) ===");
+            host.Type("Funker*in blockieren");
+            await host.Line("=== alert: Berta Muster blockieren? ===");
+            host.Type("Funker*in blockieren");
+            await host.Line("Funks von dieser Person werden blockiert.");
+            host.Type("tap 4");
+            await host.Line("Nicht mehr blockieren");
+            host.Type("Nicht mehr blockieren");
+            await host.Line("=== alert: Berta Muster nicht mehr blockieren? ===");
+            host.Type("OK");
+            await host.Line("[row] Gelesen | Ich habe eine Leiter.");
             host.Type("tap 1");
             await host.Line("=== (PostDetailPage) ===");
             host.Type("back");

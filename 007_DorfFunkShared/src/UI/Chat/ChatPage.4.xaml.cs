@@ -92,12 +92,15 @@ namespace DorfFunkShared.UI.Chat
                     Navigation.PushPopupAsync(flagPage, true);
                     break;
 
+                // The chat's blocked state comes from the server with the chat, as after a flag.
                 case ActionBlock:
                     await BlockPersonAsync(_viewModel.PartnerPerson).ConfigureAwait(false);
+                    await RefreshChatDataAsync().ConfigureAwait(false);
                     break;
 
                 case ActionUnblock:
                     await UnblockPersonAsync(_viewModel.PartnerPerson).ConfigureAwait(false);
+                    await RefreshChatDataAsync().ConfigureAwait(false);
                     break;
             }
         }
