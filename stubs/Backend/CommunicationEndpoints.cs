@@ -157,13 +157,12 @@ namespace Backend
                             $"{me.Person.FirstName} {me.Person.LastName} hat dir privat gefunkt: {text}");
                 return m;
             }
-            // A chat push (category "Chat") to the chat's participants but the one it comes from and
-            // those who blocked them (call under s.Lock).
+            // A chat push (category "Chat") to the chat's participants but the one it comes from (call under s.Lock).
             void PushOthers(Communication.Chat ch, Communication.Participant from, string eventName, object pushEvent, string message)
             {
-                foreach (var p in ch.Participants.Where(p => p != from && !Blocks(p.PersonId, from.PersonId)))
+                foreach (var p in ch.Participants.Where(p => p != from))
                     if (s.Persons.TryGetValue(p.PersonId, out var to))
-                        s.Push(to, "b2000000-0000-4000-8000-000000000003", eventName, pushEvent, message);
+                        s.Push(to, from.PersonId, "b2000000-0000-4000-8000-000000000003", eventName, pushEvent, message);
             }
             async Task<IResult> Start(HttpContext ctx, string kind, Func<Communication.Chat, object> answer)
             {
@@ -252,15 +251,7 @@ namespace Backend
             // ---- groups ----
             string Status(Communication.Group g, string me) => g.Members.Contains(me) ? "APPROVED" : g.Pending.ContainsKey(me) ? "PENDING" : "NOT_MEMBER";
             // The group's logo, served as a post's images are.
-            object Logo(HttpContext ctx, string tempMediaId)
-            {
-                lock (s.Lock)
-                {
-                    if (tempMediaId == null || !s.Media.TryGetValue(tempMediaId, out var m)) return null;
-                    var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
-                    return new { id = m.MediaId, urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url } };
-                }
-            }
+            object Logo(HttpContext ctx, string tempMediaId) { lock (s.Lock) return s.MediaItem(ctx, tempMediaId); }
             object GroupFor(HttpContext ctx, Communication.Group g, string me) => new
             {
                 deleted = g.Deleted, description = g.Description, geoAreaIds = g.GeoAreaIds, id = g.Id, logo = Logo(ctx, g.LogoId), mainGeoAreaId = g.MainGeoAreaId,

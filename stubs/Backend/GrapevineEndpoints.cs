@@ -139,13 +139,6 @@ namespace Backend
                 url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/grapevine/document/" + d.Id + "/file"
             };
 
-            object Image(HttpContext ctx, string tempMediaId)
-            {
-                if (!s.Media.TryGetValue(tempMediaId, out var m)) return null;
-                var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
-                return new { id = m.MediaId, urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url } };
-            }
-
             int CommentCount(Post post) => Comments.Values.Count(c => c.PostId == post.Id && !c.Deleted);
 
             JsonObject ToClient(HttpContext ctx, Post post, string me)
@@ -176,7 +169,7 @@ namespace Backend
             // A post's or comment's images and attachments, as the client reads them.
             void Files(HttpContext ctx, JsonObject into, List<string> imageIds, List<string> documentIds)
             {
-                into["images"] = System.Text.Json.JsonSerializer.SerializeToNode(imageIds.Select(i => Image(ctx, i)).Where(i => i != null).ToList());
+                into["images"] = System.Text.Json.JsonSerializer.SerializeToNode(imageIds.Select(i => s.MediaItem(ctx, i)).Where(i => i != null).ToList());
                 into["attachments"] = System.Text.Json.JsonSerializer.SerializeToNode(documentIds
                     .Where(Documents.ContainsKey).Select(d => Doc(ctx, Documents[d])).ToList());
             }
@@ -423,8 +416,8 @@ namespace Backend
                     Comments[c.Id] = c;
                     post.LastComment = now;
                     s.Credit(p, "COMMENT_CREATED");
-                    if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author) && !author.Blocked.Contains(p.Person.Id))
-                        s.Push(author, "b2000000-0000-4000-8000-000000000002", "ClientCommentOnPostEvent", new { postId, commentId = c.Id }, $"{p.Person.FirstName} {p.Person.LastName} hat deinen Beitrag kommentiert: {c.Text}");
+                    if (post.CreatorId != p.Person.Id && s.Persons.TryGetValue(post.CreatorId, out var author))
+                        s.Push(author, p.Person.Id, "b2000000-0000-4000-8000-000000000002", "ClientCommentOnPostEvent", new { postId, commentId = c.Id }, $"{p.Person.FirstName} {p.Person.LastName} hat deinen Beitrag kommentiert: {c.Text}");
                     return Results.Json(new JsonObject { ["commentId"] = c.Id, ["comment"] = CommentToClient(ctx, c, p.Person.Id) });
                 });
             });

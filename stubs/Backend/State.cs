@@ -45,6 +45,15 @@ namespace Backend
         public readonly Dictionary<string, List<string>> SelectedCommunities = new Dictionary<string, List<string>>();
         public readonly Dictionary<string, TempMedia> Media = new Dictionary<string, TempMedia>();
 
+        /// <summary>An uploaded media item as the client reads it (a post's image, a group's logo), each size
+        /// served at /media/file/{id}; null for no or an unknown temporary media item id.</summary>
+        public object MediaItem(HttpContext ctx, string tempMediaId)
+        {
+            if (tempMediaId == null || !Media.TryGetValue(tempMediaId, out var m)) return null;
+            var url = ctx.Request.Scheme + "://" + ctx.Request.Host + "/media/file/" + m.MediaId;
+            return new { id = m.MediaId, urls = new { thumbnail = url, extraSmall = url, small = url, medium = url, large = url, extraLarge = url, original = url } };
+        }
+
         public static readonly JsonSerializerOptions SeedOptions = new JsonSerializerOptions(JsonSerializerDefaults.Web)
         {
             ReadCommentHandling = JsonCommentHandling.Skip,
@@ -181,10 +190,12 @@ namespace Backend
         // The FCM stand-in: the messages sent to each device token, kept until the device fetches them.
         public readonly Dictionary<string, List<Dictionary<string, string>>> PushSent = new Dictionary<string, List<Dictionary<string, string>>>();
 
-        /// <summary>Sends a push message to the person's FCM endpoints, as the platform does through FCM;
-        /// silent (no message to show) when it has none or the person turned the push category's loud push off (call under Lock).</summary>
-        public void Push(PersonData p, string categoryId, string eventName, object pushEvent, string message)
+        /// <summary>Sends a push message from the person fromId to the person's FCM endpoints, as the platform does
+        /// through FCM; none when the person blocked the sender, silent (no message to show) when it has none or
+        /// the person turned the push category's loud push off (call under Lock).</summary>
+        public void Push(PersonData p, string fromId, string categoryId, string eventName, object pushEvent, string message)
         {
+            if (p.Blocked.Contains(fromId)) return;
             var data = new Dictionary<string, string> { ["eventName"] = eventName, ["event"] = JsonSerializer.Serialize(pushEvent) };
             if (message != null && PushSettings(p).FirstOrDefault(c => c.Id == categoryId)?.LoudPushEnabled != false) data["message"] = message;
             foreach (var token in p.PushEndpoints.Where(e => e.StartsWith("FCM:")).Select(e => e.Substring(4)))
