@@ -100,13 +100,19 @@ namespace Tests
             await Line("=== (CheckVersionPage) ===");
             await Line("=== (OnboardingContentPage) ===");
             await Tap("[button] Los geht's!");
+            await LogInAsync(email);
+            await Line("[tab] Feed *");
+            if (agree) await AgreeToLegalTextsAsync();
+            return email;
+        }
+
+        /// <summary>From the sign-in page, the person logs in with their account in the hosted login.</summary>
+        public async Task LogInAsync(string email)
+        {
             await Tap("[button] Anmelden / Registrieren");
             await Type("[entry email]", email);
             await Type("[entry password]", Server.Password);
             await Tap("[button] Log in");
-            await Line("[tab] Feed *");
-            if (agree) await AgreeToLegalTextsAsync();
-            return email;
         }
 
         /// <summary>The person agrees to the legal texts the tabs ask for once they are shown.</summary>

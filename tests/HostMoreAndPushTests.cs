@@ -74,10 +74,7 @@ namespace Tests
             await host.Tap("[button] Impressum");
             await host.Line("[web] Impressum Version 1");
             host.Type("back");
-            await host.Tap("[button] Anmelden / Registrieren");
-            await host.Type("[entry email]", other);
-            await host.Type("[entry password]", Server.Password);
-            await host.Tap("[button] Log in");
+            await host.LogInAsync(other);
             await host.AgreeToLegalTextsAsync();
             await host.Line("[row] Mein Profil | >\n2. [row] Heimatgemeinde & Empfang | >\n3. [row] Kontostand");
             host.Type("tap 1");
