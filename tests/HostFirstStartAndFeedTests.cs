@@ -40,7 +40,10 @@ namespace Tests
             await host.Type("[entry Vorname*]", "Anna");
             await host.Type("[entry Nachname*]", "Neu");
             await host.Tap("[tap] Weiter");
-            await host.Tap("[tap] Bitte wählen");
+            // Weiter takes no tap until a home is chosen.
+            await host.Tap("[tap] Weiter (disabled)");
+            await host.Line("! not enabled");
+            host.Type("tap 5"); // Bitte wählen, below it
             await host.Tap("[row] Landkreis Südwestpfalz");
             await host.Tap("[row] Eppenbrunn");
             host.Type("tap 2"); // Auswählen, above the list

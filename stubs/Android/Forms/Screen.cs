@@ -285,7 +285,7 @@ namespace Xamarin.Forms.Platform.Android
             {
                 case Label label:
                     var text = Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
-                    if (!groupRoot && Taps(label).Any()) Add("[tap] " + text, () => Tap(label));
+                    if (!groupRoot && Taps(label).Any()) Add("[tap] " + text + Off(label.IsEnabled), Enabled(label, () => Tap(label)));
                     else if (text.Length > 0 && _collect != null) _collect.Add(text);
                     else if (text.Length > 0) Add(text);
                     return;
@@ -344,20 +344,20 @@ namespace Xamarin.Forms.Platform.Android
                     ItemRows(itemsView);
                     return;
             }
-            if (!groupRoot && e is View view && Taps(view).Any()) Group("[tap]", view, () => Tap(view));
+            if (!groupRoot && e is View view && Taps(view).Any()) Group("[tap]", view, Enabled(view, () => Tap(view)), Off(view.IsEnabled));
             else foreach (var child in ((IElementController)e).LogicalChildren.ToList()) Walk(child);
         }
 
         /// <summary>One numbered line for a row or a tappable view, holding the texts of the
         /// labels inside; buttons, entries and taps inside get lines of their own after it.</summary>
-        private void Group(string prefix, Element root, Action tap)
+        private void Group(string prefix, Element root, Action tap, string suffix = "")
         {
             var target = Add(prefix, tap);
             var outer = _collect;
             var parts = _collect = new List<string>();
             try { Walk(root, true); }
             finally { _collect = outer; }
-            target.Text = prefix + " " + (parts.Count > 0 ? string.Join(" | ", parts) : Name(root));
+            target.Text = prefix + " " + (parts.Count > 0 ? string.Join(" | ", parts) : Name(root)) + suffix;
         }
 
         private void ListRows(ListView list)
