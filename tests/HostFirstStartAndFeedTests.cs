@@ -123,6 +123,12 @@ namespace Tests
             // Only the offer: no older post of another type after it.
             var offer = int.Parse(await host.Line("Biete Äpfel"));
             Assert.Equal((offer + 2).ToString(), await host.Line("[button] FeedAddButtonID"));
+            // An offer made meanwhile on another phone shows once the list is pulled down (the list
+            // loads a page once each two seconds (Debouncer), and it loaded for the filter).
+            await OfferService.Instance.SendClientOfferCreateRequestAsync(new ClientOfferCreateRequest(Text: "Biete Birnen"));
+            await Task.Delay(2000);
+            host.Type("pull");
+            await host.Line("Biete Birnen");
 
             host.Type("tap " + search);
             await host.Type("[search", "Dorffest");

@@ -6,7 +6,7 @@
 // `tap N`, `type N text`, `back`, or the answer to a shown alert; `photo PATH` and `file PATH` hand
 // in the photo and the file the person picks next (the camera/gallery and the file picker);
 // `open N` opens a printed notification; `offline` and `online` take the phone's connection away
-// and give it back (Plugin.Connectivity).
+// and give it back (Plugin.Connectivity); `pull` pulls the page's list down to refresh it.
 // No logic of the app lives here.
 using System;
 using System.Collections.Generic;
@@ -37,6 +37,7 @@ namespace Xamarin.Forms.Platform.Android
         private readonly ConditionalWeakTable<WebView, Tuple<WebViewSource, string>> _documents = new ConditionalWeakTable<WebView, Tuple<WebViewSource, string>>();
         private List<Target> _targets = new List<Target>();
         private List<Page> _shown = new List<Page>();
+        private Page _top;
         private List<string> _collect;
         private string _printed;
         private bool _attached;
@@ -137,8 +138,9 @@ namespace Xamarin.Forms.Platform.Android
             else if (line.StartsWith("photo ", StringComparison.Ordinal)) Plugin.Media.CrossMedia.NextPhotoPath = line.Substring(6).Trim();
             else if (line.StartsWith("file ", StringComparison.Ordinal)) Xamarin.Essentials.FilePicker.NextPickedPaths = new[] { line.Substring(5).Trim() };
             else if (line == "offline" || line == "online") Plugin.Connectivity.CrossConnectivity.Current.IsConnected = line == "online";
+            else if (line == "pull") Pull(_top);
             else if (line == "back") (Browser.Page != null ? Browser.Close : BackButton ?? (() => SendBackButtonPressed()))();
-            else if (!m.Success) Note("type: tap N | type N text | back | photo PATH | file PATH | open N | offline | online");
+            else if (!m.Success) Note("type: tap N | type N text | back | photo PATH | file PATH | open N | offline | online | pull");
             else if (n < 1 || n > _targets.Count) Note("no line " + n);
             else if (m.Groups[1].Value == "type") (_targets[n - 1].Type ?? (t => Note(n + " takes no text")))(m.Groups[3].Value);
             else (_targets[n - 1].Tap ?? (() => Note(n + " cannot be tapped")))();
@@ -175,7 +177,7 @@ namespace Xamarin.Forms.Platform.Android
             try { popup = Browser.Page ?? ExtraPages?.Invoke()?.LastOrDefault(); }
             catch (Exception e) { Note("popup pages: " + e.Message); }
             var pages = popup != null ? new List<Page> { popup } : _shown;
-            var top = pages.LastOrDefault();
+            var top = _top = pages.LastOrDefault();
             if (top == null)
             {
                 lines.Add("=== (no page) ===");
@@ -475,6 +477,22 @@ namespace Xamarin.Forms.Platform.Android
                 if (list.SelectionMode == SelectionMode.Single) list.SelectedItem = item;
                 else if (!list.SelectedItems.Remove(item)) list.SelectedItems.Add(item);
             };
+        }
+
+        /// <summary>Android's swipe to refresh on the first list or RefreshView of the page that takes it.</summary>
+        private void Pull(Element page)
+        {
+            var found = Refreshable(page);
+            if (found is RefreshView refresh) refresh.IsRefreshing = true;
+            else if (found is ListView list) ((IListViewController)list).SendRefreshing();
+            else Note("nothing to pull");
+        }
+
+        private static Element Refreshable(Element e)
+        {
+            if (e == null || e is VisualElement ve && !ve.IsVisible) return null;
+            if (e is RefreshView || e is ListView list && list.IsPullToRefreshEnabled) return e;
+            return ((IElementController)e).LogicalChildren.Select(Refreshable).FirstOrDefault(f => f != null);
         }
 
         private static IEnumerable<TapGestureRecognizer> Taps(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>();
