@@ -84,12 +84,15 @@ namespace Tests
 
         /// <summary>
         /// Against the server's dev address the app shows its Developer View; Achievements, switched
-        /// on in its Features, holds at the next start, whose "Mehr" lists the achievements.
+        /// on in its Features, holds at the next start, whose "Mehr" lists the achievements. The
+        /// phone's database holds too: Gruppen opens on the person's group it stored.
         /// </summary>
         [Fact]
         public async Task TheDeveloperViewSwitchesOnAchievementsForTheNextStart()
         {
             var email = await Server.SignUpAsync();
+            await Server.PostAsync("/grapevine/event/groupCreateRequest", new { name = "Lauftreff", shortName = "LA", groupAccessibility = "PUBLIC",
+                groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011" });
             var data = Host.NewDataFolder();
             using (var host = new Host("dev/", data))
             {
@@ -104,6 +107,8 @@ namespace Tests
 
             using var again = new Host("dev/", data);
             await again.Line("[tab] Feed *");
+            await again.Tap("[tab] Gruppen");
+            await again.Line("-- MEINE GRUPPEN");
             await again.Tap("[tab] Mehr");
             await again.Tap("[row] Auszeichnungen");
             await again.Line("[row] Neu im Dorf | Du bist dabei");

@@ -1,4 +1,4 @@
-// Stand-in for Realm: configurations (the path names the in-memory store) and migrations.
+// Stand-in for Realm: configurations (the path names the store and its file in the app's data folder) and migrations.
 namespace Realms
 {
     public abstract class RealmConfigurationBase

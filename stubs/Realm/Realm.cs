@@ -1,4 +1,5 @@
-// Stand-in for Realm: instances over the process-wide in-memory stores, one store per path.
+// Stand-in for Realm: instances over the process-wide stores, one store per path, each kept in its file
+// (read when the path is first opened, written when a write commits).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +24,10 @@ namespace Realms
 
         internal bool IsClosed { get; private set; }
 
-        /// <summary>Opens the store of the path; one at a lower schema version is migrated first.</summary>
+        /// <summary>
+        /// Opens the store of the path, read from its file the first time; one at a lower schema
+        /// version is migrated first.
+        /// </summary>
         public static Realm GetInstance(RealmConfigurationBase config)
         {
             config = config ?? new RealmConfiguration();
@@ -33,6 +37,7 @@ namespace Realms
                 if (!Stores.TryGetValue(config.DatabasePath, out store))
                 {
                     Stores[config.DatabasePath] = store = new Store(config.SchemaVersion);
+                    store.Load(config.DatabasePath, new Realm(config, store));
                 }
             }
             var realm = new Realm(config, store);
@@ -47,6 +52,7 @@ namespace Realms
                 {
                     (config as RealmConfiguration)?.MigrationCallback?.Invoke(new Migration(realm), store.SchemaVersion);
                     store.SchemaVersion = config.SchemaVersion;
+                    store.Save();
                 }
             }
             return realm;
@@ -186,7 +192,7 @@ namespace Realms
             }
         }
 
-        /// <summary>Runs the action as one write: other threads wait for it to finish.</summary>
+        /// <summary>Runs the action as one write: other threads wait for it to finish; done, it is saved.</summary>
         public void Write(Action action)
         {
             CheckOpen();
@@ -195,6 +201,7 @@ namespace Realms
                 try
                 {
                     action();
+                    store.Save();
                 }
                 finally
                 {
@@ -257,7 +264,7 @@ namespace Realms
 
     /// <summary>
     /// A write begun with BeginWrite. Changes reach the store as they are made; Commit marks the
-    /// write as done, and disposing without Commit does not undo them.
+    /// write as done and saves the store, and disposing without Commit does not undo them.
     /// </summary>
     public class Transaction : IDisposable
     {
@@ -277,6 +284,7 @@ namespace Realms
             lock (store.Sync)
             {
                 store.Changed();
+                store.Save();
             }
             store = null;
         }

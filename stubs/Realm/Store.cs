@@ -1,4 +1,4 @@
-// Stand-in for Realm: the in-memory store shared by all instances of one path, and the live queries of All<T>().
+// Stand-in for Realm: the store shared by all instances of one path (kept in a file, see StoreFile.cs), and the live queries of All<T>().
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace Realms
 {
-    internal sealed class Store
+    internal sealed partial class Store
     {
         private static readonly object NullKey = new object();
         private readonly Dictionary<Type, Table> tables = new Dictionary<Type, Table>();
@@ -207,6 +207,19 @@ namespace Realms
                 values[i] = fills[i] == null ? value : (value as IEnumerable)?.Cast<object>().ToList() ?? Skip;
             }
             return values;
+        }
+
+        /// <summary>The stored properties by name, as Capture reads them (unreadable ones left out).</summary>
+        internal List<KeyValuePair<string, object>> Named(RealmObject obj)
+        {
+            var values = Capture(obj);
+            return props.Select((p, i) => new KeyValuePair<string, object>(p.Name, values[i])).Where(v => v.Value != Skip).ToList();
+        }
+
+        /// <summary>Sets the named values, as Apply does; properties not named keep theirs.</summary>
+        internal void Restore(RealmObject target, Dictionary<string, object> values)
+        {
+            Apply(target, props.Select(p => values.TryGetValue(p.Name, out var value) ? value : Skip).ToArray());
         }
 
         /// <summary>Adds the objects the captured values link to.</summary>
