@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using DorfFunkShared.Services;
 using DorfFunkShared.Services.Chat;
+using DorfFunkShared.Services.Chat.Model;
 using DorfFunkShared.Shared;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
@@ -180,9 +181,13 @@ namespace Tests
             await host.Tap("[tap] Private Funks");
             await host.Tap("[row] Berta Muster | Super, wann kann ich sie holen? | 1 ungelesen");
             await host.Line("[row] Super, wann kann ich sie holen?");
-            // Her next answer comes into the open chat.
+            // Her next answer comes into the open chat, which marks it read. The app starts fetching
+            // the chat before it sends that read and decides on the push's popup (none in the open
+            // chat) once it has the chat, so the chat is left once the server has the read.
+            var sent = DateTime.Now;
             await chats.AddMessageAsync(chat, "Morgen?");
             await host.Line("[row] Morgen?");
+            await Server.Eventually(async () => { await chats.RefreshChatAsync(chat); return (await chats.GetChatAsync(chat)).GetPartnerParticipant().ReadTimestamp >= sent; });
             host.Type("back");
             await host.Line("[row] Berta Muster | Morgen?\n");
             // The banner above the messages names the post the chat is about, and opens it.
