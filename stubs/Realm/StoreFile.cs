@@ -1,5 +1,5 @@
-// Stand-in for Realm: the file that keeps a store between runs, <data folder>/<database path>, with
-// the data folder $DORFFUNK_DATA (else <LocalApplicationData>/DorfFunk) as Xamarin.Essentials' stand-in has it.
+// Stand-in for Realm: the file that keeps a store between runs, <data folder>/<database path>, in the
+// app's data folder (Xamarin.Essentials' FileSystem.AppDataDirectory, as Plugin.Settings' file).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,13 +15,7 @@ namespace Realms
         private string file;
 
         /// <summary>The file of the database path: a relative path lies in the app's data folder.</summary>
-        private static string FileOf(string databasePath)
-        {
-            var folder = Environment.GetEnvironmentVariable("DORFFUNK_DATA");
-            return Path.Combine(string.IsNullOrEmpty(folder)
-                ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DorfFunk")
-                : folder, databasePath);
-        }
+        private static string FileOf(string databasePath) => Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, databasePath);
 
         /// <summary>
         /// Reads the file of the path, if there is one: its schema version and its rows, each with an
