@@ -92,6 +92,28 @@ namespace Tests
         /// the main loop, so a line that comes in between can't shift it; an offset taps a line near it.</summary>
         public static Task TapAsync(string text, int offset = 0) => OnLineAsync(text, number => "tap " + (int.Parse(number) + offset));
 
+        /// <summary>
+        /// Taps the row, then the button that its selection enables, in the same turn of the main
+        /// loop once it is enabled. A list built anew after the page showed (the areas' children
+        /// fetched from the server) drops a selection made before, and the button stays disabled:
+        /// a person then taps the row again.
+        /// </summary>
+        public static async Task ChooseAsync(string row, string button)
+        {
+            for (var i = 0; i < 50; i++)
+            {
+                await TapAsync(row);
+                if (await MainLoop.InvokeAsync(() =>
+                {
+                    var line = Screen.Current.Lines.FirstOrDefault(l => l.IndexOf(button, StringComparison.OrdinalIgnoreCase) >= 0);
+                    if (line == null || line.EndsWith(" (disabled)", StringComparison.Ordinal)) return false;
+                    Screen.Current.Type("tap " + line.Split('.')[0]);
+                    return true;
+                })) return;
+                await Task.Delay(200);
+            }
+        }
+
         /// <summary>Types the value into the entry on the line holding the text, as TapAsync taps.</summary>
         public static Task TypeAsync(string text, string value) => OnLineAsync(text, number => $"type {number} {value}");
 

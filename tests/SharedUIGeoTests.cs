@@ -89,8 +89,7 @@ namespace Tests
             await Screen.Current.WaitFor("REGIONEN:");
             await Phone.TapAsync("[row] Landkreis Kaiserslautern");
             await Screen.Current.WaitFor("LANDKREIS KAISERSLAUTERN:");
-            await Phone.TapAsync("[row] Otterberg");
-            await Phone.TapAsync("[tap] Auswählen");
+            await Phone.ChooseAsync("[row] Otterberg", "[tap] Auswählen");
             await Screen.Current.WaitFor("[tap] Otterberg");
             await Phone.TapAsync("[tap] Weiter");
             await Screen.Current.WaitFor("Empfangsstärke");
@@ -144,8 +143,7 @@ namespace Tests
 
             await TapHomeAreaButtonAsync();
             await Phone.TypeAsync("[search Heimatgemeinde suchen...]", "Hilst");
-            await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
-            await Phone.TapAsync("[tap] Auswählen");
+            await Phone.ChooseAsync("[row] Hilst | Landkreis Südwestpfalz", "[tap] Auswählen");
             await Screen.Current.WaitFor("[tap] Hilst");
             await Phone.TapAsync("[tap] Weiter");
             await Screen.Current.WaitFor("Empfangsstärke");

@@ -224,8 +224,7 @@ namespace Tests
             await Phone.TapAsync("[tap] Weiter");
             await Phone.TapAsync("[tap] Bitte wählen");
             await Phone.TypeAsync("[search Heimatgemeinde suchen...]", "Hilst");
-            await Phone.TapAsync("[row] Hilst | Landkreis Südwestpfalz");
-            await Phone.TapAsync("[tap] Auswählen");
+            await Phone.ChooseAsync("[row] Hilst | Landkreis Südwestpfalz", "[tap] Auswählen");
             await Screen.Current.WaitFor("[tap] Hilst");
             await Phone.TapAsync("[tap] Weiter");
             await Screen.Current.WaitFor("Empfangsstärke");
