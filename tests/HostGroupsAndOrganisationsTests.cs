@@ -57,11 +57,20 @@ namespace Tests
             await host.Line("[row] Anna Muster");
             host.Type("tap 2"); // Fertig
             await host.Line("=== (GroupFeedPage) ===");
+            // Left from among her groups, her only one, it leaves the placeholder there alone.
+            host.Type("tap 1");
+            await host.Tap("[tap] Meine Gruppen");
+            await Task.Delay(2000); // the list takes taps a moment after it shows
+            await host.Tap("| lauftreff " + tag);
+            await host.Line("=== (GroupFeedPage) ===");
             host.Type("tap 4");
             await host.Line("Gruppe verlassen");
             host.Type("Gruppe verlassen");
             await host.Line("=== alert: Gruppe verlassen ===");
             host.Type("Ja");
+            await host.Line("“Vorschläge”.\n7. [tab] Feed");
+            await Task.Delay(2000); // a list refreshes on showing at most once in two seconds
+            host.Type("tap 4"); // Vorschläge
 
             // The group on request: asked for, waiting, accepted by its admin, then among the person's groups.
             await host.Line("-- GRUPPEN IN DEINER REICHWEITE");

@@ -196,12 +196,11 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupList
                 {
                     await DeviceUtils.InvokeOnMainThreadAsync(() =>
                     {
-                        // An empty or null result keeps the previous items on screen and only
-                        // shows the placeholder over them; the list is never cleared to empty
-                        // here.
+                        // The result replaces the previous items; an empty or null one leaves
+                        // the list empty under the placeholder.
+                        viewModel.GroupItems.Clear();
                         if (groupItems?.Count() > 0)
                         {
-                            viewModel.GroupItems.Clear();
                             viewModel.GroupItems.AddRange(groupItems);
                             PlaceholderView.IsVisible = false;
                         }
