@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using DorfFunkShared.Services;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Authentication;
+using RENLAVO.PlatformComponents.Service.GeoArea;
 using Xunit;
 
 namespace Tests
@@ -90,7 +91,10 @@ namespace Tests
         [Fact]
         public async Task TheDeveloperViewSwitchesOnAchievementsForTheNextStart()
         {
-            var email = await Server.SignUpAsync();
+            // Living in Trippstadt, where no other test posts, the person reads only her own post.
+            var email = await Server.SignUpAsync("c0a80001-0000-4000-8000-000000000022");
+            await GeoAreaService.Instance.SendChangeSelectedAreasEventAsync(new List<string> { "c0a80001-0000-4000-8000-000000000022" });
+            var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Mein erster Funk"))).PostId;
             await Server.PostAsync("/grapevine/event/groupCreateRequest", new { name = "Lauftreff", shortName = "LA", groupAccessibility = "PUBLIC",
                 groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011" });
             var data = Host.NewDataFolder();
@@ -103,6 +107,24 @@ namespace Tests
                 var row = int.Parse(await host.Line("[row] Achievements"));
                 host.Type($"tap {row + 1}");
                 await host.Line($"[row] Achievements\n{row + 1}. [switch] on");
+                // Her post deleted on another phone, a post made offline stays on the feed pulled
+                // empty, waiting in the phone's queue.
+                await host.Tap("[tab] Feed");
+                await host.Line("| Mein erster Funk |");
+                await PostService.Instance.SendClientPostDeleteRequestAsync(new ClientPostDeleteRequest { PostId = post });
+                await Task.Delay(2000); // the list loads a page once each two seconds (Debouncer)
+                host.Type("pull");
+                await host.Line("Noch herrscht Funkstille");
+                await Task.Delay(2000); // a person takes longer than that to write
+                host.Type("offline");
+                await host.Tap("[button] FeedAddButtonID");
+                await host.Tap("[button] PlauschButton");
+                await host.Type("[editor Von kurzen Fragen", "Funk vor dem Neustart");
+                await host.Tap("[tap] Senden");
+                await host.Line("| Funk vor dem Neustart | 0 | 0 | Wartet auf Internet...");
+                await Task.Delay(3000); // the new row is the list's last, whose threshold loads a page
+                await host.Tap("| Funk vor dem Neustart |");
+                await host.Line("=== (PostDetailPage) ===");
             }
 
             using var again = new Host("dev/", data);

@@ -347,7 +347,7 @@ namespace DorfFunkShared.UI.PagedFeedView
                 viewModel.ReachedEnd = false;
             }).ConfigureAwait(true);
 
-            await LoadNextPageAsync().ConfigureAwait(true);
+            await LoadNextPageAsync(true).ConfigureAwait(true);
 
             // The spinner is stopped only after the first page has loaded or failed. Otherwise the
             // RefreshView would keep spinning after pull-to-refresh.
@@ -364,7 +364,7 @@ namespace DorfFunkShared.UI.PagedFeedView
 
         }
         
-        private async Task LoadNextPageAsync()
+        private async Task LoadNextPageAsync(bool isRefresh = false)
         {
             if (viewModel.ReachedEnd)
             {
@@ -404,7 +404,7 @@ namespace DorfFunkShared.UI.PagedFeedView
                                 return;
                             }
 
-                            await DisplayPostReferencePageAsync(page).ConfigureAwait(false);
+                            await DisplayPostReferencePageAsync(page, isRefresh).ConfigureAwait(false);
                         }
                         catch (Exception e)
                         {
@@ -419,14 +419,14 @@ namespace DorfFunkShared.UI.PagedFeedView
                 .ConfigureAwait(true);
         }
 
-        private async Task DisplayPostReferencePageAsync(IClientPostReferencePage page)
+        private async Task DisplayPostReferencePageAsync(IClientPostReferencePage page, bool isRefresh)
         {
             // An empty page changes neither NextPageNumber nor ReachedEnd. The caller's end check
-            // relies only on the page being null or numbered lower. An empty first page empties
-            // the list, as a refresh replaces it.
+            // relies only on the page being null or numbered lower. A refresh that comes back empty
+            // empties the list, as a fuller first page replaces it; a threshold load keeps it.
             if (page?.FeedItemViewModels?.Any() != true)
             {
-                if (page?.PageNumber == 0)
+                if (isRefresh && page?.PageNumber == 0)
                 {
                     await DeviceUtils.InvokeOnMainThreadAsync(() => viewModel.FeedItems.Clear()).ConfigureAwait(true);
                 }
