@@ -86,13 +86,15 @@ namespace Tests
         /// <summary>
         /// Against the server's dev address the app shows its Developer View; Achievements, switched
         /// on in its Features, holds at the next start, whose "Mehr" lists the achievements. The
-        /// phone's database holds too: Gruppen opens on the person's group it stored.
+        /// phone's database holds too: Gruppen opens on the person's group it stored, and a post
+        /// made offline, left waiting on the empty feed, goes out at the start.
         /// </summary>
         [Fact]
         public async Task TheDeveloperViewSwitchesOnAchievementsForTheNextStart()
         {
             // Living in Trippstadt, where no other test posts, the person reads only her own post.
             var email = await Server.SignUpAsync("c0a80001-0000-4000-8000-000000000022");
+            var token = AuthManager.AccessToken;
             await GeoAreaService.Instance.SendChangeSelectedAreasEventAsync(new List<string> { "c0a80001-0000-4000-8000-000000000022" });
             var post = (await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Mein erster Funk"))).PostId;
             await Server.PostAsync("/grapevine/event/groupCreateRequest", new { name = "Lauftreff", shortName = "LA", groupAccessibility = "PUBLIC",
@@ -129,6 +131,9 @@ namespace Tests
 
             using var again = new Host("dev/", data);
             await again.Line("[tab] Feed *");
+            // Started online, the phone sends it, once.
+            await again.Line("Du | gerade · in Plausch | Funk vor dem Neustart");
+            Assert.Single(Regex.Matches(await Server.GetAsync("/grapevine/post/own", token), "Funk vor dem Neustart"));
             await again.Tap("[tab] Gruppen");
             await again.Line("-- MEINE GRUPPEN");
             await again.Tap("[tab] Mehr");

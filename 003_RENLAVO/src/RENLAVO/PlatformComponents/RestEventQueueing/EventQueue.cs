@@ -30,9 +30,9 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
     /// leaves the queue, and the queue goes on with the next event. A sent event's offline data is
     /// removed too: the server's data (under the real id) takes its place.
     /// </para>
-    /// The queue starts sending when an event is queued, when the connection comes back
-    /// (CrossConnectivity.ConnectivityChanged) and when <see cref="ProcessQueueAsync"/> is called
-    /// (e.g. at the app's start for events stored by an earlier run).
+    /// The queue starts sending when it starts (for events stored by an earlier run), when an
+    /// event is queued, when the connection comes back (CrossConnectivity.ConnectivityChanged) and
+    /// when <see cref="ProcessQueueAsync"/> is called.
     /// </summary>
     public class EventQueue : BaseService, IEventQueue
     {
@@ -92,6 +92,10 @@ namespace RENLAVO.PlatformComponents.RestEventQueueing
         private EventQueue()
         {
             CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
+            if (CrossConnectivity.Current.IsConnected)
+            {
+                StartProcessing();
+            }
         }
 
         #region IEventQueue
