@@ -23,18 +23,21 @@ namespace Tests
         /// <summary>
         /// In "Mehr" the person gives the profile an address and a photo from the gallery (both
         /// reach the server), opens the notification settings, the terms of use and help (the support
-        /// contact), and logs out; the first person's areas leave the phone, and the next person to
-        /// sign in finds their own entries.
+        /// contact), and logs out; the first person's areas and posts leave the phone, and the next
+        /// person to sign in finds their own entries.
         /// </summary>
         [Fact]
         public async Task MoreChangesTheProfilesAddressAndPhotoShowsNotificationsAndTermsAndLogsOut()
         {
             var email = await Server.SignUpAsync();
             var token = AuthManager.AccessToken;
+            await GossipService.Instance.SendClientGossipCreateRequestAsync(new ClientGossipCreateRequest("Funk vor dem Abmelden"));
             var photo = Phone.WritePhoto();
             var data = Host.NewDataFolder();
             using var host = new Host("", data);
             await host.SignInAsync(email);
+            await host.Tap("[tab] Ich");
+            await host.Line("Du | gerade · in Plausch | Funk vor dem Abmelden");
 
             await host.Tap("[tab] Mehr");
             await host.Tap("[row] Mein Profil");
@@ -80,6 +83,11 @@ namespace Tests
             await host.Line("[row] Mein Profil | >\n2. [row] Heimatgemeinde & Empfang | >\n3. [row] Kontostand");
             host.Type("tap 1");
             await host.Line("Bernd Muster\n");
+            // The first person's posts are theirs no more.
+            await host.Tap("[tab] Ich");
+            await host.Line("Funkbereit!");
+            await host.Tap("[tab] Feed");
+            await host.Line("· in Plausch · aus Eppenbrunn | Funk vor dem Abmelden");
             File.Delete(photo);
         }
 

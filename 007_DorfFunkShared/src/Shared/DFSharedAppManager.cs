@@ -24,7 +24,7 @@ namespace DorfFunkShared.Shared
         /// <summary>
         /// A person who logs in is registered for push notifications, and unregistered before
         /// logging out, while the sign-in still names them; once logged out, their person, account,
-        /// achievements and areas leave the phone.
+        /// achievements, areas and stored posts leave the phone.
         /// </summary>
         private DFSharedAppManager()
         {
@@ -34,6 +34,7 @@ namespace DorfFunkShared.Shared
             {
                 de.bravavex.vellania.dd.SharedComponents.Service.GeneralService.Instance.deleteDataOnLogout();
                 RENLAVO.PlatformComponents.Service.GeoArea.GeoAreaService.Instance.DeleteSelectedAndHomeGeoAreasOnLogout();
+                Services.PostService.Instance.DeleteAllClientPosts();
             };
         }
 
