@@ -89,25 +89,30 @@ namespace Tests
         }
 
         [Fact]
-        public async Task AnExpiredTokenIsRefreshedAgainstTheSignIn()
+        public async Task AnExpiringTokenIsRefreshedBeforeAnApiCallAndAFailedRefreshLogsOut()
         {
             await Server.SignUpAsync();
             var old = AuthManager.AccessToken;
             AuthManager.ExpirationTimestamp = 1;
-            AuthManager.OverrideUseCustomRefresh = true;
+
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+
+            Assert.NotEqual(old, AuthManager.AccessToken);
+            Assert.False(AuthManager.IsAccessTokenExpiredOrWillExpireSoon);
+            Assert.Contains("Muster", await Server.GetAsync("/person"));
+
+            RENLAVO.PlatformComponents.Settings.PlatformComponentsSettings.RefreshToken = "revoked";
+            AuthManager.ExpirationTimestamp = 1;
+            AuthManager.OverrideUseCustomRefresh = true; // no platform sign-in in this process
             try
             {
-                var result = AuthManager.Instance.ExecuteTokenRefreshWithRetries(new AuthManager.RefreshContext());
-
-                Assert.True(result.IsCompleted);
+                await PersonService.Instance.FetchOwnPersonDataAsync();
             }
             finally
             {
                 AuthManager.OverrideUseCustomRefresh = null;
             }
-            Assert.NotEqual(old, AuthManager.AccessToken);
-            Assert.False(AuthManager.IsAccessTokenExpiredOrWillExpireSoon);
-            Assert.Contains("Muster", await Server.GetAsync("/person"));
+            Assert.False(AuthManager.Instance.IsLoggedIn);
         }
 
         [Fact]

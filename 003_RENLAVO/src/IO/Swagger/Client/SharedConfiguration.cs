@@ -85,12 +85,28 @@ namespace IO.Swagger.Client
         }
 
         /// <summary>
-        /// The bearer token for the requests: the one set here, else the signed-in user's.
-        /// Empty when nobody is signed in, and then no Authorization header is sent.
+        /// The bearer token for the requests: the one set here, else the signed-in user's, which
+        /// is refreshed first when it expires soon (a refresh that fails goes to
+        /// AuthManager.HandleRefreshFailed). Empty when nobody is signed in, and then no
+        /// Authorization header is sent.
         /// </summary>
         public string AccessToken
         {
-            get { return _accessToken ?? AuthManager.AccessToken; }
+            get
+            {
+                if (_accessToken == null && AuthManager.IsAccessTokenExpiredOrWillExpireSoon)
+                {
+                    // Off the caller's thread: the platform's refresh resumes on the context it
+                    // started on, which may be the main thread that waits here.
+                    var result = System.Threading.Tasks.Task.Run(() =>
+                        AuthManager.Instance.ExecuteTokenRefreshWithRetries(new AuthManager.RefreshContext())).Result;
+                    if (!result.IsCompleted)
+                    {
+                        AuthManager.Instance.HandleRefreshFailed(result);
+                    }
+                }
+                return _accessToken ?? AuthManager.AccessToken;
+            }
             set { _accessToken = value; }
         }
 
