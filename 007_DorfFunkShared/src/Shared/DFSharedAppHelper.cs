@@ -53,6 +53,7 @@ namespace DorfFunkShared.Shared
         public void OnStart()
         {
             IoC.Startup();
+            Services.PostService.Init(IoC.Resolve<Services.Group.IGroupService>());
             // Old posts and comments of others, and what only they referenced, leave the store once a day.
             if (LocalSettings.LastContentDeletionDay != DateTime.Today.DayOfYear)
             {
