@@ -69,7 +69,7 @@ namespace Tests
         public async Task EachTabOpensItsPage()
         {
             await SignUpAsync();
-            await GossipAsync("Wer hat einen Anhänger?");
+            var post = await GossipAsync("Wer hat einen Anhänger?");
             SharedEnvironmentConstants.AppDownloadLink = "https://www.backend.example/mitfunken/";
             await ShowTabsAsync();
 
@@ -80,6 +80,17 @@ namespace Tests
                 await Screen.Current.WaitFor("[tab] " + tab + " *");
                 await Screen.Current.WaitFor(shown);
             }
+            // The post deleted leaves the feed to be reloaded when the app comes back to the
+            // front, which then shows a post made meanwhile on another phone.
+            await PostService.Instance.SendClientPostDeleteRequestAsync(new ClientPostDeleteRequest { PostId = post });
+            await Server.PostAsync("/grapevine/event/gossipCreateRequest", new { text = "Wer leiht mir eine Leiter?" });
+            await Task.Delay(2000); // the list loads a page once each two seconds (Debouncer)
+            await MainLoop.InvokeAsync(() =>
+            {
+                DorfFunkShared.Droid.SharedAndroidAppStateHandler.Instance.OnActivityPaused(null);
+                DorfFunkShared.Droid.SharedAndroidAppStateHandler.Instance.OnActivityResumed(null);
+            });
+            await Screen.Current.WaitFor("Wer leiht mir eine Leiter?");
 
             // The More tab's invitation carries the app's download link, as the app's start sets it.
             await Phone.TapAsync("[tab] Mehr");

@@ -131,6 +131,7 @@ namespace DorfFunkShared.UI
                 }
             }
             PlatformComponents.Authentication.AuthManager.Instance.ReloginNeeded += TriggerLogin;
+            DorfFunkShared.Droid.SharedAndroidAppStateHandler.Instance.AppResumedEvent += OnAppResume;
             MessagingCenter.Subscribe<NavigationMessagingCenterManager, string>(this, "changePage", (sender, changePage) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
