@@ -15,6 +15,7 @@ namespace IO.Swagger.Client
         private static SharedConfiguration _default;
 
         private string _accessToken;
+        private static bool _handingOnFailedRefresh;
 
         /// <summary>
         /// Turns a response with an error status (400 and above), or one that never arrived
@@ -94,7 +95,7 @@ namespace IO.Swagger.Client
         {
             get
             {
-                if (_accessToken == null && AuthManager.IsAccessTokenExpiredOrWillExpireSoon)
+                if (_accessToken == null && !_handingOnFailedRefresh && AuthManager.IsAccessTokenExpiredOrWillExpireSoon)
                 {
                     // Off the caller's thread: the platform's refresh resumes on the context it
                     // started on, which may be the main thread that waits here.
@@ -102,7 +103,17 @@ namespace IO.Swagger.Client
                         AuthManager.Instance.ExecuteTokenRefreshWithRetries(new AuthManager.RefreshContext())).Result;
                     if (!result.IsCompleted)
                     {
-                        AuthManager.Instance.HandleRefreshFailed(result);
+                        // The logout this may start sends requests of its own (the push
+                        // unregistration); they go with the token as it is.
+                        _handingOnFailedRefresh = true;
+                        try
+                        {
+                            AuthManager.Instance.HandleRefreshFailed(result);
+                        }
+                        finally
+                        {
+                            _handingOnFailedRefresh = false;
+                        }
                     }
                 }
                 return _accessToken ?? AuthManager.AccessToken;
