@@ -89,9 +89,9 @@ namespace Tests
         }
 
         [Fact]
-        public async Task AnExpiringTokenIsRefreshedBeforeAnApiCallAndAFailedRefreshLogsOut()
+        public async Task AnExpiringTokenIsRefreshedBeforeAnApiCallAndLoggingOutFromAllDevicesEndsTheOthers()
         {
-            await Server.SignUpAsync();
+            var email = await Server.SignUpAsync();
             var old = AuthManager.AccessToken;
             AuthManager.ExpirationTimestamp = 1;
 
@@ -101,8 +101,17 @@ namespace Tests
             Assert.False(AuthManager.IsAccessTokenExpiredOrWillExpireSoon);
             Assert.Contains("Muster", await Server.GetAsync("/person"));
 
-            RENLAVO.PlatformComponents.Settings.PlatformComponentsSettings.RefreshToken = "revoked";
+            // "Von allen Geräten abmelden"; the person signs in again, and a phone of theirs still
+            // holds the refresh token from before, with the app's push unregistration on logout.
+            var otherPhone = RENLAVO.PlatformComponents.Settings.PlatformComponentsSettings.RefreshToken;
+            await PersonService.Instance.LogoutFromAllAsync();
+            Assert.False(AuthManager.Instance.IsLoggedIn);
+            Assert.True(AuthManager.Instance.LoginEmailPassword(email, Server.Password, null));
+            await PersonService.Instance.FetchOwnPersonDataAsync();
+            RENLAVO.PlatformComponents.Settings.PlatformComponentsSettings.RefreshToken = otherPhone;
             AuthManager.ExpirationTimestamp = 1;
+            _ = DorfFunk.AppManager.Instance;
+            Firebase.Iid.FirebaseInstanceId.Instance.Token ??= "push-token";
             AuthManager.OverrideUseCustomRefresh = true; // no platform sign-in in this process
             try
             {

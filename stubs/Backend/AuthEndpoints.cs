@@ -1,7 +1,8 @@
 // Stand-in for the sign-in service (Auth0) that AuthManager (003) and PlatformAuthManager (009) call:
 // /dbconnections/signup, /dbconnections/change_password, /oauth/token (password, password-realm,
 // refresh_token, authorization_code with PKCE), the hosted login /authorize (an HTML form), plus
-// /.well-known/openid-configuration, /.well-known/jwks.json, /userinfo and /v2/logout.
+// /.well-known/openid-configuration, /.well-known/jwks.json, /userinfo, /v2/logout and
+// /oauth/revokeAllRefreshTokens.
 // Accounts live in memory (PBKDF2-SHA256 salted hashes). Access and id tokens are JWTs signed RS256
 // with a key made per process (published as JWKS); sub is "auth0|<account id>". Each access token
 // issued goes into State.IssuedTokens, so the REST API sees the account's person in every session.
@@ -255,6 +256,19 @@ namespace Backend
                     if (token == null || !s.IssuedTokens.TryGetValue(token, out var t) || t.Expires <= State.Now())
                         return Results.Text("Unauthorized", statusCode: 401);
                     return Results.Json(Claims(accounts.Values.First(a => a.Id == t.Account)));
+                }
+            });
+            // Signs the account out on every device: the refresh tokens issued to it stop working.
+            app.MapPost("/oauth/revokeAllRefreshTokens", (HttpContext ctx) =>
+            {
+                lock (s.Lock)
+                {
+                    var token = State.Token(ctx);
+                    if (token == null || !s.IssuedTokens.TryGetValue(token, out var t) || t.Expires <= State.Now())
+                        return Results.Text("Unauthorized", statusCode: 401);
+                    foreach (var rt in refreshTokens.Where(r => r.Value.A.Id == t.Account).Select(r => r.Key).ToList())
+                        refreshTokens.Remove(rt);
+                    return Results.Json(new { });
                 }
             });
             app.MapGet("/v2/logout", (HttpContext ctx) =>

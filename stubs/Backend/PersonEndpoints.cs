@@ -1,4 +1,4 @@
-// Stand-in for the platform's REST API: person, profile picture, address list, blocking, sign-out
+// Stand-in for the platform's REST API: person, profile picture, address list, blocking
 // and data privacy. The person's address is their default address-list entry.
 using System;
 using System.Collections.Generic;
@@ -167,8 +167,7 @@ namespace Backend
                 }
             });
 
-            // ---- sign-out and blocking ----
-            app.MapPost("/oauth/revokeAllRefreshTokens", (HttpContext ctx) => Results.Json(new { }));
+            // ---- blocking ----
             app.MapPost("/filter/event/personBlockRequest", (HttpContext ctx, PersonRequest r) => Block(s, ctx, r, true));
             app.MapPost("/filter/event/personUnBlockRequest", (HttpContext ctx, PersonRequest r) => Block(s, ctx, r, false));
 
