@@ -79,6 +79,10 @@ namespace Backend
                 return c;
             }
 
+            // The account that the caller's access token names while it is valid, or null (call under Lock).
+            string AccountOf(HttpContext ctx) =>
+                State.Token(ctx) is string token && s.IssuedTokens.TryGetValue(token, out var t) && t.Expires > State.Now() ? t.Account : null;
+
             IResult Tokens(HttpContext ctx, Grant g, bool withRefresh)
             {
                 long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), exp = now + lifetime;
@@ -252,10 +256,9 @@ namespace Backend
             {
                 lock (s.Lock)
                 {
-                    var token = State.Token(ctx);
-                    if (token == null || !s.IssuedTokens.TryGetValue(token, out var t) || t.Expires <= State.Now())
-                        return Results.Text("Unauthorized", statusCode: 401);
-                    return Results.Json(Claims(accounts.Values.First(a => a.Id == t.Account)));
+                    var account = AccountOf(ctx);
+                    if (account == null) return Results.Text("Unauthorized", statusCode: 401);
+                    return Results.Json(Claims(accounts.Values.First(a => a.Id == account)));
                 }
             });
             // Signs the account out on every device: the refresh tokens issued to it stop working.
@@ -263,10 +266,9 @@ namespace Backend
             {
                 lock (s.Lock)
                 {
-                    var token = State.Token(ctx);
-                    if (token == null || !s.IssuedTokens.TryGetValue(token, out var t) || t.Expires <= State.Now())
-                        return Results.Text("Unauthorized", statusCode: 401);
-                    foreach (var rt in refreshTokens.Where(r => r.Value.A.Id == t.Account).Select(r => r.Key).ToList())
+                    var account = AccountOf(ctx);
+                    if (account == null) return Results.Text("Unauthorized", statusCode: 401);
+                    foreach (var rt in refreshTokens.Where(r => r.Value.A.Id == account).Select(r => r.Key).ToList())
                         refreshTokens.Remove(rt);
                     return Results.Json(new { });
                 }
