@@ -470,7 +470,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
                 return appointmentDate.GetNamedDateStringRelativeToDate(page);
             }
 
-            return appointmentDate.GetNamedDateStringRelativeToDate(page) + ", " + appointmentDate.ToString("HH:mm");
+            return appointmentDate.GetNamedDateStringRelativeToDate(page) + ", " + appointmentDate.toDDTimeLocalFormattedString();
         }
         
         [Obsolete("Use ToNamedAppointmentDate(DateTime, SourcePageIs) instead")]
