@@ -27,7 +27,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WritesFromTheMinimalSeverityOnAndNeverTraceOrDebug()
+        public void WritesFromTheMinimalSeverityOn()
         {
             var memory = Capture();
             Logger.Instance.minimalSeverityToLog = LogLevel.WARN;
@@ -38,13 +38,13 @@ namespace Tests
                 Logger.Error("error kept", new InvalidOperationException("boom"));
                 Logger.AlwaysInfo("always kept");
                 Logger.Instance.minimalSeverityToLog = LogLevel.TRACE;
-                Logger.Trace("trace never");
-                Logger.Debug("debug never");
+                Logger.Trace("trace kept");
+                Logger.Debug("debug kept");
                 LogManager.Flush();
 
                 // Only this test's lines: the app's pages of earlier tests may still be logging.
-                Assert.Equal(new[] { "Warn|warn kept", "Error|error kept", "Info|always kept" },
-                    memory.Logs.Where(line => new[] { " kept", " dropped", " never" }.Any(line.EndsWith)).ToArray());
+                Assert.Equal(new[] { "Warn|warn kept", "Error|error kept", "Info|always kept", "Trace|trace kept", "Debug|debug kept" },
+                    memory.Logs.Where(line => new[] { " kept", " dropped" }.Any(line.EndsWith)).ToArray());
             }
             finally
             {

@@ -142,9 +142,30 @@ namespace de.bravavex.vellania.dd.BaseComponents {
             // written as Info.
             if (level >= minimalSeverityToLog)
             {
-                // TRACE and DEBUG pass the threshold check but no branch writes them, so they are
-                // never logged.
-                if (level == LogLevel.INFO || level == LogLevel.ALWAYSINFO)
+                // Each level that passes the threshold check is written by its own branch.
+                if (level == LogLevel.TRACE)
+                {
+                    if (e != null)
+                    {
+                        NlogLogger.Trace(e, message);
+                    }
+                    else
+                    {
+                        NlogLogger.Trace(message);
+                    }
+                }
+                else if (level == LogLevel.DEBUG)
+                {
+                    if (e != null)
+                    {
+                        NlogLogger.Debug(e, message);
+                    }
+                    else
+                    {
+                        NlogLogger.Debug(message);
+                    }
+                }
+                else if (level == LogLevel.INFO || level == LogLevel.ALWAYSINFO)
                 {
                     if (e != null)
                     {
