@@ -442,7 +442,7 @@ namespace IO.Swagger.Model
             return 
                 (
                     this.BoundaryPoints == input.BoundaryPoints ||
-                    this.BoundaryPoints != null &&
+                    this.BoundaryPoints != null && input.BoundaryPoints != null &&
                     this.BoundaryPoints.SequenceEqual(input.BoundaryPoints)
                 ) && 
                 (
@@ -452,7 +452,7 @@ namespace IO.Swagger.Model
                 ) && 
                 (
                     this.ChildGeoAreas == input.ChildGeoAreas ||
-                    this.ChildGeoAreas != null &&
+                    this.ChildGeoAreas != null && input.ChildGeoAreas != null &&
                     this.ChildGeoAreas.SequenceEqual(input.ChildGeoAreas)
                 ) && 
                 (
