@@ -108,7 +108,7 @@ namespace IO.Swagger.Model
                 // Stores the enum member name, not the EnumMember value. The two only agree
                 // because every member name equals its EnumMember string, so renaming a member
                 // changes what gets stored.
-                LegalTextType = value.ToString();
+                LegalTextType = value?.ToString();
             }
         }
 
