@@ -347,12 +347,35 @@ namespace RENLAVO.PlatformComponents.Authentication
                     Logger.Debug($"waiting for maximum {TokenRefreshTimeout}");
                     // The token is handed only to Wait. Cancelling it ends the wait and does not
                     // stop the refresh task itself.
-                    if (!refreshTask.Wait(TokenRefreshTimeout, cts.Token))
+                    bool finished;
+                    try
+                    {
+                        finished = refreshTask.Wait(TokenRefreshTimeout, cts.Token);
+                    }
+                    catch (AggregateException exception)
+                    {
+                        Logger.Error($"refreshTask{refreshTask.Id} failed: " + exception.Message, exception);
+                        return new RefreshResult
+                        {
+                            IsCompleted = false,
+                            RefreshTaskId = refreshTask.Id,
+                            RefreshTaskResult = ResponseStatus.Error,
+                            Context = context
+                        };
+                    }
+                    if (!finished)
                     {
                         Logger.Debug($"refreshTask{refreshTask.Id}: completed {refreshTask.IsCompleted}, canceled {refreshTask.IsCanceled}, faulted {refreshTask.IsFaulted}, status {refreshTask.Status.ToString()}");
                         Logger.Debug($"refreshTask{refreshTask.Id}: waited for {TokenRefreshTimeout} seconds, cancelling");
                         cts.Cancel();
                         Logger.Debug($"cancelled refreshTask{refreshTask.Id}, status {refreshTask.Status.ToString()}");
+                        return new RefreshResult
+                        {
+                            IsCompleted = false,
+                            RefreshTaskId = refreshTask.Id,
+                            RefreshTaskResult = ResponseStatus.TimedOut,
+                            Context = context
+                        };
                     }
                 }
 
