@@ -29,7 +29,7 @@ namespace RENLAVO.PlatformComponents.Service.Base.Util
         /// </summary>
         public bool AllDeleted { get; }
 
-        public bool IsEmpty => !HasCreated && !HasUpdated && !HasDeleted;
+        public bool IsEmpty => !HasCreated && !HasUpdated && !HasDeleted && !AllDeleted;
 
         public ChangeSet(IReadOnlyCollection<T> created) : this(created, new Update<T>[0], new T[0])
         {
@@ -108,17 +108,27 @@ namespace RENLAVO.PlatformComponents.Service.Base.Util
         }
 
         /// <summary>
-        /// These hashes are reference-based, unlike Equals, which compares contents. Two equal
-        /// change sets can therefore hash differently.
+        /// These hashes are content-based and order-sensitive, matching Equals, so equal change
+        /// sets hash the same.
         /// </summary>
         public override int GetHashCode()
         {
             var hashCode = 886962622;
-            hashCode = hashCode * -1521134295 + EqualityComparer<IReadOnlyCollection<T>>.Default.GetHashCode(Created);
-            hashCode = hashCode * -1521134295 + EqualityComparer<IReadOnlyCollection<Update<T>>>.Default.GetHashCode(Updated);
-            hashCode = hashCode * -1521134295 + EqualityComparer<IReadOnlyCollection<T>>.Default.GetHashCode(Deleted);
+            hashCode = hashCode * -1521134295 + SequenceHash(Created);
+            hashCode = hashCode * -1521134295 + SequenceHash(Updated);
+            hashCode = hashCode * -1521134295 + SequenceHash(Deleted);
             hashCode = hashCode * -1521134295 + AllDeleted.GetHashCode();
             return hashCode;
+        }
+
+        private static int SequenceHash<TItem>(IEnumerable<TItem> items)
+        {
+            var hash = 17;
+            foreach (var item in items)
+            {
+                hash = hash * -1521134295 + EqualityComparer<TItem>.Default.GetHashCode(item);
+            }
+            return hash;
         }
 
         public override string ToString()
