@@ -102,8 +102,8 @@ namespace RENLAVO.PlatformComponents.Service.GeoArea
         public ClientGeoArea GetFirstGeoAreaFromRootWithMoreThanOneChild()
         {
             var geoAreas = GetGeoAreas();
-            // More than one stored root returns null; only a single root is walked down.
-            if (geoAreas.Count > 1) {
+            // No stored root, or more than one, returns null; only a single root is walked down.
+            if (geoAreas.Count != 1) {
                 return null;
             }
 
@@ -505,7 +505,7 @@ namespace RENLAVO.PlatformComponents.Service.GeoArea
                     return;
                 }
 
-                await PersistGeoAreasAsync(response.Data).ConfigureAwait(true);
+                await PersistGeoAreasAsync(response.Data, false).ConfigureAwait(true);
             }
             catch (Exception e)
             {
