@@ -144,9 +144,18 @@ namespace Tests
         }
 
         [Fact]
-        public async Task LegalTextsAreAccepted()
+        public async Task LegalTextsAreAskedForThoughOneCannotBeReadAndAccepted()
         {
             await Server.SignUpAsync();
+            // A text whose address no longer answers is skipped: the person is still asked.
+            var status = await new SharedLegalApi().GetCurrentLegalTextStatusUsingGETAsync();
+            status.OpenLegalTexts.Add(new ClientLegalText(Id: "withdrawn", UrlText: Server.BaseUrl + "/legal/withdrawn"));
+            var asked = 0;
+            EventHandler ask = (sender, e) => asked++;
+            LegalService.Instance.LegalTextsHaveToBeAcceptedEventHandler += ask;
+            await LegalService.Instance.HandleLegalTextStatusAsync(status);
+            LegalService.Instance.LegalTextsHaveToBeAcceptedEventHandler -= ask;
+            Assert.Equal(1, asked);
             await LegalService.Instance.FetchLegalTextsAsync();
             var open = LegalService.Instance.GetToBeAcceptedLegalTexts().Select(t => t.LegalTextIdentifier).ToList();
             Assert.Equal(2, open.Count);

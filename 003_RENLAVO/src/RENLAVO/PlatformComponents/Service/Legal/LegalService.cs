@@ -162,8 +162,8 @@ namespace RENLAVO.PlatformComponents.Service.Legal
             toPersist.AddRange(status.OpenLegalTexts);
 
             await PersistLegalTextsAsync(toPersist).ConfigureAwait(false);
-            // If a download throws, the exception leaves this method here, so the event below is
-            // not raised.
+            // A failed download is logged per text inside DownloadMissingTextsAsync, so the event
+            // below is still raised.
             await DownloadMissingTextsAsync().ConfigureAwait(false);
 
             // A missing AllRequiredAccepted value counts as false, so the event is raised.
@@ -235,21 +235,37 @@ namespace RENLAVO.PlatformComponents.Service.Legal
         {
             using (PerformanceLogger.LogRegion("DownloadMissingTextsAsync"))
             {
-                await BaseDBInstance.RealmInstance.WriteAsync((tempRealm) =>
+                var toDownload = BaseDBInstance.RealmInstance.All<ClientLegalText>().Where(t => t.TextContent == null)
+                    .ToList().Select(t => new { t.Id, t.LegalTextIdentifier, t.UrlText }).ToList();
+                var downloaded = new Dictionary<string, string>();
+                foreach (var legalTextWithoutContent in toDownload)
                 {
-                    var toDownload = tempRealm.All<ClientLegalText>().Where(t => t.TextContent == null);
-                    foreach (var legalTextWithoutContent in toDownload)
+                    Logger.Debug("[LegalService.PersistLegalTexts] Downloading text for existing " +
+                                 legalTextWithoutContent.Id + " " + legalTextWithoutContent.LegalTextIdentifier);
+                    try
                     {
-                        Logger.Debug("[LegalService.PersistLegalTexts] Downloading text for existing " +
-                                     legalTextWithoutContent.Id + " " + legalTextWithoutContent.LegalTextIdentifier);
+                        // The download runs outside the write transaction. A failing URL is logged
+                        // and skipped, so the other texts are still saved.
                         using (var client = new WebClient())
                         {
-                            // The download runs synchronously inside the write transaction. One
-                            // failing URL throws, so no content from this pass is saved, and the
-                            // exception reaches the caller's catch.
-                            var dl = client.DownloadString(legalTextWithoutContent.UrlText);
-                            legalTextWithoutContent.TextContent = dl;
-                            tempRealm.Add(legalTextWithoutContent, update: true);
+                            var dl = await client.DownloadStringTaskAsync(legalTextWithoutContent.UrlText).ConfigureAwait(false);
+                            downloaded[legalTextWithoutContent.Id] = dl;
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.Error("[LegalService.DownloadMissingTexts] Exception for " + legalTextWithoutContent.Id + ": " + e.Message, e);
+                    }
+                }
+                if (downloaded.Count == 0) return;
+                await BaseDBInstance.RealmInstance.WriteAsync((tempRealm) =>
+                {
+                    foreach (var entry in downloaded)
+                    {
+                        var stored = tempRealm.Find<ClientLegalText>(entry.Key);
+                        if (stored != null)
+                        {
+                            stored.TextContent = entry.Value;
                         }
                     }
                 }).ConfigureAwait(false);
