@@ -96,6 +96,7 @@ namespace RENLAVO.PlatformComponents.Service.Push.Exchange.Model
                 (
                     this.ChangedDependentPushCategoryUserSettings == input.ChangedDependentPushCategoryUserSettings ||
                     this.ChangedDependentPushCategoryUserSettings != null &&
+                    input.ChangedDependentPushCategoryUserSettings != null &&
                     this.ChangedDependentPushCategoryUserSettings.SequenceEqual(input.ChangedDependentPushCategoryUserSettings)
                 ) && 
                 (
