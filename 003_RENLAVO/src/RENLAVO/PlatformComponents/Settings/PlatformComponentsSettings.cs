@@ -52,6 +52,9 @@ namespace RENLAVO.PlatformComponents.Settings {
             get {
                 // An absent value reads as null, not as an empty list.
                 string value = AppSettings.GetValueOrDefault(nameof(SelectedGeoAreaIds), null);
+                if (value?.Length == 0) {
+                    return new List<string>();
+                }
                 return value?.Split(';').ToList();
             }
             // Example: ["a", "b"] is stored as "a;b".
