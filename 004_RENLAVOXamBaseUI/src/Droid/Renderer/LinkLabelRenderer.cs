@@ -5,6 +5,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
 using Android.Text;
+using Android.Text.Method;
 using Android.Text.Style;
 using Android.Text.Util;
 using Android.Views;
@@ -44,8 +45,8 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
 
                     Control.Clickable = true;
                     Control.LongClickable = true;
-                    // Web, email, phone and map links are all detected. The mask applies to text
-                    // set after this point, which UpdateText does.
+                    // Web, email, phone and map links are all detected. The mask applies to plain
+                    // and formatted text set after this point by UpdateText.
                     Control.AutoLinkMask = MatchOptions.All;
                     Control.SetLinkTextColor(linkLabel.LinkColor.ToAndroid());
                 }
@@ -122,10 +123,11 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
             // Set Text Type - plain text or HTML 
             if (element.TextType == Xamarin.Forms.TextType.Html)
             {
+                Control.AutoLinkMask = 0;
                 // Deprication introduced in Android API level 24.
                 if ((int)Build.VERSION.SdkInt >= 24)
                 {
-                    // A Spannable buffer keeps the HTML spans and the detected links. Compact mode
+                    // A Spannable buffer keeps the HTML spans. Compact mode
                     // separates block elements with a single newline.
                     Control.SetText(Html.FromHtml(element.Text, FromHtmlOptions.ModeCompact), TextView.BufferType.Spannable);
                 }
@@ -133,6 +135,8 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
                 {
                     Control.SetText(Android.Text.Html.FromHtml(element.Text), TextView.BufferType.Spannable);
                 }
+                Control.AutoLinkMask = MatchOptions.All;
+                Control.MovementMethod = LinkMovementMethod.Instance;
             }
             else
             {
