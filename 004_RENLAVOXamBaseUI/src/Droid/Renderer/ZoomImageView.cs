@@ -90,6 +90,10 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
 
         private float maxScale;
 
+        private float minScaleFactor;
+
+        private float maxScaleFactor;
+
         private float previousDistance;
 
         private int previousX;
@@ -99,6 +103,8 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
         public ZoomImageView(Context context, ZoomImage zoomImage) : base(context)
         {
             this.zoomImage = zoomImage;
+            this.minScaleFactor = (float)zoomImage.MinScale;
+            this.maxScaleFactor = (float)zoomImage.MaxScale;
             this.LoadImage();
         }
 
@@ -190,12 +196,12 @@ namespace RENLAVO.Xam.BaseUI.Droid.Renderer
                 float scale = Math.Min(scaleWidth, scaleHeight); //Scale image to best fit for zoom values
 
                 // Set Min Max Scale and Zoom
-                this.minScale = scale * (float)zoomImage.MinScale;
+                this.minScale = scale * this.minScaleFactor;
                 // From here on, the element's MinScale holds the absolute scale, not the factor
                 // relative to the fit.
                 zoomImage.MinScale = this.minScale;
 
-                this.maxScale = scale * (float)zoomImage.MaxScale;
+                this.maxScale = scale * this.maxScaleFactor;
                 zoomImage.MaxScale = this.maxScale;
 
                 // The matrix is identity here, so this factor becomes the absolute scale, clamped
