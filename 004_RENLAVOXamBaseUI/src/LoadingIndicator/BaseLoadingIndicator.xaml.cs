@@ -150,9 +150,8 @@ namespace RENLAVO.Xam.BaseUI.LoadingIndicator
         {
             // The timeout is given in seconds, so 5 waits 5000 ms. A negative timeout makes
             // Task.Delay throw.
-            await Task.Delay(this.timeoutSeconds*1000).ConfigureAwait(false);
-            await this.Navigation.RemovePopupPageAsync(this).ConfigureAwait(false);
-            this.currentPage.IsEnabled = true;
+            await Task.Delay(this.timeoutSeconds*1000).ConfigureAwait(true);
+            await this.RemovePageFromStackAsync().ConfigureAwait(true);
         }
     }
 }
