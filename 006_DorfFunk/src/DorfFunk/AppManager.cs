@@ -23,7 +23,10 @@ namespace DorfFunk
 
         public static void Initialize()
         {
-            instance = new AppManager();
+            if (instance == null)
+            {
+                instance = new AppManager();
+            }
         }
 
         private AppManager()
