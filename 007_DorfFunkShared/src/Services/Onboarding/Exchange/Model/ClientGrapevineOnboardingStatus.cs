@@ -120,7 +120,7 @@ namespace DorfFunkShared.Services.Onboarding.Exchange.Model
             return 
                 (
                     this.Conveniences == input.Conveniences ||
-                    this.Conveniences != null &&
+                    this.Conveniences != null && input.Conveniences != null &&
                     this.Conveniences.SequenceEqual(input.Conveniences)
                 ) && 
                 (
@@ -130,12 +130,12 @@ namespace DorfFunkShared.Services.Onboarding.Exchange.Model
                 ) && 
                 (
                     this.OwnChats == input.OwnChats ||
-                    this.OwnChats != null &&
+                    this.OwnChats != null && input.OwnChats != null &&
                     this.OwnChats.SequenceEqual(input.OwnChats)
                 ) && 
                 (
                     this.SuggestionCategories == input.SuggestionCategories ||
-                    this.SuggestionCategories != null &&
+                    this.SuggestionCategories != null && input.SuggestionCategories != null &&
                     this.SuggestionCategories.SequenceEqual(input.SuggestionCategories)
                 );
         }
