@@ -226,6 +226,7 @@ namespace DorfFunkShared.Shared.Service
                     _asyncRealm.RemoveAll<GroupBadgeCount>();
                 }).ConfigureAwait(true);
 
+                groupBadgeCache = new Dictionary<string, int>();
                 GroupBadgeUpdatedEvent.InvokeSafely(this, EventArgs.Empty);
             }
             catch (Exception e)
