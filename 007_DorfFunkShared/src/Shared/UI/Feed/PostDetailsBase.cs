@@ -127,7 +127,7 @@ namespace DorfFunkShared.Shared.UI.Feed {
                     case ClientPost.FilterStatusEnum.FLAGGED:
                         return FontAttributes.Italic;
                     default:
-                        return FontAttributes.Bold;
+                        return FontAttributes.None;
                 }
             }
         }
