@@ -112,6 +112,12 @@ namespace Tests
             await Phone.TypeAsync("[slider]", "64000");
             await Screen.Current.WaitFor("4 Gemeinden im Umkreis von 32 km");
             await Phone.TapAsync("[tap] Fertig");
+            // Opened again, the reach starts from the areas chosen.
+            await Task.Delay(2000);
+            await Phone.TapAsync("Reichweite | ");
+            await TapUntilAsync("[tap] Weiter", "Reichweite der Gruppe");
+            await Screen.Current.WaitFor("4 Gemeinden im Umkreis");
+            await Phone.TapAsync("[tap] Fertig");
             await Phone.TapAsync("[tap] Erstellen");
             await Screen.Current.WaitFor("[row] WA | " + name + " | Trulben; Hilst; Trippstadt; Eppenbrunn");
 

@@ -478,7 +478,8 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                         geoArea.Center.Longitude.Value),
                     PinLabel = geoArea.Name,
                     IsSelected = (!hasPreselectedGeoAreas && !deselected &&
-                                  distance < radiusKm) || (geoArea.IsSelected() && !deselected),
+                                  distance < radiusKm) || ((geoArea.IsSelected() ||
+                                  (hasPreselectedGeoAreas && selectedGeoAreaIds.Contains(geoArea.Id))) && !deselected),
                     Distance = distance
                 };
                 pinData.IsSelectable = pinData.Distance < radiusKm && oldZoom > SELCTION_ZOOM_LEVEL;
