@@ -138,9 +138,22 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupFeed
             base.OnDisappearing();
             _currentFeedContent.OnDisappearing();
             
-            // Group changes are only followed while the page is visible. OnError stays subscribed
-            // until the finalizer runs.
+            // Group changes and errors are only followed while the page is visible.
             _groupService.OnGroupsChanged -= OnGroupsChanged;
+            _groupService.OnError -= OnError;
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            // The deletion handler stays attached while the page belongs to a navigation stack,
+            // so deletions are still noticed while other pages cover it.
+            IoC.Resolve<IGroupExchange>().OnDeleteGroupSuccessful -= OnDeleteGroupSuccessful;
+            if (Parent != null)
+            {
+                IoC.Resolve<IGroupExchange>().OnDeleteGroupSuccessful += OnDeleteGroupSuccessful;
+            }
         }
 
         private void OnGroupsChanged(object sender, DorfFunkShared.Services.Group.GroupsChangedEventArgs e)
