@@ -130,9 +130,9 @@ namespace DorfFunkShared.Shared.UI.Groups
 
             if (!HasSetInitialTab)
             {
-                // ConfigureAwait(false) means the code after this await, which sets the tab
-                // selection, is not guaranteed to run on the UI thread.
-                var myGroups = await groupService.GetGroupsAsync(GroupType.MyGroups).ConfigureAwait(false);
+                // ConfigureAwait(true) keeps the code after this await, which sets the tab
+                // selection, on the UI thread.
+                var myGroups = await groupService.GetGroupsAsync(GroupType.MyGroups).ConfigureAwait(true);
                 // On first appearance only, open "Meine Gruppen" (index 0) when the user has at
                 // least one group, otherwise "Vorschläge" (index 1); a null result counts as no
                 // groups and also selects index 1.
