@@ -42,6 +42,8 @@ namespace DorfFunkShared.Shared.UI.Organizations
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            _organizationService.OnOrganizationsChanged -= OnOrganizationsChanged;
+            _organizationService.OnOrganizationsChanged += OnOrganizationsChanged;
             if (CrossConnectivity.Current.IsConnected &&
                 viewModel.OrganizationList.Count == 0)
             {
@@ -55,6 +57,12 @@ namespace DorfFunkShared.Shared.UI.Organizations
             {
                 OrganizationRefreshView.IsRefreshing = false;
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            _organizationService.OnOrganizationsChanged -= OnOrganizationsChanged;
+            base.OnDisappearing();
         }
 
         #endregion
