@@ -95,9 +95,9 @@ namespace DorfFunkShared.Shared.UI.PagedPersonList
 						specialRolePersons = await getSpecialRolePersons.Invoke().ConfigureAwait(true);
 					}
 
-					// A response for a page older than the one now expected is stale, typically
+					// A response for a page other than the one now expected is stale, typically
 					// after a refresh reset the counter, and is dropped.
-					if (nextPage?.PageNumber < viewModel.NextPageNumber)
+					if (nextPage != null && nextPage.PageNumber != viewModel.NextPageNumber)
 					{
 						return;
 					}
