@@ -57,14 +57,14 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
             {
                 // Select is lazy, so each item's view type is stamped whenever the CollectionView
                 // enumerates. This keeps every row's text colour in step with this control.
-                List.ItemsSource = Attachments.Select(a =>
+                List.ItemsSource = Attachments?.Select(a =>
                 {
                     a.AttachmentViewType = AttachmentViewType;
                     return a;
                 });
                 // Every row is budgeted 32.5 units, close to the 24-unit row plus the 8-unit item
                 // spacing. For example, 3 attachments request 97.5.
-                List.HeightRequest = Attachments.Count * 32.5;
+                List.HeightRequest = (Attachments?.Count ?? 0) * 32.5;
             }
         }
 
