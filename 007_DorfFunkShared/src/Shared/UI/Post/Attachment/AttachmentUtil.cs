@@ -325,9 +325,9 @@ namespace DorfFunkShared.Shared.UI.Post.Attachment
             // 5.
             if (filteredAttachments.Count + currentNumberOfAttachments > attachmentsLimit)
             {
-                var startIndex = currentNumberOfAttachments > 0
+                var startIndex = Math.Max(0, currentNumberOfAttachments > 0
                     ? attachmentsLimit - currentNumberOfAttachments
-                    : attachmentsLimit - 1;
+                    : attachmentsLimit - 1);
                 var length = currentNumberOfAttachments > 0
                     ? filteredAttachments?.Count - startIndex
                     : filteredAttachments?.Count - startIndex - 1;
