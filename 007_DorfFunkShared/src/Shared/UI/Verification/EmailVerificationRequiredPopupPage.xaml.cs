@@ -79,13 +79,25 @@ namespace DorfFunkShared.Shared.UI.Verification
             // button is always shown.
             ResendMailButton.IsVisible = FeatureManager.IsFeatureEnabled("de.welverel.vellania.dd.platform.email.verification");
 
-            // The handler is attached here and never detached, so it keeps this page reachable
-            // after it closes; any later EmailVerified event calls CloseAsync again, which is why
-            // CloseAsync swallows and logs the pop failure.
-            CrossPlatformPushManager.Instance.EmailVerified += async (s, e) =>
-            {
-                await CloseAsync();
-            };
+        }
+
+        // The handler is attached while the page is shown and detached when it disappears, so a
+        // closed page is not kept reachable or closed again by later EmailVerified events.
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            CrossPlatformPushManager.Instance.EmailVerified += OnEmailVerified;
+        }
+
+        protected override void OnDisappearing()
+        {
+            CrossPlatformPushManager.Instance.EmailVerified -= OnEmailVerified;
+            base.OnDisappearing();
+        }
+
+        private async void OnEmailVerified(object sender, EventArgs e)
+        {
+            await CloseAsync();
         }
 
         protected override async void OnRightButtonTap(object sender, EventArgs args)
