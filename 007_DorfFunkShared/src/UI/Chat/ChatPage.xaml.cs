@@ -275,12 +275,15 @@ namespace DorfFunkShared.UI.Chat
                 // chat page was opened and assigned. So we need to update the chat now and the chat id. We will also
                 // populate the chat list again. Otherwise the messages that were presented up to now might not be the
                 // entire chat. 
-                ChatModel createdChat = e.ChangeSet.SingleCreated();
-                _viewModel.Chat = createdChat;
-                // Keeps ChatId in step with the chat created after the first message from a post
-                // or comment.
-                ChatId = createdChat.Id;
-                await PopulateChatListAsync().ConfigureAwait(false);
+                await LoadViewModelDataAsync().ConfigureAwait(false);
+                ChatModel createdChat = _viewModel.Chat;
+                if (createdChat != null)
+                {
+                    // Keeps ChatId in step with the chat created after the first message from a post
+                    // or comment.
+                    ChatId = createdChat.Id;
+                    await PopulateChatListAsync().ConfigureAwait(false);
+                }
             }
             else if (originalChat != null && e.ChangeSet.TryGetUpdated(originalChat, out var updatedChat))
             {
