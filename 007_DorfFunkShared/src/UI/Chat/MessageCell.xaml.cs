@@ -26,7 +26,7 @@ namespace DorfFunkShared.UI.Chat
                 return;
 
             RightTail.IsVisible = viewModel.Type == MessageType.OUTGOING && viewModel.IsTailVisible;
-            LeftTail.IsVisible = !RightTail.IsVisible;
+            LeftTail.IsVisible = viewModel.Type != MessageType.OUTGOING && viewModel.IsTailVisible;
         }
     }
 }
