@@ -261,10 +261,13 @@ namespace DorfFunkShared.UI.Gossip
                             }
                             catch (DDRequestException ex)
                             {
-                                // This catch runs inside Task.Run, so the blocker is removed off
+                                // This catch runs inside Task.Run, so the blocker is removed on
                                 // the main thread.
-                                ContentGrid.Children.Remove(_inputBlocker);
-                                HandleError(ex.Error);
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    ContentGrid.Children.Remove(_inputBlocker);
+                                    HandleError(ex.Error);
+                                });
                             }
                         });
                     });
