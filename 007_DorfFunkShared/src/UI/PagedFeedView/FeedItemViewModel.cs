@@ -235,8 +235,8 @@ namespace DorfFunkShared.UI.PagedFeedView
             LikeCount = post.LikeCount ?? 0;
             FilterStatus = post.FilterStatusEnumValue;
             // Images are hidden whenever any filter status is set, even when the post has images;
-            // ImagesList is read without a null check here.
-            IsImageVisible = FilterStatus == null && post.ImagesList.Count > 0;
+            // a missing ImagesList counts as no images.
+            IsImageVisible = FilterStatus == null && post.ImagesList?.Count > 0;
 
             //update profile image
             if (post.Creator != null)
