@@ -53,6 +53,10 @@ namespace DorfFunkShared.UI.Post
                 OnPropertyChanged(nameof(PostOptionTitle));
                 OnPropertyChanged(nameof(PostOptionAttachmentVisible));
                 OnPropertyChanged(nameof(PostOptionAttachmentDetailText));
+                OnPropertyChanged(nameof(LocationCellColor));
+                OnPropertyChanged(nameof(PostOptionLocationDetailText));
+                OnPropertyChanged(nameof(PostOptionLocationAccessoryImage));
+                OnPropertyChanged(nameof(PostOptionImage));
             }
         }
 
