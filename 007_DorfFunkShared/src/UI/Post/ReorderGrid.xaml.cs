@@ -342,6 +342,7 @@ namespace DorfFunkShared.UI.Post
                     }
 
                     break;
+                case GestureStatus.Canceled:
                 case GestureStatus.Completed:
                     image.BeingDragged = false;
                     Device.BeginInvokeOnMainThread(() =>
