@@ -45,9 +45,15 @@ namespace DorfFunkShared.Services.Chat.Storage.Comparer
                 {
                     hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                     hashCode = hashCode * -1521134295 + obj.FilterStatus.GetHashCode();
-                    hashCode = hashCode * -1521134295 + EqualityComparer<StoredMessage>.Default.GetHashCode(obj.LastMessage);
+                    hashCode = hashCode * -1521134295 + (obj.LastMessage is null ? 0 : StoredMessageEqualityComparer.Default.GetHashCode(obj.LastMessage));
                     hashCode = hashCode * -1521134295 + obj.UnreadMessageCount.GetHashCode();
-                    hashCode = hashCode * -1521134295 + EqualityComparer<IList<StoredParticipant>>.Default.GetHashCode(obj.Participants);
+                    if (obj.Participants != null)
+                    {
+                        foreach (var participant in obj.Participants)
+                        {
+                            hashCode = hashCode * -1521134295 + (participant is null ? 0 : StoredParticipantEqualityComparer.Default.GetHashCode(participant));
+                        }
+                    }
                 }
 
                 return hashCode;
