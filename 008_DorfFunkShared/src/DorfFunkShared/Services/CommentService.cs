@@ -427,7 +427,8 @@ namespace DorfFunkShared.Services
 
                     // All removals share one transaction, which is committed only after every
                     // comment has been handled.
-                    Transaction _transaction = _realm.BeginWrite();
+                    using (Transaction _transaction = _realm.BeginWrite())
+                    {
 
                     foreach (var _comment in _commentsToDelete)
                     {
@@ -449,6 +450,7 @@ namespace DorfFunkShared.Services
                     }
 
                     _transaction.Commit();
+                    }
                 }
                 catch (Exception e)
                 {
