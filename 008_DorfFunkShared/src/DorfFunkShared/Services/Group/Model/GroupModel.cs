@@ -108,7 +108,7 @@ namespace DorfFunkShared.Services.Group.Model
             if (!(Logo is null)) hashCode = hashCode * 59 + Logo.GetHashCode();
             if (!(Name is null)) hashCode = hashCode * 59 + Name.GetHashCode();
             if (!(ShortName is null)) hashCode = hashCode * 59 + ShortName.GetHashCode();
-            if (!(GeoAreaIds is null)) hashCode = hashCode * 59 + GeoAreaIds.GetHashCode();
+            if (!(GeoAreaIds is null)) hashCode = hashCode * 59 + GeoAreaIds.Aggregate(17, (h, s) => h * 31 + (s is null ? 0 : s.GetHashCode()));
 
             hashCode = hashCode * 59 + Accessibility.GetHashCode();
             hashCode = hashCode * 59 + ContentVisibility.GetHashCode();
