@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 using DorfFunkShared.Services.Group.Storage.Model;
 
@@ -20,7 +21,8 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                    x.Description == y.Description &&
                    x.ShortName == y.ShortName &&
                    x.MainGeoAreaId == y.MainGeoAreaId &&
-                   ReferenceEquals(x.GeoAreaIds, y.GeoAreaIds) &&
+                   (ReferenceEquals(x.GeoAreaIds, y.GeoAreaIds) ||
+                    (x.GeoAreaIds != null && y.GeoAreaIds != null && x.GeoAreaIds.SequenceEqual(y.GeoAreaIds))) &&
                    x.Accessibility == y.Accessibility &&
                    x.Visibility == y.Visibility &&
                    x.ContentVisibility == y.ContentVisibility &&
@@ -52,8 +54,11 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 }
                 if (obj.GeoAreaIds != null)
                 {
-                    // Hashes the list instance, which fits the reference check in Equals.
-                    hashCode = hashCode * 59 + obj.GeoAreaIds.GetHashCode();
+                    // Hashes the list elements, which fits the sequence check in Equals.
+                    foreach (object geoAreaId in obj.GeoAreaIds)
+                    {
+                        hashCode = hashCode * 59 + (geoAreaId?.GetHashCode() ?? 0);
+                    }
                 }
                 if (obj.Logo != null)
                 {
