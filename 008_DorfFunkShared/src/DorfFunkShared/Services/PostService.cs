@@ -408,7 +408,7 @@ namespace DorfFunkShared.Services {
                     Logger.Debug("[PostService.FetchRecentClientPostsForGroupPagedAsync] Fetched posts: " + posts.Count);
                     Logger.Trace("Data: " + posts);
 
-                    await UpdatePagingInformationAsync(recentPostPage.Data, PostPageType.FEED, null, postType, sortType).ConfigureAwait(true);
+                    await UpdatePagingInformationAsync(recentPostPage.Data, PostPageType.FEED, groupId, postType, sortType).ConfigureAwait(true);
                     await PersistClientPostsAsync(posts, postType, recentPostPage.Data.Last.GetValueOrDefault()).ConfigureAwait(true);
                 }
             } catch (Exception ex) {
