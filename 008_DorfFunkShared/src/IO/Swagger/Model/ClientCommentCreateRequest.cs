@@ -193,6 +193,14 @@ namespace IO.Swagger.Model
                     PostId = realIdForTemporaryId;
                 }
             }
+
+            if (ReplyToCommentId != null && ReplyToCommentId.StartsWith(
+                TemporaryIdManager.Instance.GetPrefixForTemporaryIdType(TemporaryIdType.Comment))) {
+                var realReplyToCommentId = TemporaryIdManager.Instance.GetRealIdForTemporaryId(ReplyToCommentId);
+                if (realReplyToCommentId != null) {
+                    ReplyToCommentId = realReplyToCommentId;
+                }
+            }
         }
 
         /// <summary>
