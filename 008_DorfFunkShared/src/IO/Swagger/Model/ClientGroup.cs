@@ -213,10 +213,10 @@ namespace IO.Swagger.Model {
         /// <param name="Visibility">Visibility.</param>
         public ClientGroup(AccessibilityEnum Accessibility = default(AccessibilityEnum), ContentVisibilityEnum ContentVisibility = default(ContentVisibilityEnum), bool? Deleted = default(bool?), string Description = default(string), FilterStatusEnum? FilterStatus = default(FilterStatusEnum?), List<string> GeoAreaIds = default(List<string>), string Id = default(string), MediaItem Logo = default(MediaItem), string MainGeoAreaId = default(string), long? MemberCount = default(long?), MembershipStatusEnum? MembershipStatus = default(MembershipStatusEnum?), string Name = default(string), string ShortName = default(string), VisibilityEnum Visibility = default(VisibilityEnum))
         {
-            // The parameter is not nullable, so a string is always stored here.
-            // default(AccessibilityEnum) is 0, which names no member, so ToString yields "0".
-            this.Accessibility = Accessibility.ToString();
-            this.ContentVisibility = ContentVisibility.ToString();
+            // The parameter is not nullable. default(AccessibilityEnum) is 0, which names no
+            // member, so it is stored as null instead of the text "0".
+            this.Accessibility = Accessibility == default(AccessibilityEnum) ? null : Accessibility.ToString();
+            this.ContentVisibility = ContentVisibility == default(ContentVisibilityEnum) ? null : ContentVisibility.ToString();
             // to ensure "Deleted" is required (not null)
             if (Deleted == null)
             {
@@ -267,15 +267,15 @@ namespace IO.Swagger.Model {
             {
                 this.ShortName = ShortName;
             }
-            this.Visibility = Visibility.ToString();
+            this.Visibility = Visibility == default(VisibilityEnum) ? null : Visibility.ToString();
             this.Description = Description;
-            this.FilterStatus = FilterStatus.ToString();
+            this.FilterStatus = FilterStatus?.ToString();
             // The caller's list is kept by reference, not copied. It reaches Realm only through
             // PrepareForRealm.
             this.GeoAreaIds = GeoAreaIds;
             this.Logo = Logo;
             this.MainGeoAreaId = MainGeoAreaId;
-            this.MembershipStatus = MembershipStatus.ToString();
+            this.MembershipStatus = MembershipStatus?.ToString();
         }
 
         /// <summary>
@@ -881,7 +881,8 @@ namespace IO.Swagger.Model {
                 if (this.FilterStatus != null)
                     hashCode = hashCode * 59 + this.FilterStatus.GetHashCode();
                 if (this.GeoAreaIds != null)
-                    hashCode = hashCode * 59 + this.GeoAreaIds.GetHashCode();
+                    foreach (var geoAreaId in this.GeoAreaIds)
+                        hashCode = hashCode * 59 + (geoAreaId == null ? 0 : geoAreaId.GetHashCode());
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Logo != null)
