@@ -1078,7 +1078,7 @@ namespace IO.Swagger.Model
                 ) && 
                 (
                     Images == input.Images ||
-                    Images != null &&
+                    Images != null && input.Images != null &&
                     Images.SequenceEqual(input.Images)
                 ) && 
                 (
