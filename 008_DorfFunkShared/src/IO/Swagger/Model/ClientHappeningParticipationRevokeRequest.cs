@@ -190,7 +190,7 @@ namespace IO.Swagger.Model
         /// <returns></returns>
         public Type GetReturnType()
         {
-            return typeof (ClientHappeningParticipationConfirmConfirmation);
+            return typeof (ClientHappeningParticipationRevokeConfirmation);
         }
 
         /// <summary>
