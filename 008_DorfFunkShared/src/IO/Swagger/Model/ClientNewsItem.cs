@@ -250,7 +250,7 @@ namespace IO.Swagger.Model
                 (
                     Images == other.Images ||
                     Images != null &&
-                    Images.SequenceEqual(other.Images)
+                    other.Images != null && Images.SequenceEqual(other.Images)
                 ) && 
                 (
                     Text == other.Text ||
