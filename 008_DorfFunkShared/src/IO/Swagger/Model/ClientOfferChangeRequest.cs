@@ -155,6 +155,7 @@ namespace IO.Swagger.Model
                 (
                     this.MediaItemPlaceHolders == input.MediaItemPlaceHolders ||
                     this.MediaItemPlaceHolders != null &&
+                    input.MediaItemPlaceHolders != null &&
                     this.MediaItemPlaceHolders.SequenceEqual(input.MediaItemPlaceHolders)
                 ) && 
                 (
