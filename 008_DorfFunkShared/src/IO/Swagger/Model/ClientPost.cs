@@ -239,8 +239,9 @@ namespace IO.Swagger.Model {
         /// <summary>
         /// Must run before the post is added to Realm, because it fills ID, the primary key, from
         /// the inner post of the current type. The inner object for that type must be non-null,
-        /// since its Id is read without a null check. Returns false only when the type matches no
-        /// case.
+        /// since its Id is read without a null check; gossip (also the fallback for an unreadable
+        /// type) without its Gossip object counts as unsupported. Returns false when the type
+        /// matches no case or is gossip without a Gossip object.
         /// </summary>
         public bool PrepareForRealm()
         {
@@ -256,7 +257,7 @@ namespace IO.Swagger.Model {
             const string postIdPrefix = InvalidPostIdPrefix;
             switch (TypeEnumValue)
             {
-                case PostTypeEnum.GOSSIP:
+                case PostTypeEnum.GOSSIP when Gossip != null:
                     ID = Gossip.Id;
                     break;
                 case PostTypeEnum.NEWS_ITEM:
@@ -546,22 +547,12 @@ namespace IO.Swagger.Model {
         {
             unchecked // Overflow is fine, just wrap
             {
-                // Starts at 41 and folds in each non-null part as hash * 59 + part hash, wrapping
-                // on overflow. With only Type set, and its hash h, the result is 41 * 59 + h =
+                // Starts at 41 and folds in ID, the key used by Equals, as hash * 59 + ID hash,
+                // wrapping on overflow. With ID set, and its hash h, the result is 41 * 59 + h =
                 // 2419 + h.
                 int hash = 41;
-                if (Gossip != null)
-                    hash = hash * 59 + Gossip.GetHashCode();
-                if (NewsItem != null)
-                    hash = hash * 59 + NewsItem.GetHashCode();
-                if (Offer != null)
-                    hash = hash * 59 + Offer.GetHashCode();
-                if (Seeking != null)
-                    hash = hash * 59 + Seeking.GetHashCode();
-                if (Happening != null)
-                    hash = hash * 59 + Happening.GetHashCode();
-                if (Type != null)
-                    hash = hash * 59 + Type.GetHashCode();
+                if (ID != null)
+                    hash = hash * 59 + ID.GetHashCode();
                 return hash;
             }
         }
