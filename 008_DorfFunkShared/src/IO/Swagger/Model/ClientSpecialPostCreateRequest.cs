@@ -137,7 +137,7 @@ public partial class ClientSpecialPostCreateRequest : IEquatable<ClientSpecialPo
             ) && 
             (
                 this.TemporaryMediaItemIds == input.TemporaryMediaItemIds ||
-                this.TemporaryMediaItemIds != null &&
+                this.TemporaryMediaItemIds != null && input.TemporaryMediaItemIds != null &&
                     this.TemporaryMediaItemIds.SequenceEqual(input.TemporaryMediaItemIds)
             ) && 
             (
