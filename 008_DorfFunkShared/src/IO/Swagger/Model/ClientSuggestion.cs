@@ -21,7 +21,8 @@ namespace IO.Swagger.Model
         /// <summary>
         /// These fields hold the values only while the object is unmanaged. Once it is managed, the
         /// getters read the database and these fields are no longer consulted. _ImagesList and
-        /// _AttachmentsList are the exception: they cache whichever list was handed out first.
+        /// _AttachmentsList are the exception: they cache the list handed out, and switch to the
+        /// database list once the object is managed.
         /// </summary>
         private string _FilterStatus;
         private string _SuggestionStatus;
@@ -601,10 +602,10 @@ namespace IO.Swagger.Model
         {
             get
             {
-                // The list is resolved once and cached in _ImagesList. Whichever branch runs on
-                // first access decides what every later call returns: the database list if the
-                // object was managed at that moment, otherwise a plain in-memory list.
-                if (_ImagesList == null)
+                // The list is cached in _ImagesList: the database list if the object is managed,
+                // otherwise a plain in-memory list that is replaced by the database list once the
+                // object becomes managed.
+                if (_ImagesList == null || (IsManaged && _ImagesList is List<MediaItem>))
                 {
                     if (IsManaged)
                     {
@@ -1108,9 +1109,9 @@ namespace IO.Swagger.Model
         {
             get
             {
-                // Same one-time caching as ImagesList. The first access decides between the
-                // database list and a plain list, and later calls return that same instance.
-                if (_AttachmentsList == null)
+                // Same caching as ImagesList. A plain list handed out before the object was
+                // managed is replaced by the database list afterwards.
+                if (_AttachmentsList == null || (IsManaged && _AttachmentsList is List<ClientDocumentItem>))
                 {
                     if (IsManaged)
                     {
