@@ -525,7 +525,7 @@ namespace IO.Swagger.Model
             return
                 (
                     Content == other.Content ||
-                    Content != null &&
+                    Content != null && other.Content != null &&
                     Content.SequenceEqual(other.Content)
                 ) &&
                 (
