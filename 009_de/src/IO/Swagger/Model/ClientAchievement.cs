@@ -341,7 +341,8 @@ namespace IO.Swagger.Model
                 (
                     AchievementLevels == other.AchievementLevels ||
                     AchievementLevels != null &&
-                    AchievementLevels.Equals(other.AchievementLevels)
+                    other.AchievementLevels != null &&
+                    AchievementLevels.SequenceEqual(other.AchievementLevels)
                 ) && 
                 (
                     AppId == other.AppId ||
@@ -387,7 +388,7 @@ namespace IO.Swagger.Model
                 // Id.GetHashCode().
                 int hashCode = 41;
                     if (AchievementLevels != null)
-                    hashCode = hashCode * 59 + AchievementLevels.GetHashCode();
+                    hashCode = hashCode * 59 + AchievementLevels.Aggregate(17, (h, level) => h * 31 + (level == null ? 0 : level.GetHashCode()));
                     if (AppId != null)
                     hashCode = hashCode * 59 + AppId.GetHashCode();
                     if (Category != null)
