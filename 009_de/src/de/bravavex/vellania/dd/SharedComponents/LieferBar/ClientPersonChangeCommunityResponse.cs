@@ -90,13 +90,15 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
             if (other == null)
                 return false;
 
-            // Each member matches when both sides are null. Otherwise the left value's own Equals
-            // decides, and a null left value with a non-null right value does not match.
+            // Each member matches when both sides are null. Otherwise the lists are compared element
+            // by element and the id by its own Equals, and a member that is null on only one side
+            // does not match.
             return 
                 (
                     this.NewCommunityIds == other.NewCommunityIds ||
                     this.NewCommunityIds != null &&
-                    this.NewCommunityIds.Equals(other.NewCommunityIds)
+                    other.NewCommunityIds != null &&
+                    this.NewCommunityIds.SequenceEqual(other.NewCommunityIds)
                 ) && 
                 (
                     this.PersonId == other.PersonId ||
@@ -119,7 +121,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                 int hash = 41;
                 
                 if (this.NewCommunityIds != null)
-                    hash = hash * 59 + this.NewCommunityIds.GetHashCode();
+                    hash = hash * 59 + this.NewCommunityIds.Aggregate(17, (h, id) => h * 31 + (id == null ? 0 : id.GetHashCode()));
                 
                 if (this.PersonId != null)
                     hash = hash * 59 + this.PersonId.GetHashCode();
