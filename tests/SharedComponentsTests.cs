@@ -123,6 +123,8 @@ namespace Tests
             await MediaService.Instance.DeleteTemporaryMediaItemAsync(id);
             Assert.Null(MediaService.Instance.GetTemporaryMediaItem(id));
             Assert.Empty(await new SharedMediaApi().GetAllTemporaryMediaItemsUsingGETAsync());
+            // An upload the server refuses (an empty file) is reported, not handed back as no id.
+            await Assert.ThrowsAsync<RENLAVO.PlatformComponents.Service.DDRequestException>(() => MediaService.Instance.UploadTemporaryMediaItemAsync(new MemoryStream(), "post-2"));
         }
 
         [Fact]

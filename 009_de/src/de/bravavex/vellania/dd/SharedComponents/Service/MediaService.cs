@@ -94,6 +94,11 @@ namespace de.bravavex.vellania.dd.SharedComponents.Service
                         await PersistTemporaryMediaItemAsync(temporaryMediaItem);
                         return mediaItemId;
                     }
+                    else
+                    {
+                        var errorBody = await response.Content.ReadAsStringAsync();
+                        throw new HttpRequestException("Upload failed with status " + (int)response.StatusCode + " " + response.StatusCode + ": " + errorBody);
+                    }
                 }
                 catch (Exception err)
                 {
@@ -103,8 +108,8 @@ namespace de.bravavex.vellania.dd.SharedComponents.Service
                     throw new DDRequestException(decodeException(err));
                 }
             }
-            // Reached only for a non-success status code, which gives the caller null instead of
-            // an exception.
+            // Not reached: a non-success status code is thrown above and rethrown as
+            // DDRequestException.
             return null;
         }
 
