@@ -108,13 +108,19 @@ namespace Tests
         }
 
         [Fact]
-        public async Task DecliningChangedLegalTextsLogsOut()
+        public async Task DecliningChangedLegalTextsLogsOutAndTheBackKeyAsksFirst()
         {
             Debouncer.Reset();
             await Server.SignUpAsync();
             await LegalService.Instance.FetchLegalTextsAsync();
             await ShowPopupAsync(() => new UpdatedLegalTextsPopupPage());
 
+            // The back key, as MainActivity hands it to the popup.
+            await MainLoop.InvokeAsync(() => Rg.Plugins.Popup.Popup.SendBackPressed());
+            await Screen.Current.WaitFor("=== alert: Bedingungen akzeptieren ===");
+            await Screen.Current.Type("Nein");
+            await Screen.Current.WaitFor("[tap] Ablehnen");
+            Assert.Single(PopupNavigation.Instance.PopupStack);
             await Phone.TapAsync("[tap] Ablehnen");
             await Screen.Current.WaitFor("=== alert: Bedingungen ablehnen? ===");
             await Screen.Current.Type("Ablehnen");

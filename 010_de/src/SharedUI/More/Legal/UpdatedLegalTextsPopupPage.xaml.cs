@@ -130,23 +130,22 @@ namespace SharedUI.More.Legal
 
         protected override bool OnBackButtonPressed()
         {
-            // Blocking on Result waits for the alert's answer inside this synchronous override.
-            if(DisplayAlert("Bedingungen akzeptieren",
-                    "Falls du den neuen Bedingungen nicht zustimmst, darfst du diese App nicht nutzen. Willst du wirklich ablehnen?",
-                    "Ja",
-                    "Nein").Result)
+            // The alert's answer is awaited on the main thread, since this synchronous override must
+            // return at once.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                AuthManager.Instance.Logout();
-                // The close runs detached because this override cannot await it.
-                Navigation.PopPopupAsync().RunDetached();
-                // Returning true consumes the back press after logging out; returning false on
-                // "Nein" hands the press back to the default handling.
-                return true;
-            }
-            else
-            {
-                return false;
-            }
+                if(await DisplayAlert("Bedingungen akzeptieren",
+                        "Falls du den neuen Bedingungen nicht zustimmst, darfst du diese App nicht nutzen. Willst du wirklich ablehnen?",
+                        "Ja",
+                        "Nein"))
+                {
+                    AuthManager.Instance.Logout();
+                    // The close runs detached.
+                    Navigation.PopPopupAsync().RunDetached();
+                }
+            });
+            // Returning true consumes the back press; the popup closes only after "Ja" and logout.
+            return true;
         }
 
         private async void Item_Tapped(object sender, ItemTappedEventArgs e)
