@@ -580,7 +580,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
                 SetPinAnchor(labelHomePin,0.5,0.5);
             }
             
-            RightButton.IsEnabled = false;
+            RightButton.IsEnabled = true;
         }
 
         private double GetDistanceInMetersToTheFarthestSelectedGeoArea()
