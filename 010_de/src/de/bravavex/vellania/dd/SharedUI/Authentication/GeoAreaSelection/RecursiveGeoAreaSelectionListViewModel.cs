@@ -25,6 +25,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
         private bool _hasCellSelected;
 
         private ICommand _searchCommand;
+        private int _searchVersion;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
@@ -217,6 +218,7 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
                         IsSearchBarActive = true;
                     }
 
+                   var searchVersion = ++_searchVersion;
                    Task.Run(async () =>
                     {
                         try
@@ -242,6 +244,10 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
                             // only on the main thread.
                             Device.BeginInvokeOnMainThread(() =>
                             {
+                                if (searchVersion != _searchVersion)
+                                {
+                                    return;
+                                }
                                 // The placeholder shows when the service returns null or no leaf
                                 // areas, for example when every match is a country or state.
                                 IsPlaceholderVisible = leafGeoAreas == null || !leafGeoAreas.Any();
@@ -258,6 +264,10 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.GeoAreaSelection
                             // when nothing matches.
                             Device.BeginInvokeOnMainThread(() =>
                             {
+                                if (searchVersion != _searchVersion)
+                                {
+                                    return;
+                                }
                                 IsPlaceholderVisible = true;
                                 GeoAreaSource = new ObservableCollection<GeoAreaCellViewModel>();
                                 OnPropertyChanged(nameof(IsPlaceholderVisible));
