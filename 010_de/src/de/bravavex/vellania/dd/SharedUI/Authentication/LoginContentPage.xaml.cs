@@ -110,8 +110,11 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
 
         private async Task StartLoginAsync()
         {
-            // Handlers are attached on every click and removed only inside the callbacks. Repeated
-            // clicks before a callback can therefore attach the same handler more than once.
+            // Handlers are attached on every click and removed inside the callbacks. Any earlier
+            // subscription is removed first, so each handler is attached at most once.
+            AuthManager.Instance.AuthenticatedEventHandler -= OnAuthenticated;
+            AuthManager.Instance.OnLoginFailed -= OnLoginFailed;
+            PersonService.Instance.PersonFetched -= OnPersonFetched;
             AuthManager.Instance.AuthenticatedEventHandler += OnAuthenticated;
             AuthManager.Instance.OnLoginFailed += OnLoginFailed;
             
