@@ -310,14 +310,14 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.Registration
 		{
 			try
 			{
-				// A null result, for example when the user cancels, still overwrites any earlier
-				// photo. The image on screen then keeps showing it.
-				file = await MediaUtil.TakePhotoAsync( this );
-				if ( file == null )
+				// A null result, for example when the user cancels, keeps any earlier photo.
+				MediaFile newFile = await MediaUtil.TakePhotoAsync( this );
+				if ( newFile == null )
 				{
 					return;
 				}
 
+				file = newFile;
 				SetPhoto( file );
 			}
 			catch ( Exception ex )
@@ -330,11 +330,13 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication.Registration
 		{
 			try
 			{
-				file = await MediaUtil.PickPhotoAsync( this );
-				if ( file == null )
+				MediaFile newFile = await MediaUtil.PickPhotoAsync( this );
+				if ( newFile == null )
 				{
 					return;
 				}
+
+				file = newFile;
 
 				SetPhoto( file );
 			}
