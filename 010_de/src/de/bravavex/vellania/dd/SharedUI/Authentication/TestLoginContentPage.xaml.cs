@@ -91,10 +91,12 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
 
         private async Task StartLoginAsync()
         {
-            // These subscriptions are added on every call and removed only later in OnLoginFailed
-            // and OnPersonFetched, so each press before a completed fetch adds one more
-            // subscription. The debounce in OnPersonFetched keeps repeated events from navigating
-            // more than once.
+            // These subscriptions are added on every call and removed later in OnLoginFailed and
+            // OnPersonFetched. Any earlier subscription is removed first, so each handler is
+            // attached at most once.
+            AuthManager.Instance.AuthenticatedEventHandler -= OnAuthenticated;
+            AuthManager.Instance.OnLoginFailed -= OnLoginFailed;
+            PersonService.Instance.PersonFetched -= OnPersonFetched;
             AuthManager.Instance.AuthenticatedEventHandler += OnAuthenticated;
             AuthManager.Instance.OnLoginFailed += OnLoginFailed;
             PersonService.Instance.PersonFetched += OnPersonFetched;
@@ -149,6 +151,8 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
                 });
             }
             AuthManager.Instance.OnLoginFailed -= OnLoginFailed;
+            AuthManager.Instance.AuthenticatedEventHandler -= OnAuthenticated;
+            PersonService.Instance.PersonFetched -= OnPersonFetched;
         }
 
         private async void OnAuthenticated(object sender, EventArgs e)
@@ -390,6 +394,8 @@ namespace de.bravavex.vellania.dd.SharedUI.Authentication
             {
                 // No indicator is started on this path, and OnLoginFailed is not subscribed, so a
                 // banned account produces no notice here.
+                AuthManager.Instance.AuthenticatedEventHandler -= OnAuthenticated;
+                PersonService.Instance.PersonFetched -= OnPersonFetched;
                 AuthManager.Instance.AuthenticatedEventHandler += OnAuthenticated;
                 PersonService.Instance.PersonFetched += OnPersonFetched;
 
