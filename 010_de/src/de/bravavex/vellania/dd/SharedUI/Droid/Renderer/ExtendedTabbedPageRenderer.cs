@@ -63,10 +63,14 @@ namespace de.bravavex.vellania.dd.SharedUI.Droid.Renderer
             try
             {
                 base.OnElementPropertyChanged(sender, e);
-                // When HideLabel was false, BottomNavigationView was never set; the resulting
-                // exception is caught below and logged as a warning.
+                // When HideLabel was false, BottomNavigationView was not set in OnElementChanged,
+                // so it is looked up here on first use.
                 if (e.PropertyName == ExtendedTabbedPage.IsHiddenProperty.PropertyName)
                 {
+                    if (BottomNavigationView == null)
+                    {
+                        BottomNavigationView = GetAllChildViews(ViewGroup).OfType<BottomNavigationView>().LastOrDefault();
+                    }
                     ViewGroup.LayoutParams parameters = BottomNavigationView.LayoutParameters;
                     if (ExtendedTabbedPage.IsHidden)
                     {
