@@ -142,7 +142,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Account
         /// fetches the current client account from the server
         /// </summary>
         /// <param name="force">only fetch the account og the current client if caching would mean we do not have any data (none at all or cache is outdated)</param>
-        public void requestClientAccount(bool force = false)
+        public async void requestClientAccount(bool force = false)
         {
             IsRefreshing = true;
 
@@ -150,6 +150,15 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Account
             {
                 await scoreAccountService.fetchAccountDataAsync();
             });
+
+            try
+            {
+                await rsult;
+            }
+            catch (Exception)
+            {
+                // The faulted state is read below.
+            }
 
             if (!rsult.IsFaulted)
             {
