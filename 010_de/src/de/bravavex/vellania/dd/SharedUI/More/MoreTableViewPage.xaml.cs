@@ -758,11 +758,21 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                     OpenSettingsDetailPage(new DeleteAccountPage());
                     break;
                 case SettingsMenuIdentifier.LogoutAll:
-                    // Not awaited, so the refresh and analytics event below run before the server
-                    // logout completes. Any failure is not observed here.
-                    _ = PersonService.Instance.LogoutFromAllAsync();
-                    MoreMessagingCenterManager.Instance.sendRefreshDetailMessage();
-                    Analytics.TrackEvent("Log out from all devices");
+                    // The refresh and analytics event run only after the server logout completes.
+                    // Failures are shown to the user as an alert.
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        try
+                        {
+                            await PersonService.Instance.LogoutFromAllAsync();
+                            MoreMessagingCenterManager.Instance.sendRefreshDetailMessage();
+                            Analytics.TrackEvent("Log out from all devices");
+                        }
+                        catch (Exception e)
+                        {
+                            HandleError(new Utils().decodeException(e));
+                        }
+                    });
                     break;
                 case SettingsMenuIdentifier.LOGOUT:
                     AuthManager.Instance.Logout();
@@ -1015,7 +1025,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                             if (HelpSection.Count > 1)
                             {
                                 HelpSection.Remove(HelpCell);
-                            } else if (HelpSection.Count == 1)
+                            } else if (HelpSection.Count == 1 && HelpSection.Contains(HelpCell))
                             {
                                 TableView.Root.Remove(HelpSection);
                             }
@@ -1024,7 +1034,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More
                             if (HelpSection.Count > 1)
                             {
                                 HelpSection.Remove(SupportCell);
-                            } else if (HelpSection.Count == 1)
+                            } else if (HelpSection.Count == 1 && HelpSection.Contains(SupportCell))
                             {
                                 TableView.Root.Remove(HelpSection);
                             }
