@@ -117,18 +117,20 @@ namespace Tests
         }
 
         [Fact]
-        public async Task TurningOffANotificationReachesTheServer()
+        public async Task TurningOffTwoNotificationsAtOnceReachesTheServer()
         {
             await MoreAsync();
             await OpenAsync("Benachrichtigungen", "Benachrichtigungen");
 
             await Screen.Current.WaitFor("[row] Veranstaltungen");
             await ToggleAsync("Kommentare");
+            await ToggleAsync("Chat");
 
-            var comments = await EventuallyAsync(
-                async () => (await NotificationService.Instance.LoadPushSettingsAsync()).Single(c => c.Name == "Kommentare"),
-                c => c.LoudPushEnabled == false);
-            Assert.False(comments.LoudPushEnabled);
+            var changed = await EventuallyAsync(
+                async () => (await NotificationService.Instance.LoadPushSettingsAsync()).Where(c => c.Name == "Kommentare" || c.Name == "Chat").ToList(),
+                settings => settings.All(c => c.LoudPushEnabled == false));
+            Assert.Equal(2, changed.Count);
+            Assert.All(changed, c => Assert.False(c.LoudPushEnabled));
             await BackToMoreAsync();
         }
 

@@ -65,15 +65,17 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
         private List<NotificationSettingsTableViewCellModel> offlineModels = new List<NotificationSettingsTableViewCellModel>();
 #pragma warning restore IDE0052 // Remove unread private members
         private const int NotificationChangeTimeoutSeconds = 2;
+        private ConnectivityChangedEventHandler connectivityChangedHandler;
+        private int postSectionIndex;
 
         public NotificationSetting()
         {
             this.InitializeComponent();
 
             // Reloads after any connectivity change, waiting 1.5 seconds first so the connection
-            // can settle; nothing happens if still offline. The handler is attached per page
-            // instance and never removed.
-            CrossConnectivity.Current.ConnectivityChanged += async (sender, e) =>
+            // can settle; nothing happens if still offline. The handler is attached while the
+            // page is shown and removed when it disappears.
+            connectivityChangedHandler = async (sender, e) =>
             {
                 _ = WaitAndExecuteAsync(1500, async () =>
                 {
@@ -91,6 +93,8 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            CrossConnectivity.Current.ConnectivityChanged -= connectivityChangedHandler;
+            CrossConnectivity.Current.ConnectivityChanged += connectivityChangedHandler;
             // Signed-out users see only the placeholder; no settings are loaded.
             if (!AuthManager.Instance.IsLoggedIn)
             {
@@ -99,6 +103,9 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
 
                 return;
             }
+
+            Placeholder.IsVisible = false;
+            NotificationTableView.IsVisible = true;
 
             if (CrossConnectivity.Current.IsConnected)
             {
@@ -111,6 +118,12 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
             {
                 await DisplayAlert("Funkstörung", "Für diese Funktion benötigst du eine Internetverbindung.", "OK");
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            CrossConnectivity.Current.ConnectivityChanged -= connectivityChangedHandler;
         }
 
         /// <summary>
@@ -191,10 +204,18 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
                 models.Add(model);
                 PostSection.Add(cell);
             });
-            // An empty post section is removed from the table; it is never added back here.
+            // An empty post section is removed from the table and added back once it has cells.
             if (PostSection.Count == 0)
             {
+                if (NotificationTableView.Root.Contains(PostSection))
+                {
+                    postSectionIndex = NotificationTableView.Root.IndexOf(PostSection);
+                }
                 NotificationTableView.Root.Remove(PostSection);
+            }
+            else if (!NotificationTableView.Root.Contains(PostSection))
+            {
+                NotificationTableView.Root.Insert(postSectionIndex, PostSection);
             }
 
             otherSettings.ForEach(s =>
@@ -259,9 +280,9 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Notifications
                 return;
             }
 
-            // Rapid toggles collapse into one call two seconds after the last change, and only the
-            // last sender is sent; earlier toggles in the burst are not saved.
-            Debouncer.Debounce(nameof(NotificationSetting_PropertyChanged), async () =>
+            // Rapid toggles of the same setting collapse into one call two seconds after its last
+            // change; each setting is debounced separately.
+            Debouncer.Debounce(nameof(NotificationSetting_PropertyChanged) + (sender as NotificationSettingsTableViewCellModel)?.CategoryId, async () =>
             {
                 Logger.Debug(nameof(NotificationSetting_PropertyChanged));
                 if (sender is not NotificationSettingsTableViewCellModel cell)
