@@ -60,6 +60,13 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
             }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (_communities.Count == 0 && AuthManager.Instance.IsLoggedIn)
+                populateCommunityFromDB();
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
