@@ -331,7 +331,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
             // The add-only sheet is shown when there is neither a pending new photo nor a saved
             // one, or the saved one is already marked for deletion; only the other sheet offers
             // the delete option.
-            if ((File == null && person.ProfilePicture == null) || profileImageIsDeleted)
+            if ((File == null && person?.ProfilePicture == null) || profileImageIsDeleted)
             {
                 action = await DisplayActionSheet("Foto hinzufügen", "Abbrechen", null,
                     ProfileEditOption.TAKEAPHOTO.GetText(), ProfileEditOption.PHOTOGALLERY.GetText()
