@@ -139,9 +139,9 @@ namespace de.bravavex.vellania.dd.SharedUI.Util.Media
                 MaxWidthHeight = MaxLongestSide,
                 CompressionQuality = JpgQuality
             });
-            if (file != null)
+            if (file != null && !ShrinkImageToArea(file, MaxImageArea))
             {
-                ShrinkImageToArea(file, MaxImageArea);
+                file = null;
             }
             MemoryLogger.LogMemoryStats();
             return file;
