@@ -100,7 +100,7 @@ namespace IO.Swagger.Model
                 ) && 
                 (
                     this.NewSelectedGeoAreaIds == input.NewSelectedGeoAreaIds ||
-                    this.NewSelectedGeoAreaIds != null &&
+                    this.NewSelectedGeoAreaIds != null && input.NewSelectedGeoAreaIds != null &&
                     this.NewSelectedGeoAreaIds.SequenceEqual(input.NewSelectedGeoAreaIds)
                 );
         }

@@ -322,7 +322,7 @@ namespace IO.Swagger.Model {
                 ) && 
                 (
                     TemporaryMediaItemIds == other.TemporaryMediaItemIds ||
-                    TemporaryMediaItemIds != null &&
+                    TemporaryMediaItemIds != null && other.TemporaryMediaItemIds != null &&
                     TemporaryMediaItemIds.SequenceEqual(other.TemporaryMediaItemIds)
                 ) && 
                 (

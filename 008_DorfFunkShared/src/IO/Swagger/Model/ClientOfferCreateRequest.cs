@@ -164,7 +164,7 @@ namespace IO.Swagger.Model
                 ) && 
                 (
                     this.TemporaryMediaItemIds == input.TemporaryMediaItemIds ||
-                    this.TemporaryMediaItemIds != null &&
+                    this.TemporaryMediaItemIds != null && input.TemporaryMediaItemIds != null &&
                     this.TemporaryMediaItemIds.SequenceEqual(input.TemporaryMediaItemIds)
                 ) && 
                 (

@@ -121,7 +121,7 @@ public partial class ClientSpecialPostChangeRequest : IEquatable<ClientSpecialPo
             ) && 
             (
                 this.MediaItemPlaceHolders == input.MediaItemPlaceHolders ||
-                this.MediaItemPlaceHolders != null &&
+                this.MediaItemPlaceHolders != null && input.MediaItemPlaceHolders != null &&
                     this.MediaItemPlaceHolders.SequenceEqual(input.MediaItemPlaceHolders)
             ) && 
             (

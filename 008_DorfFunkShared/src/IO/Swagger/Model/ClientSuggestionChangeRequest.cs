@@ -132,7 +132,7 @@ namespace IO.Swagger.Model
             return 
                 (
                     this.MediaItemPlaceHolders == input.MediaItemPlaceHolders ||
-                    this.MediaItemPlaceHolders != null &&
+                    this.MediaItemPlaceHolders != null && input.MediaItemPlaceHolders != null &&
                     this.MediaItemPlaceHolders.SequenceEqual(input.MediaItemPlaceHolders)
                 ) && 
                 (

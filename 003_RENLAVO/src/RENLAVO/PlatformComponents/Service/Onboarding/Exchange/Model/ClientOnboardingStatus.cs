@@ -259,7 +259,7 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 ) && 
                 (
                     this.Features == input.Features ||
-                    this.Features != null &&
+                    this.Features != null && input.Features != null &&
                     this.Features.SequenceEqual(input.Features)
                 ) && 
                 (
@@ -294,17 +294,17 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 ) && 
                 (
                     this.PushCategorySettings == input.PushCategorySettings ||
-                    this.PushCategorySettings != null &&
+                    this.PushCategorySettings != null && input.PushCategorySettings != null &&
                     this.PushCategorySettings.SequenceEqual(input.PushCategorySettings)
                 ) && 
                 (
                     this.SelectedGeoAreaIdsInvalid == input.SelectedGeoAreaIdsInvalid ||
-                    this.SelectedGeoAreaIdsInvalid != null &&
+                    this.SelectedGeoAreaIdsInvalid != null && input.SelectedGeoAreaIdsInvalid != null &&
                     this.SelectedGeoAreaIdsInvalid.SequenceEqual(input.SelectedGeoAreaIdsInvalid)
                 ) && 
                 (
                     this.SelectedGeoAreas == input.SelectedGeoAreas ||
-                    this.SelectedGeoAreas != null &&
+                    this.SelectedGeoAreas != null && input.SelectedGeoAreas != null &&
                     this.SelectedGeoAreas.SequenceEqual(input.SelectedGeoAreas)
                 ) && 
                 (

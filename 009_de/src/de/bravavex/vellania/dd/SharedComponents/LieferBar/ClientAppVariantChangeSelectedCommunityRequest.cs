@@ -101,7 +101,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                 ) && 
                 (
                     this.NewSelectedCommunityIds == other.NewSelectedCommunityIds ||
-                    this.NewSelectedCommunityIds != null &&
+                    this.NewSelectedCommunityIds != null && other.NewSelectedCommunityIds != null &&
                     this.NewSelectedCommunityIds.SequenceEqual(other.NewSelectedCommunityIds)
                 );
         }
