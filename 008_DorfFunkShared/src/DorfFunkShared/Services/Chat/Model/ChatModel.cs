@@ -83,7 +83,13 @@ namespace DorfFunkShared.Services.Chat.Model
                 // Uses the masked count. Equal chats share the same status and raw count, so their
                 // hashes still agree.
                 hashCode = hashCode * -1521134295 + UnreadMessageCount.GetHashCode();
-                hashCode = hashCode * -1521134295 + EqualityComparer<IEnumerable<ParticipantModel>>.Default.GetHashCode(Participants);
+                if (Participants != null)
+                {
+                    foreach (var participant in Participants)
+                    {
+                        hashCode = hashCode * -1521134295 + EqualityComparer<ParticipantModel>.Default.GetHashCode(participant);
+                    }
+                }
                 return hashCode;
             }
         }

@@ -71,9 +71,14 @@ namespace DorfFunkShared.Services.HappeningParticipation.Storage
                 var hashCode = -87520560;
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.HappeningId);
-                // This hashes the list itself, not its items, so two pages equal under Equals can
-                // still get different hashes.
-                hashCode = hashCode * -1521134295 + EqualityComparer<IList<StoredPersonReference>>.Default.GetHashCode(obj.Participants);
+                // The participants are hashed in order, as Equals compares them.
+                if (obj.Participants != null)
+                {
+                    foreach (var person in obj.Participants)
+                    {
+                        hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
+                    }
+                }
                 hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(obj.IsLast);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.PageNumber);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.Count);

@@ -44,10 +44,11 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 var hashCode = -87520560;
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.GroupId);
-                // This hashes the list reference rather than its contents, so two equal records
-                // may give different hashes; use this comparer for equality checks, not as a
-                // dictionary key.
-                hashCode = hashCode * -1521134295 + EqualityComparer<IList<StoredPersonReference>>.Default.GetHashCode(obj.Admins);
+                // The admins are hashed in order, as Equals compares them.
+                foreach (var person in obj.Admins)
+                {
+                    hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
+                }
 
                 return hashCode;
             }

@@ -45,8 +45,11 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 var hashCode = -87520560;
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.GroupId);
-                // Hashes the member list reference, so equal pages may give different hashes.
-                hashCode = hashCode * -1521134295 + EqualityComparer<IList<RENLAVO.PlatformComponents.Service.Person.Storage.Model.StoredPersonReference>>.Default.GetHashCode(obj.Members);
+                // The members are hashed in order, as Equals compares them.
+                foreach (var person in obj.Members)
+                {
+                    hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
+                }
                 hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(obj.IsLast);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.PageNumber);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.Count);
