@@ -94,9 +94,7 @@ namespace IO.Swagger.Model
         public ClientPost.PostTypeEnum? PostTypeEnumValue
         {
             get => PostType.ToNullableEnum<ClientPost.PostTypeEnum>();
-            // A null value goes through Nullable's ToString, which yields an empty string rather
-            // than null.
-            set => PostType = value.ToString();
+            set => PostType = value?.ToString();
         }
 
         /// <summary>
@@ -150,7 +148,7 @@ namespace IO.Swagger.Model
         public PostSortType? SortTypeEnumValue
         {
             get => SortType.ToNullableEnum<PostSortType>();
-            set => SortType = value.ToString();
+            set => SortType = value?.ToString();
         }
 
         /// <summary>
