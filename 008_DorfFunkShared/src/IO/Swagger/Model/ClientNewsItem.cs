@@ -133,7 +133,7 @@ namespace IO.Swagger.Model
         /// </summary>
         [Preserve]
         [WovenProperty]
-        public IList<MediaItem> ImagesList => imagesList ??
+        public IList<MediaItem> ImagesList => imagesList != null && !(IsManaged && imagesList is List<MediaItem>) ? imagesList :
             (imagesList = IsManaged ? GetListValue<MediaItem>("ImagesList") : new List<MediaItem>());
         private IList<MediaItem> imagesList;
 
@@ -360,7 +360,7 @@ namespace IO.Swagger.Model
         /// </summary>
         [Preserve]
         [WovenProperty]
-        public IList<ClientDocumentItem> AttachmentsList => attachmentsList ??
+        public IList<ClientDocumentItem> AttachmentsList => attachmentsList != null && !(IsManaged && attachmentsList is List<ClientDocumentItem>) ? attachmentsList :
             (attachmentsList = IsManaged ? GetListValue<ClientDocumentItem>("AttachmentsList") : new List<ClientDocumentItem>());
         private IList<ClientDocumentItem> attachmentsList;
 
