@@ -160,9 +160,7 @@ namespace IO.Swagger.Model
             if (other == null)
                 return false;
 
-            // Entries is compared by list reference, because List<T> does not override Equals.
-            // Equal contents in two different lists compare unequal, and the hash code uses the
-            // reference too.
+            // Entries is compared element by element, and the hash code uses its elements too.
             return
                 (
                     Balance == other.Balance ||
@@ -172,7 +170,8 @@ namespace IO.Swagger.Model
                 (
                     Entries == other.Entries ||
                     Entries != null &&
-                    Entries.Equals(other.Entries)
+                    other.Entries != null &&
+                    Entries.SequenceEqual(other.Entries)
                 ) &&
                 (
                     Id == other.Id ||
@@ -193,7 +192,7 @@ namespace IO.Swagger.Model
                 if (Balance != null)
                     hashCode = hashCode * 59 + Balance.GetHashCode();
                 if (Entries != null)
-                    hashCode = hashCode * 59 + Entries.GetHashCode();
+                    hashCode = hashCode * 59 + Entries.Aggregate(17, (h, entry) => h * 31 + (entry == null ? 0 : entry.GetHashCode()));
                 if (Id != null)
                     hashCode = hashCode * 59 + Id.GetHashCode();
                 return hashCode;
