@@ -60,6 +60,11 @@ namespace DorfFunkShared.Services.Documents
                         await PersistTemporaryDocumentItemAsync(clientTemporaryDocumentItem).ConfigureAwait(true);
                         return documentItemId;
                     }
+                    else
+                    {
+                        var errorBody = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                        throw new HttpRequestException("Upload failed with status " + (int)response.StatusCode + " " + response.StatusCode + ": " + errorBody);
+                    }
                 }
                 catch (Exception e)
                 {
@@ -68,8 +73,8 @@ namespace DorfFunkShared.Services.Documents
                 }
             }
 
-            // A non-success status code falls through to here, so callers get null instead of an
-            // exception; only thrown errors become DDRequestException.
+            // Not reached: a non-success status code is thrown above and rethrown as
+            // DDRequestException.
             return null;
         }
 
