@@ -91,6 +91,10 @@ namespace Tests
                 await Screen.Current.Type((await Screen.Current.WaitFor("Foto aufnehmen")).ToString());
                 for (var i = 0; i < 100 && page.File == null; i++) await Task.Delay(50);
                 var taken = File.ReadAllBytes(page.File.Path);
+                // The camera opened once more and left without a photo keeps the one taken.
+                await Phone.TapAsync("[tap] ProfilePicture");
+                await Screen.Current.Type((await Screen.Current.WaitFor("Foto aufnehmen")).ToString());
+                await Task.Delay(500);
                 await Phone.TapAsync("[toolbar] Fertig");
 
                 await Screen.Current.WaitFor("[entry Vorname] Berta (disabled)");

@@ -225,10 +225,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
         {
             try
             {
-                file = await MediaUtil.TakePhotoAsync(this);
+                var newFile = await MediaUtil.TakePhotoAsync(this);
 
-                if (file == null)
+                if (newFile == null)
                     return;
+
+                file = newFile;
 
                 SetImage(file);
             }
@@ -242,10 +244,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
         {
             try
             {
-                file = await MediaUtil.PickPhotoAsync(this);
+                var newFile = await MediaUtil.PickPhotoAsync(this);
 
-                if (file == null)
+                if (newFile == null)
                     return;
+
+                file = newFile;
 
                 SetImage(file);
             }

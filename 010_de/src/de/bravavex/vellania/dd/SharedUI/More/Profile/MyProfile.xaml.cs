@@ -302,10 +302,11 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
         private async void TakePhoto()
         {
             shouldUpdateData = false;
-            profileImageIsDeleted = false;
-            File = await MediaUtil.TakePhotoAsync(this);
-            if (File is not null)
+            var newFile = await MediaUtil.TakePhotoAsync(this);
+            if (newFile is not null)
             {
+                profileImageIsDeleted = false;
+                File = newFile;
                 ProfilePicture.Source = ImageSource.FromFile(ProfileImageToString(ProfileImage.SELECTED_IMAGE));
             }
         }
@@ -313,10 +314,11 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Profile
         private async void PickPhoto()
         {
             shouldUpdateData = false;
-            profileImageIsDeleted = false;
-            File = await MediaUtil.PickPhotoAsync(this);
-            if (File is not null)
+            var newFile = await MediaUtil.PickPhotoAsync(this);
+            if (newFile is not null)
             {
+                profileImageIsDeleted = false;
+                File = newFile;
                 ProfilePicture.Source = ImageSource.FromFile(ProfileImageToString(ProfileImage.SELECTED_IMAGE));
             }
         }
