@@ -19,9 +19,6 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
             InitializeComponent();
 
             this.level = level;
-            // Every reconnect rebuilds the binding context from the same level object, so nothing
-            // new is fetched here.
-            CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
 
             setData();
 
@@ -30,6 +27,21 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
             
             NavigationPage.SetHasBackButton(this, true);
             NavigationPage.SetBackButtonTitle(this, "");
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Every reconnect while the page is shown rebuilds the binding context from the same
+            // level object, so nothing new is fetched here.
+            CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
+            CrossConnectivity.Current.ConnectivityChanged += OnConnectivityChanged;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            CrossConnectivity.Current.ConnectivityChanged -= OnConnectivityChanged;
         }
 
         private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
