@@ -42,6 +42,8 @@ namespace DorfFunkShared.Shared.UI.Conveniences
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();
+            _convenienceService.OnConveniencesChanged -= OnConveniencesChanged;
+            _convenienceService.OnConveniencesChanged += OnConveniencesChanged;
 
             if (CrossConnectivity.Current.IsConnected && viewModel.ConvenienceList.Count == 0)
             {
@@ -55,6 +57,12 @@ namespace DorfFunkShared.Shared.UI.Conveniences
             Device.BeginInvokeOnMainThread(()
 				=> ConvenienceRefreshView.IsRefreshing = false);
 		}
+
+        protected override void OnDisappearing()
+        {
+            _convenienceService.OnConveniencesChanged -= OnConveniencesChanged;
+            base.OnDisappearing();
+        }
 
         private async void OnConveniencesChanged(object sender, ConveniencesChangedEventArgs e)
         {
