@@ -613,7 +613,7 @@ namespace DorfFunkShared.UI.Gossip
 
             // Images are shown only for posts that have no filter status at all. Entries without
             // Urls are dropped, so the gallery can hold fewer items than ImagesList.
-            IsImageVisible = FilterStatus == null && post.ImagesList.Count > 0;
+            IsImageVisible = FilterStatus == null && post.ImagesList?.Count > 0;
             if (IsImageVisible)
             {
                 GossipImageList = new ObservableCollection<GalleryImage>(post.ImagesList
