@@ -67,7 +67,8 @@ namespace DorfFunkShared.Services
                 Logger.Info($"Found {personReferencesToDelete?.Count} person references with no backlinks");
 
                 // A transaction is opened and committed even when the list is empty.
-                var transaction = realm.BeginWrite();
+                using (var transaction = realm.BeginWrite())
+                {
 
                 personReferencesToDelete?.ForEach(p =>
                 {
@@ -80,6 +81,7 @@ namespace DorfFunkShared.Services
                 });
 
                 transaction.Commit();
+                }
             }
         }
 
@@ -101,7 +103,8 @@ namespace DorfFunkShared.Services
 
                 Logger.Info($"Found {mediaItemsToDelete?.Count} mediaitems with no backlinks");
 
-                var transaction = realm.BeginWrite();
+                using (var transaction = realm.BeginWrite())
+                {
 
                 mediaItemsToDelete?.ForEach(m =>
                 {
@@ -112,6 +115,7 @@ namespace DorfFunkShared.Services
                 });
 
                 transaction.Commit();
+                }
             }
         }
     }

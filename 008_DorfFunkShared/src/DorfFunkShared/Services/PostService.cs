@@ -994,7 +994,7 @@ namespace DorfFunkShared.Services {
                     var realm = Realm;
                     // All removals share one transaction, which is committed only after the whole
                     // loop.
-                    var transaction = realm.BeginWrite();
+                    using (var transaction = realm.BeginWrite()) {
                     foreach (var post in toBeDeletedPosts) {
                         if (post != null) {
                             // Linked child objects are removed one by one while the post still
@@ -1030,6 +1030,7 @@ namespace DorfFunkShared.Services {
                         }
                     }
                     transaction.Commit();
+                    }
                 } catch (Exception e) {
                     Logger.Error("Exception while deleting old posts: " + e.Message, e);
                 }
