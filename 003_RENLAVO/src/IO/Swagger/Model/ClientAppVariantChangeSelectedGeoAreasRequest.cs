@@ -119,7 +119,8 @@ namespace IO.Swagger.Model
                 if (this.AppVariantIdentifier != null)
                     hashCode = hashCode * 59 + this.AppVariantIdentifier.GetHashCode();
                 if (this.NewSelectedGeoAreaIds != null)
-                    hashCode = hashCode * 59 + this.NewSelectedGeoAreaIds.GetHashCode();
+                    foreach (var item in this.NewSelectedGeoAreaIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

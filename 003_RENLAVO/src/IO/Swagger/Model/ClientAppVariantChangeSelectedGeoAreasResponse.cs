@@ -133,7 +133,8 @@ namespace IO.Swagger.Model
                 if (this.AppVariantIdentifier != null)
                     hashCode = hashCode * 59 + this.AppVariantIdentifier.GetHashCode();
                 if (this.NewSelectedGeoAreaIds != null)
-                    hashCode = hashCode * 59 + this.NewSelectedGeoAreaIds.GetHashCode();
+                    foreach (var item in this.NewSelectedGeoAreaIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.PersonId != null)
                     hashCode = hashCode * 59 + this.PersonId.GetHashCode();
                 return hashCode;

@@ -482,11 +482,13 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.BoundaryPoints != null)
-                    hashCode = hashCode * 59 + this.BoundaryPoints.GetHashCode();
+                    foreach (var item in this.BoundaryPoints)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Center != null)
                     hashCode = hashCode * 59 + this.Center.GetHashCode();
                 if (this.ChildGeoAreas != null)
-                    hashCode = hashCode * 59 + this.ChildGeoAreas.GetHashCode();
+                    foreach (var item in this.ChildGeoAreas)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Logo != null)

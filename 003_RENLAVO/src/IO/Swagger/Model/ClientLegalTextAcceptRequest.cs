@@ -158,7 +158,8 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.LegalTextIdentifiersToAccept != null)
-                    hashCode = hashCode * 59 + this.LegalTextIdentifiersToAccept.GetHashCode();
+                    foreach (var item in this.LegalTextIdentifiersToAccept)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

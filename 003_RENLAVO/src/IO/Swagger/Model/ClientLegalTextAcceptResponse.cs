@@ -110,7 +110,8 @@ namespace IO.Swagger.Model
                 // With no list it is 41.
                 int hashCode = 41;
                 if (this.AcceptedLegalTexts != null)
-                    hashCode = hashCode * 59 + this.AcceptedLegalTexts.GetHashCode();
+                    foreach (var item in this.AcceptedLegalTexts)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

@@ -153,13 +153,15 @@ namespace IO.Swagger.Model
                 // Id hash.
                 int hashCode = 41;
                 if (this.AcceptedLegalTexts != null)
-                    hashCode = hashCode * 59 + this.AcceptedLegalTexts.GetHashCode();
+                    foreach (var item in this.AcceptedLegalTexts)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.AllRequiredAccepted != null)
                     hashCode = hashCode * 59 + this.AllRequiredAccepted.GetHashCode();
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.OpenLegalTexts != null)
-                    hashCode = hashCode * 59 + this.OpenLegalTexts.GetHashCode();
+                    foreach (var item in this.OpenLegalTexts)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

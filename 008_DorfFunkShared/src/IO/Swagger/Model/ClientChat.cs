@@ -167,7 +167,8 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.ChatParticipants != null)
-                    hashCode = hashCode * 59 + this.ChatParticipants.GetHashCode();
+                    foreach (var item in this.ChatParticipants)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.LastMessage != null)
                     hashCode = hashCode * 59 + this.LastMessage.GetHashCode();
                 if (this.UnreadMessageCount != null)

@@ -351,7 +351,8 @@ namespace IO.Swagger.Model {
                     hash = hash * 59 + HiddenForOtherHomeAreas.GetHashCode();
 
                 if (TemporaryMediaItemIds != null)
-                    hash = hash * 59 + TemporaryMediaItemIds.GetHashCode();
+                    foreach (var item in TemporaryMediaItemIds)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
 
                 if (Text != null)
                     hash = hash * 59 + Text.GetHashCode();

@@ -331,7 +331,8 @@ namespace IO.Swagger.Model {
                 if (this.Description != null)
                     hashCode = hashCode * 59 + this.Description.GetHashCode();
                 if (this.ExcludedGeoAreaIds != null)
-                    hashCode = hashCode * 59 + this.ExcludedGeoAreaIds.GetHashCode();
+                    foreach (var item in this.ExcludedGeoAreaIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 // The enum properties are value types, so this test always passes and they are
                 // always mixed in.
                 if (this.GroupAccessibility != null)
@@ -343,7 +344,8 @@ namespace IO.Swagger.Model {
                 if (this.GroupVisibility != null)
                     hashCode = hashCode * 59 + this.GroupVisibility.GetHashCode();
                 if (this.IncludedGeoAreaIds != null)
-                    hashCode = hashCode * 59 + this.IncludedGeoAreaIds.GetHashCode();
+                    foreach (var item in this.IncludedGeoAreaIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Logo != null)
                     hashCode = hashCode * 59 + this.Logo.GetHashCode();
                 if (this.MainGeoAreaId != null)

@@ -211,7 +211,8 @@ namespace IO.Swagger.Model
                 if (this.GroupId != null)
                     hashCode = hashCode * 59 + this.GroupId.GetHashCode();
                 if (this.Content != null)
-                    hashCode = hashCode * 59 + this.Content.GetHashCode();
+                    foreach (var item in this.Content)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Number != null)
                     hashCode = hashCode * 59 + this.Number.GetHashCode();
                 if (this.Size != null)

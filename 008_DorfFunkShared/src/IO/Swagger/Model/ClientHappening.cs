@@ -1170,7 +1170,8 @@ namespace IO.Swagger.Model
                 if (Id != null)
                     hashCode = hashCode * 59 + Id.GetHashCode();
                 if (Images != null)
-                    hashCode = hashCode * 59 + Images.GetHashCode();
+                    foreach (var item in Images)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (LastComment != null)
                     hashCode = hashCode * 59 + LastComment.GetHashCode();
                 if (LastModified != null)

@@ -264,11 +264,13 @@ namespace IO.Swagger.Model
                 if (this.CustomLocationDefinition != null)
                     hashCode = hashCode * 59 + this.CustomLocationDefinition.GetHashCode();
                 if (this.DocumentItemPlaceHolders != null)
-                    hashCode = hashCode * 59 + this.DocumentItemPlaceHolders.GetHashCode();
+                    foreach (var item in this.DocumentItemPlaceHolders)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.EndTime != null)
                     hashCode = hashCode * 59 + this.EndTime.GetHashCode();
                 if (this.MediaItemPlaceHolders != null)
-                    hashCode = hashCode * 59 + this.MediaItemPlaceHolders.GetHashCode();
+                    foreach (var item in this.MediaItemPlaceHolders)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.RemoveCustomAddress != null)

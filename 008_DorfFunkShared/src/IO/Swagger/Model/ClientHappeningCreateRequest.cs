@@ -250,9 +250,11 @@ namespace IO.Swagger.Model
                 if (this.StartTime != null)
                     hashCode = hashCode * 59 + this.StartTime.GetHashCode();
                 if (this.TemporaryDocumentItemIds != null)
-                    hashCode = hashCode * 59 + this.TemporaryDocumentItemIds.GetHashCode();
+                    foreach (var item in this.TemporaryDocumentItemIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.TemporaryMediaItemIds != null)
-                    hashCode = hashCode * 59 + this.TemporaryMediaItemIds.GetHashCode();
+                    foreach (var item in this.TemporaryMediaItemIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 return hashCode;

@@ -279,7 +279,8 @@ namespace IO.Swagger.Model
                 if (Id != null)
                     hash = hash * 59 + Id.GetHashCode();
                 if (Images != null)
-                    hash = hash * 59 + Images.GetHashCode();
+                    foreach (var item in Images)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
                 if (Text != null)
                     hash = hash * 59 + Text.GetHashCode();
                 return hash;

@@ -750,7 +750,8 @@ namespace IO.Swagger.Model
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 // List hash codes come from the list instance, not its items.
                 if (this.Images != null)
-                    hashCode = hashCode * 59 + this.Images.GetHashCode();
+                    foreach (var item in this.Images)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.LastComment != null)
                     hashCode = hashCode * 59 + this.LastComment.GetHashCode();
                 if (this.LastModified != null)

@@ -99,7 +99,8 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.PostViews != null)
-                    hashCode = hashCode * 59 + this.PostViews.GetHashCode();
+                    foreach (var item in this.PostViews)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

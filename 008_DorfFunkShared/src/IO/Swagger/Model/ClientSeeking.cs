@@ -731,7 +731,8 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Images != null)
-                    hashCode = hashCode * 59 + this.Images.GetHashCode();
+                    foreach (var item in this.Images)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.LastComment != null)
                     hashCode = hashCode * 59 + this.LastComment.GetHashCode();
                 if (this.LastModified != null)

@@ -206,7 +206,8 @@ namespace IO.Swagger.Model
                 if (this.Date != null)
                     hashCode = hashCode * 59 + this.Date.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    hashCode = hashCode * 59 + this.TemporaryMediaItemIds.GetHashCode();
+                    foreach (var item in this.TemporaryMediaItemIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 if (this.TradingCategory != null)

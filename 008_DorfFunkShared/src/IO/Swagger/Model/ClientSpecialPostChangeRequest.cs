@@ -145,12 +145,13 @@ public partial class ClientSpecialPostChangeRequest : IEquatable<ClientSpecialPo
         unchecked {
             // Seed 41, times 59 for each non-null field, wrapping on overflow. Example: with only
             // Text set the result is 41 * 59 + Text.GetHashCode(), that is 2419 plus that hash.
-            // The lists and the dictionary contribute their reference hash.
+            // The list contributes its elements' hashes, the dictionary its reference hash.
             int hashCode = 41;
                 if (this.CustomAttributes != null)
                     hashCode = hashCode * 59 + this.CustomAttributes.GetHashCode();
                 if (this.MediaItemPlaceHolders != null)
-                    hashCode = hashCode * 59 + this.MediaItemPlaceHolders.GetHashCode();
+                    foreach (var item in this.MediaItemPlaceHolders)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.Text != null)

@@ -155,8 +155,8 @@ public partial class ClientSpecialPostCreateRequest : IEquatable<ClientSpecialPo
     public override int GetHashCode() {
         unchecked {
             // Seed 41, times 59 for each non-null field, wrapping on overflow. Example: with only
-            // Text set the result is 2419 plus Text.GetHashCode(). The list and the dictionary
-            // contribute their reference hash.
+            // Text set the result is 2419 plus Text.GetHashCode(). The list contributes its
+            // elements' hashes, the dictionary its reference hash.
             int hashCode = 41;
                 if (this.CreatedLocation != null)
                     hashCode = hashCode * 59 + this.CreatedLocation.GetHashCode();
@@ -165,7 +165,8 @@ public partial class ClientSpecialPostCreateRequest : IEquatable<ClientSpecialPo
                 if (this.HiddenForOtherHomeAreas != null)
                     hashCode = hashCode * 59 + this.HiddenForOtherHomeAreas.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    hashCode = hashCode * 59 + this.TemporaryMediaItemIds.GetHashCode();
+                    foreach (var item in this.TemporaryMediaItemIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
             return hashCode;

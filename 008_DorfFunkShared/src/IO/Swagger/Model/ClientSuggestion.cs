@@ -957,7 +957,8 @@ namespace IO.Swagger.Model
                     hashCode = hashCode * 59 + Id.GetHashCode();
 
                 if (Images != null)
-                    hashCode = hashCode * 59 + Images.GetHashCode();
+                    foreach (var item in Images)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
 
                 if (LastComment != null)
                     hashCode = hashCode * 59 + LastComment.GetHashCode();

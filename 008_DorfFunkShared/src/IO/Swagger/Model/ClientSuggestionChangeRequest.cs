@@ -166,7 +166,8 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.MediaItemPlaceHolders != null)
-                    hashCode = hashCode * 59 + this.MediaItemPlaceHolders.GetHashCode();
+                    foreach (var item in this.MediaItemPlaceHolders)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.Text != null)

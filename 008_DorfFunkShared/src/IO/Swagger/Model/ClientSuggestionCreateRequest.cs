@@ -211,7 +211,8 @@ namespace IO.Swagger.Model
                 if (this.SuggestionCategoryId != null)
                     hashCode = hashCode * 59 + this.SuggestionCategoryId.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    hashCode = hashCode * 59 + this.TemporaryMediaItemIds.GetHashCode();
+                    foreach (var item in this.TemporaryMediaItemIds)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 return hashCode;

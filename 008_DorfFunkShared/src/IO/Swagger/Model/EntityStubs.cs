@@ -553,7 +553,8 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hash = hash * 59 + this.Id.GetHashCode();
                 if (this.Images != null)
-                    hash = hash * 59 + this.Images.GetHashCode();
+                    foreach (var item in this.Images)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.LastModified != null)
                     hash = hash * 59 + this.LastModified.GetHashCode();
                 if (this.PostId != null)

@@ -575,7 +575,8 @@ namespace IO.Swagger.Model
                 // by 59 per non-null field.
                 var hash = 41;
                 if (Content != null)
-                    hash = hash * 59 + Content.GetHashCode();
+                    foreach (var item in Content)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
                 if (First != null)
                     hash = hash * 59 + First.GetHashCode();
                 if (Last != null)

@@ -153,13 +153,16 @@ namespace DorfFunkShared.Services.Onboarding.Exchange.Model
                 // * 59 + 7 = 2426. Unchecked lets large values wrap instead of throwing.
                 int hashCode = 41;
                 if (this.Conveniences != null)
-                    hashCode = hashCode * 59 + this.Conveniences.GetHashCode();
+                    foreach (var item in this.Conveniences)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.OwnChats != null)
-                    hashCode = hashCode * 59 + this.OwnChats.GetHashCode();
+                    foreach (var item in this.OwnChats)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.SuggestionCategories != null)
-                    hashCode = hashCode * 59 + this.SuggestionCategories.GetHashCode();
+                    foreach (var item in this.SuggestionCategories)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

@@ -208,7 +208,8 @@ namespace DorfFunkShared.Services.Convenience.Exchange.Model
                 if (this.OverviewImage != null)
                     hashCode = hashCode * 59 + this.OverviewImage.GetHashCode();
                 if (this.DetailImages != null)
-                    hashCode = hashCode * 59 + this.DetailImages.GetHashCode();
+                    foreach (var item in this.DetailImages)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Url != null)
                     hashCode = hashCode * 59 + this.Url.GetHashCode();
                 if (this.UrlLabel != null)

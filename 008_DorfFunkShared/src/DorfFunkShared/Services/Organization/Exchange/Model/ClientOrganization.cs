@@ -315,13 +315,17 @@ namespace DorfFunkShared.Services.Organization.Exchange.Model
                 if (this.OverviewImage != null)
                     hashCode = hashCode * 59 + this.OverviewImage.GetHashCode();
                 if (this.DetailImages != null)
-                    hashCode = hashCode * 59 + this.DetailImages.GetHashCode();
+                    foreach (var item in this.DetailImages)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Facts != null)
-                    hashCode = hashCode * 59 + this.Facts.GetHashCode();
+                    foreach (var item in this.Facts)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Persons != null)
-                    hashCode = hashCode * 59 + this.Persons.GetHashCode();
+                    foreach (var item in this.Persons)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Tags != null)
-                    hashCode = hashCode * 59 + this.Tags.GetHashCode();
+                    foreach (var item in this.Tags)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 return hashCode;
             }
         }

@@ -241,7 +241,8 @@ namespace RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model
                 if (this.Center != null)
                     hashCode = hashCode * 59 + this.Center.GetHashCode();
                 if (this.ChildGeoAreas != null)
-                    hashCode = hashCode * 59 + this.ChildGeoAreas.GetHashCode();
+                    foreach (var item in this.ChildGeoAreas)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.CustomAttributes != null)
                     hashCode = hashCode * 59 + this.CustomAttributes.GetHashCode();
                 if (this.Depth != null)

@@ -176,11 +176,13 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model
                 // set, the hash is 41 * 59 + Id's hash, which is 2419 plus that hash.
                 int hashCode = 41;
                 if (this.Features != null)
-                    hashCode = hashCode * 59 + this.Features.GetHashCode();
+                    foreach (var item in this.Features)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.LegalTexts != null)
-                    hashCode = hashCode * 59 + this.LegalTexts.GetHashCode();
+                    foreach (var item in this.LegalTexts)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.VersionCheckResult != null)
                     hashCode = hashCode * 59 + this.VersionCheckResult.GetHashCode();
                 return hashCode;

@@ -332,7 +332,8 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 if (this.AvailableLeafGeoAreasCount != null)
                     hashCode = hashCode * 59 + this.AvailableLeafGeoAreasCount.GetHashCode();
                 if (this.Features != null)
-                    hashCode = hashCode * 59 + this.Features.GetHashCode();
+                    foreach (var item in this.Features)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.HomeGeoArea != null)
                     hashCode = hashCode * 59 + this.HomeGeoArea.GetHashCode();
                 if (this.HomeGeoAreaSelectionStatus != null)
@@ -346,11 +347,14 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 if (this.OwnPerson != null)
                     hashCode = hashCode * 59 + this.OwnPerson.GetHashCode();
                 if (this.PushCategorySettings != null)
-                    hashCode = hashCode * 59 + this.PushCategorySettings.GetHashCode();
+                    foreach (var item in this.PushCategorySettings)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.SelectedGeoAreaIdsInvalid != null)
-                    hashCode = hashCode * 59 + this.SelectedGeoAreaIdsInvalid.GetHashCode();
+                    foreach (var item in this.SelectedGeoAreaIdsInvalid)
+                        hashCode = hashCode * 59 + item.GetHashCode();
                 if (this.SelectedGeoAreas != null)
-                    hashCode = hashCode * 59 + this.SelectedGeoAreas.GetHashCode();
+                    foreach (var item in this.SelectedGeoAreas)
+                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
                 if (this.VersionCheckResult != null)
                     hashCode = hashCode * 59 + this.VersionCheckResult.GetHashCode();
                 return hashCode;

@@ -113,9 +113,10 @@ namespace RENLAVO.PlatformComponents.Service.Push.Exchange.Model
         public override int GetHashCode()
         {
             int hashCode = 41;
-            // The list contributes its reference hash, not a hash of its elements.
+            // The list contributes the hashes of its elements, as Equals compares them.
             if (this.ChangedDependentPushCategoryUserSettings != null)
-                hashCode = hashCode * 59 + this.ChangedDependentPushCategoryUserSettings.GetHashCode();
+                foreach (var item in this.ChangedDependentPushCategoryUserSettings)
+                    hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
             if (this.ChangedPushCategoryUserSetting != null)
                 hashCode = hashCode * 59 + this.ChangedPushCategoryUserSetting.GetHashCode();
             return hashCode;        

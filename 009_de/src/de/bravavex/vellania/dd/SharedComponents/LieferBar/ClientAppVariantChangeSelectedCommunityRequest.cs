@@ -123,7 +123,8 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                     hash = hash * 59 + this.AppVariantIdentifier.GetHashCode();
                 
                 if (this.NewSelectedCommunityIds != null)
-                    hash = hash * 59 + this.NewSelectedCommunityIds.GetHashCode();
+                    foreach (var item in this.NewSelectedCommunityIds)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
                 
                 return hash;
             }

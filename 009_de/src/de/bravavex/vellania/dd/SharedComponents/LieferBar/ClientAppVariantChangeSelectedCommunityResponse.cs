@@ -141,7 +141,8 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                     hash = hash * 59 + this.AppVariantIdentifier.GetHashCode();
                 
                 if (this.NewSelectedCommunityIds != null)
-                    hash = hash * 59 + this.NewSelectedCommunityIds.GetHashCode();
+                    foreach (var item in this.NewSelectedCommunityIds)
+                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
                 
                 if (this.PersonId != null)
                     hash = hash * 59 + this.PersonId.GetHashCode();
