@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 008's chat, group, organisation, convenience and verification services, as the app's
+    /// DorfFunkShared's chat, group, organisation, convenience and verification services, as the app's
     /// IoC sets them up and hands them out, against stubs/Backend.
     /// </summary>
     [Collection("Server")]

@@ -25,7 +25,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 007's post pages on the text screen: creating posts of each kind from "Meine Funks"
+    /// DorfFunkShared's post pages on the text screen: creating posts of each kind from "Meine Funks"
     /// (CreateOrEditPostPage), editing and deleting one, and one's own posts listed (MyPost).
     /// </summary>
     [Collection("Server")]

@@ -22,7 +22,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 007's onboarding, feed with its filter bar, post search, flagging, e-mail
+    /// DorfFunkShared's onboarding, feed with its filter bar, post search, flagging, e-mail
     /// verification and location request pages on the text screen, against stubs/Backend.
     /// </summary>
     [Collection("Server")]

@@ -23,7 +23,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 007's group, organisation and convenience pages on the text screen, as a signed-up
+    /// DorfFunkShared's group, organisation and convenience pages on the text screen, as a signed-up
     /// person against stubs/Backend.
     /// </summary>
     [Collection("Server")]

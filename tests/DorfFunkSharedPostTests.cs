@@ -22,7 +22,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 008's post-side services (posts of each type, feed, comments, likes, flags, happening
+    /// DorfFunkShared's post-side services (posts of each type, feed, comments, likes, flags, happening
     /// participation, documents, old content) as the app calls them, against stubs/Backend.
     /// </summary>
     [Collection("Server")]

@@ -24,7 +24,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 007's UI on the text screen, as a signed-up person uses it against stubs/Backend: the
+    /// DorfFunkShared's UI on the text screen, as a signed-up person uses it against stubs/Backend: the
     /// tabs the app's start shows, a post's detail with its comments, a chat, and the popup that
     /// announces a chat message.
     /// </summary>

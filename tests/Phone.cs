@@ -54,8 +54,8 @@ namespace Tests
         /// <summary>Starts the platform without showing a page.</summary>
         public static Task StartAsync() => Started.Value;
 
-        /// <summary>Starts the platform with the app's own resources (006's App.xaml over SharedUI's,
-        /// as the app's start gives them to 007's pages) and an activity; resets the pages' debouncer.</summary>
+        /// <summary>Starts the platform with the app's own resources (DorfFunk's App.xaml over SharedUI's,
+        /// as the app's start gives them to DorfFunkShared's pages) and an activity; resets the pages' debouncer.</summary>
         public static async Task StartAppAsync()
         {
             await Started.Value;

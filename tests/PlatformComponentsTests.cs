@@ -63,7 +63,7 @@ namespace Tests
     }
 
     /// <summary>
-    /// Part 003's services as the app calls them, each test as a newly signed-up person.
+    /// RENLAVO.PlatformComponents' services as the app calls them, each test as a newly signed-up person.
     /// </summary>
     [Collection("Server")]
     public class PlatformServiceTests

@@ -24,7 +24,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 009's services as the app calls them, against stubs/Backend, each test as a newly
+    /// SharedComponents' services as the app calls them, against stubs/Backend, each test as a newly
     /// signed-up person.
     /// </summary>
     [Collection("Server")]

@@ -22,7 +22,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 010's geo area pages on the text screen against stubs/Backend: choosing the home
+    /// SharedUI's geo area pages on the text screen against stubs/Backend: choosing the home
     /// area from the area tree or by search, and the areas around it on the map.
     /// </summary>
     [Collection("Server")]

@@ -26,7 +26,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 010's legal and sign-in pages on the text screen, against stubs/Backend.
+    /// SharedUI's legal and sign-in pages on the text screen, against stubs/Backend.
     /// </summary>
     [Collection("Server")]
     public class SharedUILegalTests : System.IDisposable

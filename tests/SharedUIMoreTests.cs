@@ -23,7 +23,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Part 010's "More" table and the pages it opens on the text screen, as a signed-up person
+    /// SharedUI's "More" table and the pages it opens on the text screen, as a signed-up person
     /// against stubs/Backend: information pages, notification settings, data report, deleting the
     /// account, logging out (the obsolete MoreTableViewPage too); the developer view's features
     /// and the help contact page.

@@ -21,7 +21,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The "More" pages of part 010 for a signed-up person: profile, account balance, achievements.
+    /// The "More" pages of SharedUI for a signed-up person: profile, account balance, achievements.
     /// </summary>
     [Collection("Server")]
     public class SharedUIProfileTests

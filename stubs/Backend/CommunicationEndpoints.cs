@@ -1,13 +1,13 @@
-// Stand-in for the platform's REST API: the paths of part 008's chat, group, organisation,
+// Stand-in for the platform's REST API: the paths of DorfFunkShared's chat, group, organisation,
 // convenience and verification clients. Chats and groups are kept in memory in Communication
 // (its own lock); State is read for the caller's person, and a chat message is pushed through it to
 // the chat's other participants. A chat started on a post or a
 // comment is held between the caller and the author, found by asking this server's own
 // /grapevine/post/{id} or /grapevine/comment/{id} with the caller's token. Organisations and
 // conveniences are seeded below. Groups with accessibility APPROVAL_REQUIRED keep a join as a
-// pending request until an admin accepts it (part 008 calls no path for that: the platform's admins
+// pending request until an admin accepts it (DorfFunkShared calls no path for that: the platform's admins
 // accept outside the app, here through POST /grapevine/event/groupPendingJoinAcceptRequest
-// {groupId, personIdToAccept}, the path of 008's ClientGroupPendingJoinAcceptRequest). A group's
+// {groupId, personIdToAccept}, the path of DorfFunkShared's ClientGroupPendingJoinAcceptRequest). A group's
 // posts are GrapevineEndpoints'; the group paths hand it the group ids. Handlers that answer a Task take a
 // CancellationToken too, so they are not taken as a RequestDelegate whose IResult would go unwritten.
 using System;

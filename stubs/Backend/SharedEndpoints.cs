@@ -1,4 +1,4 @@
-// Stand-in for the platform's REST API: the paths of part 009's clients. Score account and
+// Stand-in for the platform's REST API: the paths of SharedComponents' clients. Score account and
 // achievements come from the person's score ledger (State.Credit books seed.json's scoreRules where
 // the person is created, legal texts are accepted, ...); support contacts and LieferBar communities
 // are seeded; temporary media items are kept in memory and their bytes served at /media/file/{id}.
