@@ -7,7 +7,7 @@ namespace DorfFunkShared.Util
 {
     /// <summary>
     /// The text for a key that ChatPage.xaml names ({extended:Translate Key}); the texts are those
-    /// the page's views show (ChatPage.3 builds the same views with them). An unknown key shows as
+    /// the page's views show (ChatPage.SecondCopy builds the same views with them). An unknown key shows as
     /// itself.
     /// </summary>
     [ContentProperty(nameof(Text))]

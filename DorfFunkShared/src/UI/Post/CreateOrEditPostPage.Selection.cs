@@ -8,7 +8,7 @@ using RENLAVO.Xam.BaseUI.BaseModal;
 namespace DorfFunkShared.UI.Post
 {
     /// <summary>
-    /// The members AttachmentsAreSelected (CreateOrEditPostPage.4.cs) uses: the documents and photo
+    /// The members AttachmentsAreSelected (CreateOrEditPostPage.HappeningRequests.cs) uses: the documents and photo
     /// switches it resets, and the create popup, which is this page, taking one uploaded document or
     /// image by its temporary id.
     /// </summary>

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 namespace DorfFunkShared.UI.Post
 {
     /// <summary>
-    /// The named views of the page. CreateOrEditPostPage.2.cs's InitializeComponent builds them in
+    /// The named views of the page. CreateOrEditPostPage.Layout.cs's InitializeComponent builds them in
     /// code and assigns them here.
     /// </summary>
     public partial class CreateOrEditPostPage : BaseModalPage

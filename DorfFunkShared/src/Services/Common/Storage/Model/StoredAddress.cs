@@ -43,7 +43,7 @@ namespace DorfFunkShared.Services.Common.Storage.Model
         /// </summary>
         public double? Longitude { get; set; }
 
-        // Merged from StoredAddress.2.cs (the other copy of this class, left out of the build):
+        // Merged from StoredAddress.SecondCopy.cs (the other copy of this class, left out of the build):
         // the members only that copy has.
         public string HouseNumber { get; set; }
         public string AdditionalInfo { get; set; }

@@ -61,7 +61,7 @@ namespace DorfFunkShared.Services.Convenience.Storage.Model
         [WovenProperty]
         public string UrlLabel { get; set; }
 
-        // Merged from StoredConvenience.2.cs (the other copy of this class, left out of the
+        // Merged from StoredConvenience.SecondCopy.cs (the other copy of this class, left out of the
         // build): the members only that copy has (its URL is this copy's Url).
         [Preserve]
         [WovenProperty]
