@@ -15,7 +15,7 @@ namespace RENLAVO.AppComponents.Utils
 		{
 			// Counts only the managed heap and does not force a collection, so unreclaimed garbage
 			// is included. Bytes divided by 1024 twice give MB.
-			var memoryManaged = (float) (GC.GetTotalMemory(false) / 1024.0f / 1024.0f);
+			var memoryManaged = GC.GetTotalMemory(false) / 1024.0f / 1024.0f;
 			Logger.Debug("GC - Number of bytes thought to be allocated in managed memory: " + memoryManaged + " MB");
 
 			// Java runtime figures. Total is what the VM holds now, max is the ceiling it may grow

@@ -967,17 +967,17 @@ namespace IO.Swagger.Model
             sb.Append("  Categories: ").Append(Categories).Append("\n");
             sb.Append("  CommentCount: ").Append((object) CommentCount).Append("\n");
             sb.Append("  Created: ").Append((object) Created).Append("\n");
-            sb.Append("  CreatedLocation: ").Append((object) CreatedLocation).Append("\n");
+            sb.Append("  CreatedLocation: ").Append(CreatedLocation).Append("\n");
             sb.Append("  EndTime: ").Append((object) EndTime).Append("\n");
             sb.Append("  ExternalId: ").Append(ExternalId).Append("\n");
             sb.Append("  Id: ").Append(Id).Append("\n");
             // A List prints its type name through ToString, not its items.
-            sb.Append("  Images: ").Append((object) Images).Append("\n");
+            sb.Append("  Images: ").Append(Images).Append("\n");
             sb.Append("  LastComment: ").Append((object) LastComment).Append("\n");
             sb.Append("  LastModified: ").Append((object) LastModified).Append("\n");
             sb.Append("  Organizer: ").Append(Organizer).Append("\n");
             sb.Append("  SiteName: ").Append(SiteName).Append("\n");
-            sb.Append("  SitePicture: ").Append((object) SitePicture).Append("\n");
+            sb.Append("  SitePicture: ").Append(SitePicture).Append("\n");
             sb.Append("  StartTime: ").Append((object) StartTime).Append("\n");
             sb.Append("  Text: ").Append(Text).Append("\n");
             sb.Append("  Url: ").Append(Url).Append("\n");

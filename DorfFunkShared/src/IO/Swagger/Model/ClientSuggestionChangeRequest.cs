@@ -211,7 +211,7 @@ namespace IO.Swagger.Model
                 string idRealId = TemporaryIdManager.Instance.GetRealIdForTemporaryId(PostId);
                 if (idRealId != null)
                 {
-                    PostId = (string)idRealId;
+                    PostId = idRealId;
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace IO.Swagger.Model
                         {
                             newMediaItemPlaceholder.Add(new ClientMediaItemPlaceHolder
                                                         {
-                                                            TemporaryMediaItemId = (string)mediaItemRealId
+                                                            TemporaryMediaItemId = mediaItemRealId
                                                         });
                         }
                     }
@@ -393,7 +393,7 @@ namespace IO.Swagger.Model
                         {
                             newDocumentItemPlaceHolders.Add(new ClientDocumentItemPlaceHolder
                                                         {
-                                                            TemporaryDocumentItemId = (string)documentItemRealId
+                                                            TemporaryDocumentItemId = documentItemRealId
                                                         });
                         }
                     }
