@@ -16,8 +16,7 @@ namespace RENLAVO.AppComponents
 			// Flags 0 requests only basic package info. VersionName comes from the installed
 			// package.
 			PackageInfo info = Android.App.Application.Context.ApplicationContext.PackageManager.GetPackageInfo(Android.App.Application.Context.ApplicationContext.PackageName, 0);
-			string version = info.VersionName;
-			return version;
+			return info.VersionName;
 		}
 
 		public static string GetModel()

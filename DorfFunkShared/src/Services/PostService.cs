@@ -1451,8 +1451,7 @@ namespace DorfFunkShared.Services {
                     .Where(IsPostVisible);
             var timestampProvider = GetTimestampProvider(sortType);
             // Passing 0 days means local search results are not age-limited.
-            var result = SortAndLimitByTimestamp(posts, sortType, timestampProvider, 0).ToList();
-            return result;
+            return SortAndLimitByTimestamp(posts, sortType, timestampProvider, 0).ToList();
         }
     }
 }

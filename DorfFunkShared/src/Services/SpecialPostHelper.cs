@@ -27,9 +27,7 @@ namespace DorfFunkShared.Services
 
                 // Parsing ignores case, so "request" and "REQUEST" both match; a non-string value
                 // becomes null for Enum.Parse, which throws into the catch.
-                ClientSpecialPost.DorfHelferTypeEnum? dorfHelferTypeEnumValue = dorfHelferTypeValue != null ? (ClientSpecialPost.DorfHelferTypeEnum)Enum.Parse(typeof(ClientSpecialPost.DorfHelferTypeEnum), dorfHelferTypeValue as string, true) : (ClientSpecialPost.DorfHelferTypeEnum?)null;
-
-                return dorfHelferTypeEnumValue;
+                return dorfHelferTypeValue != null ? (ClientSpecialPost.DorfHelferTypeEnum)Enum.Parse(typeof(ClientSpecialPost.DorfHelferTypeEnum), dorfHelferTypeValue as string, true) : (ClientSpecialPost.DorfHelferTypeEnum?)null;
             }
             catch (Exception exception)
             {

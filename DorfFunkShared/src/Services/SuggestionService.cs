@@ -156,8 +156,7 @@ namespace DorfFunkShared.Services
             {
                 return null;
             }
-            var category = BaseDBInstance.RealmInstance.Find<IO.Swagger.Model.ClientSuggestionCategory>(id);
-            return category;
+            return BaseDBInstance.RealmInstance.Find<IO.Swagger.Model.ClientSuggestionCategory>(id);
         }
 
         /// <summary>

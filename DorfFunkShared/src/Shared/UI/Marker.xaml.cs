@@ -11,8 +11,7 @@ namespace DorfFunkShared.Shared.UI
             // The pin view is rendered into a bitmap so the marker can show the name as its image.
             var pin = new CustomPin(name);
 
-            BitmapDescriptor icon = BitmapDescriptorFactory.FromView(pin);
-            return icon;
+            return BitmapDescriptorFactory.FromView(pin);
         }
     }
 }

@@ -31,7 +31,7 @@ public sealed partial class ChatPage : KeyboardAwareContentPage
             // item of that row.
             annotationLabel.SetBinding(Label.TextProperty, nameof(ChatMessage.Text));
 
-            var viewCell = new ViewCell
+            return new ViewCell
             {
                 View = new StackLayout
                 {
@@ -47,7 +47,6 @@ public sealed partial class ChatPage : KeyboardAwareContentPage
                             }
                 }
             };
-            return viewCell;
         });
     }
 

@@ -249,8 +249,7 @@ namespace IO.Swagger.Model {
             PrepareForProcessing();
             PrepareImagesForProcessing();
             PrepareDocumentsForProcessing();
-            var confirmation = await GossipService.Instance.SendClientGossipChangeRequestAsync(this);
-            return confirmation;
+            return await GossipService.Instance.SendClientGossipChangeRequestAsync(this);
         }
 
         public async Task<Object> CreateOfflineDataAsync() {

@@ -394,8 +394,7 @@ namespace IO.Swagger.Model {
             var event_api = new Api.GrapevineGroupEventsApi();
             // ConfigureAwait(false) lets the rest of the method continue without the caller's
             // synchronization context. Nothing after the await depends on that context.
-            var result = await event_api.OnGroupChangeRequestUsingPOSTAsync(this).ConfigureAwait(false);
-            return result;
+            return await event_api.OnGroupChangeRequestUsingPOSTAsync(this).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -364,8 +364,7 @@ namespace IO.Swagger.Model {
             var event_api = new Api.GrapevineGroupEventsApi();
             // ConfigureAwait(false) lets the rest of the method continue without the caller's
             // synchronization context.
-            var result = await event_api.OnGroupCreateRequestUsingPOSTAsync(this).ConfigureAwait(false);
-            return result;
+            return await event_api.OnGroupCreateRequestUsingPOSTAsync(this).ConfigureAwait(false);
         }
 
         /// <summary>

@@ -178,8 +178,7 @@ namespace IO.Swagger.Model
             {
                 // An unmanaged entry returns null here until populateRealmCompatibleListsAndEnums
                 // or this setter has filled the string.
-                AccountEntryTypeEnum? newAccountEntryTypeEnum = accountEntryTypeEnumFromString(AccountEntryTypeEnumString);
-                return newAccountEntryTypeEnum;
+                return accountEntryTypeEnumFromString(AccountEntryTypeEnumString);
             }
 
             set
@@ -564,9 +563,7 @@ namespace IO.Swagger.Model
             // 1970-01-02 00:00. The result has DateTimeKind.Unspecified, and no time-zone
             // conversion happens here.
             TimeSpan t = TimeSpan.FromMilliseconds(Convert.ToDouble(dtMilliseconds));
-            DateTime startdt = new DateTime(1970, 1, 1) + t;
-
-            return startdt;
+            return new DateTime(1970, 1, 1) + t;
         }
 
         /// <summary>

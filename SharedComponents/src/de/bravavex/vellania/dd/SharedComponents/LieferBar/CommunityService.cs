@@ -192,8 +192,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                     Longitude = 0
                 };
             }
-            Community nearestCommunity = await fetchNearestCommunity(latitude: location.Latitude, longitude: location.Longitude);
-            return nearestCommunity;
+            return await fetchNearestCommunity(latitude: location.Latitude, longitude: location.Longitude);
         }
 
         /// <summary>
@@ -335,8 +334,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
             }
             Realm realm = Realm.GetInstance(BaseDBInstance.RealmInstance.Config);
             // Looks up by primary key and returns null when the id is not cached.
-            var community = realm.Find<Community>(id);
-            return community;
+            return realm.Find<Community>(id);
         }
 
         public async Task FetchCommunityContacts(string forCommunityId)
@@ -404,8 +402,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
             var dbCommunitiesData = realm.All<ClientPerson>();         
             // This matches against communityId as stored at call time, not the id the contacts
             // were fetched for.
-            var resultSet = dbCommunitiesData.Where(p => p.SupervisedCommunity != null && p.SupervisedCommunity.Equals(communityId)).ToList();            
-            return resultSet;
+            return dbCommunitiesData.Where(p => p.SupervisedCommunity != null && p.SupervisedCommunity.Equals(communityId)).ToList();            
         }
 
         public ClientPerson GetCurrentCommunityContact()
