@@ -593,20 +593,20 @@ namespace de.bravavex.vellania.dd.BaseComponents
                 return $"gestern, {dateTime.toDDTimeLocalFormattedString()} Uhr";
             }
 
-            if (timeDifference.TotalSeconds < 60)
+            if (timeDifference.TotalSeconds < SecondsPerMinute)
             {
                 return "gerade";
             }
 
             // Convert.ToInt32 rounds to the nearest integer with ties going to the even number, so
             // 59.6 minutes becomes 60 and falls through to the hour rule.
-            if (Convert.ToInt32(timeDifference.TotalMinutes) < 60)
+            if (Convert.ToInt32(timeDifference.TotalMinutes) < MinutesPerHour)
             {
                 var correctTimeDiff = Convert.ToInt32(timeDifference.TotalMinutes);
                 var timeStringMinute = correctTimeDiff == 1 ? "Minute" : "Minuten";
                 return $"vor {correctTimeDiff} {timeStringMinute}";
             }
-            if (timeDifference.TotalHours < 24)
+            if (timeDifference.TotalHours < HoursPerDay)
             {
                 // Rounding can produce e.g. "vor 24 Stunden" for 23.6 hours, because the check
                 // before it used the unrounded value.
@@ -614,7 +614,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
                 var timeStringHour = correctTimeDiff == 1 ? "Stunde" : "Stunden";
                 return $"vor {correctTimeDiff} {timeStringHour}";
             }
-            if (Convert.ToInt32(timeDifference.TotalDays) < 7)
+            if (Convert.ToInt32(timeDifference.TotalDays) < DaysPerWeek)
             {
                 var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays);
                 var timeStringDay = correctTimeDiff == 1 ? "Tag" : "Tagen";
@@ -623,11 +623,11 @@ namespace de.bravavex.vellania.dd.BaseComponents
             if (Convert.ToInt32(timeDifference.TotalDays) <= 29)
             {
                 // Integer division by 7 gives whole weeks; e.g. 20 days becomes "vor 2 Wochen".
-                var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays) / 7;
+                var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays) / DaysPerWeek;
                 var timeStringWeek = correctTimeDiff == 1 ? "Woche" : "Wochen";
                 return $"vor {correctTimeDiff} {timeStringWeek}";
             }
-            if (Convert.ToInt32(timeDifference.TotalDays) < 365)
+            if (Convert.ToInt32(timeDifference.TotalDays) < DaysPerYear)
             {
                 // Months are counted as 30 days; e.g. 100 days becomes "vor 3 Monaten".
                 var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays) / 30;
@@ -637,7 +637,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
 
             {
                 // Years are counted as 365 days; e.g. 800 days becomes "vor 2 Jahren".
-                var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays) / 365;
+                var correctTimeDiff = Convert.ToInt32(timeDifference.TotalDays) / DaysPerYear;
                 var timeStringYear = correctTimeDiff == 1 ? "Jahr" : "Jahren";
                 return $"vor {correctTimeDiff} {timeStringYear}";
             }

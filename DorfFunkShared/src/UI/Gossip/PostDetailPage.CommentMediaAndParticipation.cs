@@ -515,7 +515,7 @@ namespace DorfFunkShared.UI.Gossip
             // Taps within two seconds share one debounced join request.
             await Debouncer.DebounceAsync("EnterGroupButtonClicked", 
                 () => IoC.Resolve<IGroupService>().JoinGroupAsync(_viewModel.Group.Id, string.Empty), 
-                TimeSpan.FromSeconds(2)).ConfigureAwait(true);
+                DebounceMiddle).ConfigureAwait(true);
         }
 
         private void Handle_OnGroupMembershipChanged(object sender, GroupMembershipChangedEventArgs e)
@@ -572,7 +572,7 @@ namespace DorfFunkShared.UI.Gossip
 
             Device.BeginInvokeOnMainThread(() =>
             {
-                if (availableWidth < 28)
+                if (availableWidth < HappeningParticipantProfilePictureSize)
                 {
                     _viewModel.IsThereEnoughSpaceForParticipantPictures = false;
                 }
@@ -610,7 +610,7 @@ namespace DorfFunkShared.UI.Gossip
             // Fits one 28-wide slot for the first picture plus one per further 23 units. Example:
             // availableWidth 120 gives floor((120 - 28) / 23) = 4 extra, so 5 pictures fit in
             // total.
-            int numberOfPicturesThatCanFitIntoAvailableSpace = Convert.ToInt32(Math.Floor((availableWidth - 28) / 23));
+            int numberOfPicturesThatCanFitIntoAvailableSpace = Convert.ToInt32(Math.Floor((availableWidth - HappeningParticipantProfilePictureSize) / HappeningParticipantProfilePictureGridWidth));
 
             // The "more" marker appears only when there are more participants than the pictures
             // that fit (fit + 1). With room for 5 and 7 participants it is shown. With exactly 5
@@ -626,7 +626,7 @@ namespace DorfFunkShared.UI.Gossip
                 ParticipantsListGrid.ColumnDefinitions.Clear();
                 for (int i = 0; i < pictureIndex; i++)
                 {
-                    ParticipantsListGrid.ColumnDefinitions.Add(new ColumnDefinition {Width = 23});
+                    ParticipantsListGrid.ColumnDefinitions.Add(new ColumnDefinition {Width = HappeningParticipantProfilePictureGridWidth});
                 }
 
                 // Adding placeholder image with ∙∙∙ overlay
@@ -634,8 +634,8 @@ namespace DorfFunkShared.UI.Gossip
                 {
                     CustomCachedImage moreParticipantsImage = new CustomCachedImage()
                     {
-                        HeightRequest = 28,
-                        WidthRequest = 28,
+                        HeightRequest = HappeningParticipantProfilePictureSize,
+                        WidthRequest = HappeningParticipantProfilePictureSize,
                         Aspect = Aspect.AspectFit,
                         DownsampleToViewSize = true,
                         Source = "ic_more_participants.png",
@@ -661,8 +661,8 @@ namespace DorfFunkShared.UI.Gossip
                 {
                     CustomCachedImage profileImage = new CustomCachedImage()
                     {
-                        HeightRequest = 28,
-                        WidthRequest = 28,
+                        HeightRequest = HappeningParticipantProfilePictureSize,
+                        WidthRequest = HappeningParticipantProfilePictureSize,
                         Aspect = Aspect.AspectFit,
                         DownsampleToViewSize = true,
                         Source = participantProfilePictureList[pictureIndex - 1] ?? "icon_profile.png",

@@ -153,7 +153,7 @@ namespace DorfFunkShared.UI.Gossip
                 Debouncer.Debounce("AttachmentsSelectionClicked", () =>
                 {
                     AttachmentsSelection.IsVisible = true;
-                }, TimeSpan.FromSeconds(2));
+                }, DebounceMiddle);
             }
             catch (Exception exception)
             {
