@@ -3,7 +3,7 @@ using System.Linq;
 namespace RENLAVO.PlatformComponents.Service.Base.Util
 {
     /// <summary>
-    /// SingleUpdated, the counterpart of ChangeSetExtensions.SingleCreated (part 003) for updates.
+    /// SingleUpdated, the counterpart of ChangeSetExtensions.SingleCreated (RENLAVO.PlatformComponents) for updates.
     /// </summary>
     public static class ChangeSetUpdateExtensions
     {
