@@ -39,7 +39,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
             // The detail images, the facts and the people take the page's own templates.
             CarouselView.ItemTemplate = CreateDetailImageTemplate();
             BindableLayout.SetItemTemplate(FactsLayout, new DataTemplate(LoadFactTemplate));
-            BindableLayout.SetItemTemplate(PeopleLayout, new DataTemplate(new ys(this).LoadDataTemplate));
+            BindableLayout.SetItemTemplate(PeopleLayout, new DataTemplate(new PersonTemplate(this).LoadDataTemplate));
         }
 
         private void ProfilePictureClicked(object sender, EventArgs e)

@@ -8,7 +8,7 @@ namespace DorfFunkShared.Shared.UI.Organizations
 {
     public partial class OrganizationDetailPage : BaseContentPage
     {
-        private sealed partial class ys
+        private sealed partial class PersonTemplate
         {
             internal object LoadDataTemplate()
             {
