@@ -25,7 +25,7 @@ namespace de.bravavex.vellania.dd.BaseComponents
         private const string timeFormatString = "HH:mm";
         private const string dateShortFormatString = "dd.MM.";
         private const string dateLongFormatString = "dd.MM.yy";
-        private const string dateLongFormatString_01 = "dd.MM.yyyy";
+        private const string dateFullYearFormatString = "dd.MM.yyyy";
         private const string dateShortFormat_DayAndMonthFull = "d. MMMM";
         private const string dateShortFormat_DayAndMonthFullAndYear = "d. MMMM yyyy";
         private const string todayString = "Heute";
@@ -117,11 +117,11 @@ namespace de.bravavex.vellania.dd.BaseComponents
         {
             if (dateTime.Kind == DateTimeKind.Local)
             {
-                return dateTime.ToString(dateLongFormatString_01);
+                return dateTime.ToString(dateFullYearFormatString);
             }
             else
             {
-                return dateTime.ToLocalTime().ToString(dateLongFormatString_01);
+                return dateTime.ToLocalTime().ToString(dateFullYearFormatString);
             }
         }
         

@@ -390,14 +390,14 @@ namespace DorfFunkShared.UI
             bool ownPerson = PlatformComponents.Settings.PlatformComponentsSettings.PersonId == post.Creator?.Id;
             // For example, for the person's own post this reads "Hoppla, keine Zugriffsrechte!
             // Dein Funk".
-            string hoppla = "Hoppla, keine Zugriffsrechte! " + (ownPerson ? "Dein" : "Der") + " Funk";
+            string noAccessMessagePrefix = "Hoppla, keine Zugriffsrechte! " + (ownPerson ? "Dein" : "Der") + " Funk";
 
             //// Wrong Home Area should be the first check
             if (post.HiddenForOtherHomeAreas && post.GeoAreaId != PlatformComponents.Settings.PlatformComponentsSettings.HomeGeoAreaId)
             {
                 // Used when the area name can't be resolved.
                 string name = PlatformComponents.Service.GeoArea.GeoAreaService.Instance.GetNameOfGeoArea(post.GeoAreaId) ?? "deren Heimatgemeinde";
-                string text = hoppla + " ist exklusiv für Personen aus " + name + " zugänglich.";
+                string text = noAccessMessagePrefix + " ist exklusiv für Personen aus " + name + " zugänglich.";
 
                 List<string> actionsActionSheet = new List<string>();
 
@@ -442,7 +442,7 @@ namespace DorfFunkShared.UI
                     // non-public groups end in the sheet and the return.
                     if (group?.IsPublicAccessible != true)
                     {
-                        string text = hoppla + " ist nur für Mitglieder der Gruppe zugänglich.";
+                        string text = noAccessMessagePrefix + " ist nur für Mitglieder der Gruppe zugänglich.";
 
                         List<string> actionsActionSheet = new List<string>();
 

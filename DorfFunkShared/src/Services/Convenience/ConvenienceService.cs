@@ -118,9 +118,9 @@ namespace DorfFunkShared.Services.Convenience
 
             return RunRefreshAsync(async () =>
             {
-                var conv = await _exchange.GetConvenienceAsync(id).ConfigureAwait(false);
-                var storageStop = _convenienceMapper.ToStorageModel(conv);
-                var changeSet = await _storage.CreateOrUpdateConvenienceAsync(storageStop).ConfigureAwait(false);
+                var clientConvenience = await _exchange.GetConvenienceAsync(id).ConfigureAwait(false);
+                var storedConvenience = _convenienceMapper.ToStorageModel(clientConvenience);
+                var changeSet = await _storage.CreateOrUpdateConvenienceAsync(storedConvenience).ConfigureAwait(false);
                 NotifyConveniencesChanged(changeSet);
             }, _conveniencesRefreshLocks);
         }

@@ -193,7 +193,7 @@ namespace DorfFunkShared.UI.Gossip
                         await PickPhotoAsync();
                         break;
                     case FromAttachmentsText:
-                        await PicAttachmentsAsync();
+                        await PickAttachmentsAsync();
                         break;
                 }
             }
@@ -263,7 +263,7 @@ namespace DorfFunkShared.UI.Gossip
         }
 
 
-        private async Task PicAttachmentsAsync()
+        private async Task PickAttachmentsAsync()
         {
             // A copy of the current attachments is passed, so the popup cannot change the
             // comment's list until a selection is confirmed.
@@ -278,7 +278,7 @@ namespace DorfFunkShared.UI.Gossip
 
         private void OpenAttachmentsSelection(object sender, EventArgs e)
         {
-            PicAttachmentsAsync();
+            PickAttachmentsAsync();
         }
 
         private void OnAttachmentsSelected(object sender, AttachmentsSelectedEventArgs e)

@@ -7,7 +7,6 @@ using IO.Swagger.Model;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CameraResult = Plugin.Media.Abstractions.MediaFile;
 
 namespace DorfFunkShared.UI.Post
 {

@@ -16,7 +16,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 	public partial class GroupCreationPage : BaseContentPage
 	{
 		
-		Task<Page> fav() => Navigation.PopModalAsync();
+		Task<Page> CloseModalAsync() => Navigation.PopModalAsync();
 
 		private async Task CreateGroupAsync()
 		{

@@ -214,10 +214,10 @@ namespace RENLAVO.PlatformComponents.Service.Legal
                        }
 
                        // delete the ones that do not exist anymore
-                       foreach (var deleteme in toDelete)
+                       foreach (var obsoleteLegalText in toDelete)
                        {
-                           Logger.Debug("[LegalService.PersistLegalTexts] deleting " + deleteme.ToJson());
-                           asyncRealm.Remove(deleteme);
+                           Logger.Debug("[LegalService.PersistLegalTexts] deleting " + obsoleteLegalText.ToJson());
+                           asyncRealm.Remove(obsoleteLegalText);
                        }
                    }).ConfigureAwait(false);
 
@@ -248,8 +248,8 @@ namespace RENLAVO.PlatformComponents.Service.Legal
                         // and skipped, so the other texts are still saved.
                         using (var client = new WebClient())
                         {
-                            var dl = await client.DownloadStringTaskAsync(legalTextWithoutContent.UrlText).ConfigureAwait(false);
-                            downloaded[legalTextWithoutContent.Id] = dl;
+                            var downloadedText = await client.DownloadStringTaskAsync(legalTextWithoutContent.UrlText).ConfigureAwait(false);
+                            downloaded[legalTextWithoutContent.Id] = downloadedText;
                         }
                     }
                     catch (Exception e)

@@ -501,7 +501,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                 // Each area gets an image pin with an empty label, which is used for selection.
                 // With custom labels it also gets a second pin that carries the label. Code
                 // elsewhere tells the two apart by Label == "".
-                var mp = new Pin()
+                var imagePin = new Pin()
                 {
                     Type = Xamarin.Forms.GoogleMaps.PinType.Place,
                     Position = pinData.Postion,
@@ -510,11 +510,11 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                     Icon = GetBitmapDescriptor(pinData.IsSelected, pinData.IsSelectable),
                     IsVisible = pinData.Distance < radiusKm
                 };
-                GeoAreaMapView.Pins.Add(mp);
-                SetPinAnchor(mp, 0.5, 0.5);
+                GeoAreaMapView.Pins.Add(imagePin);
+                SetPinAnchor(imagePin, 0.5, 0.5);
                 if (CustomLabelsEnabled)
                 {
-                    Pin pl = new Pin()
+                    Pin labelPin = new Pin()
                     {
                         Type = Xamarin.Forms.GoogleMaps.PinType.Place,
                         Position = pinData.Postion,
@@ -523,12 +523,12 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                         Icon = GetBitmapDescriptorLabel(pinData.EntityId, pinData.PinLabel),
                         IsVisible = pinData.Distance < radiusKm && pinData.IsSelectable
                     };
-                    GeoAreaMapView.Pins.Add(pl);
-                    SetPinAnchor(pl, 0.5, 0.5);
+                    GeoAreaMapView.Pins.Add(labelPin);
+                    SetPinAnchor(labelPin, 0.5, 0.5);
                 }
             });
 
-            var homeGeoArea = new Pin()
+            var homePin = new Pin()
             {
                 Type = Xamarin.Forms.GoogleMaps.PinType.Place,
                 Position = homePinData.Postion,
@@ -536,11 +536,11 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                 Tag = homePinData,
                 Icon = GetBitmapDescriptor(homePinData.IsSelected, oldZoom > SELCTION_ZOOM_LEVEL, true)
             };
-            GeoAreaMapView.Pins.Add(homeGeoArea);
-            SetPinAnchor(homeGeoArea, 0.5, 0.5);
+            GeoAreaMapView.Pins.Add(homePin);
+            SetPinAnchor(homePin, 0.5, 0.5);
             if (CustomLabelsEnabled)
             {
-                Pin hl = new Pin()
+                Pin labelHomePin = new Pin()
                 {
                     Type = Xamarin.Forms.GoogleMaps.PinType.Place,
                     Position = homePinData.Postion,
@@ -548,8 +548,8 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation.GeoAreas
                     Tag = homePinData,
                     Icon = GetBitmapDescriptorLabel(homePinData.EntityId, homePinData.PinLabel)
                 };
-                GeoAreaMapView.Pins.Add(hl);
-                SetPinAnchor(hl, 0.5, 0.5);
+                GeoAreaMapView.Pins.Add(labelHomePin);
+                SetPinAnchor(labelHomePin, 0.5, 0.5);
             }
 
             RightButton.IsEnabled = true;

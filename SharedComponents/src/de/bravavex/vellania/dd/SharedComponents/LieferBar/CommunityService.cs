@@ -134,27 +134,27 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
         public async Task<Community> fetchCommunityByID(string cid)
         {
             ParticipantscommunityApi apiInstance = new ParticipantscommunityApi();
-            Community items = null;
+            Community community = null;
             string _id = cid;
             Logger.Debug("Fetching community (id: " + cid + ")");
             var result = await apiInstance.GetCommunityUsingGETAsyncWithHttpInfo(_id);
             if (result.StatusCode == 200)
             {
-                items = result.Data;
-                Logger.Trace("[fetchCommunityByID] Response Data: " + items);
+                community = result.Data;
+                Logger.Trace("[fetchCommunityByID] Response Data: " + community);
             }
             else
             {
                 Logger.Error("[fetchCommunityByID] Network issue code: " + result.StatusCode);
             }
-            return items;
+            return community;
         }
 
         [Obsolete("fetchNearestCommunity is deprecated, please use GetNearestPersistedCommunity instead.")]
         public async Task<Community> fetchNearestCommunity(double latitude, double longitude)
         {
             ParticipantscommunityApi apiInstance = new ParticipantscommunityApi();
-            Community items = null;
+            Community community = null;
             double _latitude = latitude;
             double _longitude = longitude;
             bool _appVariantOnly = false;
@@ -162,21 +162,21 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
             var result = await apiInstance.FindNearestCommunityUsingGETAsyncWithHttpInfo(latitude: _latitude, longitude: _longitude, strict: _appVariantOnly);
             if (result.StatusCode == 200)
             {
-                items = result.Data;
-                if (items != null)
+                community = result.Data;
+                if (community != null)
                 {
                     // Assigning this also sends CommunityChanged, unless a fixed community blocks
                     // it.
-                    communityId = items.Id;
+                    communityId = community.Id;
                 }
-                persistCommunityData(items);
-                Logger.Trace("[fetchNearestCommunity] Response Data: " + items);
+                persistCommunityData(community);
+                Logger.Trace("[fetchNearestCommunity] Response Data: " + community);
             }
             else
             {
                 Logger.Error("[fetchNearestCommunity] Network issue code: " + result.StatusCode);
             }
-            return items;
+            return community;
         }
 
         [Obsolete("fetchNearestCommunity is deprecated, please use GetNearestPersistedCommunity instead.")]

@@ -146,21 +146,21 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Account
         {
             IsRefreshing = true;
 
-            var rsult = Task.Run(async () =>
+            var fetchTask = Task.Run(async () =>
             {
                 await scoreAccountService.fetchAccountDataAsync();
             });
 
             try
             {
-                await rsult;
+                await fetchTask;
             }
             catch (Exception)
             {
                 // The faulted state is read below.
             }
 
-            if (!rsult.IsFaulted)
+            if (!fetchTask.IsFaulted)
             {
                 CurrentStatusDateLabel.Text = "Stand: " + DateTimeUtils.toDDDateLocalFormattedDateLongString(DateTime.Now);
             }

@@ -171,14 +171,14 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
                         ThenBy(y => y.Name).
                             ThenBy(t => t.Category);
 
-            foreach (var categorydata in results.GroupBy(x => x.Category))
+            foreach (var categoryGroup in results.GroupBy(x => x.Category))
             {
                 // Existing sections are matched by title and reused, so a reload refills them
                 // instead of adding duplicates.
-                var section = TableView.Root.FirstOrDefault(s => s.Title == categorydata.Key);
+                var section = TableView.Root.FirstOrDefault(s => s.Title == categoryGroup.Key);
                 if (section == null)
                 {
-                    section = new TableSection(categorydata.Key);
+                    section = new TableSection(categoryGroup.Key);
                     // UI changes are queued to the main thread in call order, so Add runs before
                     // Clear and Clear before the new cells.
                     Device.BeginInvokeOnMainThread(() => TableView.Root.Add(section));
@@ -187,17 +187,17 @@ namespace de.bravavex.vellania.dd.SharedUI.More.Achievements
                 // Sections whose category no longer appears in the data are left as they are.
                 Device.BeginInvokeOnMainThread(() => section.Clear());
 
-                foreach ( var item in categorydata)
+                foreach ( var item in categoryGroup)
                 {
                     foreach (var itemLevel in item.AchievementLevelsList.Where(l=>l!=null).OrderBy(x=>x.OrderValue))
                     {
-                        var datum = new AchievementTableViewCell(itemLevel);
+                        var levelCell = new AchievementTableViewCell(itemLevel);
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            section.Add(datum);
+                            section.Add(levelCell);
                             // Tapped is attached inside the same queued action, so a cell can only
                             // be tapped once it is in the table.
-                            datum.Tapped += Cell_Tapped;
+                            levelCell.Tapped += Cell_Tapped;
                         });
                     }
                 }

@@ -37,7 +37,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.DeveloperView
 
             var user = PersonService.Instance.GetOwnPersonFromDB();
             
-            var hgaInformation = new InformationCellViewModel { Name = "User ID: ", Detail = user != null ? user.Id : "No User Logged In."};
+            var userIdInformation = new InformationCellViewModel { Name = "User ID: ", Detail = user != null ? user.Id : "No User Logged In."};
             var userInformation = new InformationCellViewModel { Name = "Current user: ", Detail = user != null ? user.FirstName + "\n" + user.LastName + "\n" + user.Email : "No User Logged In." };
             var communityIdInformation  = new InformationCellViewModel { Name = "Home Geo Area ID: ", Detail = PlatformComponentsSettings.HomeGeoAreaId };
             var appVersionInformation = new InformationCellViewModel { Name = "Version: ", Detail = GetVersion() };
@@ -48,7 +48,7 @@ namespace de.bravavex.vellania.dd.SharedUI.More.DeveloperView
             // line.
             CurrentUser.Height = user != null ? 110 : 60;
 
-            UserId.BindingContext = hgaInformation;
+            UserId.BindingContext = userIdInformation;
             CurrentUser.BindingContext = userInformation;
             Version.BindingContext = appVersionInformation;
             Backend.BindingContext = backendInformation;
