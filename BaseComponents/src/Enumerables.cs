@@ -35,5 +35,27 @@ namespace de.bravavex.vellania.dd.BaseComponents
             }
             return first.SequenceEqual(second, comparer);
         }
+
+        /// <summary>
+        /// A hash of the elements in order, to go with SequenceEqual: equal sequences hash alike.
+        /// A null sequence or element counts as 0; a null comparer means the default one.
+        /// </summary>
+        public static int SequenceHashCode<T>(IEnumerable<T> items, IEqualityComparer<T> comparer = null)
+        {
+            if (items == null)
+            {
+                return 0;
+            }
+            comparer ??= EqualityComparer<T>.Default;
+            unchecked
+            {
+                var hash = 17;
+                foreach (var item in items)
+                {
+                    hash = hash * 31 + (item == null ? 0 : comparer.GetHashCode(item));
+                }
+                return hash;
+            }
+        }
     }
 }

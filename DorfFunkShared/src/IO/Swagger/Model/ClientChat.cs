@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 {
@@ -167,8 +168,7 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.ChatParticipants != null)
-                    foreach (var item in this.ChatParticipants)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.ChatParticipants);
                 if (this.LastMessage != null)
                     hashCode = hashCode * 59 + this.LastMessage.GetHashCode();
                 if (this.UnreadMessageCount != null)

@@ -351,8 +351,7 @@ namespace IO.Swagger.Model {
                     hash = hash * 59 + HiddenForOtherHomeAreas.GetHashCode();
 
                 if (TemporaryMediaItemIds != null)
-                    foreach (var item in TemporaryMediaItemIds)
-                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                    hash = hash * 59 + Enumerables.SequenceHashCode(TemporaryMediaItemIds);
 
                 if (Text != null)
                     hash = hash * 59 + Text.GetHashCode();

@@ -881,8 +881,7 @@ namespace IO.Swagger.Model {
                 if (this.FilterStatus != null)
                     hashCode = hashCode * 59 + this.FilterStatus.GetHashCode();
                 if (this.GeoAreaIds != null)
-                    foreach (var geoAreaId in this.GeoAreaIds)
-                        hashCode = hashCode * 59 + (geoAreaId == null ? 0 : geoAreaId.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.GeoAreaIds);
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Logo != null)

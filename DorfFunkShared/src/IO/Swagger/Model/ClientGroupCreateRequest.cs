@@ -305,8 +305,7 @@ namespace IO.Swagger.Model {
                 if (this.Description != null)
                     hashCode = hashCode * 59 + this.Description.GetHashCode();
                 if (this.ExcludedGeoAreaIds != null)
-                    foreach (var item in this.ExcludedGeoAreaIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.ExcludedGeoAreaIds);
                 // The enum properties are value types, so this test always passes and they are
                 // always mixed in.
                 if (this.GroupAccessibility != null)
@@ -316,8 +315,7 @@ namespace IO.Swagger.Model {
                 if (this.GroupVisibility != null)
                     hashCode = hashCode * 59 + this.GroupVisibility.GetHashCode();
                 if (this.IncludedGeoAreaIds != null)
-                    foreach (var item in this.IncludedGeoAreaIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.IncludedGeoAreaIds);
                 if (this.LogoTemporaryMediaItemId != null)
                     hashCode = hashCode * 59 + this.LogoTemporaryMediaItemId.GetHashCode();
                 if (this.MainGeoAreaId != null)

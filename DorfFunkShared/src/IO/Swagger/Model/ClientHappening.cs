@@ -1170,8 +1170,7 @@ namespace IO.Swagger.Model
                 if (Id != null)
                     hashCode = hashCode * 59 + Id.GetHashCode();
                 if (Images != null)
-                    foreach (var item in Images)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(Images);
                 if (LastComment != null)
                     hashCode = hashCode * 59 + LastComment.GetHashCode();
                 if (LastModified != null)

@@ -264,13 +264,11 @@ namespace IO.Swagger.Model
                 if (this.CustomLocationDefinition != null)
                     hashCode = hashCode * 59 + this.CustomLocationDefinition.GetHashCode();
                 if (this.DocumentItemPlaceHolders != null)
-                    foreach (var item in this.DocumentItemPlaceHolders)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.DocumentItemPlaceHolders);
                 if (this.EndTime != null)
                     hashCode = hashCode * 59 + this.EndTime.GetHashCode();
                 if (this.MediaItemPlaceHolders != null)
-                    foreach (var item in this.MediaItemPlaceHolders)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.MediaItemPlaceHolders);
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.RemoveCustomAddress != null)

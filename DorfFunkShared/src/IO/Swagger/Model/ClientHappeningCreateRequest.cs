@@ -250,11 +250,9 @@ namespace IO.Swagger.Model
                 if (this.StartTime != null)
                     hashCode = hashCode * 59 + this.StartTime.GetHashCode();
                 if (this.TemporaryDocumentItemIds != null)
-                    foreach (var item in this.TemporaryDocumentItemIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.TemporaryDocumentItemIds);
                 if (this.TemporaryMediaItemIds != null)
-                    foreach (var item in this.TemporaryMediaItemIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.TemporaryMediaItemIds);
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 return hashCode;

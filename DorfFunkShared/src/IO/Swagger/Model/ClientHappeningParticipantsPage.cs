@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 {
@@ -211,8 +212,7 @@ namespace IO.Swagger.Model
                 if (this.HappeningId != null)
                     hashCode = hashCode * 59 + this.HappeningId.GetHashCode();
                 if (this.Content != null)
-                    foreach (var item in this.Content)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Content);
                 if (this.Number != null)
                     hashCode = hashCode * 59 + this.Number.GetHashCode();
                 if (this.Size != null)

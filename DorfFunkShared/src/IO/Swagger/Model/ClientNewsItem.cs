@@ -279,8 +279,7 @@ namespace IO.Swagger.Model
                 if (Id != null)
                     hash = hash * 59 + Id.GetHashCode();
                 if (Images != null)
-                    foreach (var item in Images)
-                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                    hash = hash * 59 + Enumerables.SequenceHashCode(Images);
                 if (Text != null)
                     hash = hash * 59 + Text.GetHashCode();
                 return hash;

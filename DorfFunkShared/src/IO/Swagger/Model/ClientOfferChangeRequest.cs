@@ -194,8 +194,7 @@ namespace IO.Swagger.Model
                 if (this.Date != null)
                     hashCode = hashCode * 59 + this.Date.GetHashCode();
                 if (this.MediaItemPlaceHolders != null)
-                    foreach (var item in this.MediaItemPlaceHolders)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.MediaItemPlaceHolders);
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.Text != null)

@@ -197,8 +197,7 @@ namespace IO.Swagger.Model
                 if (this.Date != null)
                     hashCode = hashCode * 59 + this.Date.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    foreach (var item in this.TemporaryMediaItemIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.TemporaryMediaItemIds);
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 if (this.TradingCategory != null)

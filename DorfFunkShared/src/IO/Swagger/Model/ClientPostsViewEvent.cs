@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 {
@@ -99,8 +100,7 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.PostViews != null)
-                    foreach (var item in this.PostViews)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.PostViews);
                 return hashCode;
             }
         }

@@ -731,8 +731,7 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Images != null)
-                    foreach (var item in this.Images)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Images);
                 if (this.LastComment != null)
                     hashCode = hashCode * 59 + this.LastComment.GetHashCode();
                 if (this.LastModified != null)

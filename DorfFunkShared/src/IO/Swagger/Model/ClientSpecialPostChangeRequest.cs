@@ -150,8 +150,7 @@ public partial class ClientSpecialPostChangeRequest : IEquatable<ClientSpecialPo
                 if (this.CustomAttributes != null)
                     hashCode = hashCode * 59 + this.CustomAttributes.GetHashCode();
                 if (this.MediaItemPlaceHolders != null)
-                    foreach (var item in this.MediaItemPlaceHolders)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.MediaItemPlaceHolders);
                 if (this.PostId != null)
                     hashCode = hashCode * 59 + this.PostId.GetHashCode();
                 if (this.Text != null)

@@ -165,8 +165,7 @@ public partial class ClientSpecialPostCreateRequest : IEquatable<ClientSpecialPo
                 if (this.HiddenForOtherHomeAreas != null)
                     hashCode = hashCode * 59 + this.HiddenForOtherHomeAreas.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    foreach (var item in this.TemporaryMediaItemIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.TemporaryMediaItemIds);
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
             return hashCode;

@@ -211,8 +211,7 @@ namespace IO.Swagger.Model
                 if (this.SuggestionCategoryId != null)
                     hashCode = hashCode * 59 + this.SuggestionCategoryId.GetHashCode();
                 if (this.TemporaryMediaItemIds != null)
-                    foreach (var item in this.TemporaryMediaItemIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.TemporaryMediaItemIds);
                 if (this.Text != null)
                     hashCode = hashCode * 59 + this.Text.GetHashCode();
                 return hashCode;

@@ -553,8 +553,7 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hash = hash * 59 + this.Id.GetHashCode();
                 if (this.Images != null)
-                    foreach (var item in this.Images)
-                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                    hash = hash * 59 + Enumerables.SequenceHashCode(this.Images);
                 if (this.LastModified != null)
                     hash = hash * 59 + this.LastModified.GetHashCode();
                 if (this.PostId != null)

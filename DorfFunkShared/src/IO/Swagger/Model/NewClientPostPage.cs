@@ -575,8 +575,7 @@ namespace IO.Swagger.Model
                 // by 59 per non-null field.
                 var hash = 41;
                 if (Content != null)
-                    foreach (var item in Content)
-                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                    hash = hash * 59 + Enumerables.SequenceHashCode(Content);
                 if (First != null)
                     hash = hash * 59 + First.GetHashCode();
                 if (Last != null)

@@ -83,13 +83,7 @@ namespace DorfFunkShared.Services.Chat.Model
                 // Uses the masked count. Equal chats share the same status and raw count, so their
                 // hashes still agree.
                 hashCode = hashCode * -1521134295 + UnreadMessageCount.GetHashCode();
-                if (Participants != null)
-                {
-                    foreach (var participant in Participants)
-                    {
-                        hashCode = hashCode * -1521134295 + EqualityComparer<ParticipantModel>.Default.GetHashCode(participant);
-                    }
-                }
+                hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(Participants);
                 return hashCode;
             }
         }

@@ -3,6 +3,7 @@ using RENLAVO.PlatformComponents.Service.Common.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunkShared.Services.Group.Model
 {
@@ -108,7 +109,7 @@ namespace DorfFunkShared.Services.Group.Model
             if (!(Logo is null)) hashCode = hashCode * 59 + Logo.GetHashCode();
             if (!(Name is null)) hashCode = hashCode * 59 + Name.GetHashCode();
             if (!(ShortName is null)) hashCode = hashCode * 59 + ShortName.GetHashCode();
-            if (!(GeoAreaIds is null)) hashCode = hashCode * 59 + GeoAreaIds.Aggregate(17, (h, s) => h * 31 + (s is null ? 0 : s.GetHashCode()));
+            if (!(GeoAreaIds is null)) hashCode = hashCode * 59 + Enumerables.SequenceHashCode(GeoAreaIds);
 
             hashCode = hashCode * 59 + Accessibility.GetHashCode();
             hashCode = hashCode * 59 + ContentVisibility.GetHashCode();

@@ -72,13 +72,7 @@ namespace DorfFunkShared.Services.HappeningParticipation.Storage
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.HappeningId);
                 // The participants are hashed in order, as Equals compares them.
-                if (obj.Participants != null)
-                {
-                    foreach (var person in obj.Participants)
-                    {
-                        hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
-                    }
-                }
+                hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(obj.Participants, StoredPersonReferenceEqualityComparer.Default);
                 hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(obj.IsLast);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.PageNumber);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.Count);

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System.ComponentModel.DataAnnotations;
 using System.Xml.Serialization;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 { 
@@ -119,8 +120,7 @@ namespace IO.Swagger.Model
                 if (this.AppVariantIdentifier != null)
                     hashCode = hashCode * 59 + this.AppVariantIdentifier.GetHashCode();
                 if (this.NewSelectedGeoAreaIds != null)
-                    foreach (var item in this.NewSelectedGeoAreaIds)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.NewSelectedGeoAreaIds);
                 return hashCode;
             }
         }

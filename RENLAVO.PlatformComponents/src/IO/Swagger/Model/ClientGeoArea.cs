@@ -482,13 +482,11 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.BoundaryPoints != null)
-                    foreach (var item in this.BoundaryPoints)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.BoundaryPoints);
                 if (this.Center != null)
                     hashCode = hashCode * 59 + this.Center.GetHashCode();
                 if (this.ChildGeoAreas != null)
-                    foreach (var item in this.ChildGeoAreas)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.ChildGeoAreas);
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.Logo != null)

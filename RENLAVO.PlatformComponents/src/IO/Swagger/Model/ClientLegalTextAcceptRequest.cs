@@ -158,8 +158,7 @@ namespace IO.Swagger.Model
             {
                 int hashCode = 41;
                 if (this.LegalTextIdentifiersToAccept != null)
-                    foreach (var item in this.LegalTextIdentifiersToAccept)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.LegalTextIdentifiersToAccept);
                 return hashCode;
             }
         }

@@ -110,8 +110,7 @@ namespace IO.Swagger.Model
                 // With no list it is 41.
                 int hashCode = 41;
                 if (this.AcceptedLegalTexts != null)
-                    foreach (var item in this.AcceptedLegalTexts)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.AcceptedLegalTexts);
                 return hashCode;
             }
         }

@@ -153,15 +153,13 @@ namespace IO.Swagger.Model
                 // Id hash.
                 int hashCode = 41;
                 if (this.AcceptedLegalTexts != null)
-                    foreach (var item in this.AcceptedLegalTexts)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.AcceptedLegalTexts);
                 if (this.AllRequiredAccepted != null)
                     hashCode = hashCode * 59 + this.AllRequiredAccepted.GetHashCode();
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.OpenLegalTexts != null)
-                    foreach (var item in this.OpenLegalTexts)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.OpenLegalTexts);
                 return hashCode;
             }
         }

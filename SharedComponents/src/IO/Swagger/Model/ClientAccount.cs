@@ -8,6 +8,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Realms;
 using Realms.Weaving;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 {
@@ -192,7 +193,7 @@ namespace IO.Swagger.Model
                 if (Balance != null)
                     hashCode = hashCode * 59 + Balance.GetHashCode();
                 if (Entries != null)
-                    hashCode = hashCode * 59 + Entries.Aggregate(17, (h, entry) => h * 31 + (entry == null ? 0 : entry.GetHashCode()));
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(Entries);
                 if (Id != null)
                     hashCode = hashCode * 59 + Id.GetHashCode();
                 return hashCode;

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Realms;
 using Realms.Weaving;
 using System.ComponentModel.DataAnnotations;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace IO.Swagger.Model
 { 
@@ -388,7 +389,7 @@ namespace IO.Swagger.Model
                 // Id.GetHashCode().
                 int hashCode = 41;
                     if (AchievementLevels != null)
-                    hashCode = hashCode * 59 + AchievementLevels.Aggregate(17, (h, level) => h * 31 + (level == null ? 0 : level.GetHashCode()));
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(AchievementLevels);
                     if (AppId != null)
                     hashCode = hashCode * 59 + AppId.GetHashCode();
                     if (Category != null)

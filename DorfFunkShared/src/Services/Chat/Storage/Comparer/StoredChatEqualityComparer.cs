@@ -47,13 +47,7 @@ namespace DorfFunkShared.Services.Chat.Storage.Comparer
                     hashCode = hashCode * -1521134295 + obj.FilterStatus.GetHashCode();
                     hashCode = hashCode * -1521134295 + (obj.LastMessage is null ? 0 : StoredMessageEqualityComparer.Default.GetHashCode(obj.LastMessage));
                     hashCode = hashCode * -1521134295 + obj.UnreadMessageCount.GetHashCode();
-                    if (obj.Participants != null)
-                    {
-                        foreach (var participant in obj.Participants)
-                        {
-                            hashCode = hashCode * -1521134295 + (participant is null ? 0 : StoredParticipantEqualityComparer.Default.GetHashCode(participant));
-                        }
-                    }
+                    hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(obj.Participants, StoredParticipantEqualityComparer.Default);
                 }
 
                 return hashCode;

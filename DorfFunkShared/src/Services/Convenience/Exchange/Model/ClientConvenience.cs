@@ -8,6 +8,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using IO.Swagger.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunkShared.Services.Convenience.Exchange.Model
 {
@@ -208,8 +209,7 @@ namespace DorfFunkShared.Services.Convenience.Exchange.Model
                 if (this.OverviewImage != null)
                     hashCode = hashCode * 59 + this.OverviewImage.GetHashCode();
                 if (this.DetailImages != null)
-                    foreach (var item in this.DetailImages)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.DetailImages);
                 if (this.Url != null)
                     hashCode = hashCode * 59 + this.Url.GetHashCode();
                 if (this.UrlLabel != null)

@@ -45,10 +45,7 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.GroupId);
                 // The admins are hashed in order, as Equals compares them.
-                foreach (var person in obj.Admins)
-                {
-                    hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
-                }
+                hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(obj.Admins, StoredPersonReferenceEqualityComparer.Default);
 
                 return hashCode;
             }

@@ -4,6 +4,7 @@ using System.Linq;
 using DorfFunkShared.Services.Group.Storage.Model;
 
 using RENLAVO.PlatformComponents.Service.Common.Storage.Comparer;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunkShared.Services.Group.Storage.Comparer
 {
@@ -55,10 +56,7 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 if (obj.GeoAreaIds != null)
                 {
                     // Hashes the list elements, which fits the sequence check in Equals.
-                    foreach (object geoAreaId in obj.GeoAreaIds)
-                    {
-                        hashCode = hashCode * 59 + (geoAreaId?.GetHashCode() ?? 0);
-                    }
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(obj.GeoAreaIds);
                 }
                 if (obj.Logo != null)
                 {

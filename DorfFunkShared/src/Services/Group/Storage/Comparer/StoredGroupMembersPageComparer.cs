@@ -46,10 +46,7 @@ namespace DorfFunkShared.Services.Group.Storage.Comparer
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.Id);
                 hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(obj.GroupId);
                 // The members are hashed in order, as Equals compares them.
-                foreach (var person in obj.Members)
-                {
-                    hashCode = hashCode * -1521134295 + StoredPersonReferenceEqualityComparer.Default.GetHashCode(person);
-                }
+                hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(obj.Members, StoredPersonReferenceEqualityComparer.Default);
                 hashCode = hashCode * -1521134295 + EqualityComparer<bool?>.Default.GetHashCode(obj.IsLast);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.PageNumber);
                 hashCode = hashCode * -1521134295 + EqualityComparer<int>.Default.GetHashCode(obj.Count);

@@ -9,6 +9,7 @@ using System.Runtime.Serialization;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
 using DorfFunkShared.Services.Convenience.Exchange.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunkShared.Services.Onboarding.Exchange.Model
 { 
@@ -153,16 +154,13 @@ namespace DorfFunkShared.Services.Onboarding.Exchange.Model
                 // * 59 + 7 = 2426. Unchecked lets large values wrap instead of throwing.
                 int hashCode = 41;
                 if (this.Conveniences != null)
-                    foreach (var item in this.Conveniences)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Conveniences);
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.OwnChats != null)
-                    foreach (var item in this.OwnChats)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.OwnChats);
                 if (this.SuggestionCategories != null)
-                    foreach (var item in this.SuggestionCategories)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.SuggestionCategories);
                 return hashCode;
             }
         }

@@ -8,6 +8,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using IO.Swagger.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace DorfFunkShared.Services.Organization.Exchange.Model
 {
@@ -315,17 +316,13 @@ namespace DorfFunkShared.Services.Organization.Exchange.Model
                 if (this.OverviewImage != null)
                     hashCode = hashCode * 59 + this.OverviewImage.GetHashCode();
                 if (this.DetailImages != null)
-                    foreach (var item in this.DetailImages)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.DetailImages);
                 if (this.Facts != null)
-                    foreach (var item in this.Facts)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Facts);
                 if (this.Persons != null)
-                    foreach (var item in this.Persons)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Persons);
                 if (this.Tags != null)
-                    foreach (var item in this.Tags)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Tags);
                 return hashCode;
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace RENLAVO.PlatformComponents.Service.Base.Util
 {
@@ -114,21 +115,11 @@ namespace RENLAVO.PlatformComponents.Service.Base.Util
         public override int GetHashCode()
         {
             var hashCode = 886962622;
-            hashCode = hashCode * -1521134295 + SequenceHash(Created);
-            hashCode = hashCode * -1521134295 + SequenceHash(Updated);
-            hashCode = hashCode * -1521134295 + SequenceHash(Deleted);
+            hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(Created);
+            hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(Updated);
+            hashCode = hashCode * -1521134295 + Enumerables.SequenceHashCode(Deleted);
             hashCode = hashCode * -1521134295 + AllDeleted.GetHashCode();
             return hashCode;
-        }
-
-        private static int SequenceHash<TItem>(IEnumerable<TItem> items)
-        {
-            var hash = 17;
-            foreach (var item in items)
-            {
-                hash = hash * -1521134295 + EqualityComparer<TItem>.Default.GetHashCode(item);
-            }
-            return hash;
         }
 
         public override string ToString()

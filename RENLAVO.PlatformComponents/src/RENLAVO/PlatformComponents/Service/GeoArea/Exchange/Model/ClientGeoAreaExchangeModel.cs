@@ -8,6 +8,7 @@ using Newtonsoft.Json.Converters;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using IO.Swagger.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model
 {
@@ -241,8 +242,7 @@ namespace RENLAVO.PlatformComponents.Service.GeoArea.Exchange.Model
                 if (this.Center != null)
                     hashCode = hashCode * 59 + this.Center.GetHashCode();
                 if (this.ChildGeoAreas != null)
-                    foreach (var item in this.ChildGeoAreas)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.ChildGeoAreas);
                 if (this.CustomAttributes != null)
                     hashCode = hashCode * 59 + this.CustomAttributes.GetHashCode();
                 if (this.Depth != null)

@@ -21,6 +21,7 @@ using FileParameter = IO.Swagger.Client.FileParameter;
 using OpenAPIDateConverter = IO.Swagger.Client.OpenAPIDateConverter;
 using RENLAVO.PlatformComponents.Service.Features.Exchange;
 using IO.Swagger.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model
 {
@@ -176,13 +177,11 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model
                 // set, the hash is 41 * 59 + Id's hash, which is 2419 plus that hash.
                 int hashCode = 41;
                 if (this.Features != null)
-                    foreach (var item in this.Features)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Features);
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.LegalTexts != null)
-                    foreach (var item in this.LegalTexts)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.LegalTexts);
                 if (this.VersionCheckResult != null)
                     hashCode = hashCode * 59 + this.VersionCheckResult.GetHashCode();
                 return hashCode;

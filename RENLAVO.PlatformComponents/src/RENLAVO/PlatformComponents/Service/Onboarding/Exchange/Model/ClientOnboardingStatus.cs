@@ -20,6 +20,7 @@ using System.ComponentModel.DataAnnotations;
 using RENLAVO.PlatformComponents.Service.Features.Exchange;
 using IO.Swagger.Model;
 using RENLAVO.PlatformComponents.Service.Push.Exchange.Model;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
     /// <summary>
@@ -332,8 +333,7 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 if (this.AvailableLeafGeoAreasCount != null)
                     hashCode = hashCode * 59 + this.AvailableLeafGeoAreasCount.GetHashCode();
                 if (this.Features != null)
-                    foreach (var item in this.Features)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.Features);
                 if (this.HomeGeoArea != null)
                     hashCode = hashCode * 59 + this.HomeGeoArea.GetHashCode();
                 if (this.HomeGeoAreaSelectionStatus != null)
@@ -347,14 +347,11 @@ namespace RENLAVO.PlatformComponents.Service.Onboarding.Exchange.Model {
                 if (this.OwnPerson != null)
                     hashCode = hashCode * 59 + this.OwnPerson.GetHashCode();
                 if (this.PushCategorySettings != null)
-                    foreach (var item in this.PushCategorySettings)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.PushCategorySettings);
                 if (this.SelectedGeoAreaIdsInvalid != null)
-                    foreach (var item in this.SelectedGeoAreaIdsInvalid)
-                        hashCode = hashCode * 59 + item.GetHashCode();
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.SelectedGeoAreaIdsInvalid);
                 if (this.SelectedGeoAreas != null)
-                    foreach (var item in this.SelectedGeoAreas)
-                        hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                    hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.SelectedGeoAreas);
                 if (this.VersionCheckResult != null)
                     hashCode = hashCode * 59 + this.VersionCheckResult.GetHashCode();
                 return hashCode;

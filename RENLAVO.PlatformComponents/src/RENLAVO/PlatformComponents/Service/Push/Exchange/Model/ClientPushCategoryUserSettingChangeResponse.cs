@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using IO.Swagger.Client;
+using de.bravavex.vellania.dd.BaseComponents;
 
 namespace RENLAVO.PlatformComponents.Service.Push.Exchange.Model
 { 
@@ -115,8 +116,7 @@ namespace RENLAVO.PlatformComponents.Service.Push.Exchange.Model
             int hashCode = 41;
             // The list contributes the hashes of its elements, as Equals compares them.
             if (this.ChangedDependentPushCategoryUserSettings != null)
-                foreach (var item in this.ChangedDependentPushCategoryUserSettings)
-                    hashCode = hashCode * 59 + (item == null ? 0 : item.GetHashCode());
+                hashCode = hashCode * 59 + Enumerables.SequenceHashCode(this.ChangedDependentPushCategoryUserSettings);
             if (this.ChangedPushCategoryUserSetting != null)
                 hashCode = hashCode * 59 + this.ChangedPushCategoryUserSetting.GetHashCode();
             return hashCode;        

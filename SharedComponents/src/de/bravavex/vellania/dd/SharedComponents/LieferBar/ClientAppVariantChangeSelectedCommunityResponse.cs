@@ -7,6 +7,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
     using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
+    using de.bravavex.vellania.dd.BaseComponents;
     using OpenAPIDateConverter = IO.Swagger.Client.OpenAPIDateConverter;
 
     /// <summary>
@@ -141,8 +142,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                     hash = hash * 59 + this.AppVariantIdentifier.GetHashCode();
                 
                 if (this.NewSelectedCommunityIds != null)
-                    foreach (var item in this.NewSelectedCommunityIds)
-                        hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                    hash = hash * 59 + Enumerables.SequenceHashCode(this.NewSelectedCommunityIds);
                 
                 if (this.PersonId != null)
                     hash = hash * 59 + this.PersonId.GetHashCode();

@@ -7,6 +7,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
     using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
+using de.bravavex.vellania.dd.BaseComponents;
     using OpenAPIDateConverter = IO.Swagger.Client.OpenAPIDateConverter;
 
     /// <summary>
@@ -121,7 +122,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
                 int hash = 41;
                 
                 if (this.NewCommunityIds != null)
-                    hash = hash * 59 + this.NewCommunityIds.Aggregate(17, (h, id) => h * 31 + (id == null ? 0 : id.GetHashCode()));
+                    hash = hash * 59 + Enumerables.SequenceHashCode(this.NewCommunityIds);
                 
                 if (this.PersonId != null)
                     hash = hash * 59 + this.PersonId.GetHashCode();
