@@ -10,6 +10,7 @@ using DorfFunkShared.Services.Documents.Exchange;
 using DorfFunkShared.Services.Documents.Exchange.API;
 using DorfFunkShared.Services.HappeningParticipation.Exchange;
 using DorfFunkShared.Shared;
+using DorfFunkShared.Shared.Service.Model;
 using IO.Swagger.Api;
 using IO.Swagger.Client;
 using IO.Swagger.Model;
@@ -60,6 +61,16 @@ namespace Tests
             Assert.Contains(news.ContentList, p => p.Text == "Neues aus Eppenbrunn" && p.GeoAreaId == Eppenbrunn);
             var all = await PostService.Instance.FetchFeedClientPostPageAsync(null, PostSortType.CREATED, 0, 500);
             Assert.DoesNotContain(elsewhere, all.ContentList.Select(p => p.ID));
+
+            // Each group's feed keeps its own paging window.
+            foreach (var name in new[] { "Chor", "Lauftreff" })
+            {
+                var group = (await Server.PostAsync("/grapevine/event/groupCreateRequest", new { name, shortName = name.Substring(0, 2), groupAccessibility = "PUBLIC",
+                    groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = Eppenbrunn })).GetProperty("createdGroup").GetProperty("id").GetString();
+                var post = (await Server.PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = group, text = "Treffen " + name })).GetProperty("postId").GetString();
+                await PostService.Instance.FetchNewClientPostsForGroupPagedAsync(group);
+                Assert.Equal((await OnServerAsync(post)).Created, PostService.Instance.GetPagingInformation(PostPageType.FEED, group, null, PostSortType.CREATED)?.FirstTimestamp);
+            }
         }
 
         [Fact]

@@ -1372,7 +1372,7 @@ namespace DorfFunkShared.Services {
                             PageTypeEnumValue = pageType,
                             PostTypeEnumValue = postType,
                             PostSortTypeEnumValue = sortType
-                        }.PrepareForRealm();
+                        }.PrepareForRealm(groupId);
                     }
                     var message = $"[PostService.UpdatePagingInformation] firstTimestamp={firstTimestamp}, lastTimestamp={lastTimestamp}, pageType={pageType}, postType={postType}, sortType={sortType}";
                     Logger.Debug(message);

@@ -31,11 +31,10 @@ namespace DorfFunkShared.Shared.Service.Model
 
 		public long LastTimestamp { get; set; }
 
-		public PostPagingInformation PrepareForRealm()
+		public PostPagingInformation PrepareForRealm(string groupId = null)
 		{
-			// The group is passed as null here, so this key never carries a group suffix even when
-			// one applies.
-			Id = GetId(PageTypeEnumValue, null, PostTypeEnumValue, PostSortTypeEnumValue);
+			// A group feed's record carries the group in its key, as GetId builds it for lookups.
+			Id = GetId(PageTypeEnumValue, groupId, PostTypeEnumValue, PostSortTypeEnumValue);
 			return this;
 		}
 
