@@ -138,11 +138,11 @@ namespace DorfFunkShared.UI.Post
                 $"{(EditorView.Editor.Text == null ? "0" : EditorView.Editor.Text.Count().ToString() ?? "")} / {maximumTextSize.ToString()}";
             if (EditorView.Editor.Text != null && EditorView.Editor.Text.Count() > maximumTextSize)
             {
-                // An over-long edit is cut back to the length the text had before this change, so
-                // an insertion that pushes past the limit is dropped as a whole. Without a
-                // previous value it is cut to the limit. Setting Text here raises TextChanged
-                // again, which then finds the text within bounds.
-                EditorView.Editor.Text = EditorView.Editor.Text.Remove(OldTextValue?.Length ?? maximumTextSize);
+                // An over-long edit gives way to the text as it was before this change, so an
+                // insertion that pushes past the limit is dropped as a whole, wherever it was made.
+                // Without a previous value within the limit it is cut to the limit. Setting Text
+                // here raises TextChanged again, which then finds the text within bounds.
+                EditorView.Editor.Text = OldTextValue?.Length <= maximumTextSize ? OldTextValue : EditorView.Editor.Text.Remove(maximumTextSize);
             }
         }
 
