@@ -128,6 +128,9 @@ namespace Tests
                 new CreateOrEditPostPage(new FeedItemViewModel(PostService.Instance.GetClientPost(id), null))));
 
             await EditAsync();
+            // Text pasted into the middle past the limit is dropped, and the text as it was stays whole.
+            await Phone.TypeAsync("[editor", "Flohmarkt " + new string('x', 600) + " am Samstag");
+            Assert.Contains(Screen.Current.Lines, line => line.EndsWith("] Flohmarkt am Samstag", StringComparison.Ordinal));
             await Phone.TypeAsync("[editor", "Flohmarkt am Sonntag");
             await Phone.TapAsync("[tap] Fertig");
             await Screen.Current.WaitFor("| Flohmarkt am Sonntag |");
@@ -144,6 +147,12 @@ namespace Tests
             for (var i = 0; i < 50 && Screen.Current.Lines.Any(line => line.Contains("Flohmarkt")); i++) await Task.Delay(100);
             Assert.DoesNotContain(Screen.Current.Lines, line => line.Contains("Flohmarkt"));
             Assert.Equal(404, (await Assert.ThrowsAsync<ApiException>(() => new GrapevinepostApi().ReadSinglePostUsingGETAsync(id))).ErrorCode);
+
+            // A post that is not stored here (a search result) opens for editing, without attachments.
+            var found = (await new GrapevineposteventsApi().OnGossipCreateRequestUsingPOSTAsync(new ClientGossipCreateRequest("Nur gefunden"))).Post;
+            await MainLoop.InvokeAsync(() => Application.Current.MainPage.Navigation.PushPopupAsync(new CreateOrEditPostPage(new FeedItemViewModel(found, null))));
+            await Screen.Current.WaitFor("] Nur gefunden");
+            await Screen.Current.WaitFor("[tap] Dateianhänge | Keine");
         }
 
         [Fact]

@@ -333,9 +333,9 @@ namespace DorfFunkShared.UI.Post
                 }
             }
 
-            // Unlike the images above, this dereferences post without a null check, so it relies
-            // on GetClientPost returning the post for FeedItem.PostId.
-            _viewModel.PostAttachments = new ObservableCollection<AttachmentItem>(post.AttachmentsList.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, path: a.Url)));
+            // As with the images above, a post not stored here, or one without an attachments
+            // list, counts as one without attachments.
+            _viewModel.PostAttachments = new ObservableCollection<AttachmentItem>(post?.AttachmentsList?.Select(a => new AttachmentItem(a.Title, AttachmentUtil.GetAttachmentType(a.Title), a.Id, path: a.Url)) ?? Enumerable.Empty<AttachmentItem>());
             // One attachment shows "eine Datei", more show the count, such as "3 Dateien", and
             // none shows "Keine".
             _viewModel.PostOptionAttachmentDetailText = _viewModel.PostAttachments.Count > 0 ? _viewModel.PostAttachments.Count == 1 ? "eine Datei" : $"{_viewModel.PostAttachments.Count} Dateien" : "Keine";
