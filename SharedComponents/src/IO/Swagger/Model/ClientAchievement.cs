@@ -278,12 +278,13 @@ namespace IO.Swagger.Model
         }
 
         /// <summary>
-        /// Call before adding to Realm so that levels from JSON reach the stored list. Every level
-        /// must have a non-null Icon here. Because the populate step appends, a second call
-        /// duplicates the levels.
+        /// Call before adding to Realm so that levels from JSON reach the stored list, and the
+        /// achievement's icon and its levels' icons are prepared. Because the populate step
+        /// appends, a second call duplicates the levels.
         /// </summary>
         public void populateRealmCompatibleListsAndEnums() {
             populateAchievementLevelsList();
+            this.Icon?.populateRealmCompatibleListsAndEnums();
             foreach (ClientAchievementLevel level in this.AchievementLevelsList) {
                 level.Icon?.populateRealmCompatibleListsAndEnums();
             }
