@@ -106,6 +106,16 @@ namespace Tests
             var levels = ScoreAchievementService.Instance.fetchAllAchievementsDataFromDB().Single(a => a.Name == "Dorfbewohner")
                 .AchievementLevelsList.OrderBy(l => l.OrderValue).Select(l => l.Achieved == true);
             Assert.Equal(new[] { true, true, false }, levels);
+
+            // Each achievement stored keeps its own icon.
+            MediaItem Icon(string id) => new MediaItem(id) { Urls = new MediaItemUrls { Original = id + ".png" } };
+            ScoreAchievementService.Instance.persistAchievementData(new List<ClientAchievement>
+            {
+                new ClientAchievement(new List<ClientAchievementLevel>(), Icon: Icon("icon-a"), Id: "achievement-a"),
+                new ClientAchievement(new List<ClientAchievementLevel>(), Icon: Icon("icon-b"), Id: "achievement-b"),
+            });
+            Assert.Equal(new[] { "icon-a.png", "icon-b.png" }, ScoreAchievementService.Instance.fetchAllAchievementsDataFromDB()
+                .Where(a => a.Id.StartsWith("achievement-")).OrderBy(a => a.Id).Select(a => a.Icon.Urls.Original));
         }
 
         [Fact]
@@ -205,6 +215,7 @@ namespace Tests
             await new SharedappeventApi().OnAppVariantChangeSelectedCommunityRequestUsingPOSTAsync(
                 new ClientAppVariantChangeSelectedCommunityRequest("de.welverel.vellania.dd.dorffunk", new List<string> { kl }));
             Assert.Equal(kl, Assert.Single(await service.fetchSelectedCommunities()).Id);
+            Assert.Equal(all.Select(c => c.Id).OrderBy(i => i), new ParticipantscommunityApi().GetCommunitiesUsingGET().Select(c => c.Id).OrderBy(i => i));
         }
     }
 }

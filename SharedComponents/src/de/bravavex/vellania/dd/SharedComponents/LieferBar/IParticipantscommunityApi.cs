@@ -36,16 +36,16 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
         /// </summary>
         /// <exception cref="IO.Swagger.Client.ApiException">Thrown when fails to make API call</exception>
         /// <param name="getDemoData"> (optional)</param>
-        /// <returns>Community</returns>
-        Community GetCommunitiesUsingGET(bool? getDemoData = null);
+        /// <returns>List&lt;Community&gt;</returns>
+        List<Community> GetCommunitiesUsingGET(bool? getDemoData = null);
 
         /// <summary>
         /// Returns a list of all communities known to the server. Pass getDemoData as a query parameter of type boolean to retrieve also those communities that only contain **demo content**.
         /// </summary>
         /// <exception cref="IO.Swagger.Client.ApiException">Thrown when fails to make API call</exception>
         /// <param name="getDemoData"> (optional)</param>
-        /// <returns>ApiResponse of Community</returns>
-        ApiResponse<Community> GetCommunitiesUsingGETWithHttpInfo(bool? getDemoData = null);
+        /// <returns>ApiResponse of List&lt;Community&gt;</returns>
+        ApiResponse<List<Community>> GetCommunitiesUsingGETWithHttpInfo(bool? getDemoData = null);
         /// <summary>
         /// Retrieve the details of a community by its communityId.
         /// </summary>

@@ -123,7 +123,7 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
         /// Gets all communities.
         /// </summary>
         /// <exception cref="ApiException">The call failed.</exception>
-        public Community GetCommunitiesUsingGET(bool? getDemoData = null)
+        public List<Community> GetCommunitiesUsingGET(bool? getDemoData = null)
         {
             return GetCommunitiesUsingGETWithHttpInfo(getDemoData).Data;
         }
@@ -132,9 +132,9 @@ namespace de.bravavex.vellania.dd.SharedComponents.LieferBar
         /// Gets all communities. Returns the status code and headers with the result.
         /// </summary>
         /// <exception cref="ApiException">The call failed.</exception>
-        public ApiResponse<Community> GetCommunitiesUsingGETWithHttpInfo(bool? getDemoData = null)
+        public ApiResponse<List<Community>> GetCommunitiesUsingGETWithHttpInfo(bool? getDemoData = null)
         {
-            return GetCommunitiesUsingGETRequest(getDemoData).Send<Community>();
+            return GetCommunitiesUsingGETRequest(getDemoData).Send<List<Community>>();
         }
 
         /// <summary>
