@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading.Tasks;
 using de.bravavex.vellania.dd.BaseComponents;
 using de.bravavex.vellania.dd.SharedUI;
@@ -110,12 +111,19 @@ namespace Tests
             var word = "Kirschkuchen" + Guid.NewGuid().ToString("N").Substring(0, 6);
             await GossipAsync("Wer backt " + word + "?");
             await GossipAsync("Etwas anderes");
-            await ShowAsync(() => new PostSearchContentPage());
+            await ShowAsync(() => new ContentPage { Title = "Start" });
+            await MainLoop.InvokeAsync(() => Application.Current.MainPage.Navigation.PushAsync(new PostSearchContentPage()));
 
             await Phone.TypeAsync("[search", word);
 
             await Screen.Current.WaitFor("Wer backt " + word);
             Assert.DoesNotContain(Screen.Current.Lines, l => l.Contains("Etwas anderes"));
+
+            // The page left no longer follows the fetched posts.
+            await Phone.TapAsync("btn_back");
+            await Screen.Current.WaitFor("=== Start ===");
+            var handlers = (Delegate)typeof(PostService).GetField(nameof(PostService.ClientPostRetrievedEvent), BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PostService.Instance);
+            Assert.DoesNotContain(handlers?.GetInvocationList() ?? new Delegate[0], h => h.Target is PostSearchContentPage);
         }
 
         [Fact]

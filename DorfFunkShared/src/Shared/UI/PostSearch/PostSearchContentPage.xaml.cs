@@ -18,6 +18,7 @@ namespace DorfFunkShared.Shared.UI.PostSearch
     {
         private PostSearchContentPageViewModel viewModel;
         private int nextPage;
+        private readonly EventHandler<PostService.ClientPostRetrievedEventArgs> clientPostRetrieved;
 
         public PostSearchContentPage() : base()
         {
@@ -28,8 +29,8 @@ namespace DorfFunkShared.Shared.UI.PostSearch
             BindingContext = viewModel;
             PostCollectionView.RemainingItemsThresholdReachedCommand = RemainingItemsThresholdReachedCommand;
             // Keeps already listed results in step when a post is fetched elsewhere. Posts not in
-            // the current list are ignored.
-            PostService.Instance.ClientPostRetrievedEvent += (sender, post) =>
+            // the current list are ignored. OnParentSet attaches it to the service.
+            clientPostRetrieved = (sender, post) =>
             {
                 if (post == null || viewModel == null || viewModel.PostListItems == null)
                 {
@@ -50,6 +51,20 @@ namespace DorfFunkShared.Shared.UI.PostSearch
         {
             base.OnDisappearing();
             SearchBar.Unfocus();
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            // The handler stays attached while the page belongs to a navigation stack, so posts
+            // fetched while other pages cover it still reach the results; a page that was left
+            // is released by the service.
+            PostService.Instance.ClientPostRetrievedEvent -= clientPostRetrieved;
+            if (Parent != null)
+            {
+                PostService.Instance.ClientPostRetrievedEvent += clientPostRetrieved;
+            }
         }
 
         void Handle_SearchButtonPressed(object sender, EventArgs e)
