@@ -39,7 +39,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 			catch (Exception e)
 			{
 				Logger.Error("Could not create group:" + e.Message, e);
-				await DisplayAlert("Fehler", "Es gab ein Problem beim Erstellen der Gruppe. Versuche es bitte später noch einmal.", "OK").ConfigureAwait(true);
+				await Device.InvokeOnMainThreadAsync(() => DisplayAlert("Fehler", "Es gab ein Problem beim Erstellen der Gruppe. Versuche es bitte später noch einmal.", "OK")).ConfigureAwait(true);
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace DorfFunkShared.Shared.UI.Groups.GroupCreation
 			catch (Exception e)
 			{
 				Logger.Error("Could not edit group:" + e.Message, e);
-				await DisplayAlert("Fehler", "Es gab ein Problem beim Ändern der Gruppe. Versuche es bitte später noch einmal.", "OK").ConfigureAwait(true);
+				await Device.InvokeOnMainThreadAsync(() => DisplayAlert("Fehler", "Es gab ein Problem beim Ändern der Gruppe. Versuche es bitte später noch einmal.", "OK")).ConfigureAwait(true);
 			}
 		}
 
