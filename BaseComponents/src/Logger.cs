@@ -30,11 +30,21 @@ namespace de.bravavex.vellania.dd.BaseComponents {
 
         private Logger()
         {
-            // Region timing here uses PerformanceLogger, which only calls back into Logger when
-            // LogAfterRegionEnd is set.
-            using (PerformanceLogger.LogRegion("Logger.ctor"))
+            // Region timing here uses PerformanceLogger, which calls back into Logger when
+            // LogAfterRegionEnd is set. Instance is still being created then, so the regions of
+            // this constructor are timed without that log line.
+            bool logAfterRegionEnd = PerformanceLogger.Default.LogAfterRegionEnd;
+            PerformanceLogger.Default.LogAfterRegionEnd = false;
+            try
             {
-                LogManager.Configuration = CreateConfig();
+                using (PerformanceLogger.LogRegion("Logger.ctor"))
+                {
+                    LogManager.Configuration = CreateConfig();
+                }
+            }
+            finally
+            {
+                PerformanceLogger.Default.LogAfterRegionEnd = logAfterRegionEnd;
             }
         }
 
