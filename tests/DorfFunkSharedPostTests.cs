@@ -65,8 +65,7 @@ namespace Tests
             // Each group's feed keeps its own paging window.
             foreach (var name in new[] { "Chor", "Lauftreff" })
             {
-                var group = (await Server.PostAsync("/grapevine/event/groupCreateRequest", new { name, shortName = name.Substring(0, 2), groupAccessibility = "PUBLIC",
-                    groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = Eppenbrunn })).GetProperty("createdGroup").GetProperty("id").GetString();
+                var group = await Server.CreateGroupAsync(name, "PUBLIC");
                 var post = (await Server.PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = group, text = "Treffen " + name })).GetProperty("postId").GetString();
                 await PostService.Instance.FetchNewClientPostsForGroupPagedAsync(group);
                 Assert.Equal((await OnServerAsync(post)).Created, PostService.Instance.GetPagingInformation(PostPageType.FEED, group, null, PostSortType.CREATED)?.FirstTimestamp);

@@ -12,13 +12,6 @@ namespace Tests
     [Collection("Server")]
     public class HostGroupsAndOrganisationsTests
     {
-        private static async Task<string> CreateGroupAsync(string name, string accessibility) =>
-            (await Server.PostAsync("/grapevine/event/groupCreateRequest", new
-            {
-                name, shortName = name.Substring(0, 2).ToUpperInvariant(), groupAccessibility = accessibility,
-                groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011"
-            })).GetProperty("createdGroup").GetProperty("id").GetString();
-
         [Fact]
         public async Task APersonJoinsAnOpenGroupAndOneOnRequestSeesFeedAndMembersLeavesAndCreatesOne()
         {
@@ -26,8 +19,8 @@ namespace Tests
             var annaId = PersonService.Instance.GetOwnPersonFromDB().Id;
             await Server.SignUpAsync(firstName: "Berta");
             var tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            var open = await CreateGroupAsync("lauftreff " + tag, "PUBLIC");
-            var closed = await CreateGroupAsync("chor " + tag, "APPROVAL_REQUIRED");
+            var open = await Server.CreateGroupAsync("lauftreff " + tag, "PUBLIC");
+            var closed = await Server.CreateGroupAsync("chor " + tag, "APPROVAL_REQUIRED");
             await Server.PostAsync("/grapevine/event/gossipCreateInGroupRequest", new { groupId = open, text = "Laufen am Sonntag " + tag });
             using var host = new Host();
             await host.SignInAsync(anna);

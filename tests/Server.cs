@@ -85,6 +85,14 @@ namespace Tests
             return JsonDocument.Parse(await answer.EnsureSuccessStatusCode().Content.ReadAsStringAsync()).RootElement;
         }
 
+        /// <summary>Creates a group in Eppenbrunn, visible to anyone, as the person signed in in the test process; gives its id.</summary>
+        public static async Task<string> CreateGroupAsync(string name, string accessibility) =>
+            (await PostAsync("/grapevine/event/groupCreateRequest", new
+            {
+                name, shortName = name.Substring(0, 2).ToUpperInvariant(), groupAccessibility = accessibility,
+                groupContentVisibility = "ANYONE", groupVisibility = "ANYONE", mainGeoAreaId = "c0a80001-0000-4000-8000-000000000011"
+            })).GetProperty("createdGroup").GetProperty("id").GetString();
+
         /// <summary>Waits up to the given seconds (ten by default) until the condition holds, then asserts it.</summary>
         public static async Task Eventually(Func<Task<bool>> condition, int seconds = 10)
         {
